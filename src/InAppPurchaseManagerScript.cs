@@ -1,0 +1,8 @@
+using National.GIAP.StoreKitEx;
+using UnityEngine;
+
+/// <summary>
+/// Has no members, so attaching it adds no behaviour.
+/// </summary>
+public class InAppPurchaseManagerScript : MonoBehaviour {
+}
