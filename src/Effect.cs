@@ -31,14 +31,14 @@ public class Effect : MonoBehaviour {
 
 		// Each entry spans from its own combo up to the next entry's combo, so the list must be
 		// sorted ascending. The last pair also catches every combo at or above the final entry,
-		// though that case still shows the second-to-last sprite.
+		// which shows the final entry's sprite.
 		for( int i = 0; i < effectLevel.Count - 1; i ++ ) {
 			if ( effectLevel[ i ] == null || effectLevel[ i + 1 ] == null ) { continue; }
 			if ( ( effectLevel[ i ].combo <= combo && combo < effectLevel[ i + 1 ].combo ) || ( i == ( effectLevel.Count - 2 ) && effectLevel[ i + 1 ].combo <= combo ) ) {
 				if ( sprite != null ) {
 					color.ResetToBeginning ();
 					color.enabled = false;
-					sprite.spriteName = effectLevel[ i ].spriteName;
+					sprite.spriteName = effectLevel[ effectLevel[ i + 1 ].combo <= combo ? i + 1 : i ].spriteName;
 					sprite.alpha = 1f;
 					// Starts almost invisible so iTween can pop it to full size in TIME seconds; a
 					// scale of exactly zero is avoided.

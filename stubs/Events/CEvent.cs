@@ -1,0 +1,3 @@
+// Stand-in for the event plugin's CEvent, the payload type that IDispatcher's handlers take.
+public class CEvent {
+}

@@ -1,0 +1,5 @@
+// Stand-in for the MasterAudio sound library: it plays nothing.
+namespace DarkTonic.MasterAudio {
+	public class MasterAudio : UnityEngine.MonoBehaviour {
+	}
+}

@@ -1,0 +1,29 @@
+// Stand-in for the engine's animation components: they keep the parameters set on them and animate nothing.
+using System.Collections.Generic;
+
+namespace UnityEngine {
+	public class Animator : Behaviour {
+		internal readonly Dictionary<int, object> parameters = new Dictionary<int, object>();
+
+		public static int StringToHash(string name) { return name.GetHashCode(); }
+		public void SetTrigger(string name) { parameters[StringToHash(name)] = true; }
+		public void SetBool(int id, bool value) { parameters[id] = value; }
+	}
+
+	public class Animation : Behaviour {
+	}
+}
+
+namespace UnityEngine.UI {
+	// The engine's UI namespace, imported by AnimationTest; nothing in it is used.
+	public class Text : Behaviour {
+	}
+}
+
+namespace UnityEngine {
+	// Stand-in for the engine's particle system: it remembers being played and shows nothing.
+	public class ParticleSystem : Component {
+		public bool isPlaying { get; private set; }
+		public void Play() { isPlaying = true; }
+	}
+}

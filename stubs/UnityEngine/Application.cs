@@ -1,0 +1,95 @@
+// Stand-in for the engine's Time, Input, Debug, Application and PlayerPrefs (kept in a file under persistentDataPath).
+using System;
+using System.Collections.Generic;
+using System.IO;
+
+namespace UnityEngine {
+	public static class Time {
+		public static float timeScale = 1f;
+		public static float deltaTime { get { return Player.FrameTime * timeScale; } }
+		public static float time { get; internal set; }
+		public static float realtimeSinceStartup { get; internal set; }
+		public static int frameCount { get; internal set; }
+	}
+
+	public enum KeyCode {
+		E, I, J, S, W
+	}
+
+	// Keys held and touches are set by the host (Input.Hold), as a device would.
+	public static class Input {
+		internal static readonly HashSet<KeyCode> held = new HashSet<KeyCode>();
+		public static void Hold(KeyCode key, bool down) {
+			if(down) { held.Add(key); }
+			else { held.Remove(key); }
+		}
+		public static bool GetKey(KeyCode key) { return held.Contains(key); }
+	}
+
+	public static class Debug {
+		public static void Log(object message) { Console.WriteLine(message); }
+		public static void LogError(object message) { Console.WriteLine("Error: " + message); }
+	}
+
+	public static class Application {
+		public static string loadedLevelName { get; internal set; } = "";
+		public static string persistentDataPath {
+			get {
+				string dir = Environment.GetEnvironmentVariable("GAME_DATA_DIR");
+				if(string.IsNullOrEmpty(dir)) { dir = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), ".game-data"); }
+				Directory.CreateDirectory(dir);
+				return dir;
+			}
+		}
+		public static void LoadLevel(string name) { Player.QueueLoad(name, false); }
+		public static void LoadLevelAdditive(string name) { Player.QueueLoad(name, true); }
+	}
+
+	public static class PlayerPrefs {
+		static Dictionary<string, string> values;
+
+		static Dictionary<string, string> Values {
+			get {
+				if(values == null) {
+					values = new Dictionary<string, string>();
+					string path = Path.Combine(Application.persistentDataPath, "PlayerPrefs.txt");
+					if(File.Exists(path)) {
+						foreach(string line in File.ReadAllLines(path)) {
+							int tab = line.IndexOf('\t');
+							if(tab > 0) { values[Uri.UnescapeDataString(line.Substring(0, tab))] = Uri.UnescapeDataString(line.Substring(tab + 1)); }
+						}
+					}
+				}
+				return values;
+			}
+		}
+		internal static void Reload() { values = null; }
+
+		public static void Save() {
+			var lines = new List<string>();
+			foreach(var pair in Values) { lines.Add(Uri.EscapeDataString(pair.Key) + "\t" + Uri.EscapeDataString(pair.Value)); }
+			File.WriteAllLines(Path.Combine(Application.persistentDataPath, "PlayerPrefs.txt"), lines);
+		}
+		static void Set(string key, string value) {
+			Values[key] = value;
+			Save();
+		}
+		public static bool HasKey(string key) { return Values.ContainsKey(key); }
+		public static void DeleteKey(string key) {
+			Values.Remove(key);
+			Save();
+		}
+		public static void SetInt(string key, int value) { Set(key, value.ToString()); }
+		public static void SetFloat(string key, float value) { Set(key, value.ToString("R", System.Globalization.CultureInfo.InvariantCulture)); }
+		public static void SetString(string key, string value) { Set(key, value); }
+		public static int GetInt(string key, int defaultValue = 0) {
+			return Values.TryGetValue(key, out string v) && int.TryParse(v, out int i) ? i : defaultValue;
+		}
+		public static float GetFloat(string key, float defaultValue = 0f) {
+			return Values.TryGetValue(key, out string v) && float.TryParse(v, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out float f) ? f : defaultValue;
+		}
+		public static string GetString(string key, string defaultValue = "") {
+			return Values.TryGetValue(key, out string v) ? v : defaultValue;
+		}
+	}
+}
