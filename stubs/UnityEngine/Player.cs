@@ -14,6 +14,7 @@ namespace UnityEngine {
 		static readonly List<Object> destroys = new List<Object>();
 		static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
 		static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
+		static readonly System.Collections.Concurrent.ConcurrentQueue<Action> posted = new System.Collections.Concurrent.ConcurrentQueue<Action>();
 		static string nextScene;
 		static bool nextAdditive;
 
@@ -25,6 +26,7 @@ namespace UnityEngine {
 			roots.Clear();
 			coroutines.Clear();
 			destroys.Clear();
+			posted.Clear();
 			scenes.Clear();
 			nextScene = null;
 			Application.loadedLevelName = "";
@@ -54,6 +56,7 @@ namespace UnityEngine {
 				if(b.started && b.isActiveAndEnabled && !b.destroyed) { Call(b, "Update", null); }
 			}
 			Resume(false);
+			while(posted.TryDequeue(out Action action)) { action(); }
 			foreach(Behaviour b in Behaviours()) {
 				if(b.started && b.isActiveAndEnabled && !b.destroyed) { Call(b, "LateUpdate", null); }
 			}
@@ -62,6 +65,9 @@ namespace UnityEngine {
 			destroys.Clear();
 			if(nextScene != null) { LoadNow(); }
 		}
+
+		// Runs an action on the frame loop, in the next frame's update; any thread may post.
+		internal static void Post(Action action) { posted.Enqueue(action); }
 
 		internal static IEnumerable<GameObject> AllObjects() {
 			var all = new List<GameObject>();
