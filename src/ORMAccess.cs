@@ -287,9 +287,6 @@ public class ORMAccess : MonoBehaviour
 		return new List<Tbl_Data_Int>();
 	}
 
-	/// <summary>
-	/// This reads Tbl_Data, while the list overload and the writers use Tbl_Data_Int.
-	/// </summary>
 	public Tbl_Data_Int GetDataInt(int id)
 	{
 		//データーベースのmanakerが無い場合は何もせず終了する
@@ -298,7 +295,7 @@ public class ORMAccess : MonoBehaviour
 			return new Tbl_Data_Int();
 		}
 		
-		string sql = " SELECT * FROM Tbl_Data Where ID = ?";
+		string sql = " SELECT * FROM Tbl_Data_Int Where ID = ?";
 		var Stage = dbManager.Query<Tbl_Data_Int>( sql, id );
 		
 		// データがあれば、先頭のデータを返す
@@ -995,6 +992,18 @@ public class ORMAccess : MonoBehaviour
 			return UserItem[0];
 		}
 		
+		return null;
+	}
+
+	// データの先頭を返す
+	public Tbl_User_Item GetDataItemOne( CategoryType categoryType
+									   , int catNo
+									   )
+	{
+		List<Tbl_User_Item> dataList = GetDataItemList( categoryType, catNo );
+		if( dataList != null && dataList.Count >= 1 ) {
+			return dataList[0];
+		}
 		return null;
 	}
 

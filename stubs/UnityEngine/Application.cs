@@ -1,4 +1,4 @@
-// Stand-in for the engine's Time, Input, Debug, Application and PlayerPrefs (kept in a file under persistentDataPath).
+// Stand-in for the engine's Time, Input, Debug, Application, TextAsset and PlayerPrefs (kept in a file under persistentDataPath).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -90,6 +90,13 @@ namespace UnityEngine {
 		}
 		public static string GetString(string key, string defaultValue = "") {
 			return Values.TryGetValue(key, out string v) ? v : defaultValue;
+		}
+	}
+
+	public class TextAsset : Object {
+		public string text { get; private set; }
+		public TextAsset(string text) {
+			this.text = text;
 		}
 	}
 }

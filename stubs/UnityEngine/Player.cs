@@ -22,8 +22,7 @@ namespace UnityEngine {
 		public static void RegisterScene(string name, Action builder) { scenes[name] = builder; }
 
 		public static void Reset() {
-			foreach(GameObject go in AllObjects()) { Kill(go); }
-			roots.Clear();
+			foreach(GameObject root in roots.ToArray()) { DestroyNow(root); }
 			coroutines.Clear();
 			destroys.Clear();
 			posted.Clear();

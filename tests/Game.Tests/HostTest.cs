@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -11,7 +12,13 @@ public abstract class HostTest : IDisposable {
 
 	protected HostTest() {
 		Environment.SetEnvironmentVariable("GAME_DATA_DIR", dataDir);
+		Restart();
+	}
+
+	// As a new start of the game: the engine is empty and the statics a run sets are back to their start.
+	protected static void Restart() {
 		Player.Reset();
+		typeof(ORMAccess).GetField("objCreated", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, false);
 	}
 
 	public void Dispose() {

@@ -1,0 +1,30 @@
+using UnityEngine;
+using LitJson;
+
+/// <summary>
+/// The player's saved state, kept as JSON in PlayerPrefs; it lives on a boot object that survives
+/// scene loads, beside the database access.
+/// </summary>
+public class SaveData : MonoBehaviour {
+	public static SaveData instance;
+	const string Key = "SaveData";
+
+	public class Data {
+		public int coinNum;
+		public string userName = "";
+	}
+
+	public Data data;
+	public ORMAccess oRMAccess;
+
+	void Awake() {
+		instance = this;
+		DontDestroyOnLoad(gameObject);
+		data = PlayerPrefs.HasKey(Key) ? JsonMapper.ToObject<Data>(PlayerPrefs.GetString(Key)) : new Data();
+	}
+
+	public void Save() {
+		PlayerPrefs.SetString(Key, JsonMapper.ToJson(data));
+		PlayerPrefs.Save();
+	}
+}
