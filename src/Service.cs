@@ -3,10 +3,8 @@ using System.Collections.Generic;
 
 using UnityEngine;
 
-using ZDatabase;
 using ObveZa.MonoBehaviour.WWW.Json;
 using LitJson;
-using MiveNo.MonoBehaviour.WWW.MultipartFormData;
 
 
 /// <summary>
