@@ -1,10 +1,13 @@
-// The host's part: the boot scene's objects, as its scene file would hold them.
+// The host's part: the boot scene's objects and a builder for each scene the code loads by name, as the
+// scene files would hold them.
 using System.IO;
 using SimpleSQL;
 using UnityEngine;
 
 public static class Host {
+	// The objects of the boot scene that survive scene loads.
 	public static void Boot() {
+		RegisterScenes();
 		new GameObject("SceneManager2").AddComponent<SceneManager2>();
 		ORMAccess database = Player.Create<ORMAccess>(o => {
 			o.dbManager = o.gameObject.AddComponent<SimpleSQLManager>();
@@ -13,6 +16,17 @@ public static class Host {
 			}
 		});
 		Player.Create<SaveData>(s => s.oRMAccess = database);
-		new GameObject("StartManager").AddComponent<StartManager>();
+		Player.Create<MainManager>();
+	}
+
+	public static void RegisterScenes() {
+		Player.RegisterScene("Title", () => {
+			TitleManager title = Player.Create<TitleManager>();
+			Player.Create<TouchMessage>(t => {
+				t.name = "StartButton";
+				t.sendObjects = new System.Collections.Generic.List<TouchMessage.SendObject> { new TouchMessage.SendObject(title.gameObject, "TouchToStart", "") };
+			});
+			Player.Create<Cross.Android.AndroidButtonDialogQuitCustom>();
+		});
 	}
 }

@@ -119,6 +119,7 @@ public class DeviceChangeCode : MonoBehaviour {
 	{
 		MainManager.instance.SaveUserStatusFailure(jo);
 		Debug.Log("セーブ失敗");
+		load = false;
 	}
 
 	/// <summary>

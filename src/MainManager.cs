@@ -1,13 +1,227 @@
+using System;
+using System.Globalization;
 using UnityEngine;
+using DarkTonic.MasterAudio;
+using ObveZa.MonoBehaviour.WWW.Json;
+using Cross.Android.Ad;
 
 /// <summary>
-/// The game's main manager on the boot object.
+/// The game's main manager on the boot object: language, sound, ads and the user status on the
+/// server. It survives scene loads.
 /// </summary>
 public class MainManager : MonoBehaviour {
+	public static MainManager instance;
+
+	public const string settingLanguageKey = "SettingLanguageKey";
+	public const string settingButtonLanguageKey = "SettingButtonLanguageKey";
+	public const int languageJapanese = 1;
+	public const int languageEnglish = 2;
+	const string BGMVolumeKey = "BGMVolume";
+	const string SEVolumeKey = "SEVolume";
+	const string AppVer = "120";
+
+	public enum SoundType {
+		TouchSound,
+		Wheel,
+		StageLockOpen,
+		BookFlip,
+		SetFood,
+		StageOpen
+	}
+
+	[Serializable]
+	public class AdList {
+		[Serializable]
+		public class Ad {
+			public int percentage;
+		}
+	}
+
+	public bool catFlag = true;
+	public AudioSource bgm;
+	public AdList adList;
+	public bool adReferrerFlag;
+	public bool backbuttonAdFlag;
+	public AdController referrerInterstitial;
+
+	void Awake() {
+		if(instance != null && instance != this) {
+			Destroy(gameObject);
+			return;
+		}
+		instance = this;
+		DontDestroyOnLoad(gameObject);
+		Global.deviceId = SystemInfo.deviceUniqueIdentifier;
+		Global.country = RegionInfo.CurrentRegion.TwoLetterISORegionName;
+		bgm.volume = BGMVolume;
+		MasterAudio.MasterVolumeLevel = SEVolume;
+	}
+
+	void Start() {
+		Service.UpdateUserStatusDeleteFlg(null, null, null, Global.deviceId);
+		InitUserStatus();
+	}
+
 	/// <summary>
 	/// Size in percent that a newly got animal starts with: full grown.
 	/// </summary>
 	public static int NewanimalsScale(int catNo) {
 		return 100;
+	}
+
+	#region Language
+	/// <summary>
+	/// button picks the language of the buttons, else of the texts; unset, Japanese in Japan.
+	/// </summary>
+	public static bool Japanese(bool button = false) {
+		int standard = Global.country == "JP" ? languageJapanese : languageEnglish;
+		return PlayerPrefs.GetInt(button ? settingButtonLanguageKey : settingLanguageKey, standard) == languageJapanese;
+	}
+
+	public bool GetLanguageIsJapanese(bool button = false) {
+		return Japanese(button);
+	}
+
+	public void AllSpriteTranslationInit() {
+		AllSpriteTranslation(Japanese(false), false);
+		AllSpriteTranslation(Japanese(true), true);
+	}
+
+	public void AllSpriteTranslationJapanese(bool button = false) {
+		AllSpriteTranslation(true, button);
+	}
+
+	public void AllSpriteTranslationEnglish(bool button = false) {
+		AllSpriteTranslation(false, button);
+	}
+
+	/// <summary>
+	/// A sprite of text has a Japanese twin named with "_jp" in its atlas; button sprites start
+	/// with "bt_".
+	/// </summary>
+	void AllSpriteTranslation(bool japanese, bool button) {
+		foreach(UISprite sprite in Resources.FindObjectsOfTypeAll(typeof(UISprite)) as UISprite[]) {
+			string name = sprite.spriteName;
+			if(sprite.atlas == null || string.IsNullOrEmpty(name) || name.StartsWith("bt_") != button) {
+				continue;
+			}
+			string english = name.EndsWith("_jp") ? name.Substring(0, name.Length - 3) : name;
+			if(sprite.atlas.spriteNames.Contains(english + "_jp")) {
+				sprite.spriteName = japanese ? english + "_jp" : english;
+			}
+		}
+	}
+	#endregion
+
+	#region Sound
+	public float BGMVolume {
+		get { return PlayerPrefs.GetFloat(BGMVolumeKey, 1f); }
+	}
+
+	public float SEVolume {
+		get { return PlayerPrefs.GetFloat(SEVolumeKey, 1f); }
+	}
+
+	public void SetBGMVolume(float volume) {
+		PlayerPrefs.SetFloat(BGMVolumeKey, volume);
+		bgm.volume = volume;
+	}
+
+	public void SetSEVolume(float volume) {
+		PlayerPrefs.SetFloat(SEVolumeKey, volume);
+		MasterAudio.MasterVolumeLevel = volume;
+	}
+
+	public void PlaySound(SoundType type) {
+		if(SaveData.instance.data.muteSEFlag) {
+			return;
+		}
+		MasterAudio.PlaySound(type.ToString());
+	}
+
+	public void StopSoundAll() {
+		MasterAudio.StopEverything();
+	}
+	#endregion
+
+	#region Ads
+	public void ReferrerInterstitialResult(bool result) {
+		Debug.Log("Referrer interstitial shown: " + result);
+	}
+	#endregion
+
+	#region User status
+	/// <summary>
+	/// Sends the user's status to the server, as at each start and after the name changes.
+	/// </summary>
+	public void InitUserStatus() {
+		SaveUserStatus(SaveUserStatusFinish, SaveUserStatusFailure);
+	}
+
+	public void SaveUserStatus(Action<JsonOperation> success, Action<JsonOperation> failure) {
+		SaveData.Data data = SaveData.instance.data;
+		int star = 0;
+		foreach(int stars in data.stageStars) {
+			star += stars;
+		}
+		Service.UpdateUserStatus(success, failure, null, AppVer, Global.deviceId, Global.country, data.userName
+			, data.stageStars.Count, Time.realtimeSinceStartup, 0, star, data.level, 0, 0
+			, data.diamondPoint, data.coinNum, "", "", "", "", data.notificationFlag, "", 0, 0, 0);
+	}
+
+	/// <summary>
+	/// The server's answer names the user: the id is the serial code a new device asks for.
+	/// </summary>
+	public void SaveUserStatusFinish(JsonOperation jo) {
+		UserStatus status = jo.GetJson<UserStatus>();
+		if(status != null && status.user_id > 0) {
+			SaveData.instance.data.resisteredId = status.user_id.ToString();
+			SaveData.instance.Save();
+		}
+	}
+
+	public void SaveUserStatusFailure(JsonOperation jo) {
+		Debug.Log("User status not saved");
+	}
+
+	/// <summary>
+	/// After a device change: the server's status of this device replaces the saved data, then
+	/// the title starts again.
+	/// </summary>
+	public void LoadDataForcing() {
+		Service.LoadUserStatusJewel12(LoadDataForcingSuccess, null, null, Global.deviceId);
+	}
+
+	void LoadDataForcingSuccess(JsonOperation jo) {
+		UserStatus status = jo.GetJson<UserStatus>();
+		if(status == null) {
+			return;
+		}
+		SaveData.Data data = SaveData.instance.data;
+		data.userName = status.user_name ?? "";
+		data.level = status.user_state05;
+		data.diamondPoint = status.user_state10;
+		data.coinNum = status.user_state11;
+		data.resisteredId = status.user_id.ToString();
+		SaveData.instance.Save();
+		SceneManager2.instance.Load("Title");
+	}
+
+	public class UserStatus {
+		public int user_id;
+		public string user_name;
+		public int user_state05;
+		public int user_state10;
+		public int user_state11;
+	}
+	#endregion
+
+	public void Finish() {
+		ApplicationQuit();
+	}
+
+	public void ApplicationQuit() {
+		SaveData.instance.Save();
+		Application.Quit();
 	}
 }

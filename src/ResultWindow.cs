@@ -8,7 +8,7 @@ public class ResultWindow : MonoBehaviour {
 	public bool resultLogoFade = false;
 	public bool rankingSendFlag = false;
 
-	public Window window;
+	public MessageWindow window;
 	public GameObject Filter;
     
     public TouchMessage retryButton;

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 using LitJson;
 
@@ -11,7 +12,18 @@ public class SaveData : MonoBehaviour {
 
 	public class Data {
 		public int coinNum;
+		public int diamondPoint;
+		public int level;
 		public string userName = "";
+		public string resisteredId = "";
+		public List<int> stageStars = new List<int>();
+		public bool cageStartFlag;
+		public bool muteFlag;
+		public bool muteSEFlag;
+		public bool notificationFlag;
+		public bool babyNotificationFlag;
+		public bool pushNotificationFlag;
+		public bool trainingNotificationFlag;
 	}
 
 	public Data data;

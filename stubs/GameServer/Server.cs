@@ -69,7 +69,7 @@ namespace GameServer {
 				return UpdateUserStatus(me, f);
 			case "user/loadUserStatusJewel12d":
 				JsonData status = Done();
-				foreach(KeyValuePair<string, string> pair in me.status) { status[pair.Key] = pair.Value; }
+				foreach(KeyValuePair<string, string> pair in me.status) { status[pair.Key] = int.TryParse(pair.Value, out int n) ? new JsonData(n) : new JsonData(pair.Value); }
 				status["user_id"] = me.id;
 				return status;
 			case "facebook/insertFacebook":

@@ -1,4 +1,5 @@
 // Replacement for NGUI's widgets: they keep what is set on them and draw nothing.
+using System.Collections.Generic;
 using UnityEngine;
 
 public class UIWidget : MonoBehaviour {
@@ -13,6 +14,7 @@ public class UIWidget : MonoBehaviour {
 public class UISprite : UIWidget {
 	public string spriteName;
 	public float fillAmount = 1f;
+	public UIAtlas atlas;
 }
 
 public class UILabel : UIWidget {
@@ -22,4 +24,23 @@ public class UILabel : UIWidget {
 public class UIInput : MonoBehaviour {
 	public static UIInput current;
 	public string value = "";
+	public string defaultText = "";
+
+	public string text {
+		get { return value; }
+		set { this.value = value; }
+	}
+}
+
+public class UIProgressBar : MonoBehaviour {
+	public static UIProgressBar current;
+	public float value;
+}
+
+public class UIPanel : MonoBehaviour {
+	public int startingRenderQueue = 3000;
+}
+
+public class UIAtlas : MonoBehaviour {
+	public List<string> spriteNames = new List<string>();
 }

@@ -13,17 +13,33 @@ namespace UnityEngine {
 	}
 
 	public enum KeyCode {
-		E, I, J, S, W
+		E, I, J, S, W, Escape
 	}
 
-	// Keys held and touches are set by the host (Input.Hold), as a device would.
+	// Keys held and touches are set by the host (Input.Hold), as a device would; a press or release
+	// counts for the frame that follows it.
 	public static class Input {
 		internal static readonly HashSet<KeyCode> held = new HashSet<KeyCode>();
+		internal static readonly HashSet<KeyCode> released = new HashSet<KeyCode>();
+		internal static readonly HashSet<KeyCode> pressed = new HashSet<KeyCode>();
 		public static void Hold(KeyCode key, bool down) {
-			if(down) { held.Add(key); }
-			else { held.Remove(key); }
+			if(down && held.Add(key)) { pressed.Add(key); }
+			if(!down && held.Remove(key)) { released.Add(key); }
 		}
 		public static bool GetKey(KeyCode key) { return held.Contains(key); }
+		public static bool GetKeyDown(KeyCode key) { return pressed.Contains(key); }
+		public static bool GetKeyUp(KeyCode key) { return released.Contains(key); }
+	}
+
+	public static class SystemInfo {
+		// This machine's id, kept in the data folder.
+		public static string deviceUniqueIdentifier {
+			get {
+				string path = Path.Combine(Application.persistentDataPath, "device-id");
+				if(!File.Exists(path)) { File.WriteAllText(path, Guid.NewGuid().ToString("N")); }
+				return File.ReadAllText(path);
+			}
+		}
 	}
 
 	public static class Debug {
@@ -42,6 +58,8 @@ namespace UnityEngine {
 			}
 		}
 		public static void LoadLevel(string name) { Player.QueueLoad(name, false); }
+		public static void Quit() { Player.Quitting = true; }
+		public static void OpenURL(string url) { Debug.Log("Open URL " + url); }
 		public static void LoadLevelAdditive(string name) { Player.QueueLoad(name, true); }
 	}
 
@@ -90,6 +108,20 @@ namespace UnityEngine {
 		}
 		public static string GetString(string key, string defaultValue = "") {
 			return Values.TryGetValue(key, out string v) ? v : defaultValue;
+		}
+	}
+
+	public static class Resources {
+		public static Object Load(string path, Type type) {
+			return Player.resources.TryGetValue(path, out Object asset) && type.IsInstanceOfType(asset) ? asset : null;
+		}
+		// An array of that type, of every live component of it, active or not.
+		public static Object[] FindObjectsOfTypeAll(Type type) {
+			var all = new List<Component>();
+			foreach(GameObject go in Player.AllObjects()) { all.AddRange(go.components.FindAll(c => type.IsInstanceOfType(c) && !c.destroyed)); }
+			Array typed = Array.CreateInstance(type, all.Count);
+			for(int i = 0; i < all.Count; i++) { typed.SetValue(all[i], i); }
+			return (Object[])typed;
 		}
 	}
 

@@ -1,4 +1,4 @@
-// Stand-in for the engine's meshes and renderers: they hold the data set on them and draw nothing.
+// Stand-in for the engine's meshes, renderers, textures, colliders and sound: they hold what is set on them, draw and play nothing.
 namespace UnityEngine {
 	public class Mesh : Object {
 		public Vector3[] vertices = new Vector3[0];
@@ -14,10 +14,34 @@ namespace UnityEngine {
 	}
 
 	public class Material : Object {
+		public Texture2D mainTexture;
+		public int renderQueue = 3000;
+	}
+
+	public class Texture2D : Object {
+	}
+
+	public enum FilterMode {
+		Bilinear
 	}
 
 	public class Renderer : Component {
-		public Material material;
+		public Material sharedMaterial;
+		public Material material {
+			get { return sharedMaterial; }
+			set { sharedMaterial = value; }
+		}
+	}
+
+	public class AudioClip : Object {
+	}
+
+	public class AudioSource : Behaviour {
+		public AudioClip clip;
+		public float volume = 1f;
+		public bool isPlaying { get; private set; }
+		public void Play() { isPlaying = true; }
+		public void Stop() { isPlaying = false; }
 	}
 
 	public class SkinnedMeshRenderer : Renderer {

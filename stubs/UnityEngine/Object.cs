@@ -36,6 +36,7 @@ namespace UnityEngine {
 		}
 
 		public static Object Instantiate(Object original) {
+			if(!(original is GameObject) && !(original is Component)) { return (Object)original.MemberwiseClone(); }
 			GameObject source = original as GameObject ?? ((Component)original).gameObject;
 			var map = new Dictionary<Object, Object>();
 			GameObject copy = CloneTree(source, null, map);

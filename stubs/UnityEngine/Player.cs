@@ -15,7 +15,14 @@ namespace UnityEngine {
 		static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
 		static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
 		static readonly System.Collections.Concurrent.ConcurrentQueue<Action> posted = new System.Collections.Concurrent.ConcurrentQueue<Action>();
+		internal static readonly Dictionary<string, Object> resources = new Dictionary<string, Object>();
 		static string nextScene;
+
+		// Set by Application.Quit: the host's loop stops.
+		public static bool Quitting { get; internal set; }
+
+		// What Resources.Load answers for that path.
+		public static void RegisterResource(string path, Object asset) { resources[path] = asset; }
 		static bool nextAdditive;
 
 		// The builder creates the objects of the scene loaded under that name.
@@ -27,18 +34,22 @@ namespace UnityEngine {
 			destroys.Clear();
 			posted.Clear();
 			scenes.Clear();
+			resources.Clear();
 			nextScene = null;
+			Quitting = false;
 			Application.loadedLevelName = "";
 			Time.time = Time.realtimeSinceStartup = 0f;
 			Time.frameCount = 0;
 			Time.timeScale = 1f;
 			Input.held.Clear();
+			Input.pressed.Clear();
+			Input.released.Clear();
 			Random.InitState(0);
 			PlayerPrefs.Reload();
 		}
 
 		public static void Run(int frames) {
-			for(int i = 0; i < frames; i++) { Frame(); }
+			for(int i = 0; i < frames && !Quitting; i++) { Frame(); }
 		}
 
 		public static void Frame() {
@@ -63,6 +74,8 @@ namespace UnityEngine {
 			foreach(Object o in destroys.ToArray()) { DestroyNow(o); }
 			destroys.Clear();
 			if(nextScene != null) { LoadNow(); }
+			Input.pressed.Clear();
+			Input.released.Clear();
 		}
 
 		// Runs an action on the frame loop, in the next frame's update; any thread may post.
@@ -222,7 +235,7 @@ namespace UnityEngine {
 		// Gives each unset Component field the component of that type on the object or a parent, as a scene would;
 		// else, as each unset GameObject or Transform field, a new blank object, a child of the component's object,
 		// filled in turn to the given depth. Set fields, lists and arrays stay.
-		public static void Fill(Component target, int depth = 2) {
+		public static void Fill(Component target, int depth = 3) {
 			for(Type t = target.GetType(); t != null && t != typeof(MonoBehaviour); t = t.BaseType) {
 				foreach(FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) {
 					if(!IsSerialized(f) || f.GetValue(target) is Object set && set != null) { continue; }

@@ -1,0 +1,7 @@
+// Stand-in for the Tapjoy SDK: nothing is sent.
+namespace TapjoyUnity {
+	public static class Tapjoy {
+		public static void GetCurrencyBalance() {
+		}
+	}
+}
