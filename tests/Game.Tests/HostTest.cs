@@ -18,6 +18,7 @@ public abstract class HostTest : IDisposable {
 	// As a new start of the game: the engine is empty and the statics a run sets are back to their start.
 	protected static void Restart() {
 		Player.Reset();
+		DarkTonic.MasterAudio.MasterAudio.Played.Clear();
 		typeof(ORMAccess).GetField("objCreated", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, false);
 	}
 

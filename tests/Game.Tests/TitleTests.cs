@@ -1,0 +1,70 @@
+using System.Collections.Generic;
+using DarkTonic.MasterAudio;
+using UnityEngine;
+using Xunit;
+
+public class TitleTests : HostTest {
+	static TitleManager ShowTitle() {
+		Host.Boot();
+		SceneManager2.instance.Load("Title");
+		Player.Run(2);
+		return GameObject.Find("TitleManager").GetComponent<TitleManager>();
+	}
+
+	[Fact]
+	public void StartGoesToTheStageSelectOrToTheCageOnceCageStartIsSet() {
+		TitleManager title = ShowTitle();
+		Assert.True(title.androidMoreButton.activeSelf);
+		Assert.False(title.iOSMoreButton.activeSelf);
+		GameObject.Find("StartButton").SendMessage("OnClick");
+		Player.Frame();
+		Assert.Equal("StageSelect000", Application.loadedLevelName);
+		Assert.Contains("TouchSound", MasterAudio.Played);
+
+		SaveData.instance.data.cageStartFlag = true;
+		SceneManager2.instance.Load("Title");
+		Player.Run(2);
+		GameObject.Find("StartButton").SendMessage("OnClick");
+		Player.Frame();
+		Assert.Equal("Cage", Application.loadedLevelName);
+	}
+
+	[Fact]
+	public void TheExitDialogFollowsTheReferrerFlagAndPositiveQuits() {
+		TitleManager title = ShowTitle();
+		Assert.True(title.adExitDialog.activeSelf);
+		Assert.False(title.adExitDialogReferrer.activeSelf);
+		MainManager.instance.adReferrerFlag = true;
+		MainManager.instance.backbuttonAdFlag = true;
+		Player.Frame();
+		Assert.False(title.adExitDialog.activeSelf);
+		Assert.False(title.adExitDialogReferrer.activeSelf);
+		Input.Hold(KeyCode.Escape, true);
+		Player.Frame();
+		Input.Hold(KeyCode.Escape, false);
+		Player.Run(2);
+		Assert.True(title.adExitDialogReferrer.activeSelf);
+
+		SaveData.instance.data.coinNum = 7;
+		title.gameObject.SendMessage("Positive");
+		Assert.True(Player.Quitting);
+		Assert.Contains("\"coinNum\":7", PlayerPrefs.GetString("SaveData"));
+	}
+
+	[Fact]
+	public void TouchMessageWakesItsTargetsSendsThemAndLoadsItsScene() {
+		Host.Boot();
+		CountDown target = Player.Create<CountDown>(c => c.sendObjects = new List<CountDown.SendObject>());
+		target.gameObject.SetActive(false);
+		TouchMessage button = Player.Create<TouchMessage>(t => {
+			t.nextSceneName = "Ranking";
+			t.sendObjects = new List<TouchMessage.SendObject> { new TouchMessage.SendObject(target.gameObject, "CountDownStop", "") };
+		});
+		target.backSprite.fillAmount = 0.5f;
+		button.gameObject.SendMessage("OnClick");
+		Assert.True(target.gameObject.activeSelf);
+		Player.Frame();
+		Assert.Equal(0.5f, target.backSprite.fillAmount);
+		Assert.Equal("Ranking", Application.loadedLevelName);
+	}
+}
