@@ -35,7 +35,7 @@ namespace UnityEngine {
 	}
 
 	public class Behaviour : Component {
-		bool isEnabled = true;
+		internal bool isEnabled = true;
 		internal bool started;
 
 		public bool enabled {

@@ -43,11 +43,10 @@ namespace UnityEngine {
 			foreach(var pair in map) {
 				if(pair.Key is Component from && !(from is Transform)) { CopyFields(from, (Component)pair.Value, map); }
 			}
-			copy.transform.localPosition = source.transform.localPosition;
-			copy.transform.localRotation = source.transform.localRotation;
+			copy.transform.position = source.transform.position;
+			copy.transform.rotation = source.transform.rotation;
 			copy.transform.localScale = source.transform.localScale;
 			copy.SetActive(source.activeSelf);
-			copy.Activate();
 			return map[original];
 		}
 
@@ -75,6 +74,7 @@ namespace UnityEngine {
 		}
 
 		static void CopyFields(Component from, Component to, Dictionary<Object, Object> map) {
+			if(from is Behaviour b) { ((Behaviour)to).isEnabled = b.isEnabled; }
 			for(Type t = from.GetType(); t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component); t = t.BaseType) {
 				bool all = t.Assembly == typeof(Object).Assembly;
 				foreach(FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) {
