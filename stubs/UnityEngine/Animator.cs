@@ -8,6 +8,7 @@ namespace UnityEngine {
 		public static int StringToHash(string name) { return name.GetHashCode(); }
 		public void SetTrigger(string name) { parameters[StringToHash(name)] = true; }
 		public void SetBool(int id, bool value) { parameters[id] = value; }
+		public void SetFloat(string name, float value) { parameters[StringToHash(name)] = value; }
 	}
 
 	public class Animation : Behaviour {

@@ -22,6 +22,14 @@ public abstract class HostTest : IDisposable {
 		typeof(ORMAccess).GetField("objCreated", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, false);
 	}
 
+	// Sets or reads a private serialized field, as the scene file would hold it.
+	protected static void SetField(object target, string field, object value) {
+		target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(target, value);
+	}
+	protected static T Field<T>(object target, string field) {
+		return (T)target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(target);
+	}
+
 	public void Dispose() {
 		Player.Reset();
 		Environment.SetEnvironmentVariable("GAME_DATA_DIR", null);
