@@ -14,6 +14,7 @@ public class SaveData : MonoBehaviour {
 		public int coinNum;
 		public int diamondPoint;
 		public int level;
+		public int cageGoodNumDaily;
 		public string userName = "";
 		public string resisteredId = "";
 		public List<int> stageStars = new List<int>();

@@ -60,6 +60,7 @@ namespace UnityEngine {
 	}
 
 	public class Collider : Component {
+		public bool enabled = true;
 	}
 
 	public class BoxCollider : Collider {
