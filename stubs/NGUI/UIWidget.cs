@@ -5,9 +5,21 @@ using UnityEngine;
 public class UIWidget : MonoBehaviour {
 	public Color color = Color.white;
 
+	public int width = 100;
+	public int height = 100;
+
 	public float alpha {
 		get { return color.a; }
 		set { color.a = value; }
+	}
+
+	public void SetDimensions(int w, int h) {
+		width = w;
+		height = h;
+	}
+
+	// Without the art there is no pixel size to take.
+	public void MakePixelPerfect() {
 	}
 }
 
@@ -38,6 +50,7 @@ public class UIProgressBar : MonoBehaviour {
 }
 
 public class UIPanel : MonoBehaviour {
+	public Vector2 clipOffset;
 	public int startingRenderQueue = 3000;
 }
 

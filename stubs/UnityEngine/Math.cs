@@ -126,6 +126,8 @@ namespace UnityEngine {
 		public static Color white { get { return new Color(1, 1, 1); } }
 		public static Color black { get { return new Color(0, 0, 0); } }
 		public static Color gray { get { return new Color(0.5f, 0.5f, 0.5f); } }
+		public static Color grey { get { return gray; } }
+		public static Color red { get { return new Color(1, 0, 0); } }
 		public static Color Lerp(Color a, Color b, float t) {
 			t = Mathf.Clamp01(t);
 			return new Color(a.r + (b.r - a.r) * t, a.g + (b.g - a.g) * t, a.b + (b.b - a.b) * t, a.a + (b.a - a.a) * t);
