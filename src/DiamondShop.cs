@@ -535,8 +535,8 @@ public class DiamondShop : MonoBehaviour {
           && !string.IsNullOrEmpty(work[2])
           && !string.IsNullOrEmpty(work[3])
           ) {
-          success |= TryPerceInt(work[0], out val1);
-          success |= TryPerceInt(work[1], out val2);
+          success = TryPerceInt(work[0], out val1);
+          success &= TryPerceInt(work[1], out val2);
           val3 = work[2];
           val4 = work[3];
           if(success) {
@@ -1033,6 +1033,8 @@ public class DiamondShop : MonoBehaviour {
       this.saleFlag = saleFlag;
       this.bonusNum = bonusNum;
     }
+    public DiamondInfo(int num, int valueJP, string itemSpriteName, int index = 0, string descriptionJP = "", string descriptionEN = "")
+      : this(null, valueJP, null, num, descriptionJP, descriptionEN, itemSpriteName, index, null, false, 0) {}
   }
 
   /// <summary>
@@ -1728,8 +1730,8 @@ public class DiamondShop : MonoBehaviour {
         if(work != null && work.Length >= 2
           && !string.IsNullOrEmpty(work[0])
           && !string.IsNullOrEmpty(work[1])) {
-          success |= TryPerceInt(work[0], out val1);
-          success |= TryPerceInt(work[1], out val2);
+          success = TryPerceInt(work[0], out val1);
+          success &= TryPerceInt(work[1], out val2);
           if(success) {
             magniTimeList.Add(new MagniTime(val1, val2));
           }

@@ -13,6 +13,17 @@ public class SaveData : MonoBehaviour {
 	public class Data {
 		public int coinNum;
 		public int diamondPoint;
+		public int chancePoint;
+		public int life_2;
+		public int hammerPoint, movePlus, rainbowPoint, bombPoint, crossPoint, slowPoint;
+		public int catCapacityCurrent;
+		// Diamonds bought this month: the VIP tiers.
+		public int buyNutsNum;
+		public float StarterTimer;
+		public float firstPlayTimer;
+		public int adUser;
+		public int staminaTime;
+		public int unityAdsDaily;
 		public int level;
 		public string userName = "";
 		public string resisteredId = "";
@@ -33,6 +44,17 @@ public class SaveData : MonoBehaviour {
 		instance = this;
 		DontDestroyOnLoad(gameObject);
 		data = PlayerPrefs.HasKey(Key) ? JsonMapper.ToObject<Data>(PlayerPrefs.GetString(Key)) : new Data();
+	}
+
+	/// <summary>
+	/// VIP tier from the diamonds bought this month: 30, 100 and 200 reach tiers 1, 2 and 3.
+	/// </summary>
+	public int vipLevel {
+		get { return data.buyNutsNum >= 200 ? 3 : data.buyNutsNum >= 100 ? 2 : data.buyNutsNum >= 30 ? 1 : 0; }
+	}
+
+	public void UpdateItemUseFlag(ORMAccess.CategoryType categoryType, int itemNo, int identityNo, ORMAccess.UseFlagType useFlagType) {
+		oRMAccess.UpdateDataItem(categoryType, itemNo, identityNo, useFlagType);
 	}
 
 	public void Save() {

@@ -205,13 +205,13 @@ public class ShopItem : MonoBehaviour {
 			return;
 
 		// カテゴリの設定
-		ORMAccess.CategoryType categoryType = (ORMAccess.CategoryType)((int)category - (int)BuyDiamondWindow.Category.Decoration + 1);
+		ORMAccess.CategoryType categoryType = (ORMAccess.CategoryType)((int)category - (int)BuyDiamondWindow.Category.Cat + 1);
 		// addNum is used as the item id in the save data.
 		int itemIndex = BuyDiamondButton.itemList [(int)itemType].addNum;
 
 		// 使用中だったら外す
 		if (useFlag) {
-			SaveData.instance.UpdateItemUseFlag ((ORMAccess.CategoryType)((int)category - (int)BuyDiamondWindow.Category.Decoration + 1), itemIndex, 0, ORMAccess.UseFlagType.Get);
+			SaveData.instance.UpdateItemUseFlag ((ORMAccess.CategoryType)((int)category - (int)BuyDiamondWindow.Category.Cat + 1), itemIndex, 0, ORMAccess.UseFlagType.Get);
 		} else {
 			// Outside Decoration only one item per category may be placed, so the others are set
 			// back to Get before this one is placed in Cage1.
