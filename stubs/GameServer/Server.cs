@@ -14,7 +14,7 @@ namespace GameServer {
 	public class Server {
 		public readonly Players players = new Players();
 		public readonly string url;
-		readonly JsonData data = JsonMapper.ToObject(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "data.json")));
+		public readonly JsonData data = JsonMapper.ToObject(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "data.json")));
 		readonly HttpListener listener = new HttpListener();
 
 		Server(int port) {
@@ -58,7 +58,9 @@ namespace GameServer {
 			}
 			context.Response.StatusCode = code;
 			context.Response.ContentType = "application/json";
-			context.Response.Close(Encoding.UTF8.GetBytes(answer == null ? "" : answer.ToJson()), false);
+			// A request still open when the server stops gets no answer.
+			try { context.Response.Close(Encoding.UTF8.GetBytes(answer == null ? "" : answer.ToJson()), false); }
+			catch(Exception) { }
 		}
 
 		JsonData Answer(string endpoint, NameValueCollection f) {

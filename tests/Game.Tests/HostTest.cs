@@ -19,6 +19,7 @@ public abstract class HostTest : IDisposable {
 	protected static void Restart() {
 		Player.Reset();
 		DarkTonic.MasterAudio.MasterAudio.Played.Clear();
+		Cross.Android.BillingController.Paid = false;
 		typeof(ORMAccess).GetField("objCreated", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, false);
 	}
 

@@ -1,0 +1,160 @@
+using System.Collections;
+using LitJson;
+using UnityEngine;
+using Xunit;
+
+public class ShopTests : HostTest {
+	static void English() {
+		PlayerPrefs.SetInt(MainManager.settingLanguageKey, MainManager.languageEnglish);
+		PlayerPrefs.SetInt(MainManager.settingButtonLanguageKey, MainManager.languageEnglish);
+	}
+
+	static T Find<T>(string name) {
+		GameObject go = GameObject.Find(name);
+		return go == null ? default(T) : go.GetComponent<T>();
+	}
+
+	[Fact]
+	public void TheDiamondShopListsTheServersPacksAndOnlyAPaidPurchaseAddsDiamonds() {
+		using var local = new LocalServer();
+		JsonData products = local.server.data["productInfo"]["productList"];
+		((IList)products).RemoveAt(4);
+		((IList)products).RemoveAt(3);
+		products[1]["volume"] = 55;
+		Host.Boot();
+		Player.Frame();
+		DiamondShop.LoadProductInfo();
+		LocalServer.RunUntil(() => DiamondShop.diamondInfoList.Count == 3);
+		Player.Create<DiamondShop>();
+		Player.Frame();
+		DiamondShopItem pack = Find<DiamondShopItem>("DiamondShopItem_2");
+		Assert.Equal("x55", pack.addNumLabel.text);
+		Assert.Equal(Cross.Android.BillingProductId.diamond2, pack.billingControllerCustom.BillingProductId);
+		Assert.NotNull(Find<DiamondShopItem>("DiamondShopItem_3"));
+		Assert.Null(Find<DiamondShopItem>("DiamondShopItem_4"));
+
+		pack.billingControllerCustom.gameObject.SendMessage("OnClick");
+		Assert.Equal(0, SaveData.instance.data.diamondPoint);
+		Cross.Android.BillingController.Paid = true;
+		pack.billingControllerCustom.gameObject.SendMessage("OnClick");
+		Assert.Equal(55, SaveData.instance.data.diamondPoint);
+		Assert.Equal(55, SaveData.instance.data.buyNutsNum);
+		LocalServer.RunUntil(() => local.server.players.actions.Count == 1);
+	}
+
+	[Fact]
+	public void TheSettingsListSetsFlagsAndPricesAndMalformedValuesAreLeftOut() {
+		using var local = new LocalServer();
+		local.server.data["productInfo"]["othersList"] = JsonMapper.ToObject(@"[
+			{""id"": 111, ""volume"": 1},
+			{""id"": 122, ""descriptionJp"": ""help@example.com""},
+			{""id"": 134, ""volume"": 40, ""priceJp"": 600, ""price"": ""1"", ""descriptionJp"": ""x""},
+			{""id"": 136, ""priceJp"": 0, ""price"": ""1.5"", ""descriptionJp"": ""2_50&x_1""},
+			{""id"": 140, ""descriptionJp"": ""0_50_a_b&1_x_c_d""},
+			{""id"": 143, ""volume"": 15, ""priceJp"": 1, ""deleteFlg"": 2}]");
+		Host.Boot();
+		Player.Frame();
+		DiamondShop.LoadProductInfo();
+		LocalServer.RunUntil(() => DiamondShop.HeartPrice == 15);
+
+		Assert.True(DiamondShop.DifficultStageButtonActive && DiamondShop.DifficultStageFree);
+		Assert.True(ContactManager.ContactFlag);
+		Assert.Equal("help@example.com", ContactManager.MAIL_ADRESS);
+		Assert.Equal(40, DiamondShop.FreeStagePrice);
+		Assert.Equal(600, DiamondShop.FreeStageTime);
+		Assert.False(DiamondShop.FreeStagePriceTypeDiamond);
+		Assert.True(DiamondShop.FreeStage);
+		Assert.Equal(1.5f, DiamondShop.MixTimeMagni);
+		DiamondShop.GetMixTime(0, out int time, out int magni);
+		Assert.Equal((2, 50), (time, magni));
+		DiamondShop.GetMixTime(1, out time, out magni);
+		Assert.Equal((0, 0), (time, magni));
+		DiamondShop.SetLoginBonusList();
+		Assert.Single(DiamondShop.LoginBonusItemList);
+		Assert.True(DiamondShop.LoginBonusItemList[0].diamond);
+		Assert.Equal(50, DiamondShop.LoginBonusItemList[0].itemNum);
+		Assert.True(DiamondShop.HeartSale);
+		Assert.Equal(15, BuyDiamondButton.GetPriceButton(BuyDiamondButton.ItemType.LifeUp));
+		Assert.Equal(BuyDiamondButton.CurrencyType.Coin, BuyDiamondButton.GetCurrencyType(BuyDiamondButton.ItemType.LifeUp));
+	}
+
+	[Fact]
+	public void TheCoinShopExchangesDiamondsForCoinsAndRefusesWithoutEnough() {
+		Host.Boot();
+		English();
+		CoinShop shop = Player.Create<CoinShop>();
+		Player.Frame();
+		SaveData.instance.data.diamondPoint = 20;
+		DiamondShopItem row = Find<DiamondShopItem>("CoinShopItem_1");
+		row.gameObject.SendMessage("OnClick");
+		Assert.Equal(8, SaveData.instance.data.diamondPoint);
+		Assert.Equal(1000, SaveData.instance.data.coinNum);
+		Assert.True(shop.buySuccessWindow.openFlag);
+
+		row.gameObject.SendMessage("OnClick");
+		Assert.Equal(8, SaveData.instance.data.diamondPoint);
+		Assert.Equal(1000, SaveData.instance.data.coinNum);
+		BuyCheckWindow check = Find<BuyCheckWindow>("buyCheckWindow");
+		Assert.True(check.messageWindow.openFlag);
+		Assert.Equal("You don't have enough Nuts.", Find<UILabel>("label").text);
+	}
+
+	[Fact]
+	public void TheItemShopSellsFurnitureByGradePlacesItAndTakesItOutAndTabsSwitchTheCategory() {
+		Host.Boot();
+		English();
+		ShopWindow shop = Player.Create<ShopWindow>();
+		BuyDiamondWindow window = Player.Create<BuyDiamondWindow>(w => w.shopWindow = shop);
+		shop.shopItemBase.buyDiamondButton.buyDiamondWindow = window;
+		Player.Run(2);
+		SaveData.instance.data.coinNum = 1300;
+		SaveData.instance.data.diamondPoint = 30;
+		Assert.True(Find<ShopItem>("Bed 2").lockFlag);
+		foreach(string name in new[] { "Bed 1", "Bed 2", "Bed 3" }) {
+			Find<ShopItem>(name).buyDiamondButton.gameObject.SendMessage("OnClick");
+			window.Buy();
+			Player.Run(2);
+		}
+		Assert.Equal(0, SaveData.instance.data.coinNum);
+		Assert.Equal(10, SaveData.instance.data.diamondPoint);
+		Assert.True(Find<ShopItem>("Bed 3").haveFlag);
+
+		ORMAccess db = SaveData.instance.oRMAccess;
+		Find<ShopItem>("Bed 1").gameObject.SendMessage("Click");
+		Player.Run(2);
+		Assert.Equal((int)ORMAccess.UseFlagType.Cage1, db.GetDataItemOne(ORMAccess.CategoryType.Bed, 1, 0).use_flag);
+		Find<ShopItem>("Bed 2").gameObject.SendMessage("Click");
+		Player.Run(2);
+		Assert.Equal((int)ORMAccess.UseFlagType.Get, db.GetDataItemOne(ORMAccess.CategoryType.Bed, 1, 0).use_flag);
+		Assert.True(Find<ShopItem>("Bed 2").useFlag);
+		Find<ShopItem>("Bed 2").gameObject.SendMessage("Click");
+		Player.Run(2);
+		Assert.Equal((int)ORMAccess.UseFlagType.Get, db.GetDataItemOne(ORMAccess.CategoryType.Bed, 2, 0).use_flag);
+
+		TabItem tab = Player.Create<TabItem>(t => {
+			t.shopWindow = shop;
+			t.category = BuyDiamondWindow.Category.Bowl;
+		});
+		Player.Frame();
+		Assert.True(tab.newSprite.gameObject.activeSelf);
+		tab.gameObject.SendMessage("OnClick");
+		Player.Run(2);
+		Assert.NotNull(Find<ShopItem>("Bowl 1"));
+		Assert.Null(Find<ShopItem>("Bed 1"));
+		Assert.False(tab.newSprite.gameObject.activeSelf);
+		Assert.False(BuyDiamondWindow.GetTabIsNew(BuyDiamondWindow.Category.Bowl));
+	}
+
+	[Fact]
+	public void TheVipWindowShowsTheNextTierFromTheDiamondsBought() {
+		Host.Boot();
+		English();
+		VipWindow vip = Player.Create<VipWindow>();
+		SaveData.instance.data.buyNutsNum = 40;
+		Player.Frame();
+		Assert.Equal(("1", "VIP2", "60"), (vip.vipLevelLabel.text, vip.nextvipLabel.text, vip.lastNutuLevelLabel.text));
+		SaveData.instance.data.buyNutsNum = 200;
+		Player.Frame();
+		Assert.Equal(("3", "VIP3", "0"), (vip.vipLevelLabel.text, vip.nextvipLabel.text, vip.lastNutuLevelLabel.text));
+	}
+}
