@@ -26,6 +26,7 @@ public class SaveData : MonoBehaviour {
 		public int unityAdsDaily;
 		public int level;
 		public int cageGoodNumDaily;
+		public int raceDaily;
 		public string userName = "";
 		public string resisteredId = "";
 		public List<int> stageStars = new List<int>();
@@ -40,6 +41,7 @@ public class SaveData : MonoBehaviour {
 
 	public Data data;
 	public ORMAccess oRMAccess;
+	public ORMAccessMst oRMAccessMst;
 
 	void Awake() {
 		instance = this;
@@ -56,6 +58,14 @@ public class SaveData : MonoBehaviour {
 
 	public void UpdateItemUseFlag(ORMAccess.CategoryType categoryType, int itemNo, int identityNo, ORMAccess.UseFlagType useFlagType) {
 		oRMAccess.UpdateDataItem(categoryType, itemNo, identityNo, useFlagType);
+	}
+
+	/// <summary>
+	/// The item worn of a dress type, 0 when none: worn dress rows carry use_flag Get.
+	/// </summary>
+	public int GetUseDress(DressUp.Type type) {
+		Tbl_User_Item item = oRMAccess.GetDataItemOne(ORMAccess.CategoryType.Head + (int)type, ORMAccess.UseFlagType.Get);
+		return item != null ? item.item_id : 0;
 	}
 
 	public void Save() {

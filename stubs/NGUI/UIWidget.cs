@@ -21,6 +21,12 @@ public class UIWidget : MonoBehaviour {
 	// Without the art there is no pixel size to take.
 	public void MakePixelPerfect() {
 	}
+
+	// Sizes the box collider on this object to the widget.
+	public void ResizeCollider() {
+		BoxCollider box = GetComponent<BoxCollider>();
+		if(box != null) { box.size = new Vector3(width, height, box.size.z); }
+	}
 }
 
 public class UISprite : UIWidget {

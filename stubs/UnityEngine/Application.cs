@@ -13,7 +13,7 @@ namespace UnityEngine {
 	}
 
 	public enum KeyCode {
-		E, I, J, S, W, Escape
+		E, I, J, S, W, Escape, Mouse0
 	}
 
 	// Keys held and touches are set by the host (Input.Hold), as a device would; a press or release
@@ -29,6 +29,8 @@ namespace UnityEngine {
 		public static bool GetKey(KeyCode key) { return held.Contains(key); }
 		public static bool GetKeyDown(KeyCode key) { return pressed.Contains(key); }
 		public static bool GetKeyUp(KeyCode key) { return released.Contains(key); }
+		public static bool GetMouseButton(int button) { return GetKey(KeyCode.Mouse0 + button); }
+		public static bool GetMouseButtonDown(int button) { return GetKeyDown(KeyCode.Mouse0 + button); }
 	}
 
 	public static class SystemInfo {

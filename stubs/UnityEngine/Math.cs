@@ -125,6 +125,8 @@ namespace UnityEngine {
 		}
 		public static Color white { get { return new Color(1, 1, 1); } }
 		public static Color black { get { return new Color(0, 0, 0); } }
+		public static Color green { get { return new Color(0, 1, 0); } }
+		public static Color yellow { get { return new Color(1, 0.92f, 0.016f); } }
 		public static Color gray { get { return new Color(0.5f, 0.5f, 0.5f); } }
 		public static Color grey { get { return gray; } }
 		public static Color red { get { return new Color(1, 0, 0); } }
@@ -145,6 +147,7 @@ namespace UnityEngine {
 		public static float Sin(float f) { return (float)Math.Sin(f); }
 		public static float Abs(float f) { return Math.Abs(f); }
 		public static float Clamp01(float f) { return f < 0f ? 0f : f > 1f ? 1f : f; }
+		public static int Clamp(int value, int min, int max) { return value < min ? min : value > max ? max : value; }
 	}
 
 	public static class Random {

@@ -1,4 +1,4 @@
-// Stand-in for the engine's meshes, renderers, textures, colliders and sound: they hold what is set on them, draw and play nothing.
+// Stand-in for the engine's meshes, renderers, textures, cameras, physics bodies, colliders and sound: they hold what is set on them, draw and play nothing.
 namespace UnityEngine {
 	public class Mesh : Object {
 		public Vector3[] vertices = new Vector3[0];
@@ -61,9 +61,36 @@ namespace UnityEngine {
 
 	public class Collider : Component {
 		public bool enabled = true;
+		public bool isTrigger;
 	}
 
 	public class BoxCollider : Collider {
+		public Vector3 size = Vector3.one;
+	}
+
+	public class SphereCollider : Collider {
+		public float radius = 0.5f;
+	}
+
+	// Physics is not simulated: a collision reaches the code when the host sends OnCollisionEnter.
+	public class Collision {
+		public GameObject gameObject;
+	}
+
+	public enum ForceMode {
+		VelocityChange
+	}
+
+	public class Rigidbody : Component {
+		public Vector3 velocity;
+		public Vector3 angularVelocity;
+		public bool useGravity = true;
+		public void AddForce(Vector3 force, ForceMode mode) { velocity += force; }
+		public void AddTorque(Vector3 torque, ForceMode mode) { angularVelocity += torque; }
+	}
+
+	public class Camera : Behaviour {
+		public float orthographicSize = 5f;
 	}
 
 	// A curve of keys, evaluated by straight lines between them.

@@ -1,0 +1,18 @@
+using UnityEngine;
+
+/// <summary>
+/// The race event: its id (below 0 when none runs) and the player's best score in it.
+/// </summary>
+public class RaceRankingManager : MonoBehaviour {
+	public static int EventId = -1;
+
+	/// <summary>
+	/// Keeps the score when it beats the best of the running event.
+	/// </summary>
+	public static void SaveUserEventData(int score) {
+		string key = "RaceEventScore" + EventId;
+		if(EventId >= 0 && score > PlayerPrefs.GetInt(key, 0)) {
+			PlayerPrefs.SetInt(key, score);
+		}
+	}
+}

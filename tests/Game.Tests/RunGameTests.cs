@@ -1,0 +1,92 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class RunGameTests : HostTest {
+	static RunGameManager StartRun() {
+		SceneManager2.instance.Load("RunGame");
+		Player.Run(2);
+		return GameObject.Find("RunGameManager").GetComponent<RunGameManager>();
+	}
+
+	static void Hit(Component target, string by) {
+		target.gameObject.SendMessage("OnCollisionEnter", new Collision { gameObject = new GameObject(by) });
+	}
+
+	[Fact]
+	public void TheRunGoesFromReadyToGameCountsTheScoreAndWearsItsAccessories() {
+		Host.Boot();
+		SaveData.instance.oRMAccess.InsertDataItem(ORMAccess.CategoryType.Head, 2, 3, 0, 1, 0, 0, 0, 0, 0, 0, 0, ORMAccess.UseFlagType.Get);
+		RunGameManager run = StartRun();
+		Assert.Equal(1, SaveData.instance.data.raceDaily);
+		Assert.Equal(3f, run.charactorManager.gutsMax);
+		Assert.Equal(3.5f, run.charactorManager.eatRangeCollider.radius);
+		Assert.Equal(RunGameManager.Mode.Ready, RunGameManager.mode);
+		Player.Run(100);
+		Assert.Equal(RunGameManager.Mode.Game, RunGameManager.mode);
+		Assert.InRange(run.score, 10, 20);
+		Assert.Equal("Score: " + run.score, run.scoreLabel.text);
+	}
+
+	[Fact]
+	public void ASeedTouchedByTheEatRangeAddsTen() {
+		Host.Boot();
+		RunGameManager run = StartRun();
+		ScoreItem seed = run.groundList[0].itemList[0];
+		int score = run.score;
+		Hit(seed, "EatRange");
+		Player.Run(30);
+		Assert.False(seed.gameObject.activeSelf);
+		Assert.True(run.score >= score + 10);
+	}
+
+	[Fact]
+	public void AnObstacleEndsTheRunAndTheResultKeepsTheBestAndSendsIt() {
+		using var local = new LocalServer();
+		Host.Boot();
+		RunGameManager run = StartRun();
+		Player.Run(100);
+		Obstacle mole = run.groundList[1].obstacleObject;
+		mole.mode = Obstacle.Mode.Mole;
+		Hit(mole, "HumsterRoot");
+		Assert.Equal(RunGameManager.Mode.GameOver, RunGameManager.mode);
+		Assert.True(run.charactorManager.giveUpAnimation.activeSelf);
+		Player.Run(100);
+		Assert.True(run.resultWindow.openFlag);
+		Assert.Equal(run.score.ToString(), run.scoreLabelResult.text);
+		Assert.True(run.newRecordLogo.activeSelf);
+		run.SendAction();
+		LocalServer.RunUntil(() => local.server.players.actions.Any(a => a.fields["action_category"] == "9"));
+		Assert.Equal(run.score.ToString(), local.server.players.actions.Last().fields["action_state01"]);
+	}
+
+	[Fact]
+	public void TheFallColliderEndsTheRunOnTheGroundButABearDoesNotWhileTheBackgroundScrolls() {
+		Host.Boot();
+		RunGameManager run = StartRun();
+		Transform background = GameObject.Find("MoveBackGround").transform;
+		Player.Run(100);
+		Assert.True(background.localPosition.x < -90f);
+		Obstacle bear = run.groundList[1].obstacleObject;
+		bear.mode = Obstacle.Mode.Bear;
+		Hit(bear, "HumsterRoot");
+		Assert.Equal(RunGameManager.Mode.Game, RunGameManager.mode);
+		Hit(run.charactorManager.gameOverCollider, "Ground");
+		Assert.Equal(RunGameManager.Mode.GameOver, RunGameManager.mode);
+		Player.Run(10);
+		Assert.Equal(background.localPosition.x, GameObject.Find("MoveBackGround").transform.localPosition.x);
+	}
+
+	[Fact]
+	public void StaminaRunningOutEndsTheRunAndTheDaysLastRunOpensTheLimitWindow() {
+		Host.Boot();
+		SaveData.instance.data.raceDaily = DiamondShop.RaceDaily - 1;
+		RunGameManager run = StartRun();
+		Player.Run(100);
+		SetField(run, "staminaCurrent", 0.01f);
+		Player.Frame();
+		Assert.Equal(RunGameManager.Mode.GameOver, RunGameManager.mode);
+		run.gameObject.SendMessage("SetEventData");
+		Assert.True(run.raceDaily.openFlag);
+	}
+}
