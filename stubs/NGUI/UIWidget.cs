@@ -4,6 +4,16 @@ using UnityEngine;
 
 public class UIWidget : MonoBehaviour {
 	public Color color = Color.white;
+	public int width = 100;
+	public int height = 100;
+
+	public void SetDimensions(int w, int h) {
+		width = w;
+		height = h;
+	}
+
+	public virtual void MakePixelPerfect() {
+	}
 
 	public float alpha {
 		get { return color.a; }
@@ -15,6 +25,15 @@ public class UISprite : UIWidget {
 	public string spriteName;
 	public float fillAmount = 1f;
 	public UIAtlas atlas;
+}
+
+public class UITexture : UIWidget {
+	public Texture2D mainTexture;
+
+	// The size of its texture.
+	public override void MakePixelPerfect() {
+		if(mainTexture != null) { SetDimensions(mainTexture.width, mainTexture.height); }
+	}
 }
 
 public class UILabel : UIWidget {

@@ -9,6 +9,7 @@ using UnityEngine;
 namespace ObveZa.MonoBehaviour.WWW.Json {
 	public class JsonOperation {
 		static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
+		internal static readonly HashSet<JsonOperation> running = new HashSet<JsonOperation>();
 		readonly string url;
 		readonly string[] fields;
 		readonly Action<JsonOperation> success, failure, @finally;
@@ -24,7 +25,11 @@ namespace ObveZa.MonoBehaviour.WWW.Json {
 			this.fields = fields ?? new string[0];
 		}
 
+		// Requests started whose callbacks have not run yet (the host's, for tests).
+		public static int Running { get { return running.Count; } }
+
 		public void Start() {
+			running.Add(this);
 			string server = Environment.GetEnvironmentVariable("GAME_SERVER_URL");
 			if(string.IsNullOrEmpty(server) || url == null) {
 				Debug.Log("GAME_SERVER_URL is not set: " + url + " fails");
@@ -51,6 +56,7 @@ namespace ObveZa.MonoBehaviour.WWW.Json {
 		}
 
 		void Finish(bool ok) {
+			running.Remove(this);
 			if(ok) { success?.Invoke(this); }
 			else { failure?.Invoke(this); }
 			@finally?.Invoke(this);

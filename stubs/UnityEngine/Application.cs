@@ -1,4 +1,4 @@
-// Stand-in for the engine's Time, Input, Debug, Application, TextAsset and PlayerPrefs (kept in a file under persistentDataPath).
+// Stand-in for the engine's Time, Input, Screen, Debug, Application, TextAsset and PlayerPrefs (kept in a file under persistentDataPath).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -31,6 +31,19 @@ namespace UnityEngine {
 		public static bool GetKeyUp(KeyCode key) { return released.Contains(key); }
 	}
 
+	public enum ScreenOrientation {
+		Unknown, Portrait, PortraitUpsideDown, LandscapeLeft, LandscapeRight, AutoRotation
+	}
+
+	public static class Screen {
+		public static ScreenOrientation orientation = ScreenOrientation.Portrait;
+		public static bool autorotateToPortrait, autorotateToPortraitUpsideDown, autorotateToLandscapeLeft, autorotateToLandscapeRight;
+	}
+
+	public enum RuntimePlatform {
+		Android, IPhonePlayer
+	}
+
 	public static class SystemInfo {
 		// This machine's id, kept in the data folder.
 		public static string deviceUniqueIdentifier {
@@ -49,6 +62,8 @@ namespace UnityEngine {
 
 	public static class Application {
 		public static string loadedLevelName { get; internal set; } = "";
+		public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
+		public static bool isPlaying { get { return true; } }
 		public static string persistentDataPath {
 			get {
 				string dir = Environment.GetEnvironmentVariable("GAME_DATA_DIR");
@@ -61,6 +76,11 @@ namespace UnityEngine {
 		public static void Quit() { Player.Quitting = true; }
 		public static void OpenURL(string url) { Debug.Log("Open URL " + url); }
 		public static void LoadLevelAdditive(string name) { Player.QueueLoad(name, true); }
+		// A blank PNG, written at once; a relative name is under persistentDataPath, as on a phone.
+		public static void CaptureScreenshot(string filename) {
+			try { File.WriteAllBytes(Path.Combine(persistentDataPath, filename), Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAIAAACQd1PeAAAADElEQVR4nGNgYGAAAAAEAAH2FzhVAAAAAElFTkSuQmCC")); }
+			catch(IOException e) { Debug.LogError("Screenshot not written: " + e.Message); }
+		}
 	}
 
 	public static class PlayerPrefs {

@@ -19,6 +19,26 @@ namespace UnityEngine {
 	}
 
 	public class Texture2D : Object {
+		public int width, height;
+		public Texture2D() {
+		}
+		public Texture2D(int width, int height, TextureFormat format, bool mipmap) {
+			this.width = width;
+			this.height = height;
+		}
+		public void Apply(bool updateMipmaps, bool makeNoLongerReadable) {
+		}
+		// Takes the size from the PNG header; the pixels are not kept.
+		public bool LoadImage(byte[] data) {
+			if(data.Length < 24) { return false; }
+			width = data[16] << 24 | data[17] << 16 | data[18] << 8 | data[19];
+			height = data[20] << 24 | data[21] << 16 | data[22] << 8 | data[23];
+			return true;
+		}
+	}
+
+	public enum TextureFormat {
+		RGB24
 	}
 
 	public enum FilterMode {
@@ -42,6 +62,15 @@ namespace UnityEngine {
 		public bool isPlaying { get; private set; }
 		public void Play() { isPlaying = true; }
 		public void Stop() { isPlaying = false; }
+		bool paused;
+		public void Pause() {
+			paused = isPlaying;
+			isPlaying = false;
+		}
+		public void UnPause() {
+			isPlaying |= paused;
+			paused = false;
+		}
 	}
 
 	public class SkinnedMeshRenderer : Renderer {
@@ -60,6 +89,7 @@ namespace UnityEngine {
 	}
 
 	public class Collider : Component {
+		public bool enabled = true;
 	}
 
 	public class BoxCollider : Collider {

@@ -33,6 +33,7 @@ namespace UnityEngine {
 			coroutines.Clear();
 			destroys.Clear();
 			posted.Clear();
+			ObveZa.MonoBehaviour.WWW.Json.JsonOperation.running.Clear();
 			scenes.Clear();
 			resources.Clear();
 			nextScene = null;
@@ -46,6 +47,7 @@ namespace UnityEngine {
 			Input.released.Clear();
 			Random.InitState(0);
 			PlayerPrefs.Reload();
+			AndroidJavaObject.Calls.Clear();
 		}
 
 		public static void Run(int frames) {
@@ -234,13 +236,19 @@ namespace UnityEngine {
 
 		// Gives each unset Component field the component of that type on the object or a parent, as a scene would;
 		// else, as each unset GameObject or Transform field, a new blank object, a child of the component's object,
-		// filled in turn to the given depth. Set fields, lists and arrays stay.
+		// filled in turn to the given depth. An unset list or array is empty, as a scene's is. Set fields stay.
 		public static void Fill(Component target, int depth = 3) {
 			for(Type t = target.GetType(); t != null && t != typeof(MonoBehaviour); t = t.BaseType) {
 				foreach(FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) {
-					if(!IsSerialized(f) || f.GetValue(target) is Object set && set != null) { continue; }
+					if(!IsSerialized(f) || f.GetValue(target) is object set && !(set is Object o && o == null)) { continue; }
 					Type type = f.FieldType;
-					if(type == typeof(GameObject)) {
+					if(type.IsArray) {
+						f.SetValue(target, Array.CreateInstance(type.GetElementType(), 0));
+					}
+					else if(type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>)) {
+						f.SetValue(target, Activator.CreateInstance(type));
+					}
+					else if(type == typeof(GameObject)) {
 						f.SetValue(target, Blank(target, f.Name));
 					}
 					else if(typeof(Component).IsAssignableFrom(type) && !type.IsAbstract) {

@@ -6,7 +6,8 @@ using UnityEngine;
 
 public class iTween : MonoBehaviour {
 	public enum EaseType {
-		linear
+		linear,
+		easeOutQuart
 	}
 
 	Hashtable args;
@@ -14,6 +15,19 @@ public class iTween : MonoBehaviour {
 	Action<Vector3> write;
 	Vector3 start, end;
 	float time, elapsed;
+
+	// Name, value, name, value...
+	public static Hashtable Hash(params object[] args) {
+		var table = new Hashtable();
+		for(int i = 0; i + 1 < args.Length; i += 2) { table[args[i]] = args[i + 1]; }
+		return table;
+	}
+
+	public static void MoveTo(GameObject target, Hashtable args) {
+		Transform t = target.transform;
+		bool local = args["islocal"] is bool b && b;
+		Launch(target, args, "position", () => local ? t.localPosition : t.position, v => { if(local) { t.localPosition = v; } else { t.position = v; } }, false);
+	}
 
 	public static void ScaleTo(GameObject target, Hashtable args) {
 		Transform t = target.transform;
