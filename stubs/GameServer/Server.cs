@@ -121,6 +121,10 @@ namespace GameServer {
 			case "history/insertUserAction_2":
 				players.actions.Add(new UserAction { user = me, endpoint = endpoint, fields = f, time = DateTime.Now });
 				return Done();
+			case "line/sendMessage":
+				players.actions.Add(new UserAction { user = me, endpoint = endpoint, fields = f, time = DateTime.Now });
+				return new JsonData { ["count"] = players.actions.Count(a => a.user == me && a.endpoint == endpoint && a.fields["type"] == f["type"]
+					&& a.time.Year == DateTime.Now.Year && a.time.Month == DateTime.Now.Month) };
 			}
 			return null;
 		}
