@@ -1,5 +1,6 @@
 using UnityEngine;
 using Cross;
+using Android = Cross.Android;
 
 public class GooglePlayGamesLoginDialog : MonoBehaviour
 {

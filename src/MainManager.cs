@@ -43,6 +43,10 @@ public class MainManager : MonoBehaviour {
 	public bool adReferrerFlag;
 	public bool backbuttonAdFlag;
 	public AdController referrerInterstitial;
+	public AdfurikunMovieRewardUtility adfurikunMovieRewardUtility;
+	public bool DisplayFillter;
+	public FacebookInviteManager facebookInviteManager;
+	public bool LoadUserStatusFirst;
 
 	void Awake() {
 		if(instance != null && instance != this) {
@@ -142,11 +146,33 @@ public class MainManager : MonoBehaviour {
 	public void StopSoundAll() {
 		MasterAudio.StopEverything();
 	}
+
+	public void PauseBGM(bool pause) {
+		if(pause) {
+			bgm.Pause();
+		}
+		else {
+			bgm.UnPause();
+		}
+	}
 	#endregion
 
 	#region Ads
 	public void ReferrerInterstitialResult(bool result) {
 		Debug.Log("Referrer interstitial shown: " + result);
+	}
+
+	public static bool IsVideoReady() {
+		return instance != null && instance.adfurikunMovieRewardUtility != null && instance.adfurikunMovieRewardUtility.isPreparedMovieReward();
+	}
+
+	/// <summary>
+	/// After a banner moved the layout, each banner check shows or hides its banner.
+	/// </summary>
+	public void SetBannerAdCheck() {
+		foreach(BannerAdCheck check in Resources.FindObjectsOfTypeAll(typeof(BannerAdCheck)) as BannerAdCheck[]) {
+			check.Set();
+		}
 	}
 	#endregion
 
@@ -176,6 +202,7 @@ public class MainManager : MonoBehaviour {
 		UserStatus status = jo.GetJson<UserStatus>();
 		if(status != null && status.user_id > 0) {
 			SaveData.instance.data.resisteredId = status.user_id.ToString();
+			SaveData.instance.data.user_id = status.user_id;
 			SaveData.instance.Save();
 		}
 	}
@@ -203,6 +230,7 @@ public class MainManager : MonoBehaviour {
 		data.diamondPoint = status.user_state10;
 		data.coinNum = status.user_state11;
 		data.resisteredId = status.user_id.ToString();
+		data.user_id = status.user_id;
 		SaveData.instance.Save();
 		SceneManager2.instance.Load("Title");
 	}

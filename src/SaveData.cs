@@ -13,7 +13,9 @@ public class SaveData : MonoBehaviour {
 	public class Data {
 		public int coinNum;
 		public int diamondPoint;
+		public int chancePoint;
 		public int level;
+		public int user_id;
 		public string userName = "";
 		public string resisteredId = "";
 		public List<int> stageStars = new List<int>();
@@ -24,6 +26,10 @@ public class SaveData : MonoBehaviour {
 		public bool babyNotificationFlag;
 		public bool pushNotificationFlag;
 		public bool trainingNotificationFlag;
+		public float StarterTimer;
+		public int unityAdsDaily;
+		public int unityAdsHeartNum;
+		public int facebookFirstLogin;
 	}
 
 	public Data data;
