@@ -20,6 +20,25 @@ public abstract class HostTest : IDisposable {
 		Player.Reset();
 		DarkTonic.MasterAudio.MasterAudio.Played.Clear();
 		typeof(ORMAccess).GetField("objCreated", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, false);
+		typeof(GooglePlayGamesLoginDialog).GetField("init", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, true);
+		DiamondShop.unityAdsType = DiamondShop.UnityAdsType.None;
+		DiamondShop.FacebookFlag = false;
+		// The outside libraries' stand-ins: no ad, signed out, no app, nothing shown or shared.
+		Cross.Android.Ad.AdManager.IsLoaded = false;
+		FB.IsLoggedIn = Cross.FacebookManager.AcceptLogin = false;
+		Cross.GooglePlayGamesManager.IsLoggedIn = Cross.GooglePlayGamesManager.AcceptLogin = false;
+		Cross.Android.LineManager.IsExistApplication = Cross.Android.TwitterManager.IsExistApplication = false;
+		Cross.Android.AlertDialog.Shown.Clear();
+		SocialConnector.SocialConnector.Shared.Clear();
+	}
+
+	// A private serialized field, as the scene file sets it.
+	protected static T Field<T>(object target, string name) {
+		return (T)target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(target);
+	}
+
+	protected static void SetField(object target, string name, object value) {
+		target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).SetValue(target, value);
 	}
 
 	public void Dispose() {
