@@ -27,6 +27,7 @@ public class SaveData : MonoBehaviour {
 		public int level;
 		public int cageGoodNumDaily;
 		public int raceDaily;
+		public int user_id;
 		public string userName = "";
 		public string resisteredId = "";
 		public List<int> stageStars = new List<int>();
@@ -37,6 +38,8 @@ public class SaveData : MonoBehaviour {
 		public bool babyNotificationFlag;
 		public bool pushNotificationFlag;
 		public bool trainingNotificationFlag;
+		public int unityAdsHeartNum;
+		public int facebookFirstLogin;
 	}
 
 	public Data data;

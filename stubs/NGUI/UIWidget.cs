@@ -4,14 +4,8 @@ using UnityEngine;
 
 public class UIWidget : MonoBehaviour {
 	public Color color = Color.white;
-
 	public int width = 100;
 	public int height = 100;
-
-	public float alpha {
-		get { return color.a; }
-		set { color.a = value; }
-	}
 
 	public void SetDimensions(int w, int h) {
 		width = w;
@@ -19,7 +13,12 @@ public class UIWidget : MonoBehaviour {
 	}
 
 	// Without the art there is no pixel size to take.
-	public void MakePixelPerfect() {
+	public virtual void MakePixelPerfect() {
+	}
+
+	public float alpha {
+		get { return color.a; }
+		set { color.a = value; }
 	}
 
 	// Sizes the box collider on this object to the widget.
@@ -33,6 +32,15 @@ public class UISprite : UIWidget {
 	public string spriteName;
 	public float fillAmount = 1f;
 	public UIAtlas atlas;
+}
+
+public class UITexture : UIWidget {
+	public Texture2D mainTexture;
+
+	// The size of its texture.
+	public override void MakePixelPerfect() {
+		if(mainTexture != null) { SetDimensions(mainTexture.width, mainTexture.height); }
+	}
 }
 
 public class UILabel : UIWidget {
