@@ -63,7 +63,12 @@ namespace Cross.Android.Ad {
 	}
 
 	public class AdController : MonoBehaviour {
-		// Shows the ad when one is loaded; the result tells whether it was shown.
-		public void Play(Action<bool> result) { result(AdManager.IsLoaded); }
+		// Shows the ad when one is loaded (counted in shown); the result tells whether it was.
+		public int shown;
+		public void Play() { Play(result => { }); }
+		public void Play(Action<bool> result) {
+			if(AdManager.IsLoaded) { shown++; }
+			result(AdManager.IsLoaded);
+		}
 	}
 }
