@@ -36,7 +36,9 @@ namespace GameServer {
 				HttpListenerContext context;
 				try { context = await listener.GetContextAsync(); }
 				catch(Exception) { return; }
-				Reply(context);
+				// A reply still being written when the server stops goes nowhere.
+				try { Reply(context); }
+				catch(HttpListenerException) { }
 			}
 		}
 

@@ -4,10 +4,19 @@ using UnityEngine;
 
 public class UIWidget : MonoBehaviour {
 	public Color color = Color.white;
+	public int width = 100, height = 100;
 
 	public float alpha {
 		get { return color.a; }
 		set { color.a = value; }
+	}
+
+	public void SetDimensions(int w, int h) {
+		width = w;
+		height = h;
+	}
+
+	public void MakePixelPerfect() {
 	}
 }
 
@@ -39,6 +48,16 @@ public class UIProgressBar : MonoBehaviour {
 
 public class UIPanel : MonoBehaviour {
 	public int startingRenderQueue = 3000;
+	public Vector4 baseClipRegion;
+}
+
+public class UICamera : MonoBehaviour {
+}
+
+public class UIDraggableCamera : MonoBehaviour {
+}
+
+public class UIDragCamera : MonoBehaviour {
 }
 
 public class UIAtlas : MonoBehaviour {

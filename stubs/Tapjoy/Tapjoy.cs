@@ -3,5 +3,7 @@ namespace TapjoyUnity {
 	public static class Tapjoy {
 		public static void GetCurrencyBalance() {
 		}
+		public static void TrackEvent(string name, long value) {
+		}
 	}
 }

@@ -112,6 +112,7 @@ namespace UnityEngine {
 	}
 
 	public static class Resources {
+		public static Object Load(string path) { return Load(path, typeof(Object)); }
 		public static Object Load(string path, Type type) {
 			return Player.resources.TryGetValue(path, out Object asset) && type.IsInstanceOfType(asset) ? asset : null;
 		}

@@ -57,6 +57,11 @@ namespace UnityEngine {
 		public override string ToString() { return "(" + x.ToString("F1") + ", " + y.ToString("F1") + ", " + z.ToString("F1") + ")"; }
 	}
 
+	[Serializable]
+	public struct Vector4 {
+		public float x, y, z, w;
+	}
+
 	// Rotation as in the engine: Euler angles in degrees, applied z, then x, then y.
 	[Serializable]
 	public struct Quaternion {
@@ -126,6 +131,8 @@ namespace UnityEngine {
 		public static Color white { get { return new Color(1, 1, 1); } }
 		public static Color black { get { return new Color(0, 0, 0); } }
 		public static Color gray { get { return new Color(0.5f, 0.5f, 0.5f); } }
+		public static Color green { get { return new Color(0, 1, 0); } }
+		public static Color magenta { get { return new Color(1, 0, 1); } }
 		public static Color Lerp(Color a, Color b, float t) {
 			t = Mathf.Clamp01(t);
 			return new Color(a.r + (b.r - a.r) * t, a.g + (b.g - a.g) * t, a.b + (b.b - a.b) * t, a.a + (b.a - a.a) * t);

@@ -19,6 +19,7 @@ namespace UnityEngine {
 	}
 
 	public class Texture2D : Object {
+		public int width = 1, height = 1;
 	}
 
 	public enum FilterMode {
@@ -60,6 +61,10 @@ namespace UnityEngine {
 	}
 
 	public class Collider : Component {
+		public bool enabled = true;
+	}
+
+	public class Camera : Behaviour {
 	}
 
 	public class BoxCollider : Collider {

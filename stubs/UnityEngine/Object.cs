@@ -35,6 +35,7 @@ namespace UnityEngine {
 			if(go != null) { go.transform.root.gameObject.keep = true; }
 		}
 
+		public static T Instantiate<T>(T original) where T : Object { return (T)Instantiate((Object)original); }
 		public static Object Instantiate(Object original) {
 			if(!(original is GameObject) && !(original is Component)) { return (Object)original.MemberwiseClone(); }
 			GameObject source = original as GameObject ?? ((Component)original).gameObject;

@@ -21,8 +21,14 @@ namespace UnityEngine {
 		// Set by Application.Quit: the host's loop stops.
 		public static bool Quitting { get; internal set; }
 
-		// What Resources.Load answers for that path.
-		public static void RegisterResource(string path, Object asset) { resources[path] = asset; }
+		// What Resources.Load answers for that path. A GameObject becomes a prefab: out of the scene, active as its clones start.
+		public static void RegisterResource(string path, Object asset) {
+			resources[path] = asset;
+			if(asset is GameObject go) {
+				roots.Remove(go);
+				go.selfActive = true;
+			}
+		}
 		static bool nextAdditive;
 
 		// The builder creates the objects of the scene loaded under that name.
