@@ -808,7 +808,7 @@ public class Header : MonoBehaviour
 	void InitDifficultButton(bool cageSceneFlag)
 	{
 		//無効になったものも、表示だけ残しておき、回遊だけ封じる
-		difficultButton.SetActive((DiamondShop.DifficultStageButtonActive  || WorldManager.worldMode==WorldManager.Mode.Difficult)  && !cageSceneFlag && WorldManager.worldMode==WorldManager.Mode.Normal );
+		difficultButton.SetActive((DiamondShop.DifficultStageButtonActive && WorldManager.worldMode==WorldManager.Mode.Normal || WorldManager.worldMode==WorldManager.Mode.Difficult)  && !cageSceneFlag );
 		// newUser==1 players below level 11 see the lock.
 		difficultButtonLevelLockSprite.gameObject.SetActive((SaveData.instance.data.newUser==1 && SaveData.instance.data.level<11));
         

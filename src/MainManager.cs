@@ -29,12 +29,20 @@ public class MainManager : MonoBehaviour {
 		StageOpen
 	}
 
+	public enum BgmType {
+		BgmCage,
+		BgmMap
+	}
+
 	[Serializable]
 	public class AdList {
 		[Serializable]
 		public class Ad {
+			public int id;
 			public int percentage;
 		}
+
+		public System.Collections.Generic.List<Ad> ads = new System.Collections.Generic.List<Ad>();
 	}
 
 	public bool catFlag = true;
@@ -43,6 +51,8 @@ public class MainManager : MonoBehaviour {
 	public bool adReferrerFlag;
 	public bool backbuttonAdFlag;
 	public AdController referrerInterstitial;
+	public MessageWindow tapJoyMessageWindow;
+	public FacebookInviteManager facebookInviteManager;
 
 	void Awake() {
 		if(instance != null && instance != this) {
@@ -139,12 +149,40 @@ public class MainManager : MonoBehaviour {
 		MasterAudio.PlaySound(type.ToString());
 	}
 
+	public void SetBGM(BgmType type) {
+		bgm.clip = Resources.Load(type.ToString()) as AudioClip;
+		if(!SaveData.instance.data.muteFlag) {
+			bgm.Play();
+		}
+	}
+
 	public void StopSoundAll() {
 		MasterAudio.StopEverything();
 	}
 	#endregion
 
 	#region Ads
+	// The ad set for that place, or null when none is.
+	public AdList.Ad GetAdFlag(int id) {
+		return adList == null ? null : adList.ads.Find(ad => ad.id == id);
+	}
+
+	// Shows the ad of that place as often as its percentage says.
+	public void PlaySpecialAd(int id) {
+		AdList.Ad ad = GetAdFlag(id);
+		if(ad != null && UnityEngine.Random.Range(0, 100) < ad.percentage) {
+			referrerInterstitial.Play();
+		}
+	}
+
+	public string GetFacebookButtonLabel() {
+		return Japanese() ? "シェアする" : "Share";
+	}
+
+	public string GetTweetButtonLabel() {
+		return Japanese() ? "ツイートする" : "Tweet";
+	}
+
 	public void ReferrerInterstitialResult(bool result) {
 		Debug.Log("Referrer interstitial shown: " + result);
 	}

@@ -6,8 +6,7 @@ public class NoLifeWindow : MonoBehaviour
 	
 	
 	/// <summary>
-	/// Persisted in PlayerPrefs, so the window shows at most once until the flag is reset
-	/// elsewhere.
+	/// Persisted in PlayerPrefs, so the window shows at most once each time the lives run out.
 	/// </summary>
 	const string NoLifeFlagKey = "NoLifeFlagKey";
 	
@@ -48,6 +47,9 @@ public class NoLifeWindow : MonoBehaviour
     // Use this for initialization
     void Start()
     {
+		if(SaveData.instance.data.chancePoint > 0){
+			NoLifeFlag = false;
+		}
 		// Returns before the ad setup, so appButton stays in its scene default state too.
 		if(NoLifeFlag){
 			return;

@@ -9,11 +9,57 @@ using LitJson;
 public class SaveData : MonoBehaviour {
 	public static SaveData instance;
 	const string Key = "SaveData";
+	const int LifeMax = 5;
+	const float LifeRecoverTime = 30 * 60;
+	// From stage 21 a lock closes every PlayLockStageNum stages; the stars of the ten before it (or strokes,
+	// time, nuts) open it.
+	const int PlayLockStageNum = 10;
+	const float PlayLockTime = 12 * 60 * 60;
+
+	public enum PlayUnlockType {
+		Star,
+		Stroke,
+		Time,
+		Diamond
+	}
+
+	// Stars of the worlds other than the normal one, kept in the database only.
+	public class StageStarsData {
+		public List<int> difficult = new List<int>();
+		public List<int> saturday_sunday = new List<int>();
+		public List<int> monday = new List<int>();
+		public List<int> tuesday = new List<int>();
+		public List<int> wednesday = new List<int>();
+		public List<int> thursday = new List<int>();
+		public List<int> friday = new List<int>();
+		public List<int> eventStage1 = new List<int>();
+	}
 
 	public class Data {
 		public int coinNum;
 		public int diamondPoint;
 		public int level;
+		public int newUser = 1;
+		public int chancePoint = LifeMax;
+		public int life_2 = LifeMax;
+		public float addChanceTimer = LifeRecoverTime;
+		public float addlife_2Timer = LifeRecoverTime;
+		public float stageFreeTimer;
+		public float StarterTimer;
+		public float firstPlayTimer;
+		public int itemPack = -1;
+		public int playLockStage = 2 * PlayLockStageNum + 1;
+		public float playLockTimer = -1f;
+		public int unlockStroke;
+		public int rainbowPoint;
+		public int bombPoint;
+		public int crossPoint;
+		public int slowPoint;
+		public int movePlus;
+		public int catCapacityCurrent;
+		public int dressCapacity;
+		public int cageGoodNumDaily;
+		public int loginTotal;
 		public string userName = "";
 		public string resisteredId = "";
 		public List<int> stageStars = new List<int>();
@@ -28,6 +74,13 @@ public class SaveData : MonoBehaviour {
 
 	public Data data;
 	public ORMAccess oRMAccess;
+	public StageStarsData stageStarsData = new StageStarsData();
+	public List<Mst_Cat> mst_catList = new List<Mst_Cat>();
+	public List<Tbl_User_Item> tbl_user_catList = new List<Tbl_User_Item>();
+	public bool playLockFlag;
+	public bool playUnlockFlag;
+	// The stage in play was started free, on the free-play timer.
+	public static bool StageFreePlay;
 
 	void Awake() {
 		instance = this;
@@ -35,8 +88,94 @@ public class SaveData : MonoBehaviour {
 		data = PlayerPrefs.HasKey(Key) ? JsonMapper.ToObject<Data>(PlayerPrefs.GetString(Key)) : new Data();
 	}
 
+	void Start() {
+		WorldManager.LoadStageData();
+	}
+
+	// Lives come back one each LifeRecoverTime up to the full count; the other timers run down to 0.
+	void Update() {
+		float time = Time.deltaTime;
+		if(data.chancePoint < LifeMax) {
+			data.addChanceTimer -= time;
+			if(data.addChanceTimer <= 0f) {
+				data.chancePoint++;
+				data.addChanceTimer += LifeRecoverTime;
+			}
+		}
+		else {
+			data.addChanceTimer = LifeRecoverTime;
+		}
+		if(data.life_2 < DiamondShop.Heart_2Max) {
+			data.addlife_2Timer -= time;
+			if(data.addlife_2Timer <= 0f) {
+				data.life_2++;
+				data.addlife_2Timer += DiamondShop.Heart_2Recover * 60;
+			}
+		}
+		else {
+			data.addlife_2Timer = DiamondShop.Heart_2Recover * 60;
+		}
+		data.stageFreeTimer = System.Math.Max(0f, data.stageFreeTimer - time);
+		data.StarterTimer = System.Math.Max(0f, data.StarterTimer - time);
+		data.firstPlayTimer = System.Math.Max(0f, data.firstPlayTimer - time);
+		if(data.playLockTimer > 0f) {
+			data.playLockTimer = System.Math.Max(0f, data.playLockTimer - time);
+		}
+	}
+
 	public void Save() {
 		PlayerPrefs.SetString(Key, JsonMapper.ToJson(data));
 		PlayerPrefs.Save();
 	}
+
+	// mode is WorldManager.Mode's number.
+	public void StageSave(int mode, int stage, int stars) {
+		oRMAccess.UpdateStage(mode, stage, stars);
+		Save();
+	}
+
+	public int GetDressUseNum() {
+		int num = 0;
+		for(ORMAccess.CategoryType type = ORMAccess.CategoryType.Head; type <= ORMAccess.CategoryType.Face; type++) {
+			num += oRMAccess.GetDataItemList(type).Count;
+		}
+		return num;
+	}
+
+	#region Play lock
+	// The first stage of the ten whose stars open the lock.
+	public int CheckPlayLockStageMinNum() {
+		return data.playLockStage - PlayLockStageNum;
+	}
+
+	public int CheckPlayLockStageMaxNum() {
+		return PlayLockStageNum;
+	}
+
+	public int CalcPlayLockStageStarNum() {
+		int stars = 0;
+		for(int i = CheckPlayLockStageMinNum() - 1; i < data.playLockStage - 1 && i < data.stageStars.Count; i++) {
+			stars += data.stageStars[i];
+		}
+		return stars;
+	}
+
+	public int CalcNeedPlayLockStageStarNum() {
+		return PlayLockStageNum * 2;
+	}
+
+	public float GetPlayLockTime() {
+		return PlayLockTime;
+	}
+
+	public void AddPlayLockStage(PlayUnlockType type) {
+		data.playLockStage += PlayLockStageNum;
+		data.playLockTimer = -1f;
+		if(type == PlayUnlockType.Stroke) {
+			data.unlockStroke++;
+		}
+		playUnlockFlag = true;
+		Save();
+	}
+	#endregion
 }

@@ -2,6 +2,7 @@ using Cross;
 using CrossField.Basic;
 using System.Collections.Generic;
 using UnityEngine;
+using Cross.Android.Analytics;
 
 /// <summary>
 /// Drives the stage map: positions background tiles 800 units apart, creates stage icon packs as

@@ -1,4 +1,5 @@
 using UnityEngine;
+using Cross.Android.Analytics;
 using System.Collections.Generic;
 
 public class StageSelectManager : MonoBehaviour

@@ -242,11 +242,11 @@ public class WorldManager : MonoBehaviour
 			// one.
 			return true;//更新しない
 		}
+		// A copy is kept: the caller's list may be the saved list that Clear() empties below.
+		starDataTemp = new List<int>(starDataTemp);
 		switch (worldMode)
 		{
 			case Mode.Normal:
-				// The list is cleared and then replaced by the caller's list, which becomes the
-				// saved list itself; the caller should not reuse or clear starDataTemp afterwards.
 				SaveData.instance.data.stageStars.Clear();
 				SaveData.instance.data.stageStars = starDataTemp;
 				// The first argument is the numeric value of the mode; it must match the index
