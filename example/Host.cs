@@ -1,8 +1,12 @@
 // The host's part: the boot scene's objects and a builder for each scene the code loads by name, as the
 // scene files would hold them.
+using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Reflection;
 using SimpleSQL;
 using UnityEngine;
+using Object = UnityEngine.Object;
 
 public static class Host {
 	// The objects of the boot scene that survive scene loads.
@@ -28,5 +32,115 @@ public static class Host {
 			});
 			Player.Create<Cross.Android.AndroidButtonDialogQuitCustom>();
 		});
+		Player.RegisterScene("StageSelect000", StageSelect);
+		// The normal map makes its pages from the prefabs Stage1-4 as it scrolls; the others clone a page of the scene.
+		Player.RegisterScene("StageMap1", () => StageMap("StageMap1", 4, null));
+		Player.RegisterScene("StageMapDifficult1", () => StageMap("StageMapDifficult1", 1, "StageIconPack"));
+		Player.RegisterScene("StageMapOld", () => StageMap("StageMapOld", 1, "StageIconPack"));
+		for(int n = 1; n <= 4; n++) { Player.RegisterResource("Stage" + n, IconPack("Stage" + n, 25).gameObject); }
+	}
+
+	// The stage select: the header and the no-life window on the root, the manager with its ready window,
+	// items, hearts and play-lock window below; the map comes in additively.
+	static void StageSelect() {
+		var root = new GameObject("UI Root");
+		root.SetActive(false);
+		NoLifeWindow noLife = Add<NoLifeWindow>(root);
+		Header header = Add<Header>(root);
+		header.dressUpNum.gameObject.SetActive(false);
+		StageSelectManager manager = Add<StageSelectManager>(Child(root, "StageSelectManager"), null, "targetStageIcon", "stageIcon");
+		Set(manager, "readyWindowList", new List<GameObject> { manager.readyWindow.window });
+		Set(manager, "readyStars", new List<UISprite> { Sprite(manager.readyWindow.window), Sprite(manager.readyWindow.window), Sprite(manager.readyWindow.window) });
+		manager.lifePointBuyButton2.itemType = BuyDiamondButton.ItemType.LifeUp_2;
+		Item(manager.rainbowBlock, BuyDiamondButton.ItemType.SameColorRelease);
+		Item(manager.bombBlock, BuyDiamondButton.ItemType.Bomb);
+		Item(manager.crossBlock, BuyDiamondButton.ItemType.CrossRelease);
+		Item(manager.slowBlock, BuyDiamondButton.ItemType.Slow);
+		Item(manager.movePlus, BuyDiamondButton.ItemType.MovePlus);
+		foreach(MessageWindow window in root.GetComponentsInChildren<MessageWindow>(true)) {
+			if(window.window != null) { window.window.SetActive(false); }
+		}
+		root.SetActive(true);
+		Player.Create<Dog>();
+	}
+
+	static void Item(StageItem item, BuyDiamondButton.ItemType type) {
+		item.itemType = type;
+		item.buyButton.itemType = type;
+		item.checkSprite.gameObject.SetActive(false);
+	}
+
+	// A map: background tiles, the cat, the camera and the pages of stage icons. pack names the page the scene
+	// holds; without one the pages come from Resources.
+	static void StageMap(string name, int mapNum, string pack) {
+		var root = new GameObject(name);
+		root.SetActive(false);
+		GameObject camera = Child(root, "Camera");
+		Add<StageMapManager>(root, m => {
+			m.mapNum = mapNum;
+			m.bgCamera = camera.AddComponent<UICamera>();
+			m.touchMove = root.AddComponent<TouchMove>();
+			m.touchMove.camera = camera.AddComponent<Camera>();
+			for(int i = 0; i < (pack == null ? 3 : 1); i++) { m.stageSelectMapBgList.Add(Add<StageSelectMapBg>(Child(root, "Bg" + i))); }
+			if(pack == null) {
+				for(int i = 0; i < mapNum; i++) {
+					m.stageIconParentList.Add(null);
+					m.stageIconPrefabList.Add(null);
+				}
+				GameObject creater = Child(root, "StageIconCreater");
+				creater.SetActive(false);
+				Add<StageIconCreater>(creater, c => c.stageMapManager = m, "stageIconPack");
+			}
+			else {
+				// The first page of the scene's map shows two icons less.
+				StageIconPack page = IconPack(pack, name == "StageMapOld" ? 12 : 23);
+				page.transform.SetParent(root.transform, false);
+				page.stageMapManager = m;
+				m.stageIconPrefabList.Add(page);
+			}
+		}, name == "StageMapOld" ? new string[0] : new[] { "oldDraggablePanel" });
+		root.SetActive(true);
+	}
+
+	// A page of stage icons, each tapped through its TouchMessage, going up the map in a zigzag.
+	static StageIconPack IconPack(string name, int icons) {
+		var page = new GameObject(name);
+		page.SetActive(false);
+		StageIconPack pack = page.AddComponent<StageIconPack>();
+		for(int i = 0; i < icons; i++) {
+			StageIcon icon = Add<StageIcon>(Child(page, "StageIcon"), s => s.gameObject.AddComponent<TouchMessage>().sendObjects = new List<TouchMessage.SendObject>(), "stageSelectManager", "stageMapManager");
+			icon.transform.localPosition = new Vector3(((i % 4) - 1.5f) * 120f, i * 50f, 0f);
+			pack.stageIconList.Add(icon);
+		}
+		page.SetActive(true);
+		return pack;
+	}
+
+	// Adds T to an object not yet active and fills it as Player.Create does, but the named fields stay unset,
+	// as a scene leaves what the code sets at run time.
+	static T Add<T>(GameObject go, Action<T> setup = null, params string[] unset) where T : Component {
+		T c = go.AddComponent<T>();
+		setup?.Invoke(c);
+		var none = new GameObject("unset");
+		none.SetActive(false);
+		foreach(string field in unset) { Set(c, field, none.AddComponent(typeof(T).GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).FieldType)); }
+		Player.Fill(c);
+		foreach(string field in unset) { Set(c, field, null); }
+		Object.Destroy(none);
+		return c;
+	}
+
+	static void Set(object target, string field, object value) {
+		target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(target, value);
+	}
+
+	static GameObject Child(GameObject parent, string name) {
+		var go = new GameObject(name);
+		go.transform.SetParent(parent.transform, false);
+		return go;
+	}
+
+	static UISprite Sprite(GameObject parent) {
+		return Child(parent, "Star").AddComponent<UISprite>();
 	}
 }

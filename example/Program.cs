@@ -1,5 +1,5 @@
 // The host program: boots the game, runs the frame loop until the title shows, presses its start button
-// as the player would, and prints the log.
+// as the player would, lets the stage select and its map come up, and prints the log.
 using UnityEngine;
 
 static class Program {
@@ -10,8 +10,9 @@ static class Program {
 		Player.Run(2);
 		Debug.Log("Title shown: the player touches start");
 		GameObject.Find("StartButton").SendMessage("OnClick");
-		Player.Run(2);
+		Player.Run(3);
 		Debug.Log("Scene: " + Application.loadedLevelName);
+		if(GameObject.Find("001") != null) { Debug.Log("Stage map shown: stage 1 " + (GameObject.Find("001").GetComponent<StageIcon>().unlockFlag ? "open" : "locked")); }
 		return Application.loadedLevelName == "Title" ? 1 : 0;
 	}
 }

@@ -20,6 +20,7 @@ public class TitleTests : HostTest {
 		Player.Frame();
 		Assert.Equal("StageSelect000", Application.loadedLevelName);
 		Assert.Contains("TouchSound", MasterAudio.Played);
+		Player.Run(2);
 
 		SaveData.instance.data.cageStartFlag = true;
 		SceneManager2.instance.Load("Title");
