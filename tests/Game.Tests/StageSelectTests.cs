@@ -1,0 +1,252 @@
+using System.Collections.Generic;
+using DarkTonic.MasterAudio;
+using UnityEngine;
+using Xunit;
+
+public class StageSelectTests : HostTest {
+	// The statics of the worlds and the stage select, as at a new start.
+	public StageSelectTests() {
+		WorldManager.worldMode = WorldManager.prevWorldMode = WorldManager.Mode.Normal;
+		StageData.stageNumber = DifficultStageData.stageNumber = 1;
+		StageData.worldNumber = DifficultStageData.worldNumber = -1;
+		StageSelectManager.firstFlag = StageSelectManager.difficultFirstFlag = true;
+		StageModeManager.CreateFlag = false;
+		BlockManager.startCreateBlocks.Clear();
+		Heart.HeartAnimeNum = Heart2.HeartAnimeNum = 0;
+		CatManager.StrokeNum = 0;
+		DiamondShop.DifficultStageButtonActive = false;
+	}
+
+	// Boots with these stars in the normal world and English texts, then shows the stage select and its map.
+	static StageSelectManager Show(params int[] stars) {
+		Host.Boot();
+		PlayerPrefs.SetInt(MainManager.settingLanguageKey, MainManager.languageEnglish);
+		SaveData.instance.data.stageStars.AddRange(stars);
+		SceneManager2.instance.Load("StageSelect000");
+		Player.Run(3);
+		return GameObject.Find("StageSelectManager").GetComponent<StageSelectManager>();
+	}
+
+	static StageIcon Icon(int stage) {
+		return GameObject.Find(stage.ToString("000")).GetComponent<StageIcon>();
+	}
+
+	static string Text(string name) {
+		return GameObject.Find(name).GetComponent<UILabel>().text;
+	}
+
+	[Fact]
+	public void SetWorldLoadsTheStageSelectAndSavedStarsComeBackAfterARestart() {
+		Host.Boot();
+		WorldManager.SetWorld(WorldManager.Mode.Difficult);
+		Player.Frame();
+		Assert.Equal("StageSelect000", Application.loadedLevelName);
+		Assert.Equal(WorldManager.Mode.Normal, WorldManager.prevWorldMode);
+		Player.Run(2);
+		Assert.NotNull(GameObject.Find("StageMapDifficult1"));
+
+		// As a cleared stage saves: the list it read, with the new stars.
+		List<int> stars = WorldManager.GetStageStars();
+		stars.Add(3);
+		Assert.True(WorldManager.SaveStarData(stars, 1, 3));
+		stars = WorldManager.GetStageStars();
+		stars.Add(2);
+		Assert.True(WorldManager.SaveStarData(stars, 2, 2));
+		Assert.Equal(new List<int> { 3, 2 }, WorldManager.GetStageStars());
+		Assert.Equal(5, WorldManager.getStageStarsNum());
+		Assert.Equal(0, WorldManager.getStageStarsNum(WorldManager.Mode.Normal));
+
+		Restart();
+		Host.Boot();
+		Player.Frame();
+		Assert.Equal(new List<int> { 3, 2 }, SaveData.instance.stageStarsData.difficult);
+		Assert.Equal(2, WorldManager.GetStageStarsCount());
+	}
+
+	[Fact]
+	public void TheMapLocksStagesAfterTheFirstWithoutStarsAndAnOpenIconOpensTheReadyWindow() {
+		StageSelectManager manager = Show(3, 1);
+
+		Assert.Equal("star_1", Icon(1).star3.spriteName);
+		Assert.Equal("star_1", Icon(2).star1.spriteName);
+		Assert.NotEqual("star_1", Icon(2).star2.spriteName);
+		Assert.True(Icon(3).unlockFlag);
+		Assert.False(Icon(4).unlockFlag);
+		Assert.True(Icon(4).lockIcon.gameObject.activeSelf);
+		Assert.Null(Icon(4).GetComponent<TouchMessage>());
+		Assert.Equal("num_2", Icon(12).num1.spriteName);
+		Assert.Equal("num_1", Icon(12).num2.spriteName);
+		Assert.Equal("4", Text("stageStarNum"));
+
+		Icon(4).gameObject.SendMessage("OnClick");
+		Assert.False(manager.readyWindow.openFlag);
+		Icon(2).gameObject.SendMessage("OnClick");
+		Assert.True(manager.readyWindow.openFlag);
+		Assert.Equal("STAGE:2", Text("stageNumLabel"));
+		Assert.Equal(2, WorldManager.GetStageNumber());
+	}
+
+	[Fact]
+	public void ReadyWindowPaysItemsFromNutsAndPlaySpendsALifeThenLoadsTheStage() {
+		StageSelectManager manager = Show(3, 3, 3, 3, 3, 3, 3, 3, 3, 3, 3, 3, 3, 3, 3, 3);
+		SaveData.Data data = SaveData.instance.data;
+		data.diamondPoint = 8;
+		data.bombPoint = 1;
+		Icon(17).gameObject.SendMessage("OnClick");
+		manager.gameObject.SendMessage("UseItem", "Bomb");
+		manager.gameObject.SendMessage("UseItem", "SameColorRelease");
+		manager.gameObject.SendMessage("UseItem", "CrossRelease");
+		Assert.True(manager.bombBlock.checkSprite.gameObject.activeSelf);
+		Assert.True(manager.rainbowBlock.checkSprite.gameObject.activeSelf);
+		Assert.False(manager.crossBlock.checkSprite.gameObject.activeSelf);
+		Assert.True(GameObject.Find("buyCheckWindow").GetComponent<BuyCheckWindow>().messageWindow.openFlag);
+		Assert.Equal(new List<BlockManager.Type> { BlockManager.Type.Bomb, BlockManager.Type.SameColorRelease }, BlockManager.startCreateBlocks);
+
+		manager.gameObject.SendMessage("Play");
+		Player.Frame();
+		Assert.Equal("4", Text("heartLabel"));
+		Player.Run(40);
+		Assert.Equal("Stage", Application.loadedLevelName);
+		Assert.Equal(4, data.chancePoint);
+		Assert.Equal(3, data.diamondPoint);
+		Assert.Equal(1, data.rainbowPoint);
+	}
+
+	[Fact]
+	public void PlayerStagesSpendALife2AndWithoutLivesTheNoLifeAndBuyWindowsOpen() {
+		StageSelectManager manager = Show(3);
+		UserStage stage = Player.Create<UserStage>(u => {
+			u.stageSelectManager = manager;
+			u.userName = "Mika";
+			u.id = 7;
+			u.data = string.Join(",", StageData.data, 0, 17);
+		});
+		stage.Play();
+		Assert.True(StageModeManager.CreateFlag);
+		Assert.Equal("CREATE:Mika", Text("stageNumLabel"));
+		manager.gameObject.SendMessage("Play");
+		Player.Run(40);
+		Assert.Equal("Stage", Application.loadedLevelName);
+		Assert.Equal(4, SaveData.instance.data.life_2);
+		Assert.Equal(5, SaveData.instance.data.chancePoint);
+
+		StageModeManager.CreateFlag = false;
+		SaveData.instance.data.chancePoint = 0;
+		MainManager.instance.adList = new MainManager.AdList();
+		MainManager.instance.adList.ads.Add(new MainManager.AdList.Ad { id = 22, percentage = 100 });
+		SceneManager2.instance.Load("StageSelect000");
+		Player.Run(3);
+		NoLifeWindow noLife = GameObject.Find("UI Root").GetComponent<NoLifeWindow>();
+		Assert.True(noLife.noLifeWindow.openFlag);
+		Assert.Equal("No Life!!", noLife.titleLabel.text);
+		manager = GameObject.Find("StageSelectManager").GetComponent<StageSelectManager>();
+		Icon(1).gameObject.SendMessage("OnClick");
+		manager.gameObject.SendMessage("Play");
+		Player.Run(40);
+		Assert.Equal("StageSelect000", Application.loadedLevelName);
+		Assert.True(manager.lifePointBuyButton.buyWindow.openFlag);
+	}
+
+	[Fact]
+	public void ALockedStageOpensByStarsStrokesTimeOrNuts() {
+		StageSelectManager manager = Show();
+		SaveData save = SaveData.instance;
+		// The stages before it cleared, the stage select comes back and the player taps the locked stage, then the lock.
+		System.Action<int> tapLock = stage => {
+			while(save.data.stageStars.Count < stage - 1) { save.data.stageStars.Add(3); }
+			SceneManager2.instance.Load("StageSelect000");
+			Player.Run(3);
+			manager = GameObject.Find("StageSelectManager").GetComponent<StageSelectManager>();
+			Icon(stage).gameObject.SendMessage("OnClick");
+			Assert.True(manager.playLock.activeSelf);
+			manager.playLockWindow.Open();
+		};
+		System.Action<int> opened = next => {
+			Player.Frame();
+			Assert.False(manager.playLock.activeSelf);
+			Assert.False(manager.playLockWindow.openFlag);
+			Assert.Equal(next, save.data.playLockStage);
+		};
+
+		tapLock(21);
+		Assert.True(save.playLockFlag);
+		Assert.Equal(12 * 60 * 60, save.data.playLockTimer);
+		manager.gameObject.SendMessage("StageUnlockStarButton");
+		opened(31);
+		Assert.Contains("StageLockOpen", MasterAudio.Played);
+
+		tapLock(31);
+		manager.gameObject.SendMessage("StageUnlockStrokeButton");
+		Assert.Equal("Short of stroke", manager.playLockTextWindow.text);
+		CatManager.StrokeNum = 100;
+		manager.gameObject.SendMessage("StageUnlockStrokeButton");
+		opened(41);
+		Assert.Equal(1, save.data.unlockStroke);
+
+		save.data.playLockTimer = -1f;
+		tapLock(41);
+		manager.gameObject.SendMessage("StageUnlockTimeButton");
+		Assert.Equal("Please wait", manager.playLockTextWindow.text);
+		save.data.playLockTimer = 0.05f;
+		Player.Run(4);
+		manager.gameObject.SendMessage("StageUnlockTimeButton");
+		opened(51);
+
+		tapLock(51);
+		manager.gameObject.SendMessage("StageUnlockDiamondButton");
+		Assert.True(GameObject.Find("buyCheckWindow").GetComponent<BuyCheckWindow>().messageWindow.openFlag);
+		save.data.diamondPoint = 12;
+		manager.gameObject.SendMessage("StageUnlockDiamondButton");
+		opened(61);
+		Assert.Equal(2, save.data.diamondPoint);
+	}
+
+	[Fact]
+	public void TheHeaderCountsLivesFollowsTheSaveOpensItsWindowsSwitchesWorldAndLocksByLevel() {
+		Show(3);
+		Header header = GameObject.Find("UI Root").GetComponent<Header>();
+		SaveData.Data data = SaveData.instance.data;
+		data.chancePoint = 3;
+		data.addChanceTimer = 0.5f;
+		data.diamondPoint = 42;
+		data.coinNum = 7;
+		Player.Run(40);
+		Assert.Equal(4, data.chancePoint);
+		Assert.Equal("4", header.heartLabel.text);
+		Assert.Equal("29:59", header.timerLabel.text);
+		Assert.Equal("FULL", header.timerLabel2.text);
+		Assert.Equal("42", header.diamondNum.text);
+		Assert.Equal("7", header.coinNum.text);
+
+		header.SendMessage("OpenShopWindow", null, SendMessageOptions.RequireReceiver);
+		header.SendMessage("OpenDiamondShopWindow", null, SendMessageOptions.RequireReceiver);
+		header.SendMessage("OpenCoinShopWindow", null, SendMessageOptions.RequireReceiver);
+		header.OpenLifePointBuyWindow();
+		Assert.True(header.shopWindow.openFlag && header.diamondShopWindow.openFlag && header.coinShopWindow.openFlag);
+		Assert.True(header.lifePointBuyButton.buyWindow.openFlag);
+
+		data.level = 2;
+		header.SendMessage("CheckLevel", "3", SendMessageOptions.RequireReceiver);
+		Assert.Equal("Please stage level\n3 to unlock.", GameObject.Find("levelShortageWindow").GetComponent<MessageWindow>().text);
+		DiamondShop.DifficultStageButtonActive = true;
+		SceneManager2.instance.Load("StageSelect000");
+		Player.Run(3);
+		header = GameObject.Find("UI Root").GetComponent<Header>();
+		Assert.False(header.mixHidden.colider.enabled);
+		Assert.True(GameObject.Find("difficultButtonLevelLockSprite").activeSelf);
+
+		Assert.NotNull(GameObject.Find("difficultButton"));
+		header.SendMessage("SetDifficultWorld", null, SendMessageOptions.RequireReceiver);
+		Player.Run(3);
+		Assert.Equal(WorldManager.Mode.Difficult, WorldManager.worldMode);
+		Assert.NotNull(GameObject.Find("StageMapDifficult1"));
+		Assert.Equal("normal", GameObject.Find("difficultButtonSprite").GetComponent<UISprite>().spriteName);
+		data.level = 11;
+		Assert.NotNull(GameObject.Find("difficultButton"));
+		GameObject.Find("UI Root").SendMessage("SetDifficultWorld");
+		Player.Run(3);
+		Assert.Equal(WorldManager.Mode.Normal, WorldManager.worldMode);
+		Assert.Null(GameObject.Find("difficultButtonLevelLockSprite"));
+		Assert.True(GameObject.Find("UI Root").GetComponent<Header>().mixHidden.colider.enabled);
+	}
+}
