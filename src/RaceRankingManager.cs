@@ -1,10 +1,18 @@
 using UnityEngine;
 
 /// <summary>
-/// The race event: its id (below 0 when none runs) and the player's best score in it.
+/// The race event: its id (below 0 when none runs), its windows and the player's best score in it.
 /// </summary>
 public class RaceRankingManager : MonoBehaviour {
 	public static int EventId = -1;
+	public MessageWindow eventWindow;
+	public MessageWindow rankingWindow;
+
+	public void SetHowToLabel() {
+	}
+
+	public void SetGiftLabel() {
+	}
 
 	/// <summary>
 	/// Keeps the score when it beats the best of the running event.

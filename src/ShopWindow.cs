@@ -24,6 +24,10 @@ public class ShopWindow : MonoBehaviour {
 			Destroy(old.gameObject);
 		}
 		shopItemList.Clear();
+		// A scene without the shop's row template lists nothing.
+		if(shopItemBase == null) {
+			return;
+		}
 		ORMAccess.CategoryType type = (ORMAccess.CategoryType)(baseCategory - BuyDiamondWindow.Category.Cat + 1);
 		shopItemBase.gameObject.SetActive(true);
 		for(int i = 0; i < BuyDiamondButton.itemList.Length; i++) {

@@ -2,10 +2,19 @@ using UnityEngine;
 
 /// <summary>
 /// Minimal stand-in for src/CageManager.cs (the cage, issue 9) until that file comes into the
-/// build: only the members the shop's ShopItem and TabItem call. Delete it then.
+/// build: only the members the shop and the header call. Delete it then.
 /// </summary>
 public class CageManager : MonoBehaviour {
+	public static int catNum;
+	public static bool DressUpScene;
 	public DecorationManager decorationManager;
+
+	static public bool CatTutorialFlag {
+		get { return PlayerPrefs.GetInt("CatTutorialFlagKey", 0) == 1; }
+		set {
+			if(value) { PlayerPrefs.SetInt("CatTutorialFlagKey", 1); }
+		}
+	}
 
 	public void ChangeFurnitureSprite(BuyDiamondWindow.Category category, int itemId, int oldItemId) {
 	}

@@ -57,6 +57,15 @@ namespace Cross.Android {
 	}
 }
 
+namespace Cross.Android.Analytics {
+	// What a button reports when tapped.
+	public class AnalyticsButton : MonoBehaviour {
+		public string category;
+		public string action;
+		public string label;
+	}
+}
+
 namespace Cross.Android.Ad {
 	public static class AdManager {
 		public static bool IsLoaded;

@@ -1,6 +1,7 @@
 // Stand-in for the Cross platform plugin's social parts: Facebook login (initialized at once; a login signs in
 // only when a test sets AcceptLogin), LINE and Twitter (the apps are missing unless a test sets IsExistApplication;
 // a message to an installed app succeeds and calls back) and the LINE send count, kept by the game server.
+// Scores, pictures and friends are never answered.
 using System;
 using ObveZa.MonoBehaviour.WWW.Json;
 using UnityEngine;
@@ -18,6 +19,48 @@ namespace Cross {
 		public static void Logout() {
 			FB.IsLoggedIn = false;
 		}
+
+		// Nothing is answered: no friend, score or picture comes back.
+		public enum Fields {
+			me,
+			score
+		}
+
+		public enum PictureType {
+			normal
+		}
+
+		public static void PostScore(int score, Action<FBResult> callback) {
+		}
+		public static void GetPicture(string id, PictureType type, Action<string, FBResult> callback) {
+		}
+		public static void GetPicture(PictureType type, Action<string, FBResult> callback, params string[] ids) {
+		}
+		public static void GetFriends(int limit, Action<FBResult> callback, Fields[] fields) {
+		}
+	}
+
+	public class FacebookResult {
+		public class User {
+			public string id;
+		}
+
+		public class Data {
+			public User user;
+			public string first_name;
+			public int score;
+		}
+
+		public Data[] data;
+	}
+
+	public static class FBResultCustom {
+		public static FacebookResult Deserialize(FBResult result) { return null; }
+	}
+}
+
+namespace CrossField.Basic {
+	public static class Basic {
 	}
 }
 

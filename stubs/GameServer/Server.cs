@@ -36,7 +36,9 @@ namespace GameServer {
 				HttpListenerContext context;
 				try { context = await listener.GetContextAsync(); }
 				catch(Exception) { return; }
-				Reply(context);
+				// A reply still being written when the server stops goes nowhere.
+				try { Reply(context); }
+				catch(Exception e) when(e is HttpListenerException || e is ObjectDisposedException) { }
 			}
 		}
 
@@ -58,9 +60,7 @@ namespace GameServer {
 			}
 			context.Response.StatusCode = code;
 			context.Response.ContentType = "application/json";
-			// A request still open when the server stops gets no answer.
-			try { context.Response.Close(Encoding.UTF8.GetBytes(answer == null ? "" : answer.ToJson()), false); }
-			catch(Exception) { }
+			context.Response.Close(Encoding.UTF8.GetBytes(answer == null ? "" : answer.ToJson()), false);
 		}
 
 		JsonData Answer(string endpoint, NameValueCollection f) {

@@ -66,6 +66,16 @@ public class UIProgressBar : MonoBehaviour {
 public class UIPanel : MonoBehaviour {
 	public Vector2 clipOffset;
 	public int startingRenderQueue = 3000;
+	public Vector4 baseClipRegion;
+}
+
+public class UICamera : MonoBehaviour {
+}
+
+public class UIDraggableCamera : MonoBehaviour {
+}
+
+public class UIDragCamera : MonoBehaviour {
 }
 
 public class UIAtlas : MonoBehaviour {

@@ -21,8 +21,14 @@ namespace UnityEngine {
 		// Set by Application.Quit: the host's loop stops.
 		public static bool Quitting { get; internal set; }
 
-		// What Resources.Load answers for that path.
-		public static void RegisterResource(string path, Object asset) { resources[path] = asset; }
+		// What Resources.Load answers for that path. A GameObject becomes a prefab: out of the scene, active as its clones start.
+		public static void RegisterResource(string path, Object asset) {
+			resources[path] = asset;
+			if(asset is GameObject go) {
+				roots.Remove(go);
+				go.selfActive = true;
+			}
+		}
 		static bool nextAdditive;
 
 		// The builder creates the objects of the scene loaded under that name.
@@ -237,7 +243,7 @@ namespace UnityEngine {
 		// Gives each unset Component field the component of that type on the object or a parent, as a scene would;
 		// else, as each unset GameObject or Transform field, a new blank object, a child of the component's object,
 		// filled in turn to the given depth. An unset list or array is empty, as a scene's is. Set fields stay.
-		public static void Fill(Component target, int depth = 3) {
+		public static void Fill(Component target, int depth = 4) {
 			for(Type t = target.GetType(); t != null && t != typeof(MonoBehaviour); t = t.BaseType) {
 				foreach(FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) {
 					if(!IsSerialized(f) || f.GetValue(target) is object set && !(set is Object o && o == null)) { continue; }

@@ -26,6 +26,7 @@ public class AdsSocialTests : HostTest {
 	public void AFinishedVideoFillsTheHeartMeterAndAFullMeterGivesALifeOnceADay() {
 		using var local = new LocalServer();
 		Host.Boot();
+		SaveData.instance.data.chancePoint = 0;
 		PlayerPrefs.SetInt(MainManager.settingLanguageKey, MainManager.languageEnglish);
 		DiamondShop.unityAdsType = DiamondShop.UnityAdsType.Daily;
 		SaveData.instance.data.unityAdsHeartNum = DiamondShop.UnityAdsHeartMaxNum - 1;
@@ -98,6 +99,7 @@ public class AdsSocialTests : HostTest {
 	public void SharesNeedTheAppSuccessCallsTheTargetAndLineGivesALifeWithinTheLimit() {
 		using var local = new LocalServer();
 		Host.Boot();
+		SaveData.instance.data.chancePoint = 0;
 		PlayerPrefs.SetInt(MainManager.settingLanguageKey, MainManager.languageJapanese);
 		MessageWindow done = Player.Create<MessageWindow>();
 		NormalTweetButton tweet = Player.Create<NormalTweetButton>(t => {
