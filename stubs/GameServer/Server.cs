@@ -100,7 +100,10 @@ namespace GameServer {
 			case "battle/loadBadgeRankingList":
 				return Rank(players.Board("badge"), me);
 			case "battle/loadNadeEsaRank":
-				return Rank(players.Board("nadeEsa" + f["category_id"]), me);
+				// date_type 0: today, 1: yesterday, 2: the last seven days.
+				DateTime from = DateTime.Today.AddDays(f["date_type"] == "0" ? 0 : f["date_type"] == "1" ? -1 : -6);
+				DateTime to = f["date_type"] == "1" ? DateTime.Today : DateTime.MaxValue;
+				return Rank(players.Board("nadeEsa" + f["category_id"]).Where(s => s.time >= from && s.time < to), me);
 			case "battle/loadUserRank2":
 				return Rank(players.Board("user" + f["category_id"]), me);
 			case "user/loadGoodRankingList":
