@@ -1,8 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// An event's ranking (minimal until the rankings come): the running event, -1 for none, and its
-/// windows.
+/// The running event (EventId -1 when none), its rewards, and its event and ranking windows.
 /// </summary>
 public class EventRankingManager : MonoBehaviour {
 	public class EventRewardBean {
@@ -22,10 +21,25 @@ public class EventRankingManager : MonoBehaviour {
 
 	public MessageWindow eventWindow;
 	public MessageWindow rankingWindow;
+	public UILabel howToLabel;
+	public UILabel giftLabel;
 
 	public void SetHowToLabel() {
+		howToLabel.text = MainManager.Japanese(false) ? "イベントステージをクリアして\nプレゼントをもらおう！" : "Clear the event stages\nto get presents!";
 	}
 
+	/// <summary>
+	/// One line a reward: the stage that gives it and how many.
+	/// </summary>
 	public void SetGiftLabel() {
+		string text = "";
+		if(eventReward != null && eventReward.EventRewardBeanList != null) {
+			foreach(EventRewardBean bean in eventReward.EventRewardBeanList) {
+				if(bean != null) {
+					text += (MainManager.Japanese(false) ? "ステージ" + bean.ptNeededEnd + " : ×" : "Stage " + bean.ptNeededEnd + " : x") + bean.presentVolume + "\n";
+				}
+			}
+		}
+		giftLabel.text = text;
 	}
 }

@@ -223,13 +223,17 @@ public class MainManager : MonoBehaviour {
 
 	public void SaveUserStatus(Action<JsonOperation> success, Action<JsonOperation> failure) {
 		SaveData.Data data = SaveData.instance.data;
+		ORMAccess database = SaveData.instance.oRMAccess;
 		int star = 0;
 		foreach(int stars in data.stageStars) {
 			star += stars;
 		}
+		// The first animal and the bed in the cage: friends see them in the visit list and in the visited cage.
 		Service.UpdateUserStatus(success, failure, null, AppVer, Global.deviceId, Global.country, data.userName
 			, data.stageStars.Count, Time.realtimeSinceStartup, 0, star, data.level, 0, 0
-			, data.diamondPoint, data.coinNum, "", "", "", "", data.notificationFlag, "", 0, 0, 0);
+			, data.diamondPoint, data.coinNum, "", "", "", "", data.notificationFlag, ""
+			, database.GetDataItemOneId(ORMAccess.CategoryType.Cat, ORMAccess.UseFlagType.Cage1)
+			, database.GetDataItemOneId(ORMAccess.CategoryType.Bed, ORMAccess.UseFlagType.Cage1), 0);
 	}
 
 	/// <summary>

@@ -7,10 +7,13 @@ public class RaceRankingManager : MonoBehaviour {
 	public static int EventId = -1;
 	public MessageWindow eventWindow;
 	public MessageWindow rankingWindow;
+	public UILabel howToLabel;
 
 	public void SetHowToLabel() {
+		howToLabel.text = MainManager.Japanese(false) ? "レースでハイスコアを\nめざそう！" : "Aim for a high score\nin the race!";
 	}
 
+	// The race has no reward list to show.
 	public void SetGiftLabel() {
 	}
 

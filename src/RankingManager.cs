@@ -397,7 +397,7 @@ public class RankingManager : MonoBehaviour
 			eventRankList = rankList;
 			tempRankList = rankList;
 		}
-		else if (WorldManager.worldMode == WorldManager.Mode.World)
+		else if (WorldManager.worldMode == WorldManager.Mode.Normal)
 		{
 			normalRankList = rankList;
 			tempRankList = rankList;
@@ -416,9 +416,8 @@ public class RankingManager : MonoBehaviour
 
 	private void SetRankListFromRankListEvent(RankListEvent rankListEvent)
 	{
-		// An empty or missing event list is ignored, so tempRankList stays as it was.
-		// LoadWebDataSuccess then checks tempRankList, so a previous list can be shown again
-		// instead of an error.
+		// An empty or missing event list is ignored, so the event slot stays empty and
+		// LoadWebDataSuccess shows the error.
 		if (rankListEvent == null || rankListEvent.EventUserRankDtoList == null || rankListEvent.EventUserRankDtoList.Length <= 0)
 		{
 			return;
@@ -480,7 +479,7 @@ public class RankingManager : MonoBehaviour
 		{
 			return createStageRankList;
 		}
-		if (WorldManager.worldMode == WorldManager.Mode.World)
+		if (WorldManager.worldMode == WorldManager.Mode.Normal)
 		{
 			return normalRankList;
 		}
@@ -842,11 +841,11 @@ public class RankingManager : MonoBehaviour
 			operation.Start();
 			OpenMessageWindow("Loading...", true);
 		}
-		else if (WorldManager.worldMode == WorldManager.Mode.World || WorldManager.worldMode == WorldManager.Mode.Difficult || WorldManager.worldMode == WorldManager.Mode.SelectStage)
+		else if (WorldManager.worldMode == WorldManager.Mode.Normal || WorldManager.worldMode == WorldManager.Mode.Difficult || WorldManager.worldMode == WorldManager.Mode.SelectStage)
 		{
-			// category 2 is used for World and SelectStage, and 1 for Difficult, the same ids the
+			// category 2 is used for Normal and SelectStage, and 1 for Difficult, the same ids the
 			// score upload uses.
-			JsonOperation operation = JsonManager.Create("https://ranking.example/ForestLife_2Web/rest/battle/loadUserRank2", LoadWebDataSuccess, LoadWebDataFailure, null, "device_id", Global.deviceId, "category_id", WorldManager.worldMode == WorldManager.Mode.World || WorldManager.worldMode == WorldManager.Mode.SelectStage ? "2" : "1");
+			JsonOperation operation = JsonManager.Create("https://ranking.example/ForestLife_2Web/rest/battle/loadUserRank2", LoadWebDataSuccess, LoadWebDataFailure, null, "device_id", Global.deviceId, "category_id", WorldManager.worldMode == WorldManager.Mode.Normal || WorldManager.worldMode == WorldManager.Mode.SelectStage ? "2" : "1");
 			operation.Start();
 			OpenMessageWindow("Loading...", true);
 		}
@@ -867,7 +866,8 @@ public class RankingManager : MonoBehaviour
 
 	private void LoadWebDataSuccess(JsonOperation jo)
 	{
-		if (WorldManager.worldMode == WorldManager.Mode.Event1)
+		// Only the event tab's own answer has the event form; the other tabs answer a RankList.
+		if (WorldManager.worldMode == WorldManager.Mode.Event1 && !badgeFlag && !strokeFlag && !cageLevelFlag && !createStageFlag)
 		{
 			SetRankListFromRankListEvent(jo.GetJson<RankListEvent>());
 		}
@@ -875,9 +875,9 @@ public class RankingManager : MonoBehaviour
 		{
 			SetRankList(jo.GetJson<RankList>());
 		}
-		// GetJson may return null on a parse failure; this is caught through tempRankList, which
-		// SetRankList assigns only on a match.
-		if (tempRankList == null)
+		// GetJson may return null on a parse failure, or the answer fits no slot: the slot for the
+		// current tab is still empty.
+		if (GetRankList() == null)
 		{
 			LoadWebDataFailure(jo);
 			return;
@@ -1023,12 +1023,12 @@ public class RankingManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// The star score is uploaded at most once per process for each of World and Difficult, because
+	/// The star score is uploaded at most once per process for each of Normal and Difficult, because
 	/// the static flags are never reset.
 	/// </summary>
 	public static void InitSetScoreNewVersion()
 	{
-		if ((WorldManager.worldMode == WorldManager.Mode.World && !NormalStarSave) || (WorldManager.worldMode == WorldManager.Mode.Difficult && !DifficultStarSave))
+		if ((WorldManager.worldMode == WorldManager.Mode.Normal && !NormalStarSave) || (WorldManager.worldMode == WorldManager.Mode.Difficult && !DifficultStarSave))
 		{
 			SetScoreNewVersion();
 		}
@@ -1036,11 +1036,11 @@ public class RankingManager : MonoBehaviour
 
 	public static void SetScoreNewVersion()
 	{
-		if (WorldManager.worldMode == WorldManager.Mode.World || WorldManager.worldMode == WorldManager.Mode.Difficult)
+		if (WorldManager.worldMode == WorldManager.Mode.Normal || WorldManager.worldMode == WorldManager.Mode.Difficult)
 		{
-			JsonOperation jsonOperation = JsonManager.Create("https://ranking.example/ForestLife_2Web/rest/battle/updateUserScore2", "device_id", Global.deviceId, "category_id", (WorldManager.worldMode != WorldManager.Mode.World) ? "1" : "2", "user_score", WorldManager.getStageStarsNum(WorldManager.worldMode).ToString(), "user_score2", WorldManager.GetStageStarsCount().ToString());
+			JsonOperation jsonOperation = JsonManager.Create("https://ranking.example/ForestLife_2Web/rest/battle/updateUserScore2", "device_id", Global.deviceId, "category_id", (WorldManager.worldMode != WorldManager.Mode.Normal) ? "1" : "2", "user_score", WorldManager.getStageStarsNum(WorldManager.worldMode).ToString(), "user_score2", WorldManager.GetStageStarsCount().ToString());
 			jsonOperation.Start();
-			if (WorldManager.worldMode == WorldManager.Mode.World)
+			if (WorldManager.worldMode == WorldManager.Mode.Normal)
 			{
 				NormalStarSave = true;
 			}

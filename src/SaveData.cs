@@ -46,6 +46,10 @@ public class SaveData : MonoBehaviour {
 		public int unityAdsDaily;
 		public int level;
 		public int cageGoodNumDaily;
+		// Hearts got by stroking friends' animals today.
+		public int friendStrokeGetNum;
+		// Badges the ranking server counted.
+		public int badgeNum;
 		public int raceDaily;
 		public int user_id;
 		public int newUser = 1;

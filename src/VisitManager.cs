@@ -389,7 +389,7 @@ public class VisitManager : MonoBehaviour {
 
 			pos = visitorUserButton.transform.localPosition;
 			pos.x =  posX + DistanceX * ( i % Row );
-			pos.y =  posY - DistanceY * ( i / Row );
+			pos.y -=  DistanceY * ( i / Row );
 
 			visitorUserButtonTemp.transform.localPosition = pos;
 

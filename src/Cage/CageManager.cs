@@ -2,11 +2,14 @@ using UnityEngine;
 
 /// <summary>
 /// Minimal stand-in for src/CageManager.cs (the cage, issue 9) until that file comes into the
-/// build: only the members the shop and the header call. Delete it then.
+/// build: only the members the shop, the header and the visits call. Delete it then.
 /// </summary>
 public class CageManager : MonoBehaviour {
 	public static int catNum;
 	public static bool DressUpScene;
+	public static bool DressUpScenePrev;
+	public static bool OpenVisitWindow;
+	public static bool OpenVisitorWindow;
 	public DecorationManager decorationManager;
 
 	static public bool CatTutorialFlag {
