@@ -44,6 +44,15 @@ public static class Host {
 		Player.RegisterScene("StageMapOld", () => StageMap("StageMapOld", 1, "StageIconPack"));
 		for(int n = 1; n <= 4; n++) { Player.RegisterResource("Stage" + n, IconPack("Stage" + n, 25).gameObject); }
 		Player.RegisterScene("RunGame", RunGame);
+		Player.RegisterScene("Ranking", Ranking);
+	}
+
+	// The rankings: the manager with its list panel, the row it clones and the panel
+	// (its window shows and hides the panel itself), closed until a tab loads.
+	static void Ranking() {
+		RankingManager ranking = Player.Create<RankingManager>();
+		ranking.messageWindowPanel.window = ranking.messageWindowPanel.gameObject;
+		ranking.messageWindowPanel.Close();
 	}
 
 	// The stage select: the header and the no-life window on the root, the manager with its ready window,
