@@ -63,6 +63,10 @@ public static class Host {
 		NoLifeWindow noLife = Add<NoLifeWindow>(root);
 		Header header = Add<Header>(root);
 		header.dressUpNum.gameObject.SetActive(false);
+		// The event rankings are popups of their own, closed until asked for.
+		foreach(MessageWindow popup in new[] { header.eventRankingManager.rankingWindow, header.weeklyEventRankingManager.rankingWindow, header.raceRankingManager.rankingWindow }) {
+			popup.window = popup.gameObject;
+		}
 		StageSelectManager manager = Add<StageSelectManager>(Child(root, "StageSelectManager"), null, "targetStageIcon", "stageIcon");
 		Set(manager, "readyWindowList", new List<GameObject> { manager.readyWindow.window });
 		Set(manager, "readyStars", new List<UISprite> { Sprite(manager.readyWindow.window), Sprite(manager.readyWindow.window), Sprite(manager.readyWindow.window) });

@@ -1,6 +1,7 @@
 using UnityEngine;
 using SageLib;
 using Cross;
+using Cross.Android.Analytics;
 
 public class AndroidBackButtonCustom : Cross.Android.AndroidBackButton
 {

@@ -187,6 +187,11 @@ public class MainManager : MonoBehaviour {
 		}
 	}
 
+	// The plugin's own placement, as on a scene switch: shown whenever an ad is loaded.
+	public void PlaySpecialAd(Cross.AdSetting setting) {
+		referrerInterstitial.Play();
+	}
+
 	public string GetFacebookButtonLabel() {
 		return Japanese() ? "シェアする" : "Share";
 	}

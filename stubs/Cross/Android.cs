@@ -6,6 +6,10 @@ using System.IO;
 using UnityEngine;
 
 namespace Cross {
+	public enum AdSetting {
+		ScreenSwitchingInterstitical
+	}
+
 	[AttributeUsage(AttributeTargets.Field)]
 	public class EnumLabel : Attribute {
 		public EnumLabel(string label) {
@@ -14,6 +18,18 @@ namespace Cross {
 }
 
 namespace Cross.Android {
+	// The Android back key: Escape runs Execute.
+	public class AndroidBackButton : MonoBehaviour {
+		void Update() {
+			if(Input.GetKeyDown(KeyCode.Escape)) {
+				Execute();
+			}
+		}
+
+		protected virtual void Execute() {
+		}
+	}
+
 	// The quit dialog: its buttons send Positive or Negative to this object.
 	public class AndroidButtonDialogQuit : MonoBehaviour {
 	}

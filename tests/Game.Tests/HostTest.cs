@@ -19,6 +19,8 @@ public abstract class HostTest : IDisposable {
 	protected static void Restart() {
 		Player.Reset();
 		DarkTonic.MasterAudio.MasterAudio.Played.Clear();
+		AndroidBackButtonCustom.NormalRankingFlag = AndroidBackButtonCustom.EventRankingFlag = false;
+		AndroidBackButtonCustom.WeeklyEventRankingFlag = AndroidBackButtonCustom.RaceRankingFlag = false;
 		Cross.Android.BillingController.Paid = false;
 		typeof(ORMAccess).GetField("objCreated", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, false);
 		typeof(GooglePlayGamesLoginDialog).GetField("init", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, true);

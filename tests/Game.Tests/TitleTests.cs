@@ -68,4 +68,31 @@ public class TitleTests : HostTest {
 		Assert.Equal(0.5f, target.backSprite.fillAmount);
 		Assert.Equal("Ranking", Application.loadedLevelName);
 	}
+
+	static string BackFrom(string scene) {
+		SceneManager2.instance.Load(scene);
+		Player.Frame();
+		Player.Create<AndroidBackButtonCustom>();
+		Player.Frame();
+		Input.Hold(KeyCode.Escape, true);
+		Player.Frame();
+		Input.Hold(KeyCode.Escape, false);
+		Player.Frame();
+		return Application.loadedLevelName;
+	}
+
+	[Fact]
+	public void TheBackKeyGoesWhereEachSceneSays() {
+		Host.Boot();
+		Assert.Equal("Title", BackFrom("Title"));
+		Assert.Equal("Title", BackFrom("StageSelect000"));
+		Assert.Equal("StageSelect000", BackFrom("Cage"));
+		SaveData.instance.data.cageStartFlag = true;
+		Assert.Equal("Cage", BackFrom("StageSelect000"));
+		Assert.Equal("Title", BackFrom("Cage"));
+		VisitManager.VisitMode = true;
+		Assert.Equal("Cage", BackFrom("Cage"));
+		VisitManager.VisitMode = false;
+		Assert.Equal("StageSelect000", BackFrom("Ranking"));
+	}
 }
