@@ -6,6 +6,7 @@ public class UIWidget : MonoBehaviour {
 	public Color color = Color.white;
 	public int width = 100;
 	public int height = 100;
+	public int depth;
 
 	public void SetDimensions(int w, int h) {
 		width = w;
@@ -45,6 +46,7 @@ public class UITexture : UIWidget {
 
 public class UILabel : UIWidget {
 	public string text = "";
+	public int maxLineCount;
 }
 
 public class UIInput : MonoBehaviour {
@@ -67,6 +69,7 @@ public class UIPanel : MonoBehaviour {
 	public Vector2 clipOffset;
 	public int startingRenderQueue = 3000;
 	public Vector4 baseClipRegion;
+	public int depth;
 }
 
 public class UICamera : MonoBehaviour {
