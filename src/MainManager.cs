@@ -187,6 +187,10 @@ public class MainManager : MonoBehaviour {
 		}
 	}
 
+	// The operator's notice for a place (1 the stage, 5 the cage): this version is sent none.
+	public void OpenInformationDialog(int place) {
+	}
+
 	public string GetFacebookButtonLabel() {
 		return Japanese() ? "シェアする" : "Share";
 	}

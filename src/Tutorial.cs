@@ -82,7 +82,7 @@ public class Tutorial : MonoBehaviour
 		
 		messageWindow.openFlag = false;
 		
-		if(WorldManager.worldMode == WorldManager.Mode.World)
+		if(WorldManager.worldMode == WorldManager.Mode.Normal)
 		{
 			if(StageData.EndlessEventFlag == true)
 			{
@@ -391,7 +391,7 @@ public class Tutorial : MonoBehaviour
 		InitUpdateTutorial002();
 		updateFunc = UpdateTutorial002;
 		
-		stageModeManager.clearCallMethodList.Add(new CallMethod(this.gameObject, "FinishStage002", ""));
+		stageModeManager.clearCallMethodList.Add(new CallMethod(this.gameObject, "FinishTutorial002", ""));
 	}
 	void InitUpdateTutorial002()
 	{
@@ -1417,7 +1417,7 @@ public class Tutorial : MonoBehaviour
 		//----------------
 		SetFinger(new Vector3(32,-13.5f,0), new Vector3(32,-65.5f,0), Vector3.forward*60, true);
 		
-		blockManager.judgeTimingCallMethodList.Add(new CallMethod(this.gameObject, "JudgeTimingTutorialSpecial", ""));
+		blockManager.judgeTimingCallMethodList.Add(new CallMethod(this.gameObject, "JudgeTimingTutorialSpecial2", ""));
 		
 		//----------------
 		blockManager.swapSuccessCallMethodList.Add(

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using ZD;
 
 public class UnlockManager : MonoBehaviour
 {
@@ -67,8 +66,8 @@ public class UnlockManager : MonoBehaviour
 	/// </summary>
 	public void CheckUnlockItem ()
 	{
-		// Unlocks are only announced in the Original world.
-		if (WorldManager.worldMode != WorldMode.Original) {
+		// Unlocks are only announced in the normal world.
+		if (WorldManager.worldMode != WorldManager.Mode.Normal) {
 			return;
 		}
 
@@ -178,7 +177,7 @@ public class UnlockManager : MonoBehaviour
 	/// </summary>
 	public void CheckUnlockCat ()
 	{
-		if (WorldManager.worldMode != WorldMode.Original) {
+		if (WorldManager.worldMode != WorldManager.Mode.Normal) {
 			return;
 		}
 

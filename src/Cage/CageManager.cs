@@ -7,6 +7,7 @@ using UnityEngine;
 public class CageManager : MonoBehaviour {
 	public static int catNum;
 	public static bool DressUpScene;
+	public static bool notOpenWindow;
 	public DecorationManager decorationManager;
 
 	static public bool CatTutorialFlag {
