@@ -44,6 +44,7 @@ public static class Host {
 		Player.RegisterScene("StageMapOld", () => StageMap("StageMapOld", 1, "StageIconPack"));
 		for(int n = 1; n <= 4; n++) { Player.RegisterResource("Stage" + n, IconPack("Stage" + n, 25).gameObject); }
 		Player.RegisterScene("RunGame", RunGame);
+		Player.RegisterScene("Stage", Stage);
 	}
 
 	// The stage select: the header and the no-life window on the root, the manager with its ready window,
@@ -148,6 +149,52 @@ public static class Host {
 
 	static UISprite Sprite(GameObject parent) {
 		return Child(parent, "Star").AddComponent<UISprite>();
+	}
+
+	// The stage: the board with its block template, the tutorial and the stage manager with its score, result
+	// window (back to the map), menu (its back button closes it, its give-up button goes to the map) and
+	// footer (hammer and shuffle buttons).
+	static void Stage() {
+		var root = new GameObject("UI Root");
+		root.SetActive(false);
+		BlockManager board = Add<BlockManager>(Child(root, "BlockManager"), b => b.blockBase = Add<Block>(Child(b.gameObject, "BlockBase")));
+		Score score = Add<Score>(Child(root, "Score"));
+		// Before the manager: the window hides itself as it wakes, before the manager's Init.
+		ResultWindow result = Add<ResultWindow>(Child(root, "ResultWindow"), r => r.score = score);
+		Tutorial tutorial = Child(root, "Tutorial").AddComponent<Tutorial>();
+		StageModeManager manager = Add<StageModeManager>(Child(root, "StageModeManager"), m => {
+			m.blockManager = tutorial.blockManager = board;
+			m.tutorial = tutorial;
+			tutorial.stageModeManager = m;
+			m.score = score;
+			m.resultWindow = result;
+			m.effect = Add<Effect>(Child(m.gameObject, "Effect"), e => e.effectLevel = new List<Effect.EffectLevel> {
+				new Effect.EffectLevel { combo = 2, spriteName = "combo_1" },
+				new Effect.EffectLevel { combo = 4, spriteName = "combo_2" },
+				new Effect.EffectLevel { combo = 6, spriteName = "combo_3" },
+			});
+		});
+		Player.Fill(tutorial);
+		manager.resultStars = new List<UISprite> { Sprite(manager.resultWindow.gameObject), Sprite(manager.resultWindow.gameObject), Sprite(manager.resultWindow.gameObject) };
+		Button(manager.resultWindow.gameObject, "MapButton", "StageSelect000");
+		Button(manager.menuWindow.gameObject, "BackButton", null, manager.menuWindow.gameObject, "Close");
+		Button(manager.menuWindow.gameObject, "GiveUpButton", "StageSelect000");
+		Button(manager.hammerObject, null, null, manager.gameObject, "UseHammer");
+		Button(manager.shuffleObject, null, null, manager.gameObject, "UseShuffle");
+		manager.hammerBuyButton.itemType = BuyDiamondButton.ItemType.HammerOne;
+		foreach(MessageWindow window in root.GetComponentsInChildren<MessageWindow>(true)) {
+			if(window.window != null) { window.window.SetActive(false); }
+		}
+		root.SetActive(true);
+		Player.Create<Dog>();
+	}
+
+	// A button (on the object itself without a name) that sends method to target, then loads scene.
+	static void Button(GameObject parent, string name, string scene, GameObject target = null, string method = null) {
+		TouchMessage button = (name == null ? parent : Child(parent, name)).AddComponent<TouchMessage>();
+		button.nextSceneName = scene;
+		button.sendObjects = new List<TouchMessage.SendObject>();
+		if(target != null) { button.sendObjects.Add(new TouchMessage.SendObject(target, method, "")); }
 	}
 
 	// The run: the runner with its dress slots, three ground pieces with seeds and obstacles, named as

@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Collections.Generic;
 using DarkTonic.MasterAudio;
 using UnityEngine;
@@ -109,7 +110,9 @@ public class StageSelectTests : HostTest {
 		Assert.Equal("Stage", Application.loadedLevelName);
 		Assert.Equal(4, data.chancePoint);
 		Assert.Equal(3, data.diamondPoint);
-		Assert.Equal(1, data.rainbowPoint);
+		// The rainbow bought and the bomb held go on the board.
+		Assert.Equal(0, data.rainbowPoint + data.bombPoint);
+		Assert.Contains(GameObject.Find("BlockManager").GetComponent<BlockManager>().blocks.Cast<Block>(), b => b.special == BlockManager.Type.Bomb);
 	}
 
 	[Fact]
