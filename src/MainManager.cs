@@ -192,6 +192,10 @@ public class MainManager : MonoBehaviour {
 		referrerInterstitial.Play();
 	}
 
+	// The operator's notice for a place (1 the stage, 5 the cage): this version is sent none.
+	public void OpenInformationDialog(int place) {
+	}
+
 	public string GetFacebookButtonLabel() {
 		return Japanese() ? "シェアする" : "Share";
 	}

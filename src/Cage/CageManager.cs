@@ -10,6 +10,7 @@ public class CageManager : MonoBehaviour {
 	public static bool DressUpScenePrev;
 	public static bool OpenVisitWindow;
 	public static bool OpenVisitorWindow;
+	public static bool notOpenWindow;
 	public DecorationManager decorationManager;
 
 	static public bool CatTutorialFlag {
