@@ -45,6 +45,7 @@ public class UITexture : UIWidget {
 
 public class UILabel : UIWidget {
 	public string text = "";
+	public Color effectColor = Color.black;
 }
 
 public class UIInput : MonoBehaviour {

@@ -66,6 +66,7 @@ namespace UnityEngine {
 		public static string loadedLevelName { get; internal set; } = "";
 		public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
 		public static bool isPlaying { get { return true; } }
+		public static int targetFrameRate = -1;
 		public static string persistentDataPath {
 			get {
 				string dir = Environment.GetEnvironmentVariable("GAME_DATA_DIR");

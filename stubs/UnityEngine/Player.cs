@@ -226,7 +226,8 @@ namespace UnityEngine {
 		}
 
 		internal static bool IsSerialized(FieldInfo f) {
-			if(f.IsStatic || f.IsInitOnly || f.IsDefined(typeof(NonSerializedAttribute))) { return false; }
+			// The engine keeps no array of more than one dimension either.
+			if(f.IsStatic || f.IsInitOnly || f.IsDefined(typeof(NonSerializedAttribute)) || f.FieldType.IsArray && f.FieldType.GetArrayRank() > 1) { return false; }
 			return f.IsPublic || f.IsDefined(typeof(SerializeField));
 		}
 
