@@ -43,21 +43,12 @@ namespace GameServer {
 		public DateTime expires;
 	}
 
-	public class PostedStage {
-		public int id;
-		public User user;
-		public int play_count, star3, star2, star1, good;
-		public string stage_data;
-		public DateTime time;
-	}
-
 	public class Players {
 		public readonly Dictionary<string, User> users = new Dictionary<string, User>();
 		public readonly List<Score> scores = new List<Score>();
 		public readonly List<Visit> visits = new List<Visit>();
 		public readonly List<UserAction> actions = new List<UserAction>();
 		public readonly List<ChangeCode> codes = new List<ChangeCode>();
-		public readonly List<PostedStage> stages = new List<PostedStage>();
 		public readonly List<NameValueCollection> facebook = new List<NameValueCollection>();
 		int lastId;
 

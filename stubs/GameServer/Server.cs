@@ -175,14 +175,12 @@ namespace GameServer {
 			return new JsonData { ["eof"] = offset + limit >= all.Count, ["stageList"] = list };
 		}
 
-		// list_id 0: random, 1: most liked, 2: fewest three-star clears; is_weekly: posted in the last week.
+		// The posted stages, from data.json as no code of the game posts one. list_id 0: random, 1: most liked,
+		// 2: fewest three-star clears; is_weekly: posted in the last week.
 		JsonData LoadPostingStageList(NameValueCollection f) {
-			IEnumerable<PostedStage> stages = players.stages.Where(s => f["is_weekly"] != "1" || s.time > DateTime.Now.AddDays(-7));
-			stages = f["list_id"] == "1" ? stages.OrderByDescending(s => s.good) : f["list_id"] == "2" ? stages.OrderBy(s => s.star3) : stages.OrderBy(s => Random.Shared.Next());
-			return new JsonData { ["stageList"] = List(stages.Select(s => new JsonData {
-				["id"] = s.id, ["user_id"] = s.user.id, ["user_name"] = s.user.name, ["play_count"] = s.play_count,
-				["star3"] = s.star3, ["star2"] = s.star2, ["star1"] = s.star1, ["good"] = s.good, ["stage_data"] = s.stage_data
-			})) };
+			IEnumerable<JsonData> stages = data["postedStages"].Cast<JsonData>().Where(s => f["is_weekly"] != "1" || (int)s["days_ago"] < 7);
+			stages = f["list_id"] == "1" ? stages.OrderByDescending(s => (int)s["good"]) : f["list_id"] == "2" ? stages.OrderBy(s => (int)s["star3"]) : stages.OrderBy(s => Random.Shared.Next());
+			return new JsonData { ["stageList"] = List(stages) };
 		}
 
 		static IEnumerable<Score> Ranked(IEnumerable<Score> board) {
