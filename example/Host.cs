@@ -42,6 +42,7 @@ public static class Host {
 		Player.RegisterScene("StageMap1", () => StageMap("StageMap1", 4, null));
 		Player.RegisterScene("StageMapDifficult1", () => StageMap("StageMapDifficult1", 1, "StageIconPack"));
 		Player.RegisterScene("StageMapOld", () => StageMap("StageMapOld", 1, "StageIconPack"));
+		Player.RegisterScene("StageMapUser", StageMapUser);
 		for(int n = 1; n <= 4; n++) { Player.RegisterResource("Stage" + n, IconPack("Stage" + n, 25).gameObject); }
 		Player.RegisterScene("RunGame", RunGame);
 	}
@@ -63,11 +64,25 @@ public static class Host {
 		Item(manager.crossBlock, BuyDiamondButton.ItemType.Cross);
 		Item(manager.slowBlock, BuyDiamondButton.ItemType.Slow);
 		Item(manager.movePlus, BuyDiamondButton.ItemType.MovePlus);
+		// The player stages' window: the posted stages, each opening the ready window.
+		Add<UserStageManager>(Child(manager.playerStageWindow.window, "UserStageManager"));
 		foreach(MessageWindow window in root.GetComponentsInChildren<MessageWindow>(true)) {
 			if(window.window != null) { window.window.SetActive(false); }
 		}
 		root.SetActive(true);
 		Player.Create<Dog>();
+	}
+
+	// The user world's map: the stages made by players in a grid, each playing through the stage select.
+	static void StageMapUser() {
+		var root = new GameObject("StageMapUser");
+		root.SetActive(false);
+		SelectStageManager select = Add<SelectStageManager>(root, m => {
+			m.OffsetX = 200f;
+			m.OffsetY = 250f;
+		});
+		Add<CreateStageIcon>(select.selectStageBase, c => c.stageSelectManager = StageMapManager.stageSelectManager);
+		root.SetActive(true);
 	}
 
 	static void Item(StageItem item, BuyDiamondButton.ItemType type) {
@@ -114,7 +129,7 @@ public static class Host {
 		page.SetActive(false);
 		StageIconPack pack = page.AddComponent<StageIconPack>();
 		for(int i = 0; i < icons; i++) {
-			StageIcon icon = Add<StageIcon>(Child(page, "StageIcon"), s => s.gameObject.AddComponent<TouchMessage>().sendObjects = new List<TouchMessage.SendObject>(), "stageSelectManager", "stageMapManager");
+			StageIcon icon = Add<StageIcon>(Child(page, "StageIcon"), s => s.gameObject.AddComponent<TouchMessage>().sendObjects = new List<TouchMessage.SendObject>(), "stageSelectManager", "stageMapManager", "createStageIcon");
 			icon.transform.localPosition = new Vector3(((i % 4) - 1.5f) * 120f, i * 50f, 0f);
 			pack.stageIconList.Add(icon);
 		}

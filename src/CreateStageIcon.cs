@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class CreateStageIcon
+public class CreateStageIcon : MonoBehaviour
 {
 
     public StageSelectManager stageSelectManager;

@@ -47,6 +47,7 @@ public class SaveData : MonoBehaviour {
 		public int level;
 		public int cageGoodNumDaily;
 		public int raceDaily;
+		public int stageCreateDaily;
 		public int user_id;
 		public int newUser = 1;
 		public int chancePoint = LifeMax;

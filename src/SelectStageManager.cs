@@ -63,6 +63,8 @@ public class SelectStageManager : MonoBehaviour
             }
             //--縦方向
             pos.y = selectStageBase.transform.localPosition.y - (OffsetY * (cnt / 3));
+            select.transform.parent = selectStageBase.transform.parent;
+            select.transform.localPosition = pos;
 
             icon.userName = selectStageList[cnt].User_Name;
             icon.stageNo = selectStageList[cnt].Stage_No;

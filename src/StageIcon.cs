@@ -76,7 +76,7 @@ public class StageIcon : MonoBehaviour
 	}
 	public void InitCreateStageIcon(Tbl_Create_Stage createstage)
 	{
-		createStageIcon = new CreateStageIcon();
+		createStageIcon = gameObject.AddComponent<CreateStageIcon>();
 		createStageIcon.userName = createstage.User_Name;
 		createStageIcon.stageNo = createstage.Stage_No;
 		createStageIcon.starNo = createstage.Star_Num;

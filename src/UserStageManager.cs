@@ -135,7 +135,7 @@ public class UserStageManager : MonoBehaviour
             LoadWebDataFailure,
             null,
              "device_id", Global.deviceId,
-             "is_weekly", ((isWeekly == false) ? "0": "1"),
+             "is_weekly", ((is_new == false) ? "0": "1"),
              "list_id", listId.ToString());
         jo.Start();
 
