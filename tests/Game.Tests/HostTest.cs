@@ -42,8 +42,11 @@ public abstract class HostTest : IDisposable {
 		target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).SetValue(target, value);
 	}
 
+	// The world and the player-stage flags a test leaves go back to their start for the next test.
 	public void Dispose() {
 		Player.Reset();
+		WorldManager.worldMode = WorldManager.prevWorldMode = WorldManager.Mode.Normal;
+		StageModeManager.CreateFlag = StageModeManager.TryFlag = StageModeManager.SelectFlag = false;
 		Environment.SetEnvironmentVariable("GAME_DATA_DIR", null);
 		if(Directory.Exists(dataDir)) { Directory.Delete(dataDir, true); }
 	}
