@@ -47,6 +47,7 @@ public class UITexture : UIWidget {
 public class UILabel : UIWidget {
 	public string text = "";
 	public int maxLineCount;
+	public Color effectColor = Color.black;
 }
 
 public class UIInput : MonoBehaviour {
