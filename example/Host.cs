@@ -80,6 +80,14 @@ public static class Host {
 		Item(manager.movePlus, BuyDiamondButton.ItemType.MovePlus);
 		// The player stages' window: the posted stages, each opening the ready window.
 		Add<UserStageManager>(Child(manager.playerStageWindow.window, "UserStageManager"));
+		// The login bonus: a row of day cells spread from the base cell (its icon breathes), closed until the
+		// server's answer.
+		LoginBonus bonus = Add<LoginBonus>(Child(root, "LoginBonus"), b => {
+			b.bonusTotalY = 1;
+			b.offsetPos = new Vector3(100f, 0f, 0f);
+		});
+		bonus.bonusBase.icon.gameObject.AddComponent<BreathMove>();
+		bonus.bonusParticle.SetActive(false);
 		foreach(MessageWindow window in root.GetComponentsInChildren<MessageWindow>(true)) {
 			if(window.window != null) { window.window.SetActive(false); }
 		}

@@ -11,6 +11,8 @@ using Cross.Android.Ad;
 /// </summary>
 public class MainManager : MonoBehaviour {
 	public static MainManager instance;
+	// Counted down by one on each login bonus day.
+	public static int NewsLaterDay;
 
 	public const string settingLanguageKey = "SettingLanguageKey";
 	public const string settingButtonLanguageKey = "SettingButtonLanguageKey";
@@ -46,6 +48,7 @@ public class MainManager : MonoBehaviour {
 	}
 
 	public bool catFlag = true;
+	public CatAtlasList catAtlasList;
 	public AudioSource bgm;
 	public AdList adList;
 	public bool adReferrerFlag;

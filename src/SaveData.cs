@@ -73,6 +73,14 @@ public class SaveData : MonoBehaviour {
 		public int catCapacityCurrent;
 		public int dressCapacity;
 		public int loginTotal;
+		// Login days in a row and in all, of the login bonus and of the cat bonus.
+		public int continueLoginTotal;
+		public int totalLoginDay;
+		public int continueLoginTotalCat;
+		public int totalLoginDayCat;
+		// Pieces held of each collection item, by id - 1.
+		public List<int> collectionNumList = new List<int>(new int[CollectionManager.Collection_Type_Num]);
+		public int facebookInviteNum;
 		public string userName = "";
 		public string resisteredId = "";
 		public List<int> stageStars = new List<int>();
@@ -121,6 +129,16 @@ public class SaveData : MonoBehaviour {
 	public int GetUseDress(DressUp.Type type) {
 		Tbl_User_Item item = oRMAccess.GetDataItemOne(ORMAccess.CategoryType.Head + (int)type, ORMAccess.UseFlagType.Get);
 		return item != null ? item.item_id : 0;
+	}
+
+	public List<int> collectionNumList {
+		get { return data.collectionNumList; }
+	}
+
+	// The collection's master rows, list index = id - 1.
+	List<Mst_Collection> mstCollectionList;
+	public List<Mst_Collection> mst_collectionList {
+		get { return mstCollectionList ?? (mstCollectionList = oRMAccess.dbManager.Query<Mst_Collection>("SELECT * FROM Mst_Collection ORDER BY id")); }
 	}
 
 	void Start() {

@@ -10,6 +10,8 @@ namespace GameServer {
 		public string name = "";
 		public string country = "";
 		public DateTime updated;
+		// The day of the last login-bonus check.
+		public DateTime lastCheck;
 		public readonly Dictionary<string, string> status = new Dictionary<string, string>();
 
 		public int State(string key) {

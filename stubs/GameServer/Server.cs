@@ -85,6 +85,11 @@ namespace GameServer {
 			case "user/checkUtil":
 				JsonData bonus = Copy(data["loginBonus"]);
 				bonus["max_selected_stage"] = Selected().Select(s => (int)s["stage_no"]).DefaultIfEmpty(0).Max();
+				// The bonus is due on the player's first check of a day; in a row when the last was yesterday.
+				bonus["bonus_flg"] = me.lastCheck != DateTime.Today ? 1 : 0;
+				bonus["is_renzoku"] = me.lastCheck == DateTime.Today.AddDays(-1) ? 1 : 0;
+				bonus["next_month"] = me.lastCheck != default && me.lastCheck < DateTime.Today.AddDays(1 - DateTime.Today.Day) ? 1 : 0;
+				me.lastCheck = DateTime.Today;
 				return bonus;
 			case "user/loadSelectedPostingStageList":
 				return LoadSelectedPostingStageList(f);
