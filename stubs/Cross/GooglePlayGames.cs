@@ -13,6 +13,9 @@ namespace Cross {
 			IsLoggedIn |= AcceptLogin;
 			callback(IsLoggedIn);
 		}
+
+		public static void ShowAchievementsUI() {
+		}
 	}
 
 	public static class GooglePlayGamesInitialize {

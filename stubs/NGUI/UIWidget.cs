@@ -6,6 +6,7 @@ public class UIWidget : MonoBehaviour {
 	public Color color = Color.white;
 	public int width = 100;
 	public int height = 100;
+	public int depth;
 
 	public void SetDimensions(int w, int h) {
 		width = w;
@@ -67,6 +68,14 @@ public class UIPanel : MonoBehaviour {
 	public Vector2 clipOffset;
 	public int startingRenderQueue = 3000;
 	public Vector4 baseClipRegion;
+	public int depth;
+	public float alpha = 1f;
+}
+
+public class UIScrollView : MonoBehaviour {
+}
+
+public class UIDragScrollView : MonoBehaviour {
 }
 
 public class UICamera : MonoBehaviour {

@@ -31,6 +31,19 @@ namespace UnityEngine {
 		public static bool GetKeyUp(KeyCode key) { return released.Contains(key); }
 		public static bool GetMouseButton(int button) { return GetKey(KeyCode.Mouse0 + button); }
 		public static bool GetMouseButtonDown(int button) { return GetKeyDown(KeyCode.Mouse0 + button); }
+
+		// The fingers on the screen, set by the host as a device would.
+		internal static readonly List<Touch> touches = new List<Touch>();
+		public static void SetTouches(params Vector2[] positions) {
+			touches.Clear();
+			foreach(Vector2 p in positions) { touches.Add(new Touch { position = p }); }
+		}
+		public static int touchCount { get { return touches.Count; } }
+		public static Touch GetTouch(int index) { return touches[index]; }
+	}
+
+	public struct Touch {
+		public Vector2 position;
 	}
 
 	public enum ScreenOrientation {

@@ -154,6 +154,11 @@ namespace UnityEngine {
 		public static float Abs(float f) { return Math.Abs(f); }
 		public static float Clamp01(float f) { return f < 0f ? 0f : f > 1f ? 1f : f; }
 		public static int Clamp(int value, int min, int max) { return value < min ? min : value > max ? max : value; }
+		public static float Clamp(float value, float min, float max) { return value < min ? min : value > max ? max : value; }
+		public static float Min(float a, float b) { return Math.Min(a, b); }
+		public static float Max(float a, float b) { return Math.Max(a, b); }
+		public static int Max(int a, int b) { return Math.Max(a, b); }
+		public static int Min(int a, int b) { return Math.Min(a, b); }
 	}
 
 	public static class Random {

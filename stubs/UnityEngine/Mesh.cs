@@ -120,6 +120,9 @@ namespace UnityEngine {
 
 	public class Camera : Behaviour {
 		public float orthographicSize = 5f;
+
+		// Nothing is projected: a screen point is the same point in the world.
+		public Vector3 ScreenToWorldPoint(Vector3 position) { return position; }
 	}
 
 	// A curve of keys, evaluated by straight lines between them.

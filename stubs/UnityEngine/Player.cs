@@ -13,7 +13,7 @@ namespace UnityEngine {
 		static readonly List<Coroutine> coroutines = new List<Coroutine>();
 		static readonly List<Object> destroys = new List<Object>();
 		static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
-		static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
+		static readonly Dictionary<(Type, string, Type), MethodInfo> methods = new Dictionary<(Type, string, Type), MethodInfo>();
 		static readonly System.Collections.Concurrent.ConcurrentQueue<Action> posted = new System.Collections.Concurrent.ConcurrentQueue<Action>();
 		internal static readonly Dictionary<string, Object> resources = new Dictionary<string, Object>();
 		static string nextScene;
@@ -51,6 +51,7 @@ namespace UnityEngine {
 			Input.held.Clear();
 			Input.pressed.Clear();
 			Input.released.Clear();
+			Input.touches.Clear();
 			Random.InitState(0);
 			PlayerPrefs.Reload();
 			AndroidJavaObject.Calls.Clear();
@@ -110,24 +111,29 @@ namespace UnityEngine {
 
 		// Calls a message on one component, private methods included; an IEnumerator result runs as a coroutine.
 		internal static bool Call(Component c, string name, object arg) {
-			MethodInfo m = Method(c.GetType(), name);
+			MethodInfo m = Method(c.GetType(), name, arg?.GetType());
 			if(m == null || c.destroyed) { return false; }
 			object result = m.Invoke(c, m.GetParameters().Length == 0 ? null : new[] { arg });
 			if(result is IEnumerator routine && c is MonoBehaviour mb) { StartCoroutine(mb, routine); }
 			return true;
 		}
-		static MethodInfo Method(Type type, string name) {
-			if(methods.TryGetValue((type, name), out MethodInfo found)) { return found; }
+		// Of overloads, the one whose parameter takes the argument, as the engine picks it.
+		static MethodInfo Method(Type type, string name, Type argType) {
+			if(methods.TryGetValue((type, name, argType), out MethodInfo found)) { return found; }
+			MethodInfo other = null;
 			for(Type t = type; t != null && found == null; t = t.BaseType) {
 				foreach(MethodInfo m in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) {
-					if(m.Name == name && m.GetParameters().Length <= 1) {
+					ParameterInfo[] ps = m.GetParameters();
+					if(m.Name != name || ps.Length > 1) { continue; }
+					if(ps.Length == 0 || argType == null || ps[0].ParameterType.IsAssignableFrom(argType)) {
 						found = m;
 						break;
 					}
+					other = other ?? m;
 				}
 			}
-			methods[(type, name)] = found;
-			return found;
+			methods[(type, name, argType)] = found ?? other;
+			return found ?? other;
 		}
 
 		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine) {
