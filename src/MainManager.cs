@@ -56,6 +56,9 @@ public class MainManager : MonoBehaviour {
 	public FacebookInviteManager facebookInviteManager;
 	public bool LoadUserStatusFirst;
 	public MessageWindow tapJoyMessageWindow;
+	// The cage changed since the server last got it (its animals are what friends see on a visit).
+	public bool updateUserOuchiInfo;
+	const string FirstUserFlagKey = "FirstUserFlag";
 
 	void Awake() {
 		if(instance != null && instance != this) {
@@ -73,6 +76,20 @@ public class MainManager : MonoBehaviour {
 	void Start() {
 		Service.UpdateUserStatusDeleteFlg(null, null, null, Global.deviceId);
 		InitUserStatus();
+	}
+
+	/// <summary>
+	/// True until the first launch's opening is over.
+	/// </summary>
+	public static bool FirstUserFlag {
+		get { return PlayerPrefs.GetInt(FirstUserFlagKey, 1) == 1; }
+		set { PlayerPrefs.SetInt(FirstUserFlagKey, value ? 1 : 0); }
+	}
+
+	/// <summary>
+	/// The operator's notice for that screen: the server sends none, so none opens.
+	/// </summary>
+	public void OpenInformationDialog(int screen) {
 	}
 
 	/// <summary>

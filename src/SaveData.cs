@@ -1,6 +1,8 @@
+using System;
 using System.Collections.Generic;
 using UnityEngine;
 using LitJson;
+using ObveZa.MonoBehaviour.WWW.Json;
 
 /// <summary>
 /// The player's saved state, kept as JSON in PlayerPrefs; it lives on a boot object that survives
@@ -69,7 +71,8 @@ public class SaveData : MonoBehaviour {
 		public int crossPoint;
 		public int slowPoint;
 		public int movePlus;
-		public int catCapacityCurrent;
+		// Animals the cage shows at once; a new player has room for three.
+		public int catCapacityCurrent = 3;
 		public int dressCapacity;
 		public int loginTotal;
 		public string userName = "";
@@ -84,14 +87,27 @@ public class SaveData : MonoBehaviour {
 		public bool trainingNotificationFlag;
 		public int unityAdsHeartNum;
 		public int facebookFirstLogin;
+		public int trainingExp;
+		public int dustNum;
+		public float dustTimer;
+		public int gachaFree;
+	}
+
+	public enum UseFlag {
+		Have,
+		Use
 	}
 
 	public Data data;
 	public ORMAccess oRMAccess;
 	public ORMAccessMst oRMAccessMst;
 	public StageStarsData stageStarsData = new StageStarsData();
-	public List<Mst_Cat> mst_catList = new List<Mst_Cat>();
-	public List<Tbl_User_Item> tbl_user_catList = new List<Tbl_User_Item>();
+	// The record of an earlier version of the game; none is found, so every player counts as new.
+	public Data oldUser;
+	List<Mst_Cat> mstCatList;
+	List<Mst_Skill> mstSkillList;
+	List<Mst_Training> mstTrainingList;
+	bool sendingCat;
 	public bool playLockFlag;
 	public bool playUnlockFlag;
 	// The stage in play was started free, on the free-play timer.
@@ -152,6 +168,7 @@ public class SaveData : MonoBehaviour {
 		data.stageFreeTimer = System.Math.Max(0f, data.stageFreeTimer - time);
 		data.StarterTimer = System.Math.Max(0f, data.StarterTimer - time);
 		data.firstPlayTimer = System.Math.Max(0f, data.firstPlayTimer - time);
+		data.dustTimer = System.Math.Max(0f, data.dustTimer - time);
 		if(data.playLockTimer > 0f) {
 			data.playLockTimer = System.Math.Max(0f, data.playLockTimer - time);
 		}
@@ -168,13 +185,126 @@ public class SaveData : MonoBehaviour {
 		Save();
 	}
 
+	// The dress items worn, one a type at most.
 	public int GetDressUseNum() {
 		int num = 0;
 		for(ORMAccess.CategoryType type = ORMAccess.CategoryType.Head; type <= ORMAccess.CategoryType.Face; type++) {
-			num += oRMAccess.GetDataItemList(type).Count;
+			num += oRMAccess.GetDataItemList(type, ORMAccess.UseFlagType.Get).Count;
 		}
 		return num;
 	}
+
+	#region Animals
+	public List<Tbl_User_Item> tbl_user_catList {
+		get { return oRMAccess.GetDataItemList(ORMAccess.CategoryType.Cat); }
+	}
+
+	public List<Mst_Cat> mst_catList {
+		get { return mstCatList ?? (mstCatList = oRMAccess.dbManager.Query<Mst_Cat>("SELECT * FROM Mst_Cat ORDER BY id")); }
+	}
+
+	public List<Mst_Skill> skillList {
+		get { return mstSkillList ?? (mstSkillList = oRMAccess.dbManager.Query<Mst_Skill>("SELECT * FROM Mst_Skill ORDER BY id")); }
+	}
+
+	public List<Mst_Training> trainingList {
+		get { return mstTrainingList ?? (mstTrainingList = oRMAccess.dbManager.Query<Mst_Training>("SELECT * FROM Mst_Training ORDER BY id")); }
+	}
+
+	public Mst_Cat SearchCat(int id) {
+		return mst_catList.Find(cat => cat.id == id);
+	}
+
+	public static int Now() {
+		return (int)DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+	}
+
+	/// <summary>
+	/// state08 holds when the animal came into the cage, 0 while it is out.
+	/// </summary>
+	public void CageInFeelingTimeCat(int catNo, int identityNo) {
+		oRMAccess.UpdateDataState(ORMAccess.CategoryType.Cat, catNo, identityNo, (int)ORMAccess.StateType.FeelingTime, Now());
+	}
+
+	public void CageOutFeelingTimeCat(int catNo, int identityNo) {
+		oRMAccess.UpdateDataState(ORMAccess.CategoryType.Cat, catNo, identityNo, (int)ORMAccess.StateType.FeelingTime, 0);
+	}
+
+	/// <summary>
+	/// state06 holds when the animal's skill is ready again.
+	/// </summary>
+	public float GetSkillCoolTime(int itemId, int identity) {
+		Tbl_User_Item cat = oRMAccess.GetDataItemOne(ORMAccess.CategoryType.Cat, itemId, identity);
+		return cat == null ? 0 : Math.Max(0, cat.state06 - Now());
+	}
+
+	/// <summary>
+	/// Tells the server that a waiting animal is taken; once it answers the animal is the player's and
+	/// the callback gets its row (null on failure). False while another animal's request is out.
+	/// </summary>
+	public bool SendGetCatData(int catNo, int identityNo, int scale, ORMAccess.CategoryType category, Action<Tbl_User_Item> callback) {
+		if(sendingCat) {
+			return false;
+		}
+		sendingCat = true;
+		JsonManager.Create("https://game-server.example/ForestLife_2Web/rest/history/insertUserAction", jo => {
+			UpdateItemUseFlag(category, catNo, identityNo, ORMAccess.UseFlagType.Get);
+			callback(oRMAccess.GetDataItemOne(category, catNo, identityNo));
+		}, jo => callback(null), jo => sendingCat = false
+			, "device_id", Global.deviceId, "action_category", "101", "action_state01", catNo.ToString()
+			, "action_state02", identityNo.ToString(), "action_state03", scale.ToString(), "app_ver", "1").Start();
+		return true;
+	}
+	#endregion
+
+	#region Dress
+	// A dress type's items by number - 1: the level (state01), negative while worn, 0 when not owned.
+	List<int> DressList(DressUp.Type type) {
+		var list = new List<int>(new int[DressUp.TypeItemMax[(int)type]]);
+		foreach(Tbl_User_Item item in oRMAccess.GetDataItemList(ORMAccess.CategoryType.Head + (int)type)) {
+			if(item.item_id > 0 && item.item_id <= list.Count) {
+				int level = Math.Max(1, item.state01);
+				list[item.item_id - 1] = item.use_flag == (int)ORMAccess.UseFlagType.Get ? -level : level;
+			}
+		}
+		return list;
+	}
+
+	public List<int> headDressList {
+		get { return DressList(DressUp.Type.Head); }
+	}
+
+	public List<int> clothesDressList {
+		get { return DressList(DressUp.Type.Clothes); }
+	}
+
+	public List<int> faceDressList {
+		get { return DressList(DressUp.Type.Face); }
+	}
+
+	public int GetDress(DressUp.Type type, int itemNo) {
+		List<int> list = DressList(type);
+		return itemNo > 0 && itemNo <= list.Count ? list[itemNo - 1] : 0;
+	}
+
+	/// <summary>
+	/// Wearing an item takes off the other of its type; an owned item not worn is kept as Cage1.
+	/// </summary>
+	public void SetDress(DressUp.Type type, int itemNo, UseFlag useFlag) {
+		ORMAccess.CategoryType category = ORMAccess.CategoryType.Head + (int)type;
+		if(useFlag == UseFlag.Use) {
+			foreach(Tbl_User_Item item in oRMAccess.GetDataItemList(category, ORMAccess.UseFlagType.Get)) {
+				oRMAccess.UpdateDataItem(category, item.item_id, ORMAccess.UseFlagType.Cage1, item.state01);
+			}
+		}
+		Tbl_User_Item dress = oRMAccess.GetDataItemOne(category, itemNo);
+		oRMAccess.UpdateDataItem(category, itemNo, useFlag == UseFlag.Use ? ORMAccess.UseFlagType.Get : ORMAccess.UseFlagType.Cage1, dress == null ? 1 : dress.state01);
+	}
+
+	public bool CheckDressUse(DressUp.Type type) {
+		return GetUseDress(type) > 0;
+	}
+	#endregion
 
 	#region Play lock
 	// The first stage of the ten whose stars open the lock.
