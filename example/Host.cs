@@ -26,6 +26,10 @@ public static class Host {
 			s.oRMAccessMst = master;
 		});
 		Player.Create<MainManager>();
+		// Its windows start closed, as the boot scene holds them.
+		foreach(MessageWindow window in MainManager.instance.GetComponentsInChildren<MessageWindow>(true)) {
+			window.Init();
+		}
 	}
 
 	public static void RegisterScenes() {
@@ -45,6 +49,7 @@ public static class Host {
 		for(int n = 1; n <= 4; n++) { Player.RegisterResource("Stage" + n, IconPack("Stage" + n, 25).gameObject); }
 		Player.RegisterScene("RunGame", RunGame);
 		Player.RegisterScene("Ranking", Ranking);
+		Player.RegisterScene("Cage", Cage);
 	}
 
 	// The rankings: the manager with its list panel, the row it clones and the panel
@@ -79,6 +84,11 @@ public static class Host {
 		foreach(MessageWindow window in root.GetComponentsInChildren<MessageWindow>(true)) {
 			if(window.window != null) { window.window.SetActive(false); }
 		}
+		// No cage in this scene: the shop rows' cage stays unset.
+		foreach(CageManager none in root.GetComponentsInChildren<CageManager>(true)) {
+			none.gameObject.SetActive(false);
+			Object.Destroy(none.gameObject);
+		}
 		root.SetActive(true);
 		Player.Create<Dog>();
 	}
@@ -100,6 +110,7 @@ public static class Host {
 			m.bgCamera = camera.AddComponent<UICamera>();
 			m.touchMove = root.AddComponent<TouchMove>();
 			m.touchMove.camera = camera.AddComponent<Camera>();
+			m.catIcon = Add<CatManager>(Child(root, "Cat"), null, "cageManager", "trainingLevelManager");
 			for(int i = 0; i < (pack == null ? 3 : 1); i++) { m.stageSelectMapBgList.Add(Add<StageSelectMapBg>(Child(root, "Bg" + i))); }
 			if(pack == null) {
 				for(int i = 0; i < mapNum; i++) {
@@ -133,6 +144,97 @@ public static class Host {
 		}
 		page.SetActive(true);
 		return pack;
+	}
+
+	// The cage: its manager and the parts it is wired to; windows, fingers and pages start hidden.
+	static void Cage() {
+		CageManager cage = Player.Create<CageManager>(c => {
+			TrainingLevelManager training = Part<TrainingLevelManager>(c, "TrainingLevel", t => t.trainingLevelMeter = Part<TrainingLevelMeter>(c, "TrainingLevelMeter", m => m.trainingLevelManager = t));
+			c.trainingLevelWindow = training.levelUpWindow.window;
+			c.catBase = Part<CatManager>(c, "Cat", cat => cat.trainingLevelManager = training);
+			c.animalsAnimation = Part<HamsterAnimation>(c, "AnimalsAnimation", cat => {
+				cat.trainingLevelManager = training;
+				for(int type = 0; type < (int)DressUp.Type.Max; type++) {
+					Part<DressUp>(cat, "Dress", d => d.type = (DressUp.Type)type);
+				}
+			});
+			c.dustManagerBase = Part<DustManager>(c, "Dust", d => d.trainingLevelManager = training);
+			Set(c, "dressWindow", Part<DressUpWindow>(c, "DressUpWindow", w => w.animalsAnimation = c.animalsAnimation));
+			c.normalCage = Room(c, "NormalCage");
+			c.dressUp = Room(c, "DressUpRoom");
+			c.toy = Furniture<FurnitureManager>(c, ORMAccess.CategoryType.Toy);
+			c.hurdle = Furniture<FurnitureManager>(c, ORMAccess.CategoryType.Hurdle);
+			c.wheel = Furniture<WheelManager>(c, ORMAccess.CategoryType.Wheel);
+			c.swing = Furniture<SwingManager>(c, ORMAccess.CategoryType.Swing);
+			c.ground.Add(Furniture<FurnitureManager>(c, ORMAccess.CategoryType.Ground));
+			c.backGround.Add(Furniture<FurnitureManager>(c, ORMAccess.CategoryType.BackGround));
+			c.fence.Add(Furniture<FurnitureManager>(c, ORMAccess.CategoryType.Fence));
+			c.decorationManager = Part<DecorationManager>(c, "Decorations", d => {
+				d.decorationBase = Furniture<FurnitureManager>(d, ORMAccess.CategoryType.Decoration);
+				d.decorationBase.gameObject.SetActive(false);
+			});
+			c.moveItemList = new List<StationaryMove>();
+			foreach(FurnitureManager item in new FurnitureManager[] { c.normalCage.bowl, c.normalCage.bed, c.normalCage.pool, c.normalCage.slide, c.dressUp.bowl, c.dressUp.bed, c.dressUp.pool, c.dressUp.slide, c.toy, c.hurdle, c.wheel, c.swing, c.decorationManager.decorationBase }) {
+				c.moveItemList.Add(item.stationaryMove);
+			}
+			c.catHelpManager = Part<HelpManager>(c, "Help");
+			c.nameInputWindow = Part<NameInputWindow>(c, "NameInput", n => n.catHelpManager = c.catHelpManager);
+			NameInputWindow catName = Part<NameInputWindow>(c, "CatNameInput", n => {
+				n.catNameFlag = true;
+				n.catHelpManager = c.catHelpManager;
+			});
+			c.catStatusWindow = Part<CatStatusWindow>(c, "CatStatusWindow", w => {
+				w.nameInputWindow = catName;
+				w.catManager = Part<CatManager>(w, "Cat", cat => cat.trainingLevelManager = training);
+			});
+			c.catSelectWindow = Part<CatSelectWindow>(c, "CatSelectWindow", w => {
+				w.babyNameInputWindow = Part<NameInputWindow>(c, "BabyNameInput", n => {
+					n.catNameFlag = n.babyCatNameFlag = true;
+					n.catHelpManager = c.catHelpManager;
+				});
+				// The cage's icons are no skill icons.
+				w.catIconBase = Part<CatIcon>(w, "CatIcon", i => i.catManager = Part<CatManager>(i, "Cat", cat => cat.trainingLevelManager = training), "catSkillSelectWindow", "catSkillUnlockWindow");
+			});
+			c.tutorialFlontObj = new List<GameObject>(new GameObject[11]);
+			c.dressTutorialFlontObj = new List<GameObject>(new GameObject[10]);
+			c.dressUpSceneObjectList = new List<GameObject> { c.dressUp.gameObject, c.animalsAnimation.gameObject };
+			c.nomalCageObjectList = new List<GameObject> { c.normalCage.gameObject };
+		});
+		// The name window's panel is the window itself: the tutorial hides its finger while it shows.
+		cage.nameInputMessageWindowPanel = cage.nameInputWindow.window;
+		cage.nameInputMessageWindowPanel.window = cage.nameInputMessageWindowPanel.gameObject;
+		foreach(MessageWindow window in cage.GetComponentsInChildren<MessageWindow>(true)) {
+			Player.Fill(window, 1);
+			window.Init();
+		}
+		foreach(GameObject hidden in new GameObject[] { cage.finger.gameObject, cage.catHelpManager.helpPaper, cage.tutorialMessage, cage.tutorialFillter, cage.dressTutorialFillter, cage.gachaAnime, cage.gachawindow, GameObject.Find("firstWallPaper"), GameObject.Find("rouletteButton"), GameObject.Find("dressFinger") }) {
+			hidden.SetActive(false);
+		}
+	}
+
+	// A room's bowl, bed, pool and slide.
+	static CageItem Room(CageManager cage, string name) {
+		return Part<CageItem>(cage, name, room => {
+			room.bowl = Furniture<BowlManager>(room, ORMAccess.CategoryType.Bowl, bowl => bowl.bowlObject = bowl.gameObject);
+			room.bed = Furniture<BedManager>(room, ORMAccess.CategoryType.Bed);
+			room.pool = Furniture<FurnitureManager>(room, ORMAccess.CategoryType.Pool);
+			room.slide = Furniture<FurnitureManager>(room, ORMAccess.CategoryType.Slide);
+		});
+	}
+
+	// A piece of furniture of that category, moved by its own StationaryMove.
+	static T Furniture<T>(Component parent, ORMAccess.CategoryType category, Action<T> setup = null) where T : FurnitureManager {
+		return Part<T>(parent, category.ToString(), item => {
+			item.category = category;
+			item.stationaryMove = item.gameObject.AddComponent<StationaryMove>();
+			Player.Fill(item.stationaryMove);
+			setup?.Invoke(item);
+		});
+	}
+
+	// A child of parent named so, with T added as by Add.
+	public static T Part<T>(Component parent, string name, Action<T> setup = null, params string[] unset) where T : Component {
+		return Add<T>(Child(parent.gameObject, name), setup, unset);
 	}
 
 	// Adds T to an object not yet active and fills it as Player.Create does, but the named fields stay unset,

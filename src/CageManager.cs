@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
+using Cross.Android.Analytics;
 
 /// <summary>
 /// Screen controller for the room. Start picks the furniture set for the normal or dress-up room,

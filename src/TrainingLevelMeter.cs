@@ -53,6 +53,6 @@ public class TrainingLevelMeter : MonoBehaviour {
 			empirical.text	= "MAX";
 		}
 
-		meterSprite.fillAmount	= (float)dividend/(float)divisor;
+		meterSprite.fillAmount	= divisor > 0 ? (float)dividend/(float)divisor : 1f;
 	}
 }

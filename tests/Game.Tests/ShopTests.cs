@@ -103,7 +103,7 @@ public class ShopTests : HostTest {
 	public void TheItemShopSellsFurnitureByGradePlacesItAndTakesItOutAndTabsSwitchTheCategory() {
 		Host.Boot();
 		English();
-		ShopWindow shop = Player.Create<ShopWindow>();
+		ShopWindow shop = Player.Create<ShopWindow>(s => s.shopItemBase = Host.Part<ShopItem>(s, "ShopItem", null, "cageManager"));
 		BuyDiamondWindow window = Player.Create<BuyDiamondWindow>(w => w.shopWindow = shop);
 		shop.shopItemBase.buyDiamondButton.buyDiamondWindow = window;
 		Player.Run(2);
@@ -131,10 +131,10 @@ public class ShopTests : HostTest {
 		Player.Run(2);
 		Assert.Equal((int)ORMAccess.UseFlagType.Get, db.GetDataItemOne(ORMAccess.CategoryType.Bed, 2, 0).use_flag);
 
-		TabItem tab = Player.Create<TabItem>(t => {
+		TabItem tab = Host.Part<TabItem>(shop, "TabItem", t => {
 			t.shopWindow = shop;
 			t.category = BuyDiamondWindow.Category.Bowl;
-		});
+		}, "cageManager");
 		Player.Frame();
 		Assert.True(tab.newSprite.gameObject.activeSelf);
 		tab.gameObject.SendMessage("OnClick");
