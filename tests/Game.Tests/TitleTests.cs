@@ -26,8 +26,9 @@ public class TitleTests : HostTest {
 		SceneManager2.instance.Load("Title");
 		Player.Run(2);
 		GameObject.Find("StartButton").SendMessage("OnClick");
-		Player.Frame();
+		Player.Run(2);
 		Assert.Equal("Cage", Application.loadedLevelName);
+		Assert.NotNull(GameObject.Find("CageManager"));
 	}
 
 	[Fact]

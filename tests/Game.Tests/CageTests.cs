@@ -1,0 +1,379 @@
+using System.Collections.Generic;
+using UnityEngine;
+using Xunit;
+
+public class CageTests : HostTest {
+	static ORMAccess Database { get { return SaveData.instance.oRMAccess; } }
+
+	// The player's own cage, not a friend's or the dress-up room, with no window asked to open.
+	public CageTests() {
+		VisitManager.VisitMode = CageManager.DressUpScene = false;
+		VisitManager.userOuchiInfo = null;
+		CageManager.OpenVisitWindow = CageManager.OpenVisitorWindow = CatSelectWindow.CatSelectOpenFlag = false;
+	}
+
+	static void Cat(int catNo, ORMAccess.UseFlagType useFlag, int scale = 100) {
+		Database.InsertDataItem(ORMAccess.CategoryType.Cat, catNo, 0, 0, 0, scale, 0, 0, 0, 0, 0, 0, useFlag);
+	}
+
+	static void Item(ORMAccess.CategoryType category, int itemNo, ORMAccess.UseFlagType useFlag, int x = 0, int y = 0) {
+		Database.InsertDataItem(category, itemNo, x, y, 0, 0, 1, 0, 0, 0, 0, 0, useFlag);
+	}
+
+	// The player has a name, so the name window does not open over the cage.
+	static CageManager OpenCage() {
+		SaveData.instance.data.userName = "Player";
+		SceneManager2.instance.Load("Cage");
+		Player.Run(3);
+		return GameObject.Find("CageManager").GetComponent<CageManager>();
+	}
+
+	static CatIcon Icon(int catNo, int identityNo = 0) {
+		return GameObject.Find("CatIcon" + catNo + "_" + identityNo).GetComponent<CatIcon>();
+	}
+
+	static Tbl_User_Item Row(int catNo, int identityNo = 0) {
+		return Database.GetDataItemOne(ORMAccess.CategoryType.Cat, catNo, identityNo);
+	}
+
+	// A finger moving over the animal for that many frames.
+	static void Stroke(CatManager cat, int frames) {
+		cat.gameObject.SendMessage("TouchEventDown");
+		for(int i = 0; i < frames; i++) {
+			cat.gameObject.SendMessage("TouchEventMove");
+			Player.Frame();
+		}
+		cat.gameObject.SendMessage("TouchEventUp");
+	}
+
+	// A finger held on the animal until it is caught, moved to the point and lifted.
+	static void Drop(CatManager cat, Vector2 point) {
+		Input.SetTouches(cat.transform.localPosition);
+		cat.gameObject.SendMessage("TouchEventDown");
+		for(int i = 0; i < 40; i++) {
+			cat.gameObject.SendMessage("TouchEventStationary");
+			Player.Frame();
+		}
+		Input.SetTouches(point);
+		Player.Frame();
+		cat.gameObject.SendMessage("TouchEventUp");
+		Input.SetTouches();
+	}
+
+	static void RunUntil(System.Func<bool> done, int frames) {
+		for(int i = 0; i < frames && !done(); i++) {
+			Player.Frame();
+		}
+		Assert.True(done());
+	}
+
+	[Fact]
+	public void TheCageOpensWithTheAnimalsAndFurnitureOfTheSaveDataAndDatabase() {
+		Host.Boot();
+		Cat(1, ORMAccess.UseFlagType.Cage1);
+		Cat(2, ORMAccess.UseFlagType.Cage1, 50);
+		Cat(3, ORMAccess.UseFlagType.Get);
+		Item(ORMAccess.CategoryType.Bowl, 1, ORMAccess.UseFlagType.Get);
+		Item(ORMAccess.CategoryType.Bowl, 2, ORMAccess.UseFlagType.Cage1, 30, -100);
+		Item(ORMAccess.CategoryType.Decoration, 3, ORMAccess.UseFlagType.Cage1, 50, -20);
+		Item(ORMAccess.CategoryType.Decoration, 5, ORMAccess.UseFlagType.Get);
+		CageManager cage = OpenCage();
+
+		List<CatManager> shown = cage.catList.FindAll(cat => cat.gameObject.activeSelf);
+		Assert.Equal(2, CageManager.catNum);
+		Assert.Equal(new[] { 1, 2 }, shown.ConvertAll(cat => cat.catNo));
+		Assert.Equal(0.5f, shown[1].scale);
+		Assert.True(Icon(1).checkSprite.gameObject.activeSelf);
+		Assert.False(Icon(3).checkSprite.gameObject.activeSelf);
+		Assert.True(Icon(4).lockSprite.gameObject.activeSelf);
+		Assert.True(cage.bowl.gameObject.activeSelf);
+		Assert.Equal(new Vector2(30, -100), (Vector2)cage.bowl.transform.localPosition);
+		Assert.Equal("bowl_2", cage.bowl.itemSprite.spriteName);
+		Assert.False(cage.toy.gameObject.activeSelf);
+		Assert.True(cage.decorationManager.decorationList[2].gameObject.activeSelf);
+		Assert.Equal(new Vector2(50, -20), (Vector2)cage.decorationManager.decorationList[2].transform.localPosition);
+		Assert.Equal("decoration_3", cage.decorationManager.decorationList[2].itemSprite.spriteName);
+		Assert.False(cage.decorationManager.decorationList[4].gameObject.activeSelf);
+	}
+
+	[Fact]
+	public void StrokingCountsAndRaisesTheFeelingAndTheBowlFeedsTheAnimal() {
+		Host.Boot();
+		Cat(1, ORMAccess.UseFlagType.Cage1);
+		Item(ORMAccess.CategoryType.Bowl, 1, ORMAccess.UseFlagType.Cage1);
+		Item(ORMAccess.CategoryType.Food, 1, ORMAccess.UseFlagType.Cage1);
+		CageManager cage = OpenCage();
+		CatManager cat = cage.catList[0];
+
+		Stroke(cat, 150);
+		Player.Frame();
+		Assert.Equal(10, Row(1).state01);
+		Assert.Equal(10, CatManager.StrokeNum);
+		Assert.Equal(10, cat.thisStrokeNum);
+		Assert.Equal("feeling_1", cat.feelingSprite.spriteName);
+		Assert.Equal(10, SaveData.instance.data.trainingExp);
+		Assert.Equal("10", Field<UILabel>(cage, "strokeNumLabel").text);
+		MessageWindow levelUp = cage.catBase.trainingLevelManager.levelUpWindow;
+		Assert.Equal("Training level 2!", levelUp.text);
+		levelUp.Close();
+
+		SaveData.instance.data.chancePoint = 0;
+		Stroke(cat, 15);
+		Assert.Equal(10, Row(1).state01);
+		Assert.True(cage.userTiredMaxWindow.openFlag);
+		cage.userTiredMaxWindow.Close();
+
+		cage.bowl.gameObject.SendMessage("TouchEventDown");
+		Assert.Equal("food_1_2", cage.bowl.foodSprite.spriteName);
+		RunUntil(() => Row(1).state02 == 1, 2000);
+		Assert.Equal("food_1_3", cage.bowl.foodSprite.spriteName);
+	}
+
+	[Fact]
+	public void AnimalsGoInAndOutArePairedAndNamed() {
+		Host.Boot();
+		for(int catNo = 1; catNo <= 4; catNo++) {
+			Cat(catNo, ORMAccess.UseFlagType.Get, catNo == 3 ? 50 : 100);
+		}
+		SaveData.instance.data.catCapacityCurrent = 1;
+		CageManager cage = OpenCage();
+		cage.gameObject.SendMessage("OpenCatSelectWindow");
+		Player.Frame();
+		Assert.True(cage.catSelectWindow.catSelectWindow.openFlag);
+
+		Icon(1).SelectCat();
+		Assert.Equal(1, CageManager.catNum);
+		Assert.Equal((int)ORMAccess.UseFlagType.Cage1, Row(1).use_flag);
+		Assert.True(Icon(1).checkSprite.gameObject.activeSelf);
+		Icon(2).SelectCat();
+		Assert.Equal(1, CageManager.catNum);
+		Assert.Equal(BuyDiamondButton.ItemType.CatCapacity, cage.catSelectWindow.button.itemType);
+		Assert.True(cage.catSelectWindow.button.buyDiamondWindow.messageWindow.openFlag);
+		cage.catSelectWindow.button.buyDiamondWindow.Close();
+		Icon(1).SelectCat();
+		Assert.Equal(0, CageManager.catNum);
+		Assert.Equal((int)ORMAccess.UseFlagType.Get, Row(1).use_flag);
+
+		CatSelectWindow window = cage.catSelectWindow;
+		window.gameObject.SendMessage("ChangeCouplingMode");
+		Icon(3).SelectCat();
+		Icon(1).SelectCat();
+		Icon(2).SelectCat();
+		Assert.Equal(new[] { Icon(1), Icon(2) }, window.couplingCatList);
+		Assert.False(Icon(3).heartSprite.gameObject.activeSelf);
+		Icon(4).SelectCat();
+		Assert.Equal("Up to two animalss!", cage.catOverWindow.text);
+		window.gameObject.SendMessage("StartCoupling");
+		Player.Frame();
+		Assert.Equal((int)ORMAccess.UseFlagType.Coupling, Row(2).use_flag);
+		Icon(1).SelectCat();
+		Assert.Equal("Coupling!", cage.catOverWindow.text);
+		cage.catOverWindow.Close();
+		window.catSelectWindow.Close();
+
+		Icon(4).SelectCat();
+		CatManager cat = cage.catList.Find(c => c.gameObject.activeSelf);
+		cat.gameObject.SendMessage("TouchEventDown");
+		cat.gameObject.SendMessage("TouchEventUp");
+		Assert.True(cage.catStatusWindow.catStatusWindow.openFlag);
+		Assert.Equal("0/10", cage.catStatusWindow.strokeLabel.text);
+		cage.catStatusWindow.gameObject.SendMessage("ChangeName");
+		NameInputWindow nameWindow = cage.catStatusWindow.nameInputWindow;
+		Assert.True(nameWindow.window.openFlag);
+		nameWindow.inputName.text = "Momo";
+		nameWindow.gameObject.SendMessage("SaveUserName");
+		Assert.Equal("Momo", Row(4).name);
+	}
+
+	[Fact]
+	public void APairsYoungOneWaitsUntilTheServerAnswersThenIsNamed() {
+		Host.Boot();
+		Cat(1, ORMAccess.UseFlagType.Coupling);
+		Cat(2, ORMAccess.UseFlagType.Coupling);
+		CageManager cage = OpenCage();
+		cage.catSelectWindow.Open();
+		Player.Frame();
+		Tbl_User_Item young = SaveData.instance.tbl_user_catList.Find(cat => cat.use_flag == (int)ORMAccess.UseFlagType.Waiting);
+		Assert.Equal(50, young.state04);
+		Assert.Equal((int)ORMAccess.UseFlagType.CouplingEnd, Row(1).use_flag);
+		CatIcon youngIcon = Icon(young.item_id, young.state03);
+		Assert.True(youngIcon.babySprite.gameObject.activeSelf);
+
+		youngIcon.SelectCat();
+		Assert.Equal("Communicating.", cage.catOverWindow.text);
+		youngIcon.SelectCat();
+		Assert.Equal("Others animals communicating", cage.catOverWindow.text);
+		Player.Frame();
+		Assert.Equal("Network Error.", cage.catOverWindow.text);
+		Assert.Equal((int)ORMAccess.UseFlagType.Waiting, Row(young.item_id, young.state03).use_flag);
+
+		using(var server = new LocalServer()) {
+			youngIcon.SelectCat();
+			LocalServer.RunUntil(() => cage.catSelectWindow.babyNameInputWindow.window.openFlag);
+			Assert.Equal("101", server.server.players.actions[0].fields["action_category"]);
+		}
+		Assert.Equal((int)ORMAccess.UseFlagType.Get, Row(young.item_id, young.state03).use_flag);
+		Assert.Equal((int)ORMAccess.UseFlagType.Get, Row(1).use_flag);
+	}
+
+	[Fact]
+	public void ASkillIsUnlockedForCoinsAndRefusedWithoutThem() {
+		Host.Boot();
+		Cat(1, ORMAccess.UseFlagType.Get);
+		CageManager cage = OpenCage();
+		CatSkillSelectWindow skills = Host.Part<CatSkillSelectWindow>(cage, "CatSkillSelectWindow", w => {
+			w.catSkillUnlockWindow = Host.Part<CatSkillUnlockWindow>(w, "Unlock", u => u.unlockCatIcon = Host.Part<CatIcon>(u, "Icon", i => i.catManager = Host.Part<CatManager>(i, "Cat")));
+			w.catIconBase = Host.Part<CatIcon>(w, "Icon", i => {
+				i.catSkillUnlockWindow = w.catSkillUnlockWindow;
+				i.catManager = Host.Part<CatManager>(i, "Cat");
+			});
+			w.catSkillButton = Host.Part<CatSkillButton>(w, "SkillButton", b => b.catManager = Host.Part<CatManager>(b, "Cat"));
+		});
+		skills.gameObject.SetActive(true);
+		Player.Frame();
+		skills.Open();
+		Player.Frame();
+		CatIcon icon = GameObject.Find("SkillIcon1_0").GetComponent<CatIcon>();
+		CatSkillUnlockWindow unlock = skills.catSkillUnlockWindow;
+		Assert.True(icon.skillLockSprite.gameObject.activeSelf);
+		Assert.Equal("Skill 1", icon.skillNormalLabel.text);
+
+		SaveData.instance.data.coinNum = 5;
+		icon.gameObject.SendMessage("SelectCatSkill");
+		Assert.True(unlock.unlockWindow.openFlag);
+		Assert.Equal("x10", unlock.coinValueLabel.text);
+		unlock.gameObject.SendMessage("Unlock");
+		Assert.True(unlock.coinShopWindow.openFlag);
+		Assert.Equal(5, SaveData.instance.data.coinNum);
+		Assert.Equal(0, Row(1).state07);
+
+		SaveData.instance.data.coinNum = 25;
+		unlock.gameObject.SendMessage("Unlock");
+		Player.Frame();
+		Assert.Equal(15, SaveData.instance.data.coinNum);
+		Assert.Equal(1, Row(1).state07);
+		Assert.False(unlock.unlockWindow.openFlag);
+		Assert.False(icon.skillLockSprite.gameObject.activeSelf);
+
+		icon.gameObject.SendMessage("SelectCatSkill");
+		Assert.Equal(1, CatSkillSelectWindow.UseCat.item_id);
+		Assert.Equal(1, skills.SaveSkillCatNo);
+		Assert.Equal("Skill 1", skills.catSkillButton.skillLabel.text);
+	}
+
+	[Fact]
+	public void DustComesOnItsTimerAndCleaningFillsTheLevelMeter() {
+		Host.Boot();
+		SaveData.instance.data.trainingExp = 9;
+		CageManager cage = OpenCage();
+		System.Func<List<DustManager>> dust = () => new List<DustManager>(cage.GetComponentsInChildren<DustManager>(false));
+		int count = SaveData.instance.data.dustNum;
+		Assert.InRange(count, 5, 7);
+		Assert.Equal(count, dust().Count);
+		TrainingLevelMeter meter = cage.catBase.trainingLevelManager.trainingLevelMeter;
+		Assert.Equal("1", meter.nowLevel.text);
+
+		dust()[0].gameObject.SendMessage("TouchEventDown");
+		Player.Frame();
+		Assert.Equal(count - 1, dust().Count);
+		Assert.Equal(count - 1, SaveData.instance.data.dustNum);
+		Assert.Equal(10, SaveData.instance.data.trainingExp);
+		Assert.Equal("2", meter.nowLevel.text);
+		Assert.Equal("0", meter.empirical.text);
+		cage.catBase.trainingLevelManager.levelUpWindow.Close();
+		SaveData.instance.data.trainingExp = 94;
+		dust()[0].gameObject.SendMessage("TouchEventDown");
+		Assert.Equal("10", meter.nowLevel.text);
+		Assert.Equal("MAX", meter.empirical.text);
+		Assert.Equal(1f, meter.meterSprite.fillAmount);
+
+		cage = OpenCage();
+		Assert.Equal(count - 2, dust().Count);
+		SaveData.instance.data.dustTimer = 0.01f;
+		cage = OpenCage();
+		Assert.InRange(dust().Count, 5, 7);
+		Assert.True(SaveData.instance.data.dustTimer > 8999);
+	}
+
+	[Fact]
+	public void TheWheelTurnsAndSlowsAndTheSwingSwings() {
+		Host.Boot();
+		Cat(1, ORMAccess.UseFlagType.Cage1);
+		Item(ORMAccess.CategoryType.Wheel, 1, ORMAccess.UseFlagType.Cage1, 100, 0);
+		Item(ORMAccess.CategoryType.Swing, 2, ORMAccess.UseFlagType.Cage1, -100, 0);
+		CageManager cage = OpenCage();
+		CatManager cat = cage.catList[0];
+
+		Drop(cat, new Vector2(100, 0));
+		Assert.True(cat.wheelFlag);
+		Player.Run(60);
+		Assert.True(cage.wheel.rotationPower > 0);
+		Assert.StartsWith("wheel_1_", cage.wheel.itemSprite.spriteName);
+		Assert.StartsWith("cat1_wheel_", cat.catSprite.spriteName);
+
+		Drop(cat, new Vector2(-100, 0));
+		Assert.False(cat.wheelFlag);
+		float power = cage.wheel.rotationPower;
+		Assert.True(cat.swingFlag);
+		Assert.Equal(0, cage.swing.itemSprite.alpha);
+		Assert.Equal(0, cage.swing.roof.alpha);
+		Assert.Equal("swing_2_2", cage.swing.roof.spriteName);
+		string frame = cat.catSprite.spriteName;
+		Player.Run(15);
+		Assert.StartsWith("cat1_swing_", cat.catSprite.spriteName);
+		Assert.NotEqual(frame, cat.catSprite.spriteName);
+		Assert.True(cage.wheel.rotationPower < power);
+
+		Drop(cat, new Vector2(0, -200));
+		Assert.False(cat.swingFlag);
+		Assert.Equal(1, cage.swing.itemSprite.alpha);
+	}
+
+	[Fact]
+	public void TheFirstVisitTutorialStepsThroughItsFingersAndMessages() {
+		Host.Boot();
+		Cat(1, ORMAccess.UseFlagType.Get);
+		Item(ORMAccess.CategoryType.Bowl, 1, ORMAccess.UseFlagType.Cage1);
+		Item(ORMAccess.CategoryType.Food, 1, ORMAccess.UseFlagType.Cage1);
+		CageManager cage = OpenCage();
+		Assert.True(Field<GameObject>(cage, "firstWallPaper").activeSelf);
+		cage.gameObject.SendMessage("FirstWallPaperAmime");
+		Assert.True(cage.catHelpManager.helpPaper.activeSelf);
+		cage.catHelpManager.gameObject.SendMessage("EndPaper");
+		cage.gameObject.SendMessage("EndPaper");
+		Player.Frame();
+		Assert.Equal("Let's put animals.", cage.tutorialLabel.text);
+		Assert.Equal(new Vector3(61, 318), cage.finger.transform.localPosition);
+		Assert.True(cage.finger.gameObject.activeSelf);
+
+		cage.gameObject.SendMessage("OpenCatSelectWindow");
+		cage.gameObject.SendMessage("SetFinger", "1");
+		Player.Frame();
+		Assert.Equal("Please tap the animals.", cage.tutorialLabel.text);
+		Icon(1).SelectCat();
+		Player.Frame();
+		Assert.Equal("", cage.tutorialLabel.text);
+		Assert.False(cage.tutorialMessage.activeSelf);
+
+		cage.catSelectWindow.catSelectWindow.Close();
+		cage.gameObject.SendMessage("CheckCatDisp");
+		Player.Frame();
+		CatManager cat = cage.catList[0];
+		Assert.Equal("Please stroking\nthe animals.", cage.tutorialLabel.text);
+		Assert.InRange(Vector3.Distance(cat.transform.localPosition + new Vector3(0, 70), cage.finger.transform.localPosition), 0, 5);
+		Stroke(cat, 15);
+		Assert.Equal("Please give the food\nto the animals.", cage.tutorialLabel.text);
+		Assert.Equal(cage.bowl.transform.localPosition + new Vector3(0, 50), cage.finger.transform.localPosition);
+
+		cage.bowl.gameObject.SendMessage("TouchEventDown");
+		Assert.Equal("Please clean the room.", cage.tutorialLabel.text);
+		foreach(DustManager dust in cage.GetComponentsInChildren<DustManager>(false)) {
+			Assert.False(CageManager.CatTutorialFlag);
+			dust.gameObject.SendMessage("TouchEventDown");
+			Player.Frame();
+		}
+		Player.Frame();
+		Assert.Equal("Tutorial ended.\nLet's got a animals\n on stage.", cage.tutorialLabel.text);
+		Assert.True(CageManager.CatTutorialFlag);
+	}
+}
