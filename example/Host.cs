@@ -46,8 +46,10 @@ public static class Host {
 		Player.RegisterScene("StageMap1", () => StageMap("StageMap1", 4, null));
 		Player.RegisterScene("StageMapDifficult1", () => StageMap("StageMapDifficult1", 1, "StageIconPack"));
 		Player.RegisterScene("StageMapOld", () => StageMap("StageMapOld", 1, "StageIconPack"));
+		Player.RegisterScene("StageMapUser", StageMapUser);
 		for(int n = 1; n <= 4; n++) { Player.RegisterResource("Stage" + n, IconPack("Stage" + n, 25).gameObject); }
 		Player.RegisterScene("RunGame", RunGame);
+		Player.RegisterScene("Stage", Stage);
 		Player.RegisterScene("Ranking", Ranking);
 		Player.RegisterScene("Cage", Cage);
 	}
@@ -81,16 +83,31 @@ public static class Host {
 		Item(manager.crossBlock, BuyDiamondButton.ItemType.Cross);
 		Item(manager.slowBlock, BuyDiamondButton.ItemType.Slow);
 		Item(manager.movePlus, BuyDiamondButton.ItemType.MovePlus);
+		// The player stages' window: the posted stages, each opening the ready window.
+		Add<UserStageManager>(Child(manager.playerStageWindow.window, "UserStageManager"));
 		foreach(MessageWindow window in root.GetComponentsInChildren<MessageWindow>(true)) {
 			if(window.window != null) { window.window.SetActive(false); }
 		}
-		// No cage in this scene: the shop rows' cage stays unset.
+		// No cage in this scene: the shop rows' cage is none, and their clones' too.
 		foreach(CageManager none in root.GetComponentsInChildren<CageManager>(true)) {
 			none.gameObject.SetActive(false);
+			none.transform.SetParent(null, false);
 			Object.Destroy(none.gameObject);
 		}
 		root.SetActive(true);
 		Player.Create<Dog>();
+	}
+
+	// The user world's map: the stages made by players in a grid, each playing through the stage select.
+	static void StageMapUser() {
+		var root = new GameObject("StageMapUser");
+		root.SetActive(false);
+		SelectStageManager select = Add<SelectStageManager>(root, m => {
+			m.OffsetX = 200f;
+			m.OffsetY = 250f;
+		});
+		Add<CreateStageIcon>(select.selectStageBase, c => c.stageSelectManager = StageMapManager.stageSelectManager);
+		root.SetActive(true);
 	}
 
 	static void Item(StageItem item, BuyDiamondButton.ItemType type) {
@@ -138,7 +155,7 @@ public static class Host {
 		page.SetActive(false);
 		StageIconPack pack = page.AddComponent<StageIconPack>();
 		for(int i = 0; i < icons; i++) {
-			StageIcon icon = Add<StageIcon>(Child(page, "StageIcon"), s => s.gameObject.AddComponent<TouchMessage>().sendObjects = new List<TouchMessage.SendObject>(), "stageSelectManager", "stageMapManager");
+			StageIcon icon = Add<StageIcon>(Child(page, "StageIcon"), s => s.gameObject.AddComponent<TouchMessage>().sendObjects = new List<TouchMessage.SendObject>(), "stageSelectManager", "stageMapManager", "createStageIcon");
 			icon.transform.localPosition = new Vector3(((i % 4) - 1.5f) * 120f, i * 50f, 0f);
 			pack.stageIconList.Add(icon);
 		}
@@ -263,6 +280,52 @@ public static class Host {
 
 	static UISprite Sprite(GameObject parent) {
 		return Child(parent, "Star").AddComponent<UISprite>();
+	}
+
+	// The stage: the board with its block template, the tutorial and the stage manager with its score, result
+	// window (back to the map), menu (its back button closes it, its give-up button goes to the map) and
+	// footer (hammer and shuffle buttons).
+	static void Stage() {
+		var root = new GameObject("UI Root");
+		root.SetActive(false);
+		BlockManager board = Add<BlockManager>(Child(root, "BlockManager"), b => b.blockBase = Add<Block>(Child(b.gameObject, "BlockBase")));
+		Score score = Add<Score>(Child(root, "Score"));
+		// Before the manager: the window hides itself as it wakes, before the manager's Init.
+		ResultWindow result = Add<ResultWindow>(Child(root, "ResultWindow"), r => r.score = score);
+		Tutorial tutorial = Child(root, "Tutorial").AddComponent<Tutorial>();
+		StageModeManager manager = Add<StageModeManager>(Child(root, "StageModeManager"), m => {
+			m.blockManager = tutorial.blockManager = board;
+			m.tutorial = tutorial;
+			tutorial.stageModeManager = m;
+			m.score = score;
+			m.resultWindow = result;
+			m.effect = Add<Effect>(Child(m.gameObject, "Effect"), e => e.effectLevel = new List<Effect.EffectLevel> {
+				new Effect.EffectLevel { combo = 2, spriteName = "combo_1" },
+				new Effect.EffectLevel { combo = 4, spriteName = "combo_2" },
+				new Effect.EffectLevel { combo = 6, spriteName = "combo_3" },
+			});
+		});
+		Player.Fill(tutorial);
+		manager.resultStars = new List<UISprite> { Sprite(manager.resultWindow.gameObject), Sprite(manager.resultWindow.gameObject), Sprite(manager.resultWindow.gameObject) };
+		Button(manager.resultWindow.gameObject, "MapButton", "StageSelect000");
+		Button(manager.menuWindow.gameObject, "BackButton", null, manager.menuWindow.gameObject, "Close");
+		Button(manager.menuWindow.gameObject, "GiveUpButton", "StageSelect000");
+		Button(manager.hammerObject, null, null, manager.gameObject, "UseHammer");
+		Button(manager.shuffleObject, null, null, manager.gameObject, "UseShuffle");
+		manager.hammerBuyButton.itemType = BuyDiamondButton.ItemType.HammerOne;
+		foreach(MessageWindow window in root.GetComponentsInChildren<MessageWindow>(true)) {
+			if(window.window != null) { window.window.SetActive(false); }
+		}
+		root.SetActive(true);
+		Player.Create<Dog>();
+	}
+
+	// A button (on the object itself without a name) that sends method to target, then loads scene.
+	static void Button(GameObject parent, string name, string scene, GameObject target = null, string method = null) {
+		TouchMessage button = (name == null ? parent : Child(parent, name)).AddComponent<TouchMessage>();
+		button.nextSceneName = scene;
+		button.sendObjects = new List<TouchMessage.SendObject>();
+		if(target != null) { button.sendObjects.Add(new TouchMessage.SendObject(target, method, "")); }
 	}
 
 	// The run: the runner with its dress slots, three ground pieces with seeds and obstacles, named as

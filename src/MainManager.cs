@@ -87,12 +87,6 @@ public class MainManager : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// The operator's notice for that screen: the server sends none, so none opens.
-	/// </summary>
-	public void OpenInformationDialog(int screen) {
-	}
-
-	/// <summary>
 	/// Size in percent that a newly got animal starts with: full grown.
 	/// </summary>
 	public static int NewanimalsScale(int catNo) {
@@ -207,6 +201,10 @@ public class MainManager : MonoBehaviour {
 	// The plugin's own placement, as on a scene switch: shown whenever an ad is loaded.
 	public void PlaySpecialAd(Cross.AdSetting setting) {
 		referrerInterstitial.Play();
+	}
+
+	// The operator's notice for a place (1 the stage, 5 the cage): this version is sent none.
+	public void OpenInformationDialog(int place) {
 	}
 
 	public string GetFacebookButtonLabel() {

@@ -53,6 +53,7 @@ public class SaveData : MonoBehaviour {
 		// Badges the ranking server counted.
 		public int badgeNum;
 		public int raceDaily;
+		public int stageCreateDaily;
 		public int user_id;
 		public int newUser = 1;
 		public int chancePoint = LifeMax;

@@ -159,6 +159,7 @@ namespace UnityEngine {
 		public static float Max(float a, float b) { return Math.Max(a, b); }
 		public static int Max(int a, int b) { return Math.Max(a, b); }
 		public static int Min(int a, int b) { return Math.Min(a, b); }
+		public static int CeilToInt(float f) { return (int)Math.Ceiling(f); }
 	}
 
 	public static class Random {
