@@ -71,6 +71,13 @@ public class UIPanel : MonoBehaviour {
 	public int startingRenderQueue = 3000;
 	public Vector4 baseClipRegion;
 	public int depth;
+	public float alpha = 1f;
+}
+
+public class UIScrollView : MonoBehaviour {
+}
+
+public class UIDragScrollView : MonoBehaviour {
 }
 
 public class UICamera : MonoBehaviour {
