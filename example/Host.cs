@@ -184,7 +184,48 @@ public static class Host {
 				}
 			});
 			c.dustManagerBase = Part<DustManager>(c, "Dust", d => d.trainingLevelManager = training);
-			Set(c, "dressWindow", Part<DressUpWindow>(c, "DressUpWindow", w => w.animalsAnimation = c.animalsAnimation));
+			// The dress-up window, the gacha window and the capacity and gacha buttons buy through one window.
+			BuyDiamondWindow buy = Part<BuyDiamondWindow>(c, "BuyDiamondWindow");
+			Set(c, "dressWindow", Part<DressUpWindow>(c, "DressUpWindow", w => {
+				w.animalsAnimation = c.animalsAnimation;
+				w.dressUpItemBase = Part<DressUpItem>(w, "DressUpItem", i => i.animalsAnimation = DressedAnimal(i));
+				w.dressCapacityPlusButton = Part<BuyDiamondButton>(w, "DressCapacityButton", b => {
+					b.itemType = BuyDiamondButton.ItemType.DressCapacity;
+					b.buyDiamondWindow = buy;
+				});
+			}));
+			Part<GachaTest>(c, "Gacha", g => {
+				MessageWindow window = Part<MessageWindow>(g, "GachaWindow", m => m.window = m.gameObject);
+				c.gachawindow = window.gameObject;
+				Set(g, "messageWindow", window);
+				Animator anime = Child(g.gameObject, "GachaAnime").AddComponent<Animator>();
+				c.gachaAnime = anime.gameObject;
+				Set(g, "gachaAnimator", anime);
+				g.collectionRouletteButton = Part<BuyDiamondButton>(window, "CollectionGachaButton", b => {
+					b.itemType = BuyDiamondButton.ItemType.CollectionGacha;
+					b.buyDiamondWindow = buy;
+				});
+				g.dressUpButton = Part<BuyDiamondButton>(window, "DressUpGachaButton", b => {
+					b.itemType = BuyDiamondButton.ItemType.DressUpGacha;
+					b.buyDiamondWindow = buy;
+				});
+				g.animalsAnimation = DressedAnimal(g);
+				g.animalsAnimation.gameObject.SetActive(false);
+			});
+			// The collection: the grid's item template (one description window for all) and the rewards.
+			CollectionManager collection = Part<CollectionManager>(c, "CollectionManager");
+			Part<CollectionWindow>(c, "CollectionWindow", w => {
+				w.collectionManager = collection;
+				MessageWindow description = Part<MessageWindow>(w, "ItemMessageWindow");
+				w.collectionItemBase = Part<CollectionItem>(w, "CollectionItem", i => i.itemMessageWindow = description);
+			});
+			// The cat bonus, opened after the day's login bonus.
+			LoginBonus catBonus = Part<LoginBonus>(c, "CatBonus", b => {
+				b.catBonusFlag = true;
+				b.bonusTotalY = 1;
+				b.offsetPos = new Vector3(100f, 0f, 0f);
+			});
+			catBonus.bonusParticle.SetActive(false);
 			c.normalCage = Room(c, "NormalCage");
 			c.dressUp = Room(c, "DressUpRoom");
 			c.toy = Furniture<FurnitureManager>(c, ORMAccess.CategoryType.Toy);
@@ -235,6 +276,16 @@ public static class Host {
 		foreach(GameObject hidden in new GameObject[] { cage.finger.gameObject, cage.catHelpManager.helpPaper, cage.tutorialMessage, cage.tutorialFillter, cage.dressTutorialFillter, cage.gachaAnime, cage.gachawindow, GameObject.Find("firstWallPaper"), GameObject.Find("rouletteButton"), GameObject.Find("dressFinger") }) {
 			hidden.SetActive(false);
 		}
+	}
+
+	// An animal that shows dress items: a still icon with a dress slot of each type.
+	static HamsterAnimation DressedAnimal(Component parent) {
+		return Part<HamsterAnimation>(parent, "AnimalsAnimation", a => {
+			a.iconFlag = true;
+			for(int type = 0; type < (int)DressUp.Type.Max; type++) {
+				Part<DressUp>(a, "Dress", d => d.type = (DressUp.Type)type);
+			}
+		}, "cageManager", "trainingLevelManager");
 	}
 
 	// A room's bowl, bed, pool and slide.

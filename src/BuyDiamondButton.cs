@@ -15,6 +15,7 @@ public class BuyDiamondButton : MonoBehaviour {
 		Decoration1, Decoration2, Decoration3, Wheel1, Wheel2, Wheel3, Slide1, Slide2, Slide3, Swing1, Swing2, Swing3,
 		Cat1, Cat2, Cat3, Cat4, Cat5, Cat6, Cat7, Cat8, Cat9, Cat10, Cat11, Cat12, Cat13, Cat14, Cat15, Cat16, Cat17,
 		Cat18, Cat19, Cat20, Cat21, Cat22, Cat23, Cat24, Cat25, Cat26, Cat27, Cat28, Cat29, Cat30, Cat31, Cat32, Cat33,
+		DressCapacity,
 	}
 
 	public enum CurrencyType {
@@ -148,6 +149,7 @@ public class BuyDiamondButton : MonoBehaviour {
 		new Item(BuyDiamondWindow.Category.Cat, 31, "chara_31_1", "どうぶつ31", "Animal 31", D, 100, 31),
 		new Item(BuyDiamondWindow.Category.Cat, 32, "chara_32_1", "どうぶつ32", "Animal 32", D, 100, 32),
 		new Item(BuyDiamondWindow.Category.Cat, 33, "chara_33_1", "どうぶつ33", "Animal 33", D, 100, 33),
+		new Item(None, 1, "dress_capacity", "着せ替え枠", "Dress slot", D, DiamondShop.DressCapacityPriceDefault),
 	};
 
 	public ItemType itemType;
@@ -163,8 +165,8 @@ public class BuyDiamondButton : MonoBehaviour {
 
 	/// <summary>
 	/// Gives the bought item, once its price is paid: counts go to the saved counters, animals and
-	/// furniture to the database. The shuffle, the stage unlock and the gachas are used at once by
-	/// their screens and keep nothing.
+	/// furniture to the database. The shuffle and the stage unlock are used at once by their screens
+	/// and keep nothing; a gacha spins the gacha screen the button is on.
 	/// </summary>
 	public void BuySccessItem() {
 		Item item = itemList[(int)itemType];
@@ -178,6 +180,13 @@ public class BuyDiamondButton : MonoBehaviour {
 		case ItemType.Bomb: data.bombPoint += item.addNum; break;
 		case ItemType.Cross: data.crossPoint += item.addNum; break;
 		case ItemType.Slow: data.slowPoint += item.addNum; break;
+		case ItemType.DressCapacity: data.dressCapacity += item.addNum; break;
+		case ItemType.CollectionGacha: SendMessageUpwards("TouchStart", "1"); break;
+		case ItemType.DressUpGacha:
+			// The free spin is used.
+			data.gachaFree = 1;
+			SendMessageUpwards("TouchStart", "2");
+			break;
 		default:
 			if(itemType >= ItemType.CatCapacity && itemType <= ItemType.CatCapacity11) {
 				data.catCapacityCurrent += item.addNum;

@@ -63,18 +63,25 @@ public class BuyDiamondWindow : MonoBehaviour {
 		SaveData.Data data = SaveData.instance.data;
 		bool coin = item.currency == BuyDiamondButton.CurrencyType.Coin;
 		int before = coin ? data.coinNum : data.diamondPoint;
-		if(before < item.itemPrice) {
+		int price = item.itemPrice;
+		// A gacha's ticket pays for it instead of the price.
+		if(button.itemType == BuyDiamondButton.ItemType.CollectionGacha && data.collectionGachaTicket > 0) {
+			data.collectionGachaTicket--;
+			price = 0;
+		} else if(button.itemType == BuyDiamondButton.ItemType.DressUpGacha && data.dressUpGachaTicket > 0) {
+			data.dressUpGachaTicket--;
+			price = 0;
+		} else if(before < item.itemPrice) {
 			buyCheckWindow.SetCurrencyType(item.currency);
 			buyCheckWindow.messageWindow.openFlag = true;
 			return;
-		}
-		if(coin) {
+		} else if(coin) {
 			data.coinNum -= item.itemPrice;
 		} else {
 			data.diamondPoint -= item.itemPrice;
 		}
 		button.BuySccessItem();
-		SendUserItemsData((int)item.category, 0, (int)button.itemType, item.addNum, 0, 0, item.itemPrice, before, before - item.itemPrice);
+		SendUserItemsData((int)item.category, 0, (int)button.itemType, item.addNum, 0, 0, price, before, before - price);
 		Close();
 		if(shopWindow != null) {
 			shopWindow.CreateShopitemList();
@@ -91,8 +98,8 @@ public class BuyDiamondWindow : MonoBehaviour {
 
 	/// <summary>
 	/// Gives num of item id and returns how many were held before (0: it is new). Animals get the
-	/// identities from identityNo on; furniture is held once. Collection pieces and dress-up
-	/// items are not given here.
+	/// identities from identityNo on; furniture is held once. A collection piece adds to its count
+	/// (num 0 is one). A dress-up item is of type id and number num: held again, it goes up a level.
 	/// </summary>
 	public static int GetItem(Category category, int id, int num, int identityNo, bool save) {
 		SaveData.Data data = SaveData.instance.data;
@@ -112,6 +119,18 @@ public class BuyDiamondWindow : MonoBehaviour {
 			int count = category == Category.Cat ? num : before == 0 ? 1 : 0;
 			for(int i = 0; i < count; i++) {
 				SaveData.instance.oRMAccess.InsertDataItem(type, id, 0, 0, identityNo + before + i, 0, 0, 0, 0, 0, 0, 0, ORMAccess.UseFlagType.Get);
+			}
+		} else if(category == Category.Collection) {
+			before = SaveData.instance.collectionNumList[id - 1];
+			SaveData.instance.collectionNumList[id - 1] += System.Math.Max(num, 1);
+		} else if(category == Category.DressUpGacha) {
+			ORMAccess.CategoryType type = ORMAccess.CategoryType.Head + id;
+			Tbl_User_Item dress = SaveData.instance.oRMAccess.GetDataItemOne(type, num);
+			if(dress == null) {
+				SaveData.instance.oRMAccess.InsertDataItem(type, num, 1, 0, 0, 0, 0, 0, 0, 0, 0, 0, ORMAccess.UseFlagType.Cage1);
+			} else {
+				before = dress.state01;
+				SaveData.instance.oRMAccess.UpdateDataItem(type, num, (ORMAccess.UseFlagType)dress.use_flag, dress.state01 + 1);
 			}
 		}
 		if(save) {

@@ -1150,6 +1150,7 @@ public class DiamondShop : MonoBehaviour {
     BuyDiamondButton.UpdatePrice(BuyDiamondButton.ItemType.HammerOne, HammerPrice, HammerPriceTypeDiamond);
     BuyDiamondButton.UpdatePrice(BuyDiamondButton.ItemType.Shuffle, ShufflePrice, ShufflePriceTypeDiamond);
     BuyDiamondButton.UpdatePrice(BuyDiamondButton.ItemType.StagePlayUnlock, StageUnlockDiamondNum, true);
+    BuyDiamondButton.UpdatePrice(BuyDiamondButton.ItemType.DressCapacity, DressCapacityPrice, DressCapacityPriceTypeDiamond);
 
     JsonOperation jsonOp = JsonManager.Create("https://lb1.shop-api.example/ForestLife_2Web/rest/user/loadProductInfo",
                                               SuccessLoadProductInfo,
@@ -1515,6 +1516,7 @@ public class DiamondShop : MonoBehaviour {
         } else if(productInfo.othersList[i].id == 138) {
           DressCapacityPrice = productInfo.othersList[i].volume;
           DressCapacityPriceTypeDiamond = productInfo.othersList[i].priceJp == 0;
+          BuyDiamondButton.UpdatePrice(BuyDiamondButton.ItemType.DressCapacity, DressCapacityPrice, DressCapacityPriceTypeDiamond);
         } else if(productInfo.othersList[i].id == 139) {
           StaminaPlusSec = productInfo.othersList[i].volume;
         } else if(productInfo.othersList[i].id == 140) {

@@ -196,6 +196,7 @@ public class GachaTest : MonoBehaviour {
 	/// Start this instance.
 	/// </summary>
 	void Start () {
+		LoadCollectionRoulette();
 		if(CageManager.DressUpScene){
 			dressUpObj.SetActive(true);
 			collectionObj.SetActive(false);

@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -6,18 +5,8 @@ using UnityEngine;
 /// The roulette sent with the day's login bonus.
 /// </summary>
 public class RouletteManager : MonoBehaviour {
-	[Serializable]
-	public class RouletteList {
-		public int id;
-		public int gacca_id;
-		public int piece_id;
-		public int piece_weight;
-		public string name = "";
-		public int weight;
-		public int e_cat;
-		public int e_id;
-		public int e_vol;
-		public int rare;
+	// The rows of the gacha list.
+	public class RouletteList : GachaTest.RouletteList {
 	}
 
 	public static bool RouletteBonusFlag;

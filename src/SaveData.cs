@@ -74,7 +74,8 @@ public class SaveData : MonoBehaviour {
 		public int movePlus;
 		// Animals the cage shows at once; a new player has room for three.
 		public int catCapacityCurrent = 3;
-		public int dressCapacity;
+		// Dress items worn at once; a new player may wear one.
+		public int dressCapacity = 1;
 		public int loginTotal;
 		// Login days in a row and in all, of the login bonus and of the cat bonus.
 		public int continueLoginTotal;
@@ -83,6 +84,8 @@ public class SaveData : MonoBehaviour {
 		public int totalLoginDayCat;
 		// Pieces held of each collection item, by id - 1.
 		public List<int> collectionNumList = new List<int>(new int[CollectionManager.Collection_Type_Num]);
+		public int collectionGachaTicket;
+		public int dressUpGachaTicket;
 		public int facebookInviteNum;
 		public string userName = "";
 		public string resisteredId = "";

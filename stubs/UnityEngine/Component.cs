@@ -23,6 +23,7 @@ namespace UnityEngine {
 		public T[] GetComponents<T>() { return owner.GetComponents<T>(); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive) { return owner.GetComponentsInChildren<T>(includeInactive); }
 		public void SendMessage(string methodName, object value, SendMessageOptions options) { owner.SendMessage(methodName, value, options); }
+		public void SendMessageUpwards(string methodName, object value) { owner.SendMessageUpwards(methodName, value); }
 
 		internal virtual void Activated() {
 			if(!awoken) {

@@ -101,5 +101,15 @@ namespace UnityEngine {
 				Debug.LogError("SendMessage " + methodName + " has no receiver!");
 			}
 		}
+		// To the object and each of its parents.
+		public void SendMessageUpwards(string methodName, object value) {
+			bool received = false;
+			for(Transform t = transform; t != null; t = t.parent) {
+				if(t.gameObject.activeInHierarchy) {
+					foreach(Component c in t.gameObject.components.ToArray()) { received |= Player.Call(c, methodName, value); }
+				}
+			}
+			if(!received) { Debug.LogError("SendMessage " + methodName + " has no receiver!"); }
+		}
 	}
 }

@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
+using LitJson;
 using UnityEngine;
 using Xunit;
 
@@ -31,13 +33,19 @@ public class GachaTests : HostTest {
 		Assert.True(GameObject.Find("bonus_0_0").GetComponent<LoginBonusBase>().check.gameObject.activeSelf);
 		Assert.Equal(101, RouletteManager.roulette_list[0].id);
 
+		// The cage's cat bonus opens after it, once, and pays too.
+		OpenCage();
+		Player.Run(90);
+		Assert.True(Find<LoginBonus>("CatBonus").messageWindow.window.activeSelf);
+		Assert.Equal((200, 1), (SaveData.instance.data.coinNum, SaveData.instance.data.totalLoginDayCat));
+
 		// The next day, in a row: the second cell pays and the day's counters start again.
 		local.server.players.Get(Global.deviceId).lastCheck = DateTime.Today.AddDays(-1);
 		SaveData.instance.data.raceDaily = SaveData.instance.data.cageGoodNumDaily = SaveData.instance.data.stageCreateDaily = 2;
 		SaveData.instance.Save();
 		Restart();
 		bonus = LoginBonusShown();
-		Assert.Equal(200, SaveData.instance.data.coinNum);
+		Assert.Equal(300, SaveData.instance.data.coinNum);
 		Assert.Equal((2, 2), (SaveData.instance.data.continueLoginTotal, SaveData.instance.data.totalLoginDay));
 		Assert.Equal((0, 0, 0), (SaveData.instance.data.raceDaily, SaveData.instance.data.cageGoodNumDaily, SaveData.instance.data.stageCreateDaily));
 		Assert.True(GameObject.Find("bonus_1_0").GetComponent<LoginBonusBase>().check.gameObject.activeSelf);
@@ -49,18 +57,17 @@ public class GachaTests : HostTest {
 		Restart();
 		bonus = LoginBonusShown();
 		Assert.False(bonus.loginBonusPanel.activeSelf);
-		Assert.Equal((200, 1), (SaveData.instance.data.coinNum, SaveData.instance.data.raceDaily));
+		Assert.Equal((300, 1), (SaveData.instance.data.coinNum, SaveData.instance.data.raceDaily));
 	}
 
 	[Fact]
-	public void TheCollectionShowsOwnedAndMissingItemsAndFiveKindsGiveTheFirstAnimalOnce() {
+	public void TheCollectionShowsOwnedAndMissingItemsAndFiveTenAndTwentyKindsEachGiveTheirAnimalOnce() {
 		Host.Boot();
 		English();
 		for(int i = 0; i < 9; i++) { SaveData.instance.collectionNumList[i * 2] = i + 1; }
-		CollectionManager manager = Player.Create<CollectionManager>();
-		CollectionWindow window = Player.Create<CollectionWindow>(w => w.collectionManager = manager);
-		window.collectionWindow.Close();
-		Player.Frame();
+		OpenCage();
+		CollectionWindow window = Find<CollectionWindow>("CollectionWindow");
+		CollectionManager manager = window.collectionManager;
 		window.gameObject.SendMessage("OpenCollectionWindow");
 		Player.Frame();
 		List<CollectionItem> items = Field<List<CollectionItem>>(window, "saveCollectionList");
@@ -71,7 +78,7 @@ public class GachaTests : HostTest {
 		items[5].OpenItemMessageWindow();
 		Assert.Equal("Collection 6", items[5].itemMessageWindow.titleLabel.text);
 
-		// Five kinds: the animals button gives animal 11, once.
+		// Nine kinds: the animals button gives animal 11, once; ten are not reached.
 		Assert.True(manager.animalsButton.activeSelf && !manager.helpButton.activeSelf);
 		manager.gameObject.SendMessage("OpenHamsterGetWindow");
 		manager.gameObject.SendMessage("OpenHamsterGetWindow");
@@ -79,5 +86,124 @@ public class GachaTests : HostTest {
 		Assert.True(manager.itemGetWindow.openFlag);
 		Assert.Equal("chara_11_1", manager.itemGetSprite.spriteName);
 		Assert.Equal("5 types collected reward!", manager.itemGetWindow.titleLabel.text);
+		window.OpenCollectionWindow();
+		Assert.True(!manager.animalsButton.activeSelf && manager.helpButton.activeSelf);
+
+		// Twenty kinds: animals 18 and 19 in turn.
+		for(int i = 0; i < 20; i++) { SaveData.instance.collectionNumList[i] = 1; }
+		foreach(int animal in new[] { 18, 19 }) {
+			window.OpenCollectionWindow();
+			manager.gameObject.SendMessage("OpenHamsterGetWindow");
+			Assert.Single(SaveData.instance.oRMAccess.GetDataItemList(ORMAccess.CategoryType.Cat, animal));
+		}
+		Assert.Equal("20 types collected reward!", manager.itemGetWindow.titleLabel.text);
+		window.OpenCollectionWindow();
+		Assert.False(manager.animalsButton.activeSelf);
+	}
+
+	// The cage of a player with a name, so no name window opens over it.
+	static void OpenCage() {
+		SaveData.instance.data.userName = "Player";
+		SceneManager2.instance.Load("Cage");
+		Player.Run(3);
+	}
+
+	static T Find<T>(string name) {
+		return GameObject.Find(name).GetComponent<T>();
+	}
+
+	[Fact]
+	public void TheGachaListComesFromTheServerASpinPaysPicksByWeightAndGivesTheItem() {
+		using var local = new LocalServer();
+		var start = new List<GachaTest.RouletteList>(GachaTest.roulette_list);
+		local.server.data["gaccaList"] = JsonMapper.ToObject(@"[
+			{""id"": 1, ""gacca_id"": 1, ""weight"": 300, ""e_cat"": 1},
+			{""id"": 2, ""gacca_id"": 1, ""weight"": 0, ""piece_id"": 1, ""piece_weight"": 5, ""e_cat"": 73, ""e_id"": 1, ""rare"": 1},
+			{""id"": 3, ""gacca_id"": 1, ""weight"": 1, ""piece_id"": 2, ""piece_weight"": 5, ""e_cat"": 73, ""e_id"": 5, ""rare"": 1},
+			{""id"": 4, ""gacca_id"": 2, ""weight"": 15, ""e_cat"": 21},
+			{""id"": 5, ""gacca_id"": 2, ""weight"": 1, ""piece_id"": 1, ""piece_weight"": -1, ""e_cat"": 75, ""e_id"": 1, ""e_vol"": 4, ""rare"": 4}]");
+		try {
+			Host.Boot();
+			English();
+			SaveData.instance.data.coinNum = 300;
+			OpenCage();
+			LocalServer.RunUntil(() => GachaTest.roulette_list.Count == 5);
+			GachaTest gacha = Find<GachaTest>("Gacha");
+			BuyDiamondWindow buy = Find<BuyDiamondWindow>("BuyDiamondWindow");
+			gacha.gameObject.SendMessage("OpenCollectionRouletteWindow");
+			Assert.Equal("x300", gacha.priceLabel.text);
+
+			gacha.collectionRouletteButton.gameObject.SendMessage("OnClick");
+			buy.gameObject.SendMessage("Buy");
+			Assert.Equal(0, SaveData.instance.data.coinNum);
+			Assert.Equal((0, 1), (SaveData.instance.collectionNumList[0], SaveData.instance.collectionNumList[4]));
+			Assert.True(Field<GameObject>(gacha, "newLabelCollrction").activeSelf);
+			Player.Run(70);
+			Assert.False(Field<Animator>(gacha, "gachaAnimator").gameObject.activeSelf);
+			Assert.True(gacha.collectionRouletteButton.gameObject.activeInHierarchy);
+
+			// Short of coins, the shortage notice opens and nothing is drawn; a ticket pays instead.
+			gacha.collectionRouletteButton.gameObject.SendMessage("OnClick");
+			buy.gameObject.SendMessage("Buy");
+			Assert.True(buy.buyCheckWindow.messageWindow.openFlag);
+			Assert.Equal(1, SaveData.instance.collectionNumList[4]);
+			SaveData.instance.data.collectionGachaTicket = 1;
+			buy.gameObject.SendMessage("Buy");
+			Assert.Equal((0, 0, 2), (SaveData.instance.data.collectionGachaTicket, SaveData.instance.data.coinNum, SaveData.instance.collectionNumList[4]));
+			Assert.False(Field<GameObject>(gacha, "newLabelCollrction").activeSelf);
+
+			// The dress-up gacha's first spin is free: the item is held and the animal shows it.
+			gacha.dressUpButton.gameObject.SendMessage("OnClick");
+			buy.gameObject.SendMessage("Buy");
+			Assert.Equal((1, 0), (SaveData.instance.GetDress(DressUp.Type.Clothes, 4), SaveData.instance.data.diamondPoint));
+			Assert.Equal(1, SaveData.instance.data.gachaFree);
+			Player.Frame();
+			Assert.Equal(4, gacha.animalsAnimation.GetComponentsInChildren<DressUp>(true).First(d => d.type == DressUp.Type.Clothes).ItemNo);
+			LocalServer.RunUntil(() => local.server.players.actions.Count == 6);
+			Assert.Equal(2, local.server.players.actions.Count(a => a.fields["action_state01"] == "5"));
+		}
+		finally {
+			GachaTest.roulette_list = start;
+		}
+	}
+
+	[Fact]
+	public void DressUpWearsAnOwnedItemTakesItOffAndAFullCapacityOpensItsPurchase() {
+		Host.Boot();
+		English();
+		BuyDiamondWindow.GetItem(BuyDiamondWindow.Category.DressUpGacha, (int)DressUp.Type.Head, 2);
+		BuyDiamondWindow.GetItem(BuyDiamondWindow.Category.DressUpGacha, (int)DressUp.Type.Head, 2);
+		BuyDiamondWindow.GetItem(BuyDiamondWindow.Category.DressUpGacha, (int)DressUp.Type.Face, 3);
+		OpenCage();
+		DressUpWindow window = Find<DressUpWindow>("DressUpWindow");
+		Assert.Equal(10, window.dressUpItemList.Count);
+		Assert.Equal("Lv:2", window.dressUpItemList[1].itemNumLabel.text);
+		window.dressUpItemList[0].gameObject.SendMessage("Click");
+		window.dressUpItemList[1].gameObject.SendMessage("Click");
+		Assert.Equal(2, SaveData.instance.GetUseDress(DressUp.Type.Head));
+		Player.Frame();
+		Assert.True(window.dressUpItemList[1].checkSprite.gameObject.activeSelf);
+		Assert.Equal(2, window.animalsAnimation.GetComponentsInChildren<DressUp>(true).First(d => d.type == DressUp.Type.Head).ItemNo);
+		Assert.Equal("2", window.staminaLabel.text);
+
+		// One worn fills the one place: the face opens the place's purchase; bought, it is worn too.
+		window.baseCategory = DressUp.Type.Face;
+		window.CreateShopitemList();
+		Player.Frame();
+		window.dressUpItemList[2].gameObject.SendMessage("Click");
+		BuyDiamondWindow buy = Find<BuyDiamondWindow>("BuyDiamondWindow");
+		Assert.True(buy.messageWindow.openFlag);
+		Assert.Equal("Dress slot\n×1", buy.descriptionLabel.text);
+		Assert.Equal(0, SaveData.instance.GetUseDress(DressUp.Type.Face));
+		SaveData.instance.data.diamondPoint = 10;
+		buy.gameObject.SendMessage("Buy");
+		window.dressUpItemList[2].gameObject.SendMessage("Click");
+		Assert.Equal((2, 3), (SaveData.instance.data.dressCapacity, SaveData.instance.GetUseDress(DressUp.Type.Face)));
+		Assert.Equal("3", window.staminaLabel.text);
+
+		// Taken off.
+		Player.Frame();
+		window.dressUpItemList[2].gameObject.SendMessage("Click");
+		Assert.Equal((0, 1), (SaveData.instance.GetUseDress(DressUp.Type.Face), SaveData.instance.GetDressUseNum()));
 	}
 }

@@ -26,6 +26,7 @@ public abstract class HostTest : IDisposable {
 		typeof(GooglePlayGamesLoginDialog).GetField("init", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, true);
 		DiamondShop.unityAdsType = DiamondShop.UnityAdsType.None;
 		DiamondShop.FacebookFlag = false;
+		LoginBonus.isBonus = false;
 		// The outside libraries' stand-ins: no ad, signed out, no app, nothing shown or shared.
 		Cross.Android.Ad.AdManager.IsLoaded = false;
 		FB.IsLoggedIn = Cross.FacebookManager.AcceptLogin = false;
