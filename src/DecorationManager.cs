@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using ZD;
 
 public class DecorationManager : UnityEngine.MonoBehaviour
 {
