@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.UI;
 
 /// <summary>
 /// Key test: holding a key switches which cat animator is visible and fires its animation.

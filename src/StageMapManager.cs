@@ -1,5 +1,4 @@
 using Cross;
-using CrossField.Basic;
 using System.Collections.Generic;
 using UnityEngine;
 using Cross.Android.Analytics;

@@ -59,11 +59,6 @@ namespace Cross {
 	}
 }
 
-namespace CrossField.Basic {
-	public static class Basic {
-	}
-}
-
 namespace Cross.Android {
 	public static class LineManager {
 		public static bool IsExistApplication;

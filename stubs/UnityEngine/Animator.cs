@@ -29,12 +29,6 @@ namespace UnityEngine {
 	}
 }
 
-namespace UnityEngine.UI {
-	// The engine's UI namespace, imported by AnimationTest; nothing in it is used.
-	public class Text : Behaviour {
-	}
-}
-
 namespace UnityEngine {
 	// Stand-in for the engine's particle system: it remembers being played and shows nothing.
 	public class ParticleSystem : Component {

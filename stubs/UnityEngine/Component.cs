@@ -13,13 +13,8 @@ namespace UnityEngine {
 			get { return owner.name; }
 			set { owner.name = value; }
 		}
-		public string tag {
-			get { return owner.tag; }
-			set { owner.tag = value; }
-		}
 
 		public T GetComponent<T>() { return owner.GetComponent<T>(); }
-		public Component GetComponent(Type type) { return owner.GetComponent(type); }
 		public T[] GetComponents<T>() { return owner.GetComponents<T>(); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive) { return owner.GetComponentsInChildren<T>(includeInactive); }
 		public void SendMessage(string methodName, object value, SendMessageOptions options) { owner.SendMessage(methodName, value, options); }

@@ -7,11 +7,7 @@ namespace UnityEngine {
 		internal readonly List<Component> components = new List<Component>();
 		internal bool selfActive = true;
 		internal bool keep;
-		public string tag = "Untagged";
-		public int layer;
 
-		public GameObject() : this("New Game Object") {
-		}
 		public GameObject(string name) : this(name, true) {
 		}
 		internal GameObject(string name, bool active) {
@@ -89,7 +85,6 @@ namespace UnityEngine {
 		}
 
 		public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
-		public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
 		public void SendMessage(string methodName, object value, SendMessageOptions options) {
 			bool received = false;
 			if(activeInHierarchy) {

@@ -59,7 +59,7 @@ namespace UnityEngine {
 
 	[Serializable]
 	public struct Vector4 {
-		public float x, y, z, w;
+		public float y;
 	}
 
 	// Rotation as in the engine: Euler angles in degrees, applied z, then x, then y.

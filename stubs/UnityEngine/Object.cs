@@ -53,8 +53,6 @@ namespace UnityEngine {
 
 		static GameObject CloneTree(GameObject source, Transform parent, Dictionary<Object, Object> map) {
 			var copy = new GameObject(source.name + (parent == null ? "(Clone)" : ""), false);
-			copy.tag = source.tag;
-			copy.layer = source.layer;
 			copy.selfActive = parent == null ? false : source.activeSelf;
 			map[source] = copy;
 			map[source.transform] = copy.transform;

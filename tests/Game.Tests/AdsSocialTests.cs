@@ -201,7 +201,7 @@ public class AdsSocialTests : HostTest {
 		Player.Frame();
 		Assert.Single(AlertDialog.Shown);
 		Assert.True(again == null);
-		dialog.gameObject.SendMessage("Negative", "");
+		dialog.gameObject.SendMessage("Negative", "", SendMessageOptions.RequireReceiver);
 
 		Restart();
 		Player.Create<GooglePlayGamesLoginDialog>();

@@ -22,10 +22,10 @@ public class ButtonTests : HostTest {
 		Assert.False(button.finger.activeSelf);
 		Assert.Equal(-10f, button.life.transform.localPosition.y);
 		Assert.Equal(10f, button.life_2.transform.localPosition.y);
-		button.gameObject.SendMessage("Close", "userStage");
+		button.gameObject.SendMessage("Close", "userStage", SendMessageOptions.RequireReceiver);
 		Player.Run(20);
 		Assert.Equal(-10f, button.life.transform.localPosition.y);
-		button.gameObject.SendMessage("Close", "selectStage");
+		button.gameObject.SendMessage("Close", "selectStage", SendMessageOptions.RequireReceiver);
 		Player.Run(20);
 		Assert.Equal(10f, button.life.transform.localPosition.y);
 	}

@@ -347,7 +347,7 @@ public class CageTests : HostTest {
 		Assert.True(cage.finger.gameObject.activeSelf);
 
 		cage.gameObject.SendMessage("OpenCatSelectWindow");
-		cage.gameObject.SendMessage("SetFinger", "1");
+		cage.gameObject.SendMessage("SetFinger", "1", SendMessageOptions.RequireReceiver);
 		Player.Frame();
 		Assert.Equal("Please tap the animals.", cage.tutorialLabel.text);
 		Icon(1).SelectCat();

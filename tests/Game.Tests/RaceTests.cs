@@ -19,7 +19,7 @@ public class RaceTests : HostTest {
 		Player.Frame();
 	}
 
-	static void Press(Component target) { target.gameObject.SendMessage("OnPress", true); }
+	static void Press(Component target) { target.gameObject.SendMessage("OnPress", true, SendMessageOptions.RequireReceiver); }
 
 	[Fact]
 	public void TheTutorialStepsThroughItsHelpsThenTheStartDashesAndTheRunMoves() {

@@ -52,7 +52,7 @@ public class RankingTests : HostTest {
 
 	// What a tab's button sends; the rows shown once the answer is in.
 	string[] Tab(string message, string param = null) {
-		ranking.gameObject.SendMessage(message, param);
+		ranking.gameObject.SendMessage(message, param, SendMessageOptions.RequireReceiver);
 		LocalServer.RunUntil(() => JsonOperation.Running == 0);
 		Player.Frame();
 		return Field<List<RankingIndex>>(ranking, "indexList").Select(r => r.rank.text + " " + r.playerName.text + " " + r.point.text).ToArray();

@@ -10,7 +10,7 @@ public class RunGameTests : HostTest {
 	}
 
 	static void Hit(Component target, string by) {
-		target.gameObject.SendMessage("OnCollisionEnter", new Collision { gameObject = new GameObject(by) });
+		target.gameObject.SendMessage("OnCollisionEnter", new Collision { gameObject = new GameObject(by) }, SendMessageOptions.RequireReceiver);
 	}
 
 	[Fact]

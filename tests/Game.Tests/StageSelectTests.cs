@@ -94,9 +94,9 @@ public class StageSelectTests : HostTest {
 		data.diamondPoint = 13;
 		data.bombPoint = 1;
 		Icon(17).gameObject.SendMessage("OnClick");
-		manager.gameObject.SendMessage("UseItem", "Bomb");
-		manager.gameObject.SendMessage("UseItem", "SameColorRelease");
-		manager.gameObject.SendMessage("UseItem", "CrossRelease");
+		manager.gameObject.SendMessage("UseItem", "Bomb", SendMessageOptions.RequireReceiver);
+		manager.gameObject.SendMessage("UseItem", "SameColorRelease", SendMessageOptions.RequireReceiver);
+		manager.gameObject.SendMessage("UseItem", "CrossRelease", SendMessageOptions.RequireReceiver);
 		Assert.True(manager.bombBlock.checkSprite.gameObject.activeSelf);
 		Assert.True(manager.rainbowBlock.checkSprite.gameObject.activeSelf);
 		Assert.False(manager.crossBlock.checkSprite.gameObject.activeSelf);
