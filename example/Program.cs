@@ -4,6 +4,7 @@ using UnityEngine;
 
 static class Program {
 	static int Main() {
+		Debug.Log("Boot");
 		Host.Boot();
 		new GameObject("StartManager").AddComponent<StartManager>();
 		for(int frame = 0; frame < 600 && Application.loadedLevelName != "Title"; frame++) { Player.Frame(); }
