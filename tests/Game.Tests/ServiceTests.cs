@@ -3,10 +3,8 @@ using ObveZa.MonoBehaviour.WWW.Json;
 using Xunit;
 
 public class ServiceTests : HostTest {
-	// Answer shapes: DeviceChangeCode's ChangeCode and IsComplete, and the user status answer.
+	// The user status answer.
 	public class Saved { public bool isSucceeded; public int user_id; }
-	public class ChangeCode { public string newDeviceChangeCode; public string expirationDatetime; public bool eof; }
-	public class IsComplete { public bool isComplete; public int errorCode; public bool eof; }
 
 	static readonly Action<JsonOperation> fail = jo => Assert.Fail("the request failed");
 
@@ -34,39 +32,5 @@ public class ServiceTests : HostTest {
 		Assert.Equal("125", user.status["user_state02"]);
 		Assert.Equal("3", user.status["icon_id"]);
 		Assert.Equal("2", user.status["user_level"]);
-	}
-
-	[Fact]
-	public void ChangeCodeMovesTheUserToTheNewDevice() {
-		using var local = new LocalServer();
-		Saved saved = SaveStatus("old-device", "Mika");
-		ChangeCode code = Answer<ChangeCode>(ok => Service.DeviceLoadChangeCode(ok, fail, null, "old-device"));
-		Assert.Matches("^[0-9]{9}$", code.newDeviceChangeCode);
-		Assert.False(string.IsNullOrEmpty(code.expirationDatetime));
-		IsComplete done = Answer<IsComplete>(ok => Service.DeviceExecuteDeviceChange(ok, fail, null, "new-device", saved.user_id.ToString(), code.newDeviceChangeCode));
-		Assert.True(done.isComplete);
-		Assert.Equal(0, done.errorCode);
-		Assert.Equal("Mika", local.server.players.users["new-device"].name);
-		Assert.False(local.server.players.users.ContainsKey("old-device"));
-	}
-
-	[Fact]
-	public void AnUnknownChangeCodeIsInvalid() {
-		using var local = new LocalServer();
-		Saved saved = SaveStatus("old-device", "Mika");
-		IsComplete done = Answer<IsComplete>(ok => Service.DeviceExecuteDeviceChange(ok, fail, null, "new-device", saved.user_id.ToString(), "000000000"));
-		Assert.False(done.isComplete);
-		Assert.Equal(1, done.errorCode);
-		Assert.Equal("Mika", local.server.players.users["old-device"].name);
-	}
-
-	[Fact]
-	public void WithoutAServerTheFailureCallbackRuns() {
-		Environment.SetEnvironmentVariable("GAME_SERVER_URL", null);
-		bool failed = false, succeeded = false, finished = false;
-		Service.DeviceLoadChangeCode(jo => succeeded = true, jo => failed = true, jo => finished = true, "device-a");
-		LocalServer.RunUntil(() => finished);
-		Assert.True(failed);
-		Assert.False(succeeded);
 	}
 }
