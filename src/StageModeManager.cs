@@ -167,7 +167,7 @@ public class StageModeManager : GameManager {
 		blockManager.Shuffle();
 	}
 
-	// The end: the stars from the score, kept in the world's stars on a clear, and the result window.
+	// The end: the stars from the score, kept as the stage keeps them, and the result window.
 	void Finish() {
 		resultFlag = true;
 		timeGauge.stop = true;
@@ -181,8 +181,8 @@ public class StageModeManager : GameManager {
 		for(int i = 0; i < resultStars.Count; i++) {
 			resultStars[i].spriteName = i < stars ? "result_star_1" : "result_star_2";
 		}
+		SaveStars(WorldManager.GetStageNumber(), stars);
 		if(stars > 0) {
-			SaveStars(WorldManager.GetStageNumber(), stars);
 			foreach(CallMethod method in clearCallMethodList) {
 				method.Call();
 			}
@@ -191,9 +191,28 @@ public class StageModeManager : GameManager {
 	}
 
 	// A world stage keeps its best stars; its first clear gives its treasure and opens the next
-	// stage on the map.
+	// stage on the map. A posted stage keeps that it was played (the list's clear mark) with its best
+	// stars, 0 when not cleared; a selected stage its best stars, which open the next on the
+	// player-stage map; a try keeps nothing.
 	void SaveStars(int stage, int stars) {
-		if(CreateFlag || TryFlag || SelectFlag || StageData.EndlessEventFlag) {
+		ORMAccess access = SaveData.instance.oRMAccess;
+		if(TryFlag || StageData.EndlessEventFlag) {
+			return;
+		}
+		if(CreateFlag) {
+			Tbl_Stage kept = access.LoadStageCreate(int.Parse(Psid));
+			if(kept == null || kept.Stage_Data < stars) {
+				access.UpdateStageCreate(int.Parse(Psid), stars);
+			}
+			return;
+		}
+		if(SelectFlag) {
+			if(access.GetStarStageCreate(int.Parse(Psid)) < stars) {
+				access.UpdateStarStageCreate(int.Parse(Psid), stars);
+			}
+			return;
+		}
+		if(stars == 0) {
 			return;
 		}
 		List<int> list = WorldManager.GetStageStars();
