@@ -1,5 +1,5 @@
 // The host program: boots the game, runs the frame loop until the title shows, presses its start button
-// as the player would, lets the stage select and its map come up, and prints the log.
+// as the player would, lets the stage select and its map come up, prints the log, and ends the run as the app is closed.
 using UnityEngine;
 
 static class Program {
@@ -14,6 +14,8 @@ static class Program {
 		Player.Run(3);
 		Debug.Log("Scene: " + Application.loadedLevelName);
 		if(GameObject.Find("001") != null) { Debug.Log("Stage map shown: stage 1 " + (GameObject.Find("001").GetComponent<StageIcon>().unlockFlag ? "open" : "locked")); }
-		return Application.loadedLevelName == "Title" ? 1 : 0;
+		int result = Application.loadedLevelName == "Title" ? 1 : 0;
+		Player.Reset();
+		return result;
 	}
 }

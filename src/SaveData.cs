@@ -201,6 +201,17 @@ public class SaveData : MonoBehaviour {
 		PlayerPrefs.Save();
 	}
 
+	// Sent by the engine as the app goes to the background or quits: what changed since the last Save is kept.
+	void OnApplicationPause(bool pause) {
+		if(pause) {
+			Save();
+		}
+	}
+
+	void OnApplicationQuit() {
+		Save();
+	}
+
 	// mode is WorldManager.Mode's number.
 	public void StageSave(int mode, int stage, int stars) {
 		oRMAccess.UpdateStage(mode, stage, stars);

@@ -89,7 +89,10 @@ namespace UnityEngine {
 			}
 		}
 		public static void LoadLevel(string name) { Player.QueueLoad(name, false); }
-		public static void Quit() { Player.Quitting = true; }
+		public static void Quit() {
+			Player.Quitting = true;
+			Player.SendToAll("OnApplicationQuit", null);
+		}
 		public static void OpenURL(string url) { Debug.Log("Open URL " + url); }
 		public static void LoadLevelAdditive(string name) { Player.QueueLoad(name, true); }
 		// A blank PNG, written at once; a relative name is under persistentDataPath, as on a phone.

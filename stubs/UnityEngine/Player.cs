@@ -34,7 +34,9 @@ namespace UnityEngine {
 		// The builder creates the objects of the scene loaded under that name.
 		public static void RegisterScene(string name, Action builder) { scenes[name] = builder; }
 
+		// Ends the run as a phone closes the app (it is paused first), then empties the engine.
 		public static void Reset() {
+			SendToAll("OnApplicationPause", true);
 			foreach(GameObject root in roots.ToArray()) { DestroyNow(root); }
 			coroutines.Clear();
 			destroys.Clear();
@@ -85,6 +87,13 @@ namespace UnityEngine {
 			if(nextScene != null) { LoadNow(); }
 			Input.pressed.Clear();
 			Input.released.Clear();
+		}
+
+		// A message to every active behaviour, as the engine sends OnApplicationPause and OnApplicationQuit.
+		internal static void SendToAll(string name, object arg) {
+			foreach(Behaviour b in Behaviours()) {
+				if(b.isActiveAndEnabled) { Call(b, name, arg); }
+			}
 		}
 
 		// Runs an action on the frame loop, in the next frame's update; any thread may post.

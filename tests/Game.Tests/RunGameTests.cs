@@ -89,4 +89,16 @@ public class RunGameTests : HostTest {
 		run.gameObject.SendMessage("SetEventData");
 		Assert.True(run.raceDaily.openFlag);
 	}
+
+	[Fact]
+	public void TheDaysRunsOutlastANewLaunchAndTheRunIsThenRefused() {
+		Host.Boot();
+		for(int i = 0; i < DiamondShop.RaceDaily; i++) { StartRun(); }
+		Restart();
+		Host.Boot();
+		Assert.Equal(DiamondShop.RaceDaily, SaveData.instance.data.raceDaily);
+		RunGameManager run = StartRun();
+		run.gameObject.SendMessage("SetEventData");
+		Assert.True(run.raceDaily.openFlag);
+	}
 }
