@@ -93,9 +93,7 @@ public static class Host {
 		});
 		bonus.bonusBase.icon.gameObject.AddComponent<BreathMove>();
 		bonus.bonusParticle.SetActive(false);
-		foreach(MessageWindow window in root.GetComponentsInChildren<MessageWindow>(true)) {
-			if(window.window != null) { window.window.SetActive(false); }
-		}
+		CloseWindows(root);
 		// No cage in this scene: the shop rows' cage is none, and their clones' too.
 		foreach(CageManager none in root.GetComponentsInChildren<CageManager>(true)) {
 			none.gameObject.SetActive(false);
@@ -104,6 +102,14 @@ public static class Host {
 		}
 		root.SetActive(true);
 		Player.Create<Dog>();
+	}
+
+	// A scene's popups start closed, each with its window and filters.
+	static void CloseWindows(GameObject root) {
+		foreach(MessageWindow window in root.GetComponentsInChildren<MessageWindow>(true)) {
+			Player.Fill(window, 1);
+			window.Init();
+		}
 	}
 
 	// The user world's map: the stages made by players in a grid, each playing through the stage select.
@@ -269,10 +275,7 @@ public static class Host {
 		// The name window's panel is the window itself: the tutorial hides its finger while it shows.
 		cage.nameInputMessageWindowPanel = cage.nameInputWindow.window;
 		cage.nameInputMessageWindowPanel.window = cage.nameInputMessageWindowPanel.gameObject;
-		foreach(MessageWindow window in cage.GetComponentsInChildren<MessageWindow>(true)) {
-			Player.Fill(window, 1);
-			window.Init();
-		}
+		CloseWindows(cage.gameObject);
 		foreach(GameObject hidden in new GameObject[] { cage.finger.gameObject, cage.catHelpManager.helpPaper, cage.tutorialMessage, cage.tutorialFillter, cage.dressTutorialFillter, cage.gachaAnime, cage.gachawindow, GameObject.Find("firstWallPaper"), GameObject.Find("rouletteButton"), GameObject.Find("dressFinger") }) {
 			hidden.SetActive(false);
 		}
@@ -372,9 +375,7 @@ public static class Host {
 		Button(manager.hammerObject, null, null, manager.gameObject, "UseHammer");
 		Button(manager.shuffleObject, null, null, manager.gameObject, "UseShuffle");
 		manager.hammerBuyButton.itemType = BuyDiamondButton.ItemType.HammerOne;
-		foreach(MessageWindow window in root.GetComponentsInChildren<MessageWindow>(true)) {
-			if(window.window != null) { window.window.SetActive(false); }
-		}
+		CloseWindows(root);
 		root.SetActive(true);
 		Player.Create<Dog>();
 	}

@@ -227,6 +227,11 @@ public class StageSelectTests : HostTest {
 		header.OpenLifePointBuyWindow();
 		Assert.True(header.shopWindow.openFlag && header.diamondShopWindow.openFlag && header.coinShopWindow.openFlag);
 		Assert.True(header.lifePointBuyButton.buyDiamondWindow.messageWindow.openFlag);
+		// Short of nuts, the life is not bought: the shortage notice opens.
+		data.diamondPoint = 0;
+		header.lifePointBuyButton.buyDiamondWindow.Buy();
+		Assert.True(header.lifePointBuyButton.buyDiamondWindow.buyCheckWindow.messageWindow.openFlag);
+		Assert.Equal(4, data.chancePoint);
 
 		data.level = 2;
 		header.SendMessage("CheckLevel", "3", SendMessageOptions.RequireReceiver);
