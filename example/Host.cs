@@ -62,8 +62,9 @@ public static class Host {
 		ranking.messageWindowPanel.Close();
 	}
 
-	// The stage select: the header and the no-life window on the root, the manager with its ready window,
-	// items, hearts and play-lock window below; the map comes in additively.
+	// The stage select: the header with its shops, ranking and settings buttons and the no-life window on
+	// the root, the manager with its ready window, items, hearts and play-lock window below; the map comes
+	// in additively.
 	static void StageSelect() {
 		var root = new GameObject("UI Root");
 		root.SetActive(false);
@@ -74,6 +75,7 @@ public static class Host {
 		foreach(MessageWindow popup in new[] { header.eventRankingManager.rankingWindow, header.weeklyEventRankingManager.rankingWindow, header.raceRankingManager.rankingWindow }) {
 			popup.window = popup.gameObject;
 		}
+		Shops(header);
 		StageSelectManager manager = Add<StageSelectManager>(Child(root, "StageSelectManager"), null, "targetStageIcon", "stageIcon");
 		Set(manager, "readyWindowList", new List<GameObject> { manager.readyWindow.window });
 		Set(manager, "readyStars", new List<UISprite> { Sprite(manager.readyWindow.window), Sprite(manager.readyWindow.window), Sprite(manager.readyWindow.window) });
@@ -102,6 +104,14 @@ public static class Host {
 		}
 		root.SetActive(true);
 		Player.Create<Dog>();
+	}
+
+	// The header's shop windows are the shops: the nut shop (its packs as the server lists them, the VIP tiers)
+	// and the coin shop.
+	static void Shops(Header header) {
+		header.diamondShopWindow.window = Add<DiamondShop>(Child(header.gameObject, "DiamondShop")).gameObject;
+		Add<VipWindow>(Child(header.diamondShopWindow.window, "VipWindow"));
+		header.coinShopWindow.window = Add<CoinShop>(Child(header.gameObject, "CoinShop"), c => c.diamondShopWindow = header.diamondShopWindow).gameObject;
 	}
 
 	// A scene's popups start closed, each with its window and filters.

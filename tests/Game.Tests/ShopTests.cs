@@ -9,6 +9,15 @@ public class ShopTests : HostTest {
 		PlayerPrefs.SetInt(MainManager.settingButtonLanguageKey, MainManager.languageEnglish);
 	}
 
+	// Boots in English and shows the stage select, whose header holds the shops.
+	static Header StageSelect() {
+		Host.Boot();
+		English();
+		SceneManager2.instance.Load("StageSelect000");
+		Player.Run(3);
+		return Find<Header>("UI Root");
+	}
+
 	static T Find<T>(string name) {
 		GameObject go = GameObject.Find(name);
 		return go == null ? default(T) : go.GetComponent<T>();
@@ -21,11 +30,9 @@ public class ShopTests : HostTest {
 		((IList)products).RemoveAt(4);
 		((IList)products).RemoveAt(3);
 		products[1]["volume"] = 55;
-		Host.Boot();
-		Player.Frame();
-		DiamondShop.LoadProductInfo();
+		Header header = StageSelect();
 		LocalServer.RunUntil(() => DiamondShop.diamondInfoList.Count == 3);
-		Player.Create<DiamondShop>();
+		header.gameObject.SendMessage("OpenDiamondShopWindow");
 		Player.Frame();
 		DiamondShopItem pack = Find<DiamondShopItem>("DiamondShopItem_2");
 		Assert.Equal("x55", pack.addNumLabel.text);
@@ -40,6 +47,7 @@ public class ShopTests : HostTest {
 		Assert.Equal(55, SaveData.instance.data.diamondPoint);
 		Assert.Equal(55, SaveData.instance.data.buyNutsNum);
 		LocalServer.RunUntil(() => local.server.players.actions.Count == 1);
+		Assert.Equal("VIP2", Find<VipWindow>("VipWindow").nextvipLabel.text);
 	}
 
 	[Fact]
@@ -79,24 +87,24 @@ public class ShopTests : HostTest {
 	}
 
 	[Fact]
-	public void TheCoinShopExchangesDiamondsForCoinsAndRefusesWithoutEnough() {
-		Host.Boot();
-		English();
-		CoinShop shop = Player.Create<CoinShop>();
+	public void TheCoinShopExchangesDiamondsForCoinsTwiceAndRefusesWithoutEnough() {
+		Header header = StageSelect();
+		header.gameObject.SendMessage("OpenCoinShopWindow");
 		Player.Frame();
-		SaveData.instance.data.diamondPoint = 20;
+		CoinShop shop = Find<CoinShop>("CoinShop");
+		SaveData.instance.data.diamondPoint = 24;
 		DiamondShopItem row = Find<DiamondShopItem>("CoinShopItem_1");
 		row.gameObject.SendMessage("OnClick");
-		Assert.Equal(8, SaveData.instance.data.diamondPoint);
-		Assert.Equal(1000, SaveData.instance.data.coinNum);
+		row.gameObject.SendMessage("OnClick");
+		Assert.Equal(0, SaveData.instance.data.diamondPoint);
+		Assert.Equal(2000, SaveData.instance.data.coinNum);
 		Assert.True(shop.buySuccessWindow.openFlag);
 
 		row.gameObject.SendMessage("OnClick");
-		Assert.Equal(8, SaveData.instance.data.diamondPoint);
-		Assert.Equal(1000, SaveData.instance.data.coinNum);
-		BuyCheckWindow check = Find<BuyCheckWindow>("buyCheckWindow");
+		Assert.Equal(2000, SaveData.instance.data.coinNum);
+		BuyCheckWindow check = Field<BuyCheckWindow>(shop, "buyCheckWindow");
 		Assert.True(check.messageWindow.openFlag);
-		Assert.Equal("You don't have enough Nuts.", Find<UILabel>("label").text);
+		Assert.Equal("You don't have enough Nuts.", Field<UILabel>(check, "label").text);
 	}
 
 	[Fact]
