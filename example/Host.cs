@@ -76,6 +76,7 @@ public static class Host {
 			popup.window = popup.gameObject;
 		}
 		Shops(header);
+		Button(root, "SettingButton", null, Settings(root).gameObject, "Open");
 		StageSelectManager manager = Add<StageSelectManager>(Child(root, "StageSelectManager"), null, "targetStageIcon", "stageIcon");
 		Set(manager, "readyWindowList", new List<GameObject> { manager.readyWindow.window });
 		Set(manager, "readyStars", new List<UISprite> { Sprite(manager.readyWindow.window), Sprite(manager.readyWindow.window), Sprite(manager.readyWindow.window) });
@@ -112,6 +113,18 @@ public static class Host {
 		header.diamondShopWindow.window = Add<DiamondShop>(Child(header.gameObject, "DiamondShop")).gameObject;
 		Add<VipWindow>(Child(header.diamondShopWindow.window, "VipWindow"));
 		header.coinShopWindow.window = Add<CoinShop>(Child(header.gameObject, "CoinShop"), c => c.diamondShopWindow = header.diamondShopWindow).gameObject;
+	}
+
+	// The settings, opened by their button: a row a label, top to bottom, the cage-only ones marked; the name
+	// window and the device change.
+	static Setting Settings(GameObject parent) {
+		Setting setting = Add<Setting>(Child(parent, "Setting"));
+		UISprite[] cageOnly = { setting.babyNotificationLabel, setting.trainingNotificationLabel, setting.catNameLabel, setting.cageStartSprite };
+		foreach(UISprite row in new[] { setting.lifeNotificationLabel, setting.babyNotificationLabel, setting.pushNotificationLabel, setting.trainingNotificationLabel, setting.seLabel, setting.languageLabel, setting.buttonLanguageLabel, setting.nameInputLabel, setting.catNameLabel, setting.helpLabel, setting.cageStartSprite }) {
+			setting.contentsList.Add(new Setting.Contents { col = row.gameObject, catOnly = Array.IndexOf(cageOnly, row) >= 0 });
+		}
+		Add<DeviceChangeCode>(Child(setting.gameObject, "DeviceChangeCode"));
+		return setting;
 	}
 
 	// A scene's popups start closed, each with its window and filters.

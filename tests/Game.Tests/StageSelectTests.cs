@@ -257,4 +257,26 @@ public class StageSelectTests : HostTest {
 		Assert.Null(GameObject.Find("difficultButtonLevelLockSprite"));
 		Assert.True(GameObject.Find("UI Root").GetComponent<Header>().mixHidden.colider.enabled);
 	}
+
+	static void Click(string name) {
+		GameObject.Find(name).SendMessage("OnClick");
+		Player.Frame();
+	}
+
+	[Fact]
+	public void TheSettingsSwitchToJapaneseAndIssueADeviceChangeCode() {
+		using var local = new LocalServer();
+		Show(3);
+		Click("SettingButton");
+		Setting setting = GameObject.Find("Setting").GetComponent<Setting>();
+		Assert.True(setting.window.openFlag);
+		setting.gameObject.SendMessage("SetJpLanguage");
+		Assert.Equal("データ引き継ぎ", setting.deviceChangeCodeTitleLabel.text);
+		DeviceChangeCode change = GameObject.Find("DeviceChangeCode").GetComponent<DeviceChangeCode>();
+		change.gameObject.SendMessage("OpenChangeWindow");
+		change.DeviceLoadChangeCode();
+		LocalServer.RunUntil(() => change.codeWindow.openFlag);
+		Assert.Equal(local.server.players.codes[0].code, change.changeCodeLabel.text);
+		Assert.Equal("有効期限", change.expirationDateDesLabel.text);
+	}
 }
