@@ -60,6 +60,8 @@ public static class Host {
 		RankingManager ranking = Player.Create<RankingManager>();
 		ranking.messageWindowPanel.window = ranking.messageWindowPanel.gameObject;
 		ranking.messageWindowPanel.Close();
+		Button(ranking.backButton, null, null, ranking.gameObject, "TouchBackButton");
+		Player.Create<AndroidBackButtonCustom>();
 	}
 
 	// The stage select: the header with its shops, ranking and settings buttons and the no-life window on
@@ -76,6 +78,7 @@ public static class Host {
 			popup.window = popup.gameObject;
 		}
 		Shops(header);
+		Button(root, "RankingButton", "Ranking", root, "SetRankingToStage");
 		Button(root, "SettingButton", null, Settings(root).gameObject, "Open");
 		StageSelectManager manager = Add<StageSelectManager>(Child(root, "StageSelectManager"), null, "targetStageIcon", "stageIcon");
 		Set(manager, "readyWindowList", new List<GameObject> { manager.readyWindow.window });
@@ -105,6 +108,7 @@ public static class Host {
 		}
 		root.SetActive(true);
 		Player.Create<Dog>();
+		Player.Create<AndroidBackButtonCustom>();
 	}
 
 	// The header's shop windows are the shops: the nut shop (its packs as the server lists them, the VIP tiers)

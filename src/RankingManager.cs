@@ -363,6 +363,12 @@ public class RankingManager : MonoBehaviour
 		Switch();
 	}
 
+	// Gone with its scene, the ranking view is no longer open.
+	private void OnDestroy()
+	{
+		AndroidBackButtonCustom.NormalRankingFlag = false;
+	}
+
 	/// <summary>
 	/// Stores the list in the slot GetRankList reads. The checks must run in the same order as in
 	/// GetRankList, with the type flags checked before the world mode, or the cache would be

@@ -279,4 +279,24 @@ public class StageSelectTests : HostTest {
 		Assert.Equal(local.server.players.codes[0].code, change.changeCodeLabel.text);
 		Assert.Equal("有効期限", change.expirationDateDesLabel.text);
 	}
+
+	[Fact]
+	public void TheRankingButtonShowsTheRankingsWhoseBackButtonReturnsWhereEscapeGoesToTheTitle() {
+		using var local = new LocalServer();
+		Show(3);
+		Click("RankingButton");
+		Player.Frame();
+		RankingManager ranking = GameObject.Find("RankingManager").GetComponent<RankingManager>();
+		ranking.gameObject.SendMessage("SetRanking");
+		LocalServer.RunUntil(() => ranking.messageWindowPanel.openFlag);
+		Player.Frame();
+		Click("backButton");
+		Player.Run(2);
+		Assert.Equal("StageSelect000", Application.loadedLevelName);
+		Input.Hold(KeyCode.Escape, true);
+		Player.Frame();
+		Input.Hold(KeyCode.Escape, false);
+		Player.Frame();
+		Assert.Equal("Title", Application.loadedLevelName);
+	}
 }

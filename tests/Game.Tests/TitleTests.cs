@@ -73,7 +73,8 @@ public class TitleTests : HostTest {
 	static string BackFrom(string scene) {
 		SceneManager2.instance.Load(scene);
 		Player.Frame();
-		Player.Create<AndroidBackButtonCustom>();
+		// The stage select and the rankings hold their own.
+		if(GameObject.Find("AndroidBackButtonCustom") == null) { Player.Create<AndroidBackButtonCustom>(); }
 		Player.Frame();
 		Input.Hold(KeyCode.Escape, true);
 		Player.Frame();
