@@ -80,7 +80,11 @@ public static class Host {
 		Shops(header);
 		Button(root, "RankingButton", "Ranking", root, "SetRankingToStage");
 		Button(root, "SettingButton", null, Settings(root).gameObject, "Open");
-		StageSelectManager manager = Add<StageSelectManager>(Child(root, "StageSelectManager"), null, "targetStageIcon", "stageIcon");
+		CreateStageButton create = Add<CreateStageButton>(header.createButton);
+		StageSelectManager manager = Add<StageSelectManager>(Child(root, "StageSelectManager"), m => m.createbutton = create, "targetStageIcon", "stageIcon");
+		// The create button opens the player stages' window as a pending request does.
+		Button(create.gameObject, null, null, manager.playerStageWindow.gameObject, "Open");
+		create.GetComponent<TouchMessage>().sendObjects.Add(new TouchMessage.SendObject(create.gameObject, "Click", ""));
 		Set(manager, "readyWindowList", new List<GameObject> { manager.readyWindow.window });
 		Set(manager, "readyStars", new List<UISprite> { Sprite(manager.readyWindow.window), Sprite(manager.readyWindow.window), Sprite(manager.readyWindow.window) });
 		manager.lifePointBuyButton2.itemType = BuyDiamondButton.ItemType.LifeUp_2;
@@ -106,6 +110,7 @@ public static class Host {
 			none.transform.SetParent(null, false);
 			Object.Destroy(none.gameObject);
 		}
+		Player.Create<BannerObject>(b => b.gameObject.AddComponent<Cross.Android.Ad.AdController>());
 		root.SetActive(true);
 		Player.Create<Dog>();
 		Player.Create<AndroidBackButtonCustom>();

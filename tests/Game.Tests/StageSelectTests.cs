@@ -299,4 +299,26 @@ public class StageSelectTests : HostTest {
 		Player.Frame();
 		Assert.Equal("Title", Application.loadedLevelName);
 	}
+
+	[Fact]
+	public void TheCreateButtonOpensThePlayerStagesWindowWithThePostedStages() {
+		using var local = new LocalServer();
+		StageSelectManager manager = Show(3);
+		SaveData.instance.data.level = 5;
+		Click("createButton");
+		Assert.True(manager.playerStageWindow.openFlag);
+		UserStageManager posted = GameObject.Find("UserStageManager").GetComponent<UserStageManager>();
+		LocalServer.RunUntil(() => Field<List<UserStage>>(posted, "stageList").Count == 2);
+	}
+
+	[Fact]
+	public void TheBannerPlaysOnTheFirstStageSelectOnly() {
+		BannerObject.bannerviewCount = 0;
+		Cross.Android.Ad.AdManager.IsLoaded = true;
+		Show();
+		Assert.Equal(1, BannerObject.controller.shown);
+		SceneManager2.instance.Load("StageSelect000");
+		Player.Run(3);
+		Assert.Equal(0, BannerObject.controller.shown);
+	}
 }
