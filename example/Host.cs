@@ -60,10 +60,13 @@ public static class Host {
 		RankingManager ranking = Player.Create<RankingManager>();
 		ranking.messageWindowPanel.window = ranking.messageWindowPanel.gameObject;
 		ranking.messageWindowPanel.Close();
+		Button(ranking.backButton, null, null, ranking.gameObject, "TouchBackButton");
+		Player.Create<AndroidBackButtonCustom>();
 	}
 
-	// The stage select: the header and the no-life window on the root, the manager with its ready window,
-	// items, hearts and play-lock window below; the map comes in additively.
+	// The stage select: the header with its shops, ranking and settings buttons and the no-life window on
+	// the root, the manager with its ready window, items, hearts and play-lock window below; the map comes
+	// in additively.
 	static void StageSelect() {
 		var root = new GameObject("UI Root");
 		root.SetActive(false);
@@ -74,7 +77,14 @@ public static class Host {
 		foreach(MessageWindow popup in new[] { header.eventRankingManager.rankingWindow, header.weeklyEventRankingManager.rankingWindow, header.raceRankingManager.rankingWindow }) {
 			popup.window = popup.gameObject;
 		}
-		StageSelectManager manager = Add<StageSelectManager>(Child(root, "StageSelectManager"), null, "targetStageIcon", "stageIcon");
+		Shops(header);
+		Button(root, "RankingButton", "Ranking", root, "SetRankingToStage");
+		Button(root, "SettingButton", null, Settings(root).gameObject, "Open");
+		CreateStageButton create = Add<CreateStageButton>(header.createButton);
+		StageSelectManager manager = Add<StageSelectManager>(Child(root, "StageSelectManager"), m => m.createbutton = create, "targetStageIcon", "stageIcon");
+		// The create button opens the player stages' window as a pending request does.
+		Button(create.gameObject, null, null, manager.playerStageWindow.gameObject, "Open");
+		create.GetComponent<TouchMessage>().sendObjects.Add(new TouchMessage.SendObject(create.gameObject, "Click", ""));
 		Set(manager, "readyWindowList", new List<GameObject> { manager.readyWindow.window });
 		Set(manager, "readyStars", new List<UISprite> { Sprite(manager.readyWindow.window), Sprite(manager.readyWindow.window), Sprite(manager.readyWindow.window) });
 		manager.lifePointBuyButton2.itemType = BuyDiamondButton.ItemType.LifeUp_2;
@@ -93,17 +103,45 @@ public static class Host {
 		});
 		bonus.bonusBase.icon.gameObject.AddComponent<BreathMove>();
 		bonus.bonusParticle.SetActive(false);
-		foreach(MessageWindow window in root.GetComponentsInChildren<MessageWindow>(true)) {
-			if(window.window != null) { window.window.SetActive(false); }
-		}
+		CloseWindows(root);
 		// No cage in this scene: the shop rows' cage is none, and their clones' too.
 		foreach(CageManager none in root.GetComponentsInChildren<CageManager>(true)) {
 			none.gameObject.SetActive(false);
 			none.transform.SetParent(null, false);
 			Object.Destroy(none.gameObject);
 		}
+		Player.Create<BannerObject>(b => b.gameObject.AddComponent<Cross.Android.Ad.AdController>());
 		root.SetActive(true);
 		Player.Create<Dog>();
+		Player.Create<AndroidBackButtonCustom>();
+	}
+
+	// The header's shop windows are the shops: the nut shop (its packs as the server lists them, the VIP tiers)
+	// and the coin shop.
+	static void Shops(Header header) {
+		header.diamondShopWindow.window = Add<DiamondShop>(Child(header.gameObject, "DiamondShop")).gameObject;
+		Add<VipWindow>(Child(header.diamondShopWindow.window, "VipWindow"));
+		header.coinShopWindow.window = Add<CoinShop>(Child(header.gameObject, "CoinShop"), c => c.diamondShopWindow = header.diamondShopWindow).gameObject;
+	}
+
+	// The settings, opened by their button: a row a label, top to bottom, the cage-only ones marked; the name
+	// window and the device change.
+	static Setting Settings(GameObject parent) {
+		Setting setting = Add<Setting>(Child(parent, "Setting"));
+		UISprite[] cageOnly = { setting.babyNotificationLabel, setting.trainingNotificationLabel, setting.catNameLabel, setting.cageStartSprite };
+		foreach(UISprite row in new[] { setting.lifeNotificationLabel, setting.babyNotificationLabel, setting.pushNotificationLabel, setting.trainingNotificationLabel, setting.seLabel, setting.languageLabel, setting.buttonLanguageLabel, setting.nameInputLabel, setting.catNameLabel, setting.helpLabel, setting.cageStartSprite }) {
+			setting.contentsList.Add(new Setting.Contents { col = row.gameObject, catOnly = Array.IndexOf(cageOnly, row) >= 0 });
+		}
+		Add<DeviceChangeCode>(Child(setting.gameObject, "DeviceChangeCode"));
+		return setting;
+	}
+
+	// A scene's popups start closed, each with its window and filters.
+	static void CloseWindows(GameObject root) {
+		foreach(MessageWindow window in root.GetComponentsInChildren<MessageWindow>(true)) {
+			Player.Fill(window, 1);
+			window.Init();
+		}
 	}
 
 	// The user world's map: the stages made by players in a grid, each playing through the stage select.
@@ -269,10 +307,7 @@ public static class Host {
 		// The name window's panel is the window itself: the tutorial hides its finger while it shows.
 		cage.nameInputMessageWindowPanel = cage.nameInputWindow.window;
 		cage.nameInputMessageWindowPanel.window = cage.nameInputMessageWindowPanel.gameObject;
-		foreach(MessageWindow window in cage.GetComponentsInChildren<MessageWindow>(true)) {
-			Player.Fill(window, 1);
-			window.Init();
-		}
+		CloseWindows(cage.gameObject);
 		foreach(GameObject hidden in new GameObject[] { cage.finger.gameObject, cage.catHelpManager.helpPaper, cage.tutorialMessage, cage.tutorialFillter, cage.dressTutorialFillter, cage.gachaAnime, cage.gachawindow, GameObject.Find("firstWallPaper"), GameObject.Find("rouletteButton"), GameObject.Find("dressFinger") }) {
 			hidden.SetActive(false);
 		}
@@ -372,9 +407,7 @@ public static class Host {
 		Button(manager.hammerObject, null, null, manager.gameObject, "UseHammer");
 		Button(manager.shuffleObject, null, null, manager.gameObject, "UseShuffle");
 		manager.hammerBuyButton.itemType = BuyDiamondButton.ItemType.HammerOne;
-		foreach(MessageWindow window in root.GetComponentsInChildren<MessageWindow>(true)) {
-			if(window.window != null) { window.window.SetActive(false); }
-		}
+		CloseWindows(root);
 		root.SetActive(true);
 		Player.Create<Dog>();
 	}

@@ -227,6 +227,11 @@ public class StageSelectTests : HostTest {
 		header.OpenLifePointBuyWindow();
 		Assert.True(header.shopWindow.openFlag && header.diamondShopWindow.openFlag && header.coinShopWindow.openFlag);
 		Assert.True(header.lifePointBuyButton.buyDiamondWindow.messageWindow.openFlag);
+		// Short of nuts, the life is not bought: the shortage notice opens.
+		data.diamondPoint = 0;
+		header.lifePointBuyButton.buyDiamondWindow.Buy();
+		Assert.True(header.lifePointBuyButton.buyDiamondWindow.buyCheckWindow.messageWindow.openFlag);
+		Assert.Equal(4, data.chancePoint);
 
 		data.level = 2;
 		header.SendMessage("CheckLevel", "3", SendMessageOptions.RequireReceiver);
@@ -251,5 +256,69 @@ public class StageSelectTests : HostTest {
 		Assert.Equal(WorldManager.Mode.Normal, WorldManager.worldMode);
 		Assert.Null(GameObject.Find("difficultButtonLevelLockSprite"));
 		Assert.True(GameObject.Find("UI Root").GetComponent<Header>().mixHidden.colider.enabled);
+	}
+
+	static void Click(string name) {
+		GameObject.Find(name).SendMessage("OnClick");
+		Player.Frame();
+	}
+
+	[Fact]
+	public void TheSettingsSwitchToJapaneseAndIssueADeviceChangeCode() {
+		using var local = new LocalServer();
+		Show(3);
+		Click("SettingButton");
+		Setting setting = GameObject.Find("Setting").GetComponent<Setting>();
+		Assert.True(setting.window.openFlag);
+		setting.gameObject.SendMessage("SetJpLanguage");
+		Assert.Equal("データ引き継ぎ", setting.deviceChangeCodeTitleLabel.text);
+		DeviceChangeCode change = GameObject.Find("DeviceChangeCode").GetComponent<DeviceChangeCode>();
+		change.gameObject.SendMessage("OpenChangeWindow");
+		change.DeviceLoadChangeCode();
+		LocalServer.RunUntil(() => change.codeWindow.openFlag);
+		Assert.Equal(local.server.players.codes[0].code, change.changeCodeLabel.text);
+		Assert.Equal("有効期限", change.expirationDateDesLabel.text);
+	}
+
+	[Fact]
+	public void TheRankingButtonShowsTheRankingsWhoseBackButtonReturnsWhereEscapeGoesToTheTitle() {
+		using var local = new LocalServer();
+		Show(3);
+		Click("RankingButton");
+		Player.Frame();
+		RankingManager ranking = GameObject.Find("RankingManager").GetComponent<RankingManager>();
+		ranking.gameObject.SendMessage("SetRanking");
+		LocalServer.RunUntil(() => ranking.messageWindowPanel.openFlag);
+		Player.Frame();
+		Click("backButton");
+		Player.Run(2);
+		Assert.Equal("StageSelect000", Application.loadedLevelName);
+		Input.Hold(KeyCode.Escape, true);
+		Player.Frame();
+		Input.Hold(KeyCode.Escape, false);
+		Player.Frame();
+		Assert.Equal("Title", Application.loadedLevelName);
+	}
+
+	[Fact]
+	public void TheCreateButtonOpensThePlayerStagesWindowWithThePostedStages() {
+		using var local = new LocalServer();
+		StageSelectManager manager = Show(3);
+		SaveData.instance.data.level = 5;
+		Click("createButton");
+		Assert.True(manager.playerStageWindow.openFlag);
+		UserStageManager posted = GameObject.Find("UserStageManager").GetComponent<UserStageManager>();
+		LocalServer.RunUntil(() => Field<List<UserStage>>(posted, "stageList").Count == 2);
+	}
+
+	[Fact]
+	public void TheBannerPlaysOnTheFirstStageSelectOnly() {
+		BannerObject.bannerviewCount = 0;
+		Cross.Android.Ad.AdManager.IsLoaded = true;
+		Show();
+		Assert.Equal(1, BannerObject.controller.shown);
+		SceneManager2.instance.Load("StageSelect000");
+		Player.Run(3);
+		Assert.Equal(0, BannerObject.controller.shown);
 	}
 }
