@@ -77,6 +77,11 @@ public class MainManager : MonoBehaviour {
 	}
 
 	void Start() {
+		// The ad places as the ad plugin's settings give them.
+		adList = new AdList();
+		foreach(var place in AdManager.Percentages) {
+			adList.ads.Add(new AdList.Ad { id = place.Key, percentage = place.Value });
+		}
 		Service.UpdateUserStatusDeleteFlg(null, null, null, Global.deviceId);
 		InitUserStatus();
 	}

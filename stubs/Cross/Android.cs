@@ -1,5 +1,6 @@
 // Stand-in for the Cross platform plugin's Android parts: the quit dialog's base, the ads, which report no ad loaded
-// unless a test sets AdManager.IsLoaded, the native plugin base, the storage folder and the alert dialog.
+// and no ad place unless a test sets AdManager.IsLoaded or AdManager.Percentages, the native plugin base, the storage
+// folder and the alert dialog.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -85,6 +86,8 @@ namespace Cross.Android.Analytics {
 namespace Cross.Android.Ad {
 	public static class AdManager {
 		public static bool IsLoaded;
+		// The ad places the ad settings give: each place's id with the percentage of times its ad shows.
+		public static readonly Dictionary<int, int> Percentages = new Dictionary<int, int>();
 	}
 
 	public class AdController : MonoBehaviour {

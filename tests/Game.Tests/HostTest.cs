@@ -29,6 +29,7 @@ public abstract class HostTest : IDisposable {
 		LoginBonus.isBonus = false;
 		// The outside libraries' stand-ins: no ad, signed out, no app, nothing shown or shared.
 		Cross.Android.Ad.AdManager.IsLoaded = false;
+		Cross.Android.Ad.AdManager.Percentages.Clear();
 		FB.IsLoggedIn = Cross.FacebookManager.AcceptLogin = false;
 		Cross.GooglePlayGamesManager.IsLoggedIn = Cross.GooglePlayGamesManager.AcceptLogin = false;
 		Cross.Android.LineManager.IsExistApplication = Cross.Android.TwitterManager.IsExistApplication = false;

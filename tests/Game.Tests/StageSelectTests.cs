@@ -117,6 +117,7 @@ public class StageSelectTests : HostTest {
 
 	[Fact]
 	public void PlayerStagesSpendALife2AndWithoutLivesTheNoLifeAndBuyWindowsOpen() {
+		Cross.Android.Ad.AdManager.Percentages[22] = 100;
 		StageSelectManager manager = Show(3);
 		UserStage stage = Player.Create<UserStage>(u => {
 			u.stageSelectManager = manager;
@@ -135,8 +136,6 @@ public class StageSelectTests : HostTest {
 
 		StageModeManager.CreateFlag = false;
 		SaveData.instance.data.chancePoint = 0;
-		MainManager.instance.adList = new MainManager.AdList();
-		MainManager.instance.adList.ads.Add(new MainManager.AdList.Ad { id = 22, percentage = 100 });
 		SceneManager2.instance.Load("StageSelect000");
 		Player.Run(3);
 		NoLifeWindow noLife = GameObject.Find("UI Root").GetComponent<NoLifeWindow>();
