@@ -25,7 +25,13 @@ public static class Host {
 			s.oRMAccess = database;
 			s.oRMAccessMst = master;
 		});
-		Player.Create<MainManager>();
+		// Beside the main manager, the plugins that run by themselves: the analytics (with a placeholder tracking id),
+		// Chartboost's videos and the MAT tracking.
+		Player.Create<MainManager>(m => {
+			Set(m.gameObject.AddComponent<Cross.Android.Analytics.AnalyticsManager>(), "id", "UA-0000000-1");
+			m.gameObject.AddComponent<ChartboostCustom>();
+			m.gameObject.AddComponent<MatInit>();
+		});
 		// Its windows start closed, as the boot scene holds them.
 		foreach(MessageWindow window in MainManager.instance.GetComponentsInChildren<MessageWindow>(true)) {
 			window.Init();
@@ -40,6 +46,8 @@ public static class Host {
 				t.sendObjects = new List<TouchMessage.SendObject> { new TouchMessage.SendObject(title.gameObject, "TouchToStart", "") };
 			});
 			Player.Create<Cross.Android.AndroidButtonDialogQuitCustom>();
+			Player.Create<TitleAdOpner>();
+			Player.Create<GooglePlayGamesLoginDialog>();
 		});
 		Player.RegisterScene("StageSelect000", StageSelect);
 		// The normal map makes its pages from the prefabs Stage1-4 as it scrolls; the others clone a page of the scene.
@@ -78,6 +86,12 @@ public static class Host {
 			popup.window = popup.gameObject;
 		}
 		Shops(header);
+		// Beside the header's life purchase: the video and the LINE message that give a life.
+		Add<UnityAdsButton>(Child(root, "UnityAdsButton"));
+		Add<LineSendMessageButtonCustom>(Child(root, "LineSendMessageButton"), l => Set(l, "limit", 1));
+		// The no-life window's share (to LINE) and tweet buttons, labelled by the window.
+		Share(noLife.noLifeWindow.window, noLife.facebookButtonLabel, false);
+		Share(noLife.noLifeWindow.window, noLife.tweetButtonLabel, true);
 		Button(root, "RankingButton", "Ranking", root, "SetRankingToStage");
 		Button(root, "SettingButton", null, Settings(root).gameObject, "Open");
 		CreateStageButton create = Add<CreateStageButton>(header.createButton);
@@ -133,7 +147,23 @@ public static class Host {
 			setting.contentsList.Add(new Setting.Contents { col = row.gameObject, catOnly = Array.IndexOf(cageOnly, row) >= 0 });
 		}
 		Add<DeviceChangeCode>(Child(setting.gameObject, "DeviceChangeCode"));
+		// Beside them, Facebook: the login (hidden once signed in), the login/logout (its label shows while signed
+		// out) and the friends' invite for hearts.
+		Add<Cross.FacebookLoginButtonCustom>(Child(setting.gameObject, "FacebookLoginButton"), b => Set(b, "toggle", new List<GameObject> { Child(b.gameObject, "Label") }));
+		Add<Cross.FacebookLoginLogoutButtonCustom>(Child(setting.gameObject, "FacebookLoginLogoutButton"), b => Set(b, "target", new List<MonoBehaviour> { Child(b.gameObject, "Label").AddComponent<UILabel>() }));
+		Child(setting.gameObject, "FacebookAppRequestButton").AddComponent<FacebookAppRequestButtonCustom>();
 		return setting;
+	}
+
+	// A share button of a window, to Twitter or else to LINE, with its label and its own error window.
+	static void Share(GameObject window, UILabel label, bool twitter) {
+		NormalTweetButton button = Add<NormalTweetButton>(Child(window, twitter ? "TweetButton" : "ShareButton"), b => {
+			b.twitterOnly = twitter;
+			b.methodName = string.Empty;
+			b.errorWindow = Part<MessageWindow>(b, "ErrorWindow");
+			b.errorLabel = b.errorWindow.textMesh;
+		});
+		label.transform.SetParent(button.transform, false);
 	}
 
 	// A scene's popups start closed, each with its window and filters.
@@ -402,6 +432,7 @@ public static class Host {
 		Player.Fill(tutorial);
 		manager.resultStars = new List<UISprite> { Sprite(manager.resultWindow.gameObject), Sprite(manager.resultWindow.gameObject), Sprite(manager.resultWindow.gameObject) };
 		Button(manager.resultWindow.gameObject, "MapButton", "StageSelect000");
+		Child(manager.resultWindow.gameObject, "StageShareButton").AddComponent<StageShareButton>();
 		Button(manager.menuWindow.gameObject, "BackButton", null, manager.menuWindow.gameObject, "Close");
 		Button(manager.menuWindow.gameObject, "GiveUpButton", "StageSelect000");
 		Button(manager.hammerObject, null, null, manager.gameObject, "UseHammer");

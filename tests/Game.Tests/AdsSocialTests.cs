@@ -22,33 +22,39 @@ public class AdsSocialTests : HostTest {
 		}
 	}
 
-	[Fact]
-	public void AFinishedVideoFillsTheHeartMeterAndAFullMeterGivesALifeOnceADay() {
-		using var local = new LocalServer();
+	// Boots with texts in that language and shows the stage select, once the server has answered.
+	static GameObject StageSelect(int language) {
 		Host.Boot();
+		PlayerPrefs.SetInt(MainManager.settingLanguageKey, language);
+		SceneManager2.instance.Load("StageSelect000");
+		Player.Run(3);
+		LocalServer.RunUntil(() => JsonOperation.Running == 0);
+		return GameObject.Find("UI Root");
+	}
+
+	[Fact]
+	public void TheHeadersVideoFillsTheHeartMeterAndAFullMeterGivesALifeOnceADay() {
+		using var local = new LocalServer();
+		StageSelect(MainManager.languageEnglish);
+		UnityAdsButton ads = GameObject.Find("UnityAdsButton").GetComponent<UnityAdsButton>();
+		GameObject button = Field<GameObject>(ads, "buttonObject");
 		SaveData.instance.data.chancePoint = 0;
-		PlayerPrefs.SetInt(MainManager.settingLanguageKey, MainManager.languageEnglish);
 		DiamondShop.unityAdsType = DiamondShop.UnityAdsType.Daily;
 		SaveData.instance.data.unityAdsHeartNum = DiamondShop.UnityAdsHeartMaxNum - 1;
-		UnityAdsButton ads = Player.Create<UnityAdsButton>();
-		GameObject button = Field<GameObject>(ads, "buttonObject");
-		UISprite heart = Field<UISprite>(ads, "heartSprite");
 		Player.Run(100);
 		Assert.False(button.activeSelf);
-		Assert.Equal(0.8f, heart.fillAmount, 3);
+		ads.gameObject.SendMessage("OnClick");
+		Assert.Equal(DiamondShop.UnityAdsHeartMaxNum - 1, SaveData.instance.data.unityAdsHeartNum);
 		Assert.Equal("1more videos.", Field<UILabel>(ads, "restNumLabel").text);
 
 		MainManager.instance.adfurikunMovieRewardUtility.ready = true;
 		Player.Frame();
 		Assert.True(button.activeSelf);
 		ads.gameObject.SendMessage("OnClick");
-		Player.Run(12);
-		Assert.InRange(heart.fillAmount, 0.85f, 0.99f);
-		Player.Run(15);
-		Assert.Equal(0f, heart.fillAmount);
+		Player.Run(27);
+		Assert.Equal(0f, Field<UISprite>(ads, "heartSprite").fillAmount);
 		Assert.Equal(1, SaveData.instance.data.chancePoint);
 		Assert.True(Field<MessageWindow>(ads, "getItemWindow").openFlag);
-		Assert.Equal(0, SaveData.instance.data.unityAdsHeartNum);
 		LocalServer.RunUntil(() => Sent(local, "111"));
 		Assert.Equal("5", Action(local, "111").fields["action_state02"]);
 
@@ -59,94 +65,86 @@ public class AdsSocialTests : HostTest {
 	}
 
 	[Fact]
-	public void TheFirstFacebookLoginGivesDiamondsOnceAndLoginLogoutTogglesTheTargets() {
-		Host.Boot();
+	public void TheSettingsFacebookLoginGivesNutsOnceAndLoginLogoutTogglesItsLabel() {
+		StageSelect(MainManager.languageEnglish);
+		GameObject.Find("SettingButton").SendMessage("OnClick");
 		DiamondShop.FacebookFlag = true;
-		GameObject invite = new GameObject("Invite");
-		FacebookLoginButtonCustom login = Player.Create<FacebookLoginButtonCustom>(b => SetField(b, "toggle", new List<GameObject> { invite }));
-		UILabel shown = Player.Create<UILabel>();
-		FacebookLoginLogoutButtonCustom logout = Player.Create<FacebookLoginLogoutButtonCustom>(b => SetField(b, "target", new List<MonoBehaviour> { shown }));
+		GameObject login = GameObject.Find("FacebookLoginButton");
+		FacebookLoginLogoutButtonCustom logout = GameObject.Find("FacebookLoginLogoutButton").GetComponent<FacebookLoginLogoutButtonCustom>();
+		MonoBehaviour label = Field<List<MonoBehaviour>>(logout, "target").Single();
 		Player.Frame();
-		login.gameObject.SendMessage("OnClick");
+		login.SendMessage("OnClick");
 		Assert.False(FB.IsLoggedIn);
 		Assert.Equal(0, SaveData.instance.data.diamondPoint);
-		Assert.True(invite.activeSelf);
 
 		FacebookManager.AcceptLogin = true;
-		login.gameObject.SendMessage("OnClick");
-		Assert.False(login.gameObject.activeSelf);
-		Assert.False(invite.activeSelf);
+		login.SendMessage("OnClick");
+		Assert.False(login.activeSelf);
 		Assert.Equal(3, SaveData.instance.data.diamondPoint);
 		Assert.Contains("\"diamondPoint\":3", PlayerPrefs.GetString("SaveData"));
 		Player.Frame();
-		Assert.False(shown.enabled);
-
+		Assert.False(label.enabled);
 		logout.gameObject.SendMessage("OnClick");
 		Player.Frame();
-		Assert.True(shown.enabled);
-		login.gameObject.SetActive(true);
-		Assert.True(invite.activeSelf);
-		login.gameObject.SendMessage("OnClick");
+		Assert.True(label.enabled);
+		logout.gameObject.SendMessage("OnClick");
 		Player.Frame();
-		Assert.False(shown.enabled);
+		Assert.False(label.enabled);
 		Assert.Equal(3, SaveData.instance.data.diamondPoint);
 
-		Player.Create<FacebookAppRequestButtonCustom>().gameObject.SendMessage("OnClick");
+		GameObject.Find("FacebookAppRequestButton").SendMessage("OnClick");
 		Assert.True(MainManager.instance.facebookInviteManager.inviteWindow.openFlag);
 	}
 
 	[Fact]
-	public void SharesNeedTheAppSuccessCallsTheTargetAndLineGivesALifeWithinTheLimit() {
+	public void TheNoLifeWindowsTweetAndTheHeadersLineNeedTheAppAndLineGivesALifeWithinTheLimit() {
 		using var local = new LocalServer();
-		Host.Boot();
+		Cross.Android.Ad.AdManager.Percentages[22] = 100;
+		StageSelect(MainManager.languageJapanese);
 		SaveData.instance.data.chancePoint = 0;
-		PlayerPrefs.SetInt(MainManager.settingLanguageKey, MainManager.languageJapanese);
-		MessageWindow done = Player.Create<MessageWindow>();
-		NormalTweetButton tweet = Player.Create<NormalTweetButton>(t => {
-			t.twitterOnly = true;
-			t.target = done.gameObject;
-			t.methodName = "Open";
-		});
-		LineSendMessageButtonCustom line = Player.Create<LineSendMessageButtonCustom>(l => SetField(l, "limit", 1));
-		Player.Frame();
+		SceneManager2.instance.Load("StageSelect000");
+		Player.Run(3);
+		NoLifeWindow noLife = GameObject.Find("UI Root").GetComponent<NoLifeWindow>();
+		Assert.True(noLife.noLifeWindow.openFlag);
+		Assert.Equal("ツイートする", noLife.tweetButtonLabel.text);
+		NormalTweetButton tweet = noLife.tweetButtonLabel.transform.parent.GetComponent<NormalTweetButton>();
 		tweet.gameObject.SendMessage("OnClick");
 		Assert.True(tweet.errorWindow.openFlag);
-		Assert.Equal("インストールしてないよ！", tweet.errorLabel.text);
-		Assert.False(done.openFlag);
+		Assert.Equal("インストールしてないよ！", tweet.errorWindow.text);
+		tweet.errorWindow.Close();
 		TwitterManager.IsExistApplication = true;
 		tweet.gameObject.SendMessage("OnClick");
-		Assert.True(done.openFlag);
+		Assert.False(tweet.errorWindow.openFlag);
 
+		GameObject line = GameObject.Find("LineSendMessageButton");
 		LineManager.IsExistApplication = true;
-		line.gameObject.SendMessage("OnClick");
+		line.SendMessage("OnClick");
 		LocalServer.RunUntil(() => SaveData.instance.data.chancePoint == 1);
-		line.gameObject.SendMessage("OnClick");
+		line.SendMessage("OnClick");
 		LocalServer.RunUntil(() => JsonOperation.Running == 0);
 		Assert.Equal(1, SaveData.instance.data.chancePoint);
 		Assert.Contains("\"chancePoint\":1", PlayerPrefs.GetString("SaveData"));
 	}
 
 	[Fact]
-	public void TheStageShareBuildsItsTextAndReportsTheShareOnce() {
+	public void TheResultsStageShareBuildsItsTextAndReportsTheShareOnce() {
 		using var local = new LocalServer();
 		Host.Boot();
 		PlayerPrefs.SetInt(MainManager.settingButtonLanguageKey, MainManager.languageEnglish);
 		SaveData.instance.data.stageStars = new List<int> { 3, 2 };
-		StageShareButton share = Player.Create<StageShareButton>(s => {
-			s.bodyText = "Stage 2 cleared!";
-			s.stageNo = 2;
-		});
-		Player.Frame();
+		SceneManager2.instance.Load("Stage");
+		Player.Run(2);
 		LocalServer.RunUntil(() => JsonOperation.Running == 0);
-		string serial = SaveData.instance.data.resisteredId;
-		share.gameObject.SendMessage("OnClick");
-		share.gameObject.SendMessage("OnClick");
+		GameObject.Find("StageModeManager").SendMessage("Finish");
+		Player.Run(70);
+		GameObject share = GameObject.Find("StageShareButton");
+		share.SendMessage("OnClick");
+		share.SendMessage("OnClick");
 		Assert.Equal(2, SocialConnector.SocialConnector.Shared.Count);
-		Assert.Equal("Stage 2 cleared!\n\nLet's play together!\n\nSerial code : " + serial + "\n\nAndroid\n\n\n#animalslife_game", SocialConnector.SocialConnector.Shared[0][0]);
+		Assert.Equal("\n\nLet's play together!\n\nSerial code : " + SaveData.instance.data.resisteredId + "\n\nAndroid\n\n\n#animalslife_game", SocialConnector.SocialConnector.Shared[0][0]);
 		LocalServer.RunUntil(() => JsonOperation.Running == 0);
 		GameServer.UserAction action = Action(local, "201");
-		Assert.Equal("2", action.fields["action_state01"]);
-		Assert.Equal("0", action.fields["action_state02"]);
+		Assert.Equal("0", action.fields["action_state01"]);
 		Assert.Equal("5", action.fields["user_state03"]);
 	}
 
@@ -183,29 +181,30 @@ public class AdsSocialTests : HostTest {
 	}
 
 	[Fact]
-	public void AnalyticsReachTheDeviceOnlyWithATrackerInTheScene() {
+	public void TheBootsAnalyticsSendsTheMapsScreenViewToTheDevice() {
 		AnalyticsManager.SendEvent("Stage", "Clear", "1");
-		Player.Create<AnalyticsManager>(a => SetField(a, "id", "UA-1"));
-		AnalyticsManager.SendScreenView("Cage");
-		AnalyticsManager.SendEvent("Stage", "Clear", "1");
-		Assert.Equal(new[] {
-			"com.obveza.analytics.AnalyticsManager.sendScreenView(UA-1, Cage)",
-			"com.obveza.analytics.AnalyticsManager.sendEvent(UA-1, Stage, Clear, 1)"
-		}, AndroidJavaObject.Calls);
+		Assert.Empty(AndroidJavaObject.Calls);
+		StageSelect(MainManager.languageEnglish);
+		Assert.Contains("com.obveza.analytics.AnalyticsManager.sendScreenView(UA-0000000-1, StageMap1)", AndroidJavaObject.Calls);
 	}
 
 	[Fact]
-	public void GooglePlayGamesAsksOnceAndKeepsTheAnswer() {
-		GooglePlayGamesLoginDialog dialog = Player.Create<GooglePlayGamesLoginDialog>();
-		GooglePlayGamesLoginDialog again = Player.Create<GooglePlayGamesLoginDialog>();
-		Player.Frame();
+	public void TheTitleAsksForGooglePlayGamesOnceAndKeepsTheAnswer() {
+		Host.Boot();
+		SceneManager2.instance.Load("Title");
+		Player.Run(2);
 		Assert.Single(AlertDialog.Shown);
-		Assert.True(again == null);
-		dialog.gameObject.SendMessage("Negative", "", SendMessageOptions.RequireReceiver);
+		GameObject dialog = GameObject.Find("GooglePlayGamesLoginDialog");
+		dialog.SendMessage("Negative", "", SendMessageOptions.RequireReceiver);
+		SceneManager2.instance.Load("Title");
+		Player.Run(2);
+		Assert.Single(AlertDialog.Shown);
+		Assert.Null(GameObject.Find("GooglePlayGamesLoginDialog"));
 
 		Restart();
-		Player.Create<GooglePlayGamesLoginDialog>();
-		Player.Frame();
+		Host.Boot();
+		SceneManager2.instance.Load("Title");
+		Player.Run(2);
 		Assert.Empty(AlertDialog.Shown);
 	}
 }

@@ -39,16 +39,4 @@ public class ButtonTests : HostTest {
 		Player.Frame();
 		Assert.Equal("2 more times today", good.label.text);
 	}
-
-	[Fact]
-	public void TheTitleAdOpensOnceEnoughStagesHaveStarsAndAnAdIsLoaded() {
-		Host.Boot();
-		TitleAdOpner opener = Player.Create<TitleAdOpner>();
-		Cross.Android.Ad.AdManager.IsLoaded = true;
-		Player.Frame();
-		Assert.Equal(0, opener.adController.shown);
-		for(int i = 1; i < DiamondShop.AdDispStage; i++) { SaveData.instance.data.stageStars.Add(1); }
-		Player.Run(3);
-		Assert.Equal(1, opener.adController.shown);
-	}
 }

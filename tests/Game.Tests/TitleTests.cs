@@ -54,6 +54,18 @@ public class TitleTests : HostTest {
 	}
 
 	[Fact]
+	public void TheTitlesAdOpensOnceEnoughStagesHaveStarsAndAnAdIsLoaded() {
+		ShowTitle();
+		TitleAdOpner opener = GameObject.Find("TitleAdOpner").GetComponent<TitleAdOpner>();
+		Cross.Android.Ad.AdManager.IsLoaded = true;
+		Player.Frame();
+		Assert.Equal(0, opener.adController.shown);
+		for(int i = 1; i < DiamondShop.AdDispStage; i++) { SaveData.instance.data.stageStars.Add(1); }
+		Player.Run(3);
+		Assert.Equal(1, opener.adController.shown);
+	}
+
+	[Fact]
 	public void TouchMessageWakesItsTargetsSendsThemAndLoadsItsScene() {
 		Host.Boot();
 		CountDown target = Player.Create<CountDown>(c => c.sendObjects = new List<CountDown.SendObject>());
