@@ -11,6 +11,7 @@ public class VisitUserButton : MonoBehaviour {
 	public int bedId = 1;
 
 	void OnClick() {
+		VisitManager.FriendName = userName.text;
 		visitManager.SetVisitCage(userId);
 	}
 }
