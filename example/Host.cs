@@ -402,8 +402,9 @@ public static class Host {
 			fall.charactorManager = m.charactorManager;
 			fall.charactor = m.charactorManager.charactor;
 			typeof(RunGameManager).GetField("dressSet", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(m, true);
-			m.SendMessage("OnValidate", null, SendMessageOptions.DontRequireReceiver);
 		});
+		// As the editor fills the dress lists from the slots, once the runner is there.
+		run.SendMessage("OnValidate", null, SendMessageOptions.DontRequireReceiver);
 		Player.Create<MoveBackGround>(b => b.moveX = 60f);
 		for(int i = 0; i < 3; i++) {
 			GroundBase ground = Player.Create<GroundBase>(g => {

@@ -21,6 +21,8 @@ public class RunGameTests : HostTest {
 		Assert.Equal(1, SaveData.instance.data.raceDaily);
 		Assert.Equal(3f, run.charactorManager.gutsMax);
 		Assert.Equal(3.5f, run.charactorManager.eatRangeCollider.radius);
+		DressUp head = run.GetComponentsInChildren<DressUp>(true).Single(d => d.type == DressUp.Type.Head);
+		Assert.Equal((2, true), (head.ItemNo, head.sprite.gameObject.activeSelf));
 		Assert.Equal(RunGameManager.Mode.Ready, RunGameManager.mode);
 		Player.Run(100);
 		Assert.Equal(RunGameManager.Mode.Game, RunGameManager.mode);
