@@ -48,6 +48,8 @@ public static class Host {
 		Player.RegisterScene("StageMapOld", () => StageMap("StageMapOld", 1, "StageIconPack"));
 		Player.RegisterScene("StageMapUser", StageMapUser);
 		for(int n = 1; n <= 4; n++) { Player.RegisterResource("Stage" + n, IconPack("Stage" + n, 25).gameObject); }
+		// The help's pages: blank art.
+		for(int n = 1; n <= 8; n++) { Player.RegisterResource("help_jp_" + n, new TextAsset("") { name = "help_jp_" + n }); }
 		Player.RegisterScene("RunGame", RunGame);
 		Player.RegisterScene("Stage", Stage);
 		Player.RegisterScene("Ranking", Ranking);
@@ -193,6 +195,10 @@ public static class Host {
 					b.itemType = BuyDiamondButton.ItemType.DressCapacity;
 					b.buyDiamondWindow = buy;
 				});
+				// A tab for each dress type.
+				for(int type = 0; type < (int)DressUp.Type.Max; type++) {
+					Button(w.gameObject, (DressUp.Type)type + "Tab", null, w.gameObject, "ChangeCategory", type.ToString());
+				}
 			}));
 			Part<GachaTest>(c, "Gacha", g => {
 				MessageWindow window = Part<MessageWindow>(g, "GachaWindow", m => m.window = m.gameObject);
@@ -243,7 +249,21 @@ public static class Host {
 			foreach(FurnitureManager item in new FurnitureManager[] { c.normalCage.bowl, c.normalCage.bed, c.normalCage.pool, c.normalCage.slide, c.dressUp.bowl, c.dressUp.bed, c.dressUp.pool, c.dressUp.slide, c.toy, c.hurdle, c.wheel, c.swing, c.decorationManager.decorationBase }) {
 				c.moveItemList.Add(item.stationaryMove);
 			}
-			c.catHelpManager = Part<HelpManager>(c, "Help");
+			// The help: its pages (blank art) turned by its buttons; its end goes on to the cage's tutorial.
+			c.catHelpManager = Part<HelpManager>(c, "Help", h => {
+				h.helpStatusList.Add(new HelpManager.HelpStatus { tabSpriteList = new List<UISprite>(), tabLabelList = new List<UILabel>() });
+				h.resourcesBytesLoader = Part<ResourcesBytesLoader>(h, "HelpPage", l => {
+					l.material = new Material();
+					l.gameObject.AddComponent<Renderer>();
+				});
+			});
+			HelpManager help = c.catHelpManager;
+			Button(help.nextPaperButton.gameObject, null, null, help.gameObject, "NextPaper");
+			Button(help.prevPaperButton.gameObject, null, null, help.gameObject, "PrevPaper");
+			foreach(GameObject end in new[] { help.endObject, help.flagEndObject }) {
+				Button(end, null, null, help.gameObject, "EndPaper");
+				end.GetComponent<TouchMessage>().sendObjects.Add(new TouchMessage.SendObject(c.gameObject, "EndPaper", ""));
+			}
 			c.nameInputWindow = Part<NameInputWindow>(c, "NameInput", n => n.catHelpManager = c.catHelpManager);
 			NameInputWindow catName = Part<NameInputWindow>(c, "CatNameInput", n => {
 				n.catNameFlag = true;
@@ -261,6 +281,18 @@ public static class Host {
 				// The cage's icons are no skill icons.
 				w.catIconBase = Part<CatIcon>(w, "CatIcon", i => i.catManager = Part<CatManager>(i, "Cat", cat => cat.trainingLevelManager = training), "catSkillSelectWindow", "catSkillUnlockWindow");
 			});
+			// The skill window, opened by the skill button (the chosen animal): an icon for each animal, a locked
+			// skill unlocked for coins in its own window.
+			Part<CatSkillSelectWindow>(c, "CatSkillSelectWindow", w => {
+				w.catSkillUnlockWindow = Part<CatSkillUnlockWindow>(w, "CatSkillUnlockWindow", u => u.unlockCatIcon = Part<CatIcon>(u, "CatIcon", i => i.catManager = Part<CatManager>(i, "Cat", cat => cat.trainingLevelManager = training)));
+				Button(w.catSkillUnlockWindow.gameObject, "UnlockButton", null, w.catSkillUnlockWindow.gameObject, "Unlock");
+				w.catIconBase = Part<CatIcon>(w, "CatIcon", i => {
+					i.catSkillUnlockWindow = w.catSkillUnlockWindow;
+					i.catManager = Part<CatManager>(i, "Cat", cat => cat.trainingLevelManager = training);
+				});
+				w.catSkillButton = Part<CatSkillButton>(c, "CatSkillButton", b => b.catManager = Part<CatManager>(b, "Cat", cat => cat.trainingLevelManager = training));
+				Button(w.catSkillButton.gameObject, null, null, w.gameObject, "Open");
+			});
 			c.tutorialFlontObj = new List<GameObject>(new GameObject[11]);
 			c.dressTutorialFlontObj = new List<GameObject>(new GameObject[10]);
 			c.dressUpSceneObjectList = new List<GameObject> { c.dressUp.gameObject, c.animalsAnimation.gameObject };
@@ -273,6 +305,8 @@ public static class Host {
 			Player.Fill(window, 1);
 			window.Init();
 		}
+		// A touch on the first start's wallpaper ends it.
+		Button(GameObject.Find("firstWallPaper"), null, null, cage.gameObject, "FirstWallPaperAmime");
 		foreach(GameObject hidden in new GameObject[] { cage.finger.gameObject, cage.catHelpManager.helpPaper, cage.tutorialMessage, cage.tutorialFillter, cage.dressTutorialFillter, cage.gachaAnime, cage.gachawindow, GameObject.Find("firstWallPaper"), GameObject.Find("rouletteButton"), GameObject.Find("dressFinger") }) {
 			hidden.SetActive(false);
 		}
@@ -380,11 +414,11 @@ public static class Host {
 	}
 
 	// A button (on the object itself without a name) that sends method to target, then loads scene.
-	static void Button(GameObject parent, string name, string scene, GameObject target = null, string method = null) {
+	static void Button(GameObject parent, string name, string scene, GameObject target = null, string method = null, string param = "") {
 		TouchMessage button = (name == null ? parent : Child(parent, name)).AddComponent<TouchMessage>();
 		button.nextSceneName = scene;
 		button.sendObjects = new List<TouchMessage.SendObject>();
-		if(target != null) { button.sendObjects.Add(new TouchMessage.SendObject(target, method, "")); }
+		if(target != null) { button.sendObjects.Add(new TouchMessage.SendObject(target, method, param)); }
 	}
 
 	// The run: the runner with its dress slots, three ground pieces with seeds and obstacles, named as

@@ -43,6 +43,12 @@ public class DressUpWindow : MonoBehaviour {
 		dressUpItemBase.gameObject.SetActive(false);
 	}
 
+	// A tab: its dress type's number, as its button sends it.
+	void ChangeCategory(string type) {
+		baseCategory = (DressUp.Type)int.Parse(type);
+		CreateShopitemList();
+	}
+
 	public void UpdateStatus() {
 		var id = new int[(int)DressUp.Type.Max];
 		var level = new int[(int)DressUp.Type.Max];

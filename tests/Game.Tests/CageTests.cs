@@ -221,20 +221,13 @@ public class CageTests : HostTest {
 		Host.Boot();
 		Cat(1, ORMAccess.UseFlagType.Get);
 		CageManager cage = OpenCage();
-		CatSkillSelectWindow skills = Host.Part<CatSkillSelectWindow>(cage, "CatSkillSelectWindow", w => {
-			w.catSkillUnlockWindow = Host.Part<CatSkillUnlockWindow>(w, "Unlock", u => u.unlockCatIcon = Host.Part<CatIcon>(u, "Icon", i => i.catManager = Host.Part<CatManager>(i, "Cat")));
-			w.catIconBase = Host.Part<CatIcon>(w, "Icon", i => {
-				i.catSkillUnlockWindow = w.catSkillUnlockWindow;
-				i.catManager = Host.Part<CatManager>(i, "Cat");
-			});
-			w.catSkillButton = Host.Part<CatSkillButton>(w, "SkillButton", b => b.catManager = Host.Part<CatManager>(b, "Cat"));
-		});
-		skills.gameObject.SetActive(true);
+		CatSkillSelectWindow skills = GameObject.Find("CatSkillSelectWindow").GetComponent<CatSkillSelectWindow>();
+		skills.catSkillButton.gameObject.SendMessage("OnClick");
 		Player.Frame();
-		skills.Open();
-		Player.Frame();
+		Assert.True(skills.catSelectWindow.openFlag);
 		CatIcon icon = GameObject.Find("SkillIcon1_0").GetComponent<CatIcon>();
 		CatSkillUnlockWindow unlock = skills.catSkillUnlockWindow;
+		GameObject unlockButton = GameObject.Find("UnlockButton");
 		Assert.True(icon.skillLockSprite.gameObject.activeSelf);
 		Assert.Equal("Skill 1", icon.skillNormalLabel.text);
 
@@ -242,13 +235,13 @@ public class CageTests : HostTest {
 		icon.gameObject.SendMessage("SelectCatSkill");
 		Assert.True(unlock.unlockWindow.openFlag);
 		Assert.Equal("x10", unlock.coinValueLabel.text);
-		unlock.gameObject.SendMessage("Unlock");
+		unlockButton.SendMessage("OnClick");
 		Assert.True(unlock.coinShopWindow.openFlag);
 		Assert.Equal(5, SaveData.instance.data.coinNum);
 		Assert.Equal(0, Row(1).state07);
 
 		SaveData.instance.data.coinNum = 25;
-		unlock.gameObject.SendMessage("Unlock");
+		unlockButton.SendMessage("OnClick");
 		Player.Frame();
 		Assert.Equal(15, SaveData.instance.data.coinNum);
 		Assert.Equal(1, Row(1).state07);
@@ -337,10 +330,15 @@ public class CageTests : HostTest {
 		Item(ORMAccess.CategoryType.Food, 1, ORMAccess.UseFlagType.Cage1);
 		CageManager cage = OpenCage();
 		Assert.True(Field<GameObject>(cage, "firstWallPaper").activeSelf);
-		cage.gameObject.SendMessage("FirstWallPaperAmime");
-		Assert.True(cage.catHelpManager.helpPaper.activeSelf);
-		cage.catHelpManager.gameObject.SendMessage("EndPaper");
-		cage.gameObject.SendMessage("EndPaper");
+		Field<GameObject>(cage, "firstWallPaper").SendMessage("OnClick");
+		HelpManager help = cage.catHelpManager;
+		Assert.True(help.helpPaper.activeSelf);
+		Assert.Equal("1/8", help.pageIndexLabel.text);
+		Assert.Equal("help_jp_1", help.resourcesBytesLoader.GetComponent<Renderer>().sharedMaterial.mainTexture.name);
+		for(int page = 2; page <= 8; page++) { help.nextPaperButton.gameObject.SendMessage("OnClick"); }
+		Assert.Equal("8/8", help.pageIndexLabel.text);
+		help.endObject.SendMessage("OnClick");
+		Assert.False(help.helpPaper.activeSelf);
 		Player.Frame();
 		Assert.Equal("Let's put animals.", cage.tutorialLabel.text);
 		Assert.Equal(new Vector3(61, 318), cage.finger.transform.localPosition);

@@ -186,9 +186,8 @@ public class GachaTests : HostTest {
 		Assert.Equal(2, window.animalsAnimation.GetComponentsInChildren<DressUp>(true).First(d => d.type == DressUp.Type.Head).ItemNo);
 		Assert.Equal("2", window.staminaLabel.text);
 
-		// One worn fills the one place: the face opens the place's purchase; bought, it is worn too.
-		window.baseCategory = DressUp.Type.Face;
-		window.CreateShopitemList();
+		// One worn fills the one place: on the face tab, the face opens the place's purchase; bought, it is worn too.
+		GameObject.Find("FaceTab").SendMessage("OnClick");
 		Player.Frame();
 		window.dressUpItemList[2].gameObject.SendMessage("Click");
 		BuyDiamondWindow buy = Find<BuyDiamondWindow>("BuyDiamondWindow");
