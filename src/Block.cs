@@ -27,8 +27,11 @@ public class Block : MonoBehaviour {
 		sprite.gameObject.SetActive(!released);
 		if(special == BlockManager.Type.SameColorRelease) {
 			sprite.spriteName = "block_19_1";
+		} else if(color < 0) {
+			// A mark of no colour: a rock, a pad.
+			sprite.spriteName = CreateBlock.SpriteName[type];
 		} else {
-			sprite.spriteName = color < 0 ? "block_20_1" : "block_" + (color + 1) + "_1";
+			sprite.spriteName = "block_" + (color + 1) + "_1";
 		}
 		hideSprite.gameObject.SetActive(!released && special != BlockManager.Type.Total && special != BlockManager.Type.SameColorRelease);
 		switch(special) {

@@ -6,7 +6,8 @@ using System.Collections.Generic;
 /// <summary>
 /// The puzzle board. blocks[y, x] are rows 1-9 of the stage's Blocks string, marks as
 /// CreateBlock.ModeString: 0-2 a block on no, a one- or a two-life plate, d-f a rock on the same
-/// plates (only special blocks and the hammer break it); other marks play as plain blocks.
+/// plates (only special blocks and the hammer break it), a a pad (no colour; it leaves the board at
+/// the bottom row); other marks play as plain blocks.
 /// Swapping two neighbours into a run of three or more of one colour releases it; the blocks above
 /// fall, new ones come in from the top, and each further release of the chain is one combo more.
 /// </summary>
@@ -81,7 +82,7 @@ public class BlockManager : MonoBehaviour {
 				blocks[y, x] = b;
 				int type = Math.Max(0, Array.IndexOf(CreateBlock.ModeString, marks[(y + 1) * blockTotalX + x].ToString()));
 				b.plateLife = type < 12 ? type % 3 : 0;
-				Set(b, type, type >= 9 && type <= 11 ? -1 : NewColor(x, y), Type.Total);
+				Set(b, type, type >= 9 && type <= 11 || type == 23 ? -1 : NewColor(x, y), Type.Total);
 			}
 		}
 		blockBase.gameObject.SetActive(false);
@@ -222,9 +223,10 @@ public class BlockManager : MonoBehaviour {
 
 	// The runs of three or more of one colour. Five in a run leave a rainbow, a block in a row run
 	// and a column run a bomb, four in a row a block that releases its column, four in a column one
-	// that releases its row; the new block stays at the moved block when that is in the run.
+	// that releases its row; the new block stays at the moved block when that is in the run. The pads
+	// in the bottom row go too.
 	HashSet<Block> Judge(Block a, Block b) {
-		var release = new HashSet<Block>();
+		var release = new HashSet<Block>(Array.FindAll(Cells(), c => c.y == blockTotalY - 1 && blockAttributeList[c.type].clearBlockFlag));
 		var made = new Dictionary<Block, Type>();
 		var inRow = new HashSet<Block>();
 		for(int column = 0; column < 2; column++) {
@@ -287,7 +289,8 @@ public class BlockManager : MonoBehaviour {
 		}
 	}
 
-	// Releases the blocks and what the special blocks among them reach; a plate under each loses a life.
+	// Releases the blocks and what the special blocks among them reach but a pad; a plate under each
+	// loses a life.
 	void Release(HashSet<Block> release) {
 		var fired = new Queue<Block>(release);
 		while(fired.Count > 0) {
@@ -296,7 +299,7 @@ public class BlockManager : MonoBehaviour {
 				b.color = UnityEngine.Random.Range(0, colorTotal);
 			}
 			foreach(Block c in blocks) {
-				if(Reach(b, c) && release.Add(c)) {
+				if(Reach(b, c) && !blockAttributeList[c.type].clearBlockFlag && release.Add(c)) {
 					fired.Enqueue(c);
 				}
 			}
