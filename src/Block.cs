@@ -28,8 +28,8 @@ public class Block : MonoBehaviour {
 		if(special == BlockManager.Type.SameColorRelease) {
 			sprite.spriteName = "block_19_1";
 		} else if(color < 0) {
-			// A mark of no colour: a rock, a pad.
-			sprite.spriteName = CreateBlock.SpriteName[type];
+			// A mark of no colour: a rock, a pad, an obstacle (the sprite the editor draws over a block).
+			sprite.spriteName = type == 14 ? CreateBlock.FrontSpriteName[type] : CreateBlock.SpriteName[type];
 		} else {
 			sprite.spriteName = "block_" + (color + 1) + "_1";
 		}

@@ -6,8 +6,9 @@ using System.Collections.Generic;
 /// <summary>
 /// The puzzle board. blocks[y, x] are rows 1-9 of the stage's Blocks string, marks as
 /// CreateBlock.ModeString: 0-2 a block on no, a one- or a two-life plate, d-f a rock on the same
-/// plates (only special blocks and the hammer break it), a a pad (no colour; it leaves the board at
-/// the bottom row); other marks play as plain blocks.
+/// plates (only special blocks and the hammer break it), x an obstacle (a run released beside it
+/// breaks it), a a pad (no colour; it leaves the board at the bottom row); other marks play as plain
+/// blocks.
 /// Swapping two neighbours into a run of three or more of one colour releases it; the blocks above
 /// fall, new ones come in from the top, and each further release of the chain is one combo more.
 /// </summary>
@@ -82,7 +83,7 @@ public class BlockManager : MonoBehaviour {
 				blocks[y, x] = b;
 				int type = Math.Max(0, Array.IndexOf(CreateBlock.ModeString, marks[(y + 1) * blockTotalX + x].ToString()));
 				b.plateLife = type < 12 ? type % 3 : 0;
-				Set(b, type, type >= 9 && type <= 11 || type == 23 ? -1 : NewColor(x, y), Type.Total);
+				Set(b, type, type >= 9 && type <= 11 || type == 14 || type == 23 ? -1 : NewColor(x, y), Type.Total);
 			}
 		}
 		blockBase.gameObject.SetActive(false);
@@ -289,8 +290,8 @@ public class BlockManager : MonoBehaviour {
 		}
 	}
 
-	// Releases the blocks and what the special blocks among them reach but a pad; a plate under each
-	// loses a life.
+	// Releases the blocks, what the special blocks among them reach but a pad, and the obstacles beside a
+	// released block of a colour; a plate under each loses a life.
 	void Release(HashSet<Block> release) {
 		var fired = new Queue<Block>(release);
 		while(fired.Count > 0) {
@@ -302,6 +303,11 @@ public class BlockManager : MonoBehaviour {
 				if(Reach(b, c) && !blockAttributeList[c.type].clearBlockFlag && release.Add(c)) {
 					fired.Enqueue(c);
 				}
+			}
+		}
+		foreach(Block c in blocks) {
+			if(c.type == 14 && Array.Exists(Cells(), b => b.color >= 0 && release.Contains(b) && Mathf.Abs(b.x - c.x) + Mathf.Abs(b.y - c.y) == 1)) {
+				release.Add(c);
 			}
 		}
 		foreach(Block b in release) {
