@@ -33,7 +33,11 @@ public class Block : MonoBehaviour {
 		} else {
 			sprite.spriteName = "block_" + (color + 1) + "_1";
 		}
-		hideSprite.gameObject.SetActive(!released && special != BlockManager.Type.Total && special != BlockManager.Type.SameColorRelease);
+		// The cage over its block, or the mark of a special block.
+		hideSprite.gameObject.SetActive(!released && (type == 17 || special != BlockManager.Type.Total && special != BlockManager.Type.SameColorRelease));
+		if(type == 17) {
+			hideSprite.spriteName = CreateBlock.SpriteName[type];
+		}
 		switch(special) {
 		case BlockManager.Type.Bomb: hideSprite.spriteName = "block_icon_1"; break;
 		case BlockManager.Type.CrossRelease: hideSprite.spriteName = "block_icon_2"; break;

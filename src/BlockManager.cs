@@ -7,8 +7,8 @@ using System.Collections.Generic;
 /// The puzzle board. blocks[y, x] are rows 1-9 of the stage's Blocks string, marks as
 /// CreateBlock.ModeString: 0-2 a block on no, a one- or a two-life plate, d-f a rock on the same
 /// plates (only special blocks and the hammer break it), x an obstacle (a run released beside it
-/// breaks it), a a pad (no colour; it leaves the board at the bottom row); other marks play as plain
-/// blocks.
+/// breaks it), & a caged block (a run released through it breaks the cage, the block stays), a a pad
+/// (no colour; it leaves the board at the bottom row); other marks play as plain blocks.
 /// Swapping two neighbours into a run of three or more of one colour releases it; the blocks above
 /// fall, new ones come in from the top, and each further release of the chain is one combo more.
 /// </summary>
@@ -291,7 +291,7 @@ public class BlockManager : MonoBehaviour {
 	}
 
 	// Releases the blocks, what the special blocks among them reach but a pad, and the obstacles beside a
-	// released block of a colour; a plate under each loses a life.
+	// released block of a colour; a plate under each loses a life, a cage breaks and its block stays.
 	void Release(HashSet<Block> release) {
 		var fired = new Queue<Block>(release);
 		while(fired.Count > 0) {
@@ -311,9 +311,12 @@ public class BlockManager : MonoBehaviour {
 			}
 		}
 		foreach(Block b in release) {
-			b.released = true;
+			b.released = b.type != 17;
 			if(b.plateLife > 0) {
 				b.plateLife--;
+			}
+			if(b.type == 17) {
+				b.type = 0;
 			}
 			b.Show();
 		}
