@@ -27,10 +27,17 @@ public class Block : MonoBehaviour {
 		sprite.gameObject.SetActive(!released);
 		if(special == BlockManager.Type.SameColorRelease) {
 			sprite.spriteName = "block_19_1";
+		} else if(color < 0) {
+			// A mark of no colour: a rock, a pad, an obstacle (the sprite the editor draws over a block).
+			sprite.spriteName = type == 14 ? CreateBlock.FrontSpriteName[type] : CreateBlock.SpriteName[type];
 		} else {
-			sprite.spriteName = color < 0 ? "block_20_1" : "block_" + (color + 1) + "_1";
+			sprite.spriteName = "block_" + (color + 1) + "_1";
 		}
-		hideSprite.gameObject.SetActive(!released && special != BlockManager.Type.Total && special != BlockManager.Type.SameColorRelease);
+		// The cage over its block, or the mark of a special block.
+		hideSprite.gameObject.SetActive(!released && (type == 17 || special != BlockManager.Type.Total && special != BlockManager.Type.SameColorRelease));
+		if(type == 17) {
+			hideSprite.spriteName = CreateBlock.SpriteName[type];
+		}
 		switch(special) {
 		case BlockManager.Type.Bomb: hideSprite.spriteName = "block_icon_1"; break;
 		case BlockManager.Type.CrossRelease: hideSprite.spriteName = "block_icon_2"; break;
