@@ -47,6 +47,7 @@ public class ShopTests : HostTest {
 		Assert.Equal(55, SaveData.instance.data.diamondPoint);
 		Assert.Equal(55, SaveData.instance.data.buyNutsNum);
 		LocalServer.RunUntil(() => local.server.players.actions.Count == 1);
+		Player.Frame();
 		Assert.Equal("VIP2", Find<VipWindow>("VipWindow").nextvipLabel.text);
 	}
 
