@@ -56,14 +56,20 @@ public static class Host {
 		Player.RegisterScene("Cage", Cage);
 	}
 
-	// The rankings: the manager with its list panel, the row it clones and the panel
-	// (its window shows and hides the panel itself), closed until a tab loads.
+	// The rankings with their back button and the back key.
 	static void Ranking() {
+		RankingManager ranking = Rankings();
+		Button(ranking.backButton, null, null, ranking.gameObject, "TouchBackButton");
+		Player.Create<AndroidBackButtonCustom>();
+	}
+
+	// The rankings' manager with its list panel, the row it clones and the panel (its window shows and hides
+	// the panel itself), closed until a tab loads.
+	static RankingManager Rankings() {
 		RankingManager ranking = Player.Create<RankingManager>();
 		ranking.messageWindowPanel.window = ranking.messageWindowPanel.gameObject;
 		ranking.messageWindowPanel.Close();
-		Button(ranking.backButton, null, null, ranking.gameObject, "TouchBackButton");
-		Player.Create<AndroidBackButtonCustom>();
+		return ranking;
 	}
 
 	// The stage select: the header with its shops, ranking and settings buttons and the no-life window on
@@ -73,15 +79,9 @@ public static class Host {
 		var root = new GameObject("UI Root");
 		root.SetActive(false);
 		NoLifeWindow noLife = Add<NoLifeWindow>(root);
-		Header header = Add<Header>(root);
+		Header header = SceneHeader(root);
 		header.dressUpNum.gameObject.SetActive(false);
-		// The event rankings are popups of their own, closed until asked for.
-		foreach(MessageWindow popup in new[] { header.eventRankingManager.rankingWindow, header.weeklyEventRankingManager.rankingWindow, header.raceRankingManager.rankingWindow }) {
-			popup.window = popup.gameObject;
-		}
-		Shops(header);
 		Button(root, "RankingButton", "Ranking", root, "SetRankingToStage");
-		Button(root, "SettingButton", null, Settings(root).gameObject, "Open");
 		CreateStageButton create = Add<CreateStageButton>(header.createButton);
 		StageSelectManager manager = Add<StageSelectManager>(Child(root, "StageSelectManager"), m => m.createbutton = create, "targetStageIcon", "stageIcon");
 		// The create button opens the player stages' window as a pending request does.
@@ -116,6 +116,18 @@ public static class Host {
 		root.SetActive(true);
 		Player.Create<Dog>();
 		Player.Create<AndroidBackButtonCustom>();
+	}
+
+	// The header on the scene's root: the event rankings are popups of their own, closed until asked for; the
+	// shops; the settings, opened by their button.
+	static Header SceneHeader(GameObject root, Action<Header> setup = null) {
+		Header header = Add<Header>(root, setup);
+		foreach(MessageWindow popup in new[] { header.eventRankingManager.rankingWindow, header.weeklyEventRankingManager.rankingWindow, header.raceRankingManager.rankingWindow }) {
+			popup.window = popup.gameObject;
+		}
+		Shops(header);
+		Button(root, "SettingButton", null, Settings(root).gameObject, "Open");
+		return header;
 	}
 
 	// The header's shop windows are the shops: the nut shop (its packs as the server lists them, the VIP tiers)
@@ -224,8 +236,16 @@ public static class Host {
 				}
 			});
 			c.dustManagerBase = Part<DustManager>(c, "Dust", d => d.trainingLevelManager = training);
-			// The dress-up window, the gacha window and the capacity and gacha buttons buy through one window.
+			// The dress-up window, the gacha window, the capacity and gacha buttons and the furniture shop's rows buy
+			// through one window.
 			BuyDiamondWindow buy = Part<BuyDiamondWindow>(c, "BuyDiamondWindow");
+			// The furniture shop: a row for each item of the chosen tab's category, its use button placing it; a tab
+			// for each category.
+			c.furniturShopWindow = buy.shopWindow = Part<ShopWindow>(c, "FurnitureShop", s => s.shopItemBase = Part<ShopItem>(s, "ShopItem", i => i.buyDiamondButton = Part<BuyDiamondButton>(i, "BuyButton", b => b.buyDiamondWindow = buy)));
+			Button(c.furniturShopWindow.shopItemBase.useButton, null, null, c.furniturShopWindow.shopItemBase.gameObject, "Click");
+			for(BuyDiamondWindow.Category category = BuyDiamondWindow.Category.Cat; category <= BuyDiamondWindow.Category.Swing; category++) {
+				Part<TabItem>(c.furniturShopWindow, category.ToString(), t => t.category = category);
+			}
 			Set(c, "dressWindow", Part<DressUpWindow>(c, "DressUpWindow", w => {
 				w.animalsAnimation = c.animalsAnimation;
 				w.dressUpItemBase = Part<DressUpItem>(w, "DressUpItem", i => i.animalsAnimation = DressedAnimal(i));
@@ -342,9 +362,42 @@ public static class Host {
 		CloseWindows(cage.gameObject);
 		// A touch on the first start's wallpaper ends it.
 		Button(GameObject.Find("firstWallPaper"), null, null, cage.gameObject, "FirstWallPaperAmime");
+		CageHeader(cage);
 		foreach(GameObject hidden in new GameObject[] { cage.finger.gameObject, cage.catHelpManager.helpPaper, cage.tutorialMessage, cage.tutorialFillter, cage.dressTutorialFillter, cage.gachaAnime, cage.gachawindow, GameObject.Find("firstWallPaper"), GameObject.Find("rouletteButton"), GameObject.Find("dressFinger") }) {
 			hidden.SetActive(false);
 		}
+	}
+
+	// The cage's header, hidden on a visit but for the friend's like and return buttons; its furniture shop and
+	// help are the cage's, its coin shop opens for a skill short of coins; its buttons for visits, the stroke
+	// ranking, the dress-up room, the race, the collection and the gacha. The rankings send the cage level. The
+	// back key.
+	static void CageHeader(CageManager cage) {
+		var root = new GameObject("UI Root");
+		root.SetActive(false);
+		VisitManager visit = cage.visitManager;
+		Header header = SceneHeader(root, h => {
+			h.helpManager = h.catHelpManager = cage.catHelpManager;
+			Set(visit, "goodButton", h.visitGoodButton = Child(visit.gameObject, "visitGoodButton"));
+			h.visitReturnButton = Child(visit.gameObject, "visitReturnButton");
+		});
+		header.furnitureShopWindow.window = cage.furniturShopWindow.gameObject;
+		GameObject.Find("CatSkillUnlockWindow").GetComponent<CatSkillUnlockWindow>().coinShopWindow = header.coinShopWindow;
+		Button(header.furnitureShopButton, null, null, root, "OpenFurnitureShopWindow");
+		Button(header.visitButtonHidden.gameObject, null, null, visit.gameObject, "OpenVisitWindow");
+		Button(header.visitGoodButton, null, null, visit.gameObject, "GoodButton");
+		Button(header.visitReturnButton, null, null, visit.gameObject, "SetVisitReturnCage");
+		Button(header.strokeRankingButton, null, null, Rankings().gameObject, "SetStrokeRanking");
+		Button(header.dressUpSceneButton, null, null, cage.gameObject, "SetDressUpScene");
+		Button(header.raceButton, null, "RunGame");
+		Button(header.collectionButton, null, null, GameObject.Find("CollectionWindow"), "OpenCollectionWindow");
+		Button(header.gachaButton, null, null, GameObject.Find("Gacha"), "OpenCollectionRouletteWindow");
+		foreach(GameObject help in new[] { header.helpButton, header.catHelpButton }) {
+			Button(help, null, null, cage.catHelpManager.gameObject, "OpenHelp");
+		}
+		CloseWindows(root);
+		root.SetActive(true);
+		Player.Create<AndroidBackButtonCustom>();
 	}
 
 	// An animal that shows dress items: a still icon with a dress slot of each type.

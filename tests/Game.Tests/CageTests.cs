@@ -5,9 +5,8 @@ using Xunit;
 public class CageTests : HostTest {
 	static ORMAccess Database { get { return SaveData.instance.oRMAccess; } }
 
-	// The player's own cage, not a friend's or the dress-up room, with no window asked to open.
+	// No friend's home loaded and no window asked to open.
 	public CageTests() {
-		VisitManager.VisitMode = CageManager.DressUpScene = false;
 		VisitManager.userOuchiInfo = null;
 		CageManager.OpenVisitWindow = CageManager.OpenVisitorWindow = CatSelectWindow.CatSelectOpenFlag = false;
 	}
@@ -26,6 +25,10 @@ public class CageTests : HostTest {
 		SceneManager2.instance.Load("Cage");
 		Player.Run(3);
 		return GameObject.Find("CageManager").GetComponent<CageManager>();
+	}
+
+	static Header CageHeader() {
+		return GameObject.Find("UI Root").GetComponent<Header>();
 	}
 
 	static CatIcon Icon(int catNo, int identityNo = 0) {
@@ -252,6 +255,65 @@ public class CageTests : HostTest {
 		Assert.Equal(1, CatSkillSelectWindow.UseCat.item_id);
 		Assert.Equal(1, skills.SaveSkillCatNo);
 		Assert.Equal("Skill 1", skills.catSkillButton.skillLabel.text);
+	}
+
+	[Fact]
+	public void TheHeadersFurnitureShopSellsByGradeForCoinsOrNutsPlacesTheBedAndItsTabsSwitchTheCategory() {
+		Host.Boot();
+		SaveData.instance.data.stageStars.Add(3);
+		CageManager cage = OpenCage();
+		CageHeader().furnitureShopButton.SendMessage("OnClick");
+		Player.Run(2);
+		System.Func<string, ShopItem> row = name => System.Array.Find(cage.furniturShopWindow.GetComponentsInChildren<ShopItem>(false), r => r.name == name);
+		BuyDiamondWindow buy = GameObject.Find("BuyDiamondWindow").GetComponent<BuyDiamondWindow>();
+		SaveData.instance.data.coinNum = 1300;
+		Assert.True(row("Bed 2").lockFlag);
+		foreach(string name in new[] { "Bed 1", "Bed 2", "Bed 3" }) {
+			row(name).buyDiamondButton.gameObject.SendMessage("OnClick");
+			buy.gameObject.SendMessage("Buy");
+			Player.Run(2);
+		}
+		Assert.Equal(0, SaveData.instance.data.coinNum);
+		Assert.True(row("Bed 2").haveFlag);
+		Assert.False(row("Bed 3").haveFlag);
+		Assert.True(buy.buyCheckWindow.messageWindow.openFlag);
+
+		row("Bed 1").useButton.SendMessage("OnClick");
+		Player.Run(2);
+		Assert.Equal((int)ORMAccess.UseFlagType.Cage1, Database.GetDataItemOne(ORMAccess.CategoryType.Bed, 1, 0).use_flag);
+		Assert.True(cage.bed.gameObject.activeSelf);
+		Assert.Equal("bed_1", cage.bed.itemSprite.spriteName);
+		row("Bed 2").useButton.SendMessage("OnClick");
+		Player.Run(2);
+		Assert.Equal((int)ORMAccess.UseFlagType.Get, Database.GetDataItemOne(ORMAccess.CategoryType.Bed, 1, 0).use_flag);
+		Assert.True(row("Bed 2").useFlag);
+		row("Bed 2").useButton.SendMessage("OnClick");
+		Player.Run(2);
+		Assert.Equal((int)ORMAccess.UseFlagType.Get, Database.GetDataItemOne(ORMAccess.CategoryType.Bed, 2, 0).use_flag);
+
+		TabItem tab = System.Array.Find(cage.furniturShopWindow.GetComponentsInChildren<TabItem>(false), t => t.category == BuyDiamondWindow.Category.Bowl);
+		Assert.True(tab.newSprite.gameObject.activeSelf);
+		tab.gameObject.SendMessage("OnClick");
+		Player.Run(2);
+		Assert.NotNull(row("Bowl 1"));
+		Assert.Null(row("Bed 1"));
+		Assert.False(tab.newSprite.gameObject.activeSelf);
+		Assert.False(BuyDiamondWindow.GetTabIsNew(BuyDiamondWindow.Category.Bowl));
+	}
+
+	[Fact]
+	public void TheHeaderTakesTheAnimalsToTheDressUpRoomWhoseRaceButtonStartsTheRun() {
+		using var local = new LocalServer();
+		Host.Boot();
+		OpenCage();
+		LocalServer.RunUntil(() => DiamondShop.RaceButtonActive);
+		Assert.False(CageHeader().raceButton.activeSelf);
+		CageHeader().dressUpSceneButton.SendMessage("OnClick");
+		Player.Run(3);
+		Assert.True(CageManager.DressUpScene);
+		CageHeader().raceButton.SendMessage("OnClick");
+		Player.Run(2);
+		Assert.Equal("RunGame", Application.loadedLevelName);
 	}
 
 	[Fact]

@@ -68,7 +68,7 @@ public class GachaTests : HostTest {
 		OpenCage();
 		CollectionWindow window = Find<CollectionWindow>("CollectionWindow");
 		CollectionManager manager = window.collectionManager;
-		window.gameObject.SendMessage("OpenCollectionWindow");
+		Find<Header>("UI Root").collectionButton.SendMessage("OnClick");
 		Player.Frame();
 		List<CollectionItem> items = Field<List<CollectionItem>>(window, "saveCollectionList");
 		Assert.Equal(48, items.Count);
@@ -130,7 +130,7 @@ public class GachaTests : HostTest {
 			LocalServer.RunUntil(() => GachaTest.roulette_list.Count == 5);
 			GachaTest gacha = Find<GachaTest>("Gacha");
 			BuyDiamondWindow buy = Find<BuyDiamondWindow>("BuyDiamondWindow");
-			gacha.gameObject.SendMessage("OpenCollectionRouletteWindow");
+			Find<Header>("UI Root").gachaButton.SendMessage("OnClick");
 			Assert.Equal("x300", gacha.priceLabel.text);
 
 			gacha.collectionRouletteButton.gameObject.SendMessage("OnClick");

@@ -120,6 +120,20 @@ public class RankingTests : HostTest {
 	}
 
 	[Fact]
+	public void TheCageSendsItsLevelAndItsHeadersButtonShowsTheStrokeRanking() {
+		using var local = new LocalServer();
+		Boot();
+		SaveData.instance.data.userName = "Mika";
+		SceneManager2.instance.Load("Cage");
+		LocalServer.RunUntil(() => local.server.players.Board("user3").Count == 1);
+		Assert.Equal(1, local.server.players.Board("user3")[0].point);
+		GameObject.Find("UI Root").GetComponent<Header>().strokeRankingButton.SendMessage("OnClick");
+		ranking = GameObject.Find("RankingManager").GetComponent<RankingManager>();
+		LocalServer.RunUntil(() => ranking.messageWindowPanel.openFlag);
+		Assert.Equal("StrokeRanking", ranking.title.text);
+	}
+
+	[Fact]
 	public void AnEmptyAnswerLeavesNoLoadingBehind() {
 		using var local = new LocalServer();
 		Boot();

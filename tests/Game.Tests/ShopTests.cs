@@ -109,52 +109,6 @@ public class ShopTests : HostTest {
 	}
 
 	[Fact]
-	public void TheItemShopSellsFurnitureByGradePlacesItAndTakesItOutAndTabsSwitchTheCategory() {
-		Host.Boot();
-		English();
-		ShopWindow shop = Player.Create<ShopWindow>(s => s.shopItemBase = Host.Part<ShopItem>(s, "ShopItem", null, "cageManager"));
-		BuyDiamondWindow window = Player.Create<BuyDiamondWindow>(w => w.shopWindow = shop);
-		shop.shopItemBase.buyDiamondButton.buyDiamondWindow = window;
-		Player.Run(2);
-		SaveData.instance.data.coinNum = 1300;
-		SaveData.instance.data.diamondPoint = 30;
-		Assert.True(Find<ShopItem>("Bed 2").lockFlag);
-		foreach(string name in new[] { "Bed 1", "Bed 2", "Bed 3" }) {
-			Find<ShopItem>(name).buyDiamondButton.gameObject.SendMessage("OnClick");
-			window.Buy();
-			Player.Run(2);
-		}
-		Assert.Equal(0, SaveData.instance.data.coinNum);
-		Assert.Equal(10, SaveData.instance.data.diamondPoint);
-		Assert.True(Find<ShopItem>("Bed 3").haveFlag);
-
-		ORMAccess db = SaveData.instance.oRMAccess;
-		Find<ShopItem>("Bed 1").gameObject.SendMessage("Click");
-		Player.Run(2);
-		Assert.Equal((int)ORMAccess.UseFlagType.Cage1, db.GetDataItemOne(ORMAccess.CategoryType.Bed, 1, 0).use_flag);
-		Find<ShopItem>("Bed 2").gameObject.SendMessage("Click");
-		Player.Run(2);
-		Assert.Equal((int)ORMAccess.UseFlagType.Get, db.GetDataItemOne(ORMAccess.CategoryType.Bed, 1, 0).use_flag);
-		Assert.True(Find<ShopItem>("Bed 2").useFlag);
-		Find<ShopItem>("Bed 2").gameObject.SendMessage("Click");
-		Player.Run(2);
-		Assert.Equal((int)ORMAccess.UseFlagType.Get, db.GetDataItemOne(ORMAccess.CategoryType.Bed, 2, 0).use_flag);
-
-		TabItem tab = Host.Part<TabItem>(shop, "TabItem", t => {
-			t.shopWindow = shop;
-			t.category = BuyDiamondWindow.Category.Bowl;
-		}, "cageManager");
-		Player.Frame();
-		Assert.True(tab.newSprite.gameObject.activeSelf);
-		tab.gameObject.SendMessage("OnClick");
-		Player.Run(2);
-		Assert.NotNull(Find<ShopItem>("Bowl 1"));
-		Assert.Null(Find<ShopItem>("Bed 1"));
-		Assert.False(tab.newSprite.gameObject.activeSelf);
-		Assert.False(BuyDiamondWindow.GetTabIsNew(BuyDiamondWindow.Category.Bowl));
-	}
-
-	[Fact]
 	public void TheVipWindowShowsTheNextTierFromTheDiamondsBought() {
 		Host.Boot();
 		English();

@@ -73,7 +73,7 @@ public class TitleTests : HostTest {
 	static string BackFrom(string scene) {
 		SceneManager2.instance.Load(scene);
 		Player.Frame();
-		// The stage select and the rankings hold their own.
+		// The stage select, the cage and the rankings hold their own.
 		if(GameObject.Find("AndroidBackButtonCustom") == null) { Player.Create<AndroidBackButtonCustom>(); }
 		Player.Frame();
 		Input.Hold(KeyCode.Escape, true);
