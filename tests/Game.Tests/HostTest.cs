@@ -27,8 +27,8 @@ public abstract class HostTest : IDisposable {
 		DiamondShop.unityAdsType = DiamondShop.UnityAdsType.None;
 		DiamondShop.FacebookFlag = false;
 		LoginBonus.isBonus = false;
-		// The player's own cage, not a friend's or the dress-up room.
-		CageManager.DressUpScene = VisitManager.VisitMode = false;
+		// The player's own cage, not a friend's or the dress-up room, and no cage tutorial holding windows back.
+		CageManager.DressUpScene = CageManager.notOpenWindow = VisitManager.VisitMode = false;
 		// The outside libraries' stand-ins: no ad, signed out, no app, nothing shown or shared.
 		Cross.Android.Ad.AdManager.IsLoaded = false;
 		FB.IsLoggedIn = Cross.FacebookManager.AcceptLogin = false;
