@@ -5,9 +5,8 @@ using Xunit;
 public class CageTests : HostTest {
 	static ORMAccess Database { get { return SaveData.instance.oRMAccess; } }
 
-	// The player's own cage, not a friend's or the dress-up room, with no window asked to open.
+	// No friend's home loaded and no window asked to open.
 	public CageTests() {
-		VisitManager.VisitMode = CageManager.DressUpScene = false;
 		VisitManager.userOuchiInfo = null;
 		CageManager.OpenVisitWindow = CageManager.OpenVisitorWindow = CatSelectWindow.CatSelectOpenFlag = false;
 	}
@@ -26,6 +25,10 @@ public class CageTests : HostTest {
 		SceneManager2.instance.Load("Cage");
 		Player.Run(3);
 		return GameObject.Find("CageManager").GetComponent<CageManager>();
+	}
+
+	static Header CageHeader() {
+		return GameObject.Find("UI Root").GetComponent<Header>();
 	}
 
 	static CatIcon Icon(int catNo, int identityNo = 0) {
@@ -221,20 +224,13 @@ public class CageTests : HostTest {
 		Host.Boot();
 		Cat(1, ORMAccess.UseFlagType.Get);
 		CageManager cage = OpenCage();
-		CatSkillSelectWindow skills = Host.Part<CatSkillSelectWindow>(cage, "CatSkillSelectWindow", w => {
-			w.catSkillUnlockWindow = Host.Part<CatSkillUnlockWindow>(w, "Unlock", u => u.unlockCatIcon = Host.Part<CatIcon>(u, "Icon", i => i.catManager = Host.Part<CatManager>(i, "Cat")));
-			w.catIconBase = Host.Part<CatIcon>(w, "Icon", i => {
-				i.catSkillUnlockWindow = w.catSkillUnlockWindow;
-				i.catManager = Host.Part<CatManager>(i, "Cat");
-			});
-			w.catSkillButton = Host.Part<CatSkillButton>(w, "SkillButton", b => b.catManager = Host.Part<CatManager>(b, "Cat"));
-		});
-		skills.gameObject.SetActive(true);
+		CatSkillSelectWindow skills = GameObject.Find("CatSkillSelectWindow").GetComponent<CatSkillSelectWindow>();
+		skills.catSkillButton.gameObject.SendMessage("OnClick");
 		Player.Frame();
-		skills.Open();
-		Player.Frame();
+		Assert.True(skills.catSelectWindow.openFlag);
 		CatIcon icon = GameObject.Find("SkillIcon1_0").GetComponent<CatIcon>();
 		CatSkillUnlockWindow unlock = skills.catSkillUnlockWindow;
+		GameObject unlockButton = GameObject.Find("UnlockButton");
 		Assert.True(icon.skillLockSprite.gameObject.activeSelf);
 		Assert.Equal("Skill 1", icon.skillNormalLabel.text);
 
@@ -242,13 +238,13 @@ public class CageTests : HostTest {
 		icon.gameObject.SendMessage("SelectCatSkill");
 		Assert.True(unlock.unlockWindow.openFlag);
 		Assert.Equal("x10", unlock.coinValueLabel.text);
-		unlock.gameObject.SendMessage("Unlock");
+		unlockButton.SendMessage("OnClick");
 		Assert.True(unlock.coinShopWindow.openFlag);
 		Assert.Equal(5, SaveData.instance.data.coinNum);
 		Assert.Equal(0, Row(1).state07);
 
 		SaveData.instance.data.coinNum = 25;
-		unlock.gameObject.SendMessage("Unlock");
+		unlockButton.SendMessage("OnClick");
 		Player.Frame();
 		Assert.Equal(15, SaveData.instance.data.coinNum);
 		Assert.Equal(1, Row(1).state07);
@@ -259,6 +255,65 @@ public class CageTests : HostTest {
 		Assert.Equal(1, CatSkillSelectWindow.UseCat.item_id);
 		Assert.Equal(1, skills.SaveSkillCatNo);
 		Assert.Equal("Skill 1", skills.catSkillButton.skillLabel.text);
+	}
+
+	[Fact]
+	public void TheHeadersFurnitureShopSellsByGradeForCoinsOrNutsPlacesTheBedAndItsTabsSwitchTheCategory() {
+		Host.Boot();
+		SaveData.instance.data.stageStars.Add(3);
+		CageManager cage = OpenCage();
+		CageHeader().furnitureShopButton.SendMessage("OnClick");
+		Player.Run(2);
+		System.Func<string, ShopItem> row = name => System.Array.Find(cage.furniturShopWindow.GetComponentsInChildren<ShopItem>(false), r => r.name == name);
+		BuyDiamondWindow buy = GameObject.Find("BuyDiamondWindow").GetComponent<BuyDiamondWindow>();
+		SaveData.instance.data.coinNum = 1300;
+		Assert.True(row("Bed 2").lockFlag);
+		foreach(string name in new[] { "Bed 1", "Bed 2", "Bed 3" }) {
+			row(name).buyDiamondButton.gameObject.SendMessage("OnClick");
+			buy.gameObject.SendMessage("Buy");
+			Player.Run(2);
+		}
+		Assert.Equal(0, SaveData.instance.data.coinNum);
+		Assert.True(row("Bed 2").haveFlag);
+		Assert.False(row("Bed 3").haveFlag);
+		Assert.True(buy.buyCheckWindow.messageWindow.openFlag);
+
+		row("Bed 1").useButton.SendMessage("OnClick");
+		Player.Run(2);
+		Assert.Equal((int)ORMAccess.UseFlagType.Cage1, Database.GetDataItemOne(ORMAccess.CategoryType.Bed, 1, 0).use_flag);
+		Assert.True(cage.bed.gameObject.activeSelf);
+		Assert.Equal("bed_1", cage.bed.itemSprite.spriteName);
+		row("Bed 2").useButton.SendMessage("OnClick");
+		Player.Run(2);
+		Assert.Equal((int)ORMAccess.UseFlagType.Get, Database.GetDataItemOne(ORMAccess.CategoryType.Bed, 1, 0).use_flag);
+		Assert.True(row("Bed 2").useFlag);
+		row("Bed 2").useButton.SendMessage("OnClick");
+		Player.Run(2);
+		Assert.Equal((int)ORMAccess.UseFlagType.Get, Database.GetDataItemOne(ORMAccess.CategoryType.Bed, 2, 0).use_flag);
+
+		TabItem tab = System.Array.Find(cage.furniturShopWindow.GetComponentsInChildren<TabItem>(false), t => t.category == BuyDiamondWindow.Category.Bowl);
+		Assert.True(tab.newSprite.gameObject.activeSelf);
+		tab.gameObject.SendMessage("OnClick");
+		Player.Run(2);
+		Assert.NotNull(row("Bowl 1"));
+		Assert.Null(row("Bed 1"));
+		Assert.False(tab.newSprite.gameObject.activeSelf);
+		Assert.False(BuyDiamondWindow.GetTabIsNew(BuyDiamondWindow.Category.Bowl));
+	}
+
+	[Fact]
+	public void TheHeaderTakesTheAnimalsToTheDressUpRoomWhoseRaceButtonStartsTheRun() {
+		using var local = new LocalServer();
+		Host.Boot();
+		OpenCage();
+		LocalServer.RunUntil(() => DiamondShop.RaceButtonActive);
+		Assert.False(CageHeader().raceButton.activeSelf);
+		CageHeader().dressUpSceneButton.SendMessage("OnClick");
+		Player.Run(3);
+		Assert.True(CageManager.DressUpScene);
+		CageHeader().raceButton.SendMessage("OnClick");
+		Player.Run(2);
+		Assert.Equal("RunGame", Application.loadedLevelName);
 	}
 
 	[Fact]
@@ -337,10 +392,15 @@ public class CageTests : HostTest {
 		Item(ORMAccess.CategoryType.Food, 1, ORMAccess.UseFlagType.Cage1);
 		CageManager cage = OpenCage();
 		Assert.True(Field<GameObject>(cage, "firstWallPaper").activeSelf);
-		cage.gameObject.SendMessage("FirstWallPaperAmime");
-		Assert.True(cage.catHelpManager.helpPaper.activeSelf);
-		cage.catHelpManager.gameObject.SendMessage("EndPaper");
-		cage.gameObject.SendMessage("EndPaper");
+		Field<GameObject>(cage, "firstWallPaper").SendMessage("OnClick");
+		HelpManager help = cage.catHelpManager;
+		Assert.True(help.helpPaper.activeSelf);
+		Assert.Equal("1/8", help.pageIndexLabel.text);
+		Assert.Equal("help_jp_1", help.resourcesBytesLoader.GetComponent<Renderer>().sharedMaterial.mainTexture.name);
+		for(int page = 2; page <= 8; page++) { help.nextPaperButton.gameObject.SendMessage("OnClick"); }
+		Assert.Equal("8/8", help.pageIndexLabel.text);
+		help.endObject.SendMessage("OnClick");
+		Assert.False(help.helpPaper.activeSelf);
 		Player.Frame();
 		Assert.Equal("Let's put animals.", cage.tutorialLabel.text);
 		Assert.Equal(new Vector3(61, 318), cage.finger.transform.localPosition);
