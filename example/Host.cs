@@ -56,20 +56,28 @@ public static class Host {
 		Player.RegisterScene("StageMapOld", () => StageMap("StageMapOld", 1, "StageIconPack"));
 		Player.RegisterScene("StageMapUser", StageMapUser);
 		for(int n = 1; n <= 4; n++) { Player.RegisterResource("Stage" + n, IconPack("Stage" + n, 25).gameObject); }
+		// The help's pages: blank art.
+		for(int n = 1; n <= 8; n++) { Player.RegisterResource("help_jp_" + n, new TextAsset("") { name = "help_jp_" + n }); }
 		Player.RegisterScene("RunGame", RunGame);
 		Player.RegisterScene("Stage", Stage);
 		Player.RegisterScene("Ranking", Ranking);
 		Player.RegisterScene("Cage", Cage);
 	}
 
-	// The rankings: the manager with its list panel, the row it clones and the panel
-	// (its window shows and hides the panel itself), closed until a tab loads.
+	// The rankings with their back button and the back key.
 	static void Ranking() {
+		RankingManager ranking = Rankings();
+		Button(ranking.backButton, null, null, ranking.gameObject, "TouchBackButton");
+		Player.Create<AndroidBackButtonCustom>();
+	}
+
+	// The rankings' manager with its list panel, the row it clones and the panel (its window shows and hides
+	// the panel itself), closed until a tab loads.
+	static RankingManager Rankings() {
 		RankingManager ranking = Player.Create<RankingManager>();
 		ranking.messageWindowPanel.window = ranking.messageWindowPanel.gameObject;
 		ranking.messageWindowPanel.Close();
-		Button(ranking.backButton, null, null, ranking.gameObject, "TouchBackButton");
-		Player.Create<AndroidBackButtonCustom>();
+		return ranking;
 	}
 
 	// The stage select: the header with its shops, ranking and settings buttons and the no-life window on
@@ -79,21 +87,12 @@ public static class Host {
 		var root = new GameObject("UI Root");
 		root.SetActive(false);
 		NoLifeWindow noLife = Add<NoLifeWindow>(root);
-		Header header = Add<Header>(root);
+		Header header = SceneHeader(root);
 		header.dressUpNum.gameObject.SetActive(false);
-		// The event rankings are popups of their own, closed until asked for.
-		foreach(MessageWindow popup in new[] { header.eventRankingManager.rankingWindow, header.weeklyEventRankingManager.rankingWindow, header.raceRankingManager.rankingWindow }) {
-			popup.window = popup.gameObject;
-		}
-		Shops(header);
-		// Beside the header's life purchase: the video and the LINE message that give a life.
-		Add<UnityAdsButton>(Child(root, "UnityAdsButton"));
-		Add<LineSendMessageButtonCustom>(Child(root, "LineSendMessageButton"), l => Set(l, "limit", 1));
 		// The no-life window's share (to LINE) and tweet buttons, labelled by the window.
 		Share(noLife.noLifeWindow.window, noLife.facebookButtonLabel, false);
 		Share(noLife.noLifeWindow.window, noLife.tweetButtonLabel, true);
 		Button(root, "RankingButton", "Ranking", root, "SetRankingToStage");
-		Button(root, "SettingButton", null, Settings(root).gameObject, "Open");
 		CreateStageButton create = Add<CreateStageButton>(header.createButton);
 		StageSelectManager manager = Add<StageSelectManager>(Child(root, "StageSelectManager"), m => m.createbutton = create, "targetStageIcon", "stageIcon");
 		// The create button opens the player stages' window as a pending request does.
@@ -128,6 +127,21 @@ public static class Host {
 		root.SetActive(true);
 		Player.Create<Dog>();
 		Player.Create<AndroidBackButtonCustom>();
+	}
+
+	// The header on the scene's root: the event rankings are popups of their own, closed until asked for; the
+	// shops; the settings, opened by their button.
+	static Header SceneHeader(GameObject root, Action<Header> setup = null) {
+		Header header = Add<Header>(root, setup);
+		foreach(MessageWindow popup in new[] { header.eventRankingManager.rankingWindow, header.weeklyEventRankingManager.rankingWindow, header.raceRankingManager.rankingWindow }) {
+			popup.window = popup.gameObject;
+		}
+		Shops(header);
+		// Beside the life purchase: the video (its own code hides it in the cage) and the LINE message that give a life.
+		Add<UnityAdsButton>(Child(root, "UnityAdsButton"));
+		Add<LineSendMessageButtonCustom>(Child(root, "LineSendMessageButton"), l => Set(l, "limit", 1));
+		Button(root, "SettingButton", null, Settings(root).gameObject, "Open");
+		return header;
 	}
 
 	// The header's shop windows are the shops: the nut shop (its packs as the server lists them, the VIP tiers)
@@ -252,8 +266,16 @@ public static class Host {
 				}
 			});
 			c.dustManagerBase = Part<DustManager>(c, "Dust", d => d.trainingLevelManager = training);
-			// The dress-up window, the gacha window and the capacity and gacha buttons buy through one window.
+			// The dress-up window, the gacha window, the capacity and gacha buttons and the furniture shop's rows buy
+			// through one window.
 			BuyDiamondWindow buy = Part<BuyDiamondWindow>(c, "BuyDiamondWindow");
+			// The furniture shop: a row for each item of the chosen tab's category, its use button placing it; a tab
+			// for each category.
+			c.furniturShopWindow = buy.shopWindow = Part<ShopWindow>(c, "FurnitureShop", s => s.shopItemBase = Part<ShopItem>(s, "ShopItem", i => i.buyDiamondButton = Part<BuyDiamondButton>(i, "BuyButton", b => b.buyDiamondWindow = buy)));
+			Button(c.furniturShopWindow.shopItemBase.useButton, null, null, c.furniturShopWindow.shopItemBase.gameObject, "Click");
+			for(BuyDiamondWindow.Category category = BuyDiamondWindow.Category.Cat; category <= BuyDiamondWindow.Category.Swing; category++) {
+				Part<TabItem>(c.furniturShopWindow, category.ToString(), t => t.category = category);
+			}
 			Set(c, "dressWindow", Part<DressUpWindow>(c, "DressUpWindow", w => {
 				w.animalsAnimation = c.animalsAnimation;
 				w.dressUpItemBase = Part<DressUpItem>(w, "DressUpItem", i => i.animalsAnimation = DressedAnimal(i));
@@ -261,6 +283,10 @@ public static class Host {
 					b.itemType = BuyDiamondButton.ItemType.DressCapacity;
 					b.buyDiamondWindow = buy;
 				});
+				// A tab for each dress type.
+				for(int type = 0; type < (int)DressUp.Type.Max; type++) {
+					Button(w.gameObject, (DressUp.Type)type + "Tab", null, w.gameObject, "ChangeCategory", type.ToString());
+				}
 			}));
 			Part<GachaTest>(c, "Gacha", g => {
 				MessageWindow window = Part<MessageWindow>(g, "GachaWindow", m => m.window = m.gameObject);
@@ -311,7 +337,21 @@ public static class Host {
 			foreach(FurnitureManager item in new FurnitureManager[] { c.normalCage.bowl, c.normalCage.bed, c.normalCage.pool, c.normalCage.slide, c.dressUp.bowl, c.dressUp.bed, c.dressUp.pool, c.dressUp.slide, c.toy, c.hurdle, c.wheel, c.swing, c.decorationManager.decorationBase }) {
 				c.moveItemList.Add(item.stationaryMove);
 			}
-			c.catHelpManager = Part<HelpManager>(c, "Help");
+			// The help: its pages (blank art) turned by its buttons; its end goes on to the cage's tutorial.
+			c.catHelpManager = Part<HelpManager>(c, "Help", h => {
+				h.helpStatusList.Add(new HelpManager.HelpStatus { tabSpriteList = new List<UISprite>(), tabLabelList = new List<UILabel>() });
+				h.resourcesBytesLoader = Part<ResourcesBytesLoader>(h, "HelpPage", l => {
+					l.material = new Material();
+					l.gameObject.AddComponent<Renderer>();
+				});
+			});
+			HelpManager help = c.catHelpManager;
+			Button(help.nextPaperButton.gameObject, null, null, help.gameObject, "NextPaper");
+			Button(help.prevPaperButton.gameObject, null, null, help.gameObject, "PrevPaper");
+			foreach(GameObject end in new[] { help.endObject, help.flagEndObject }) {
+				Button(end, null, null, help.gameObject, "EndPaper");
+				end.GetComponent<TouchMessage>().sendObjects.Add(new TouchMessage.SendObject(c.gameObject, "EndPaper", ""));
+			}
 			c.nameInputWindow = Part<NameInputWindow>(c, "NameInput", n => n.catHelpManager = c.catHelpManager);
 			NameInputWindow catName = Part<NameInputWindow>(c, "CatNameInput", n => {
 				n.catNameFlag = true;
@@ -329,6 +369,18 @@ public static class Host {
 				// The cage's icons are no skill icons.
 				w.catIconBase = Part<CatIcon>(w, "CatIcon", i => i.catManager = Part<CatManager>(i, "Cat", cat => cat.trainingLevelManager = training), "catSkillSelectWindow", "catSkillUnlockWindow");
 			});
+			// The skill window, opened by the skill button (the chosen animal): an icon for each animal, a locked
+			// skill unlocked for coins in its own window.
+			Part<CatSkillSelectWindow>(c, "CatSkillSelectWindow", w => {
+				w.catSkillUnlockWindow = Part<CatSkillUnlockWindow>(w, "CatSkillUnlockWindow", u => u.unlockCatIcon = Part<CatIcon>(u, "CatIcon", i => i.catManager = Part<CatManager>(i, "Cat", cat => cat.trainingLevelManager = training)));
+				Button(w.catSkillUnlockWindow.gameObject, "UnlockButton", null, w.catSkillUnlockWindow.gameObject, "Unlock");
+				w.catIconBase = Part<CatIcon>(w, "CatIcon", i => {
+					i.catSkillUnlockWindow = w.catSkillUnlockWindow;
+					i.catManager = Part<CatManager>(i, "Cat", cat => cat.trainingLevelManager = training);
+				});
+				w.catSkillButton = Part<CatSkillButton>(c, "CatSkillButton", b => b.catManager = Part<CatManager>(b, "Cat", cat => cat.trainingLevelManager = training));
+				Button(w.catSkillButton.gameObject, null, null, w.gameObject, "Open");
+			});
 			c.tutorialFlontObj = new List<GameObject>(new GameObject[11]);
 			c.dressTutorialFlontObj = new List<GameObject>(new GameObject[10]);
 			c.dressUpSceneObjectList = new List<GameObject> { c.dressUp.gameObject, c.animalsAnimation.gameObject };
@@ -338,9 +390,44 @@ public static class Host {
 		cage.nameInputMessageWindowPanel = cage.nameInputWindow.window;
 		cage.nameInputMessageWindowPanel.window = cage.nameInputMessageWindowPanel.gameObject;
 		CloseWindows(cage.gameObject);
+		// A touch on the first start's wallpaper ends it.
+		Button(GameObject.Find("firstWallPaper"), null, null, cage.gameObject, "FirstWallPaperAmime");
+		CageHeader(cage);
 		foreach(GameObject hidden in new GameObject[] { cage.finger.gameObject, cage.catHelpManager.helpPaper, cage.tutorialMessage, cage.tutorialFillter, cage.dressTutorialFillter, cage.gachaAnime, cage.gachawindow, GameObject.Find("firstWallPaper"), GameObject.Find("rouletteButton"), GameObject.Find("dressFinger") }) {
 			hidden.SetActive(false);
 		}
+	}
+
+	// The cage's header, hidden on a visit but for the friend's like and return buttons; its furniture shop and
+	// help are the cage's, its coin shop opens for a skill short of coins; its buttons for visits, the stroke
+	// ranking, the dress-up room, the race, the collection and the gacha. The rankings send the cage level. The
+	// back key.
+	static void CageHeader(CageManager cage) {
+		var root = new GameObject("UI Root");
+		root.SetActive(false);
+		VisitManager visit = cage.visitManager;
+		Header header = SceneHeader(root, h => {
+			h.helpManager = h.catHelpManager = cage.catHelpManager;
+			Set(visit, "goodButton", h.visitGoodButton = Child(visit.gameObject, "visitGoodButton"));
+			h.visitReturnButton = Child(visit.gameObject, "visitReturnButton");
+		});
+		header.furnitureShopWindow.window = cage.furniturShopWindow.gameObject;
+		GameObject.Find("CatSkillUnlockWindow").GetComponent<CatSkillUnlockWindow>().coinShopWindow = header.coinShopWindow;
+		Button(header.furnitureShopButton, null, null, root, "OpenFurnitureShopWindow");
+		Button(header.visitButtonHidden.gameObject, null, null, visit.gameObject, "OpenVisitWindow");
+		Button(header.visitGoodButton, null, null, visit.gameObject, "GoodButton");
+		Button(header.visitReturnButton, null, null, visit.gameObject, "SetVisitReturnCage");
+		Button(header.strokeRankingButton, null, null, Rankings().gameObject, "SetStrokeRanking");
+		Button(header.dressUpSceneButton, null, null, cage.gameObject, "SetDressUpScene");
+		Button(header.raceButton, null, "RunGame");
+		Button(header.collectionButton, null, null, GameObject.Find("CollectionWindow"), "OpenCollectionWindow");
+		Button(header.gachaButton, null, null, GameObject.Find("Gacha"), "OpenCollectionRouletteWindow");
+		foreach(GameObject help in new[] { header.helpButton, header.catHelpButton }) {
+			Button(help, null, null, cage.catHelpManager.gameObject, "OpenHelp");
+		}
+		CloseWindows(root);
+		root.SetActive(true);
+		Player.Create<AndroidBackButtonCustom>();
 	}
 
 	// An animal that shows dress items: a still icon with a dress slot of each type.
@@ -444,11 +531,11 @@ public static class Host {
 	}
 
 	// A button (on the object itself without a name) that sends method to target, then loads scene.
-	static void Button(GameObject parent, string name, string scene, GameObject target = null, string method = null) {
+	static void Button(GameObject parent, string name, string scene, GameObject target = null, string method = null, string param = "") {
 		TouchMessage button = (name == null ? parent : Child(parent, name)).AddComponent<TouchMessage>();
 		button.nextSceneName = scene;
 		button.sendObjects = new List<TouchMessage.SendObject>();
-		if(target != null) { button.sendObjects.Add(new TouchMessage.SendObject(target, method, "")); }
+		if(target != null) { button.sendObjects.Add(new TouchMessage.SendObject(target, method, param)); }
 	}
 
 	// The run: the runner with its dress slots, three ground pieces with seeds and obstacles, named as
@@ -466,8 +553,9 @@ public static class Host {
 			fall.charactorManager = m.charactorManager;
 			fall.charactor = m.charactorManager.charactor;
 			typeof(RunGameManager).GetField("dressSet", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(m, true);
-			m.SendMessage("OnValidate", null, SendMessageOptions.DontRequireReceiver);
 		});
+		// As the editor fills the dress lists from the slots, once the runner is there.
+		run.SendMessage("OnValidate", null, SendMessageOptions.DontRequireReceiver);
 		Player.Create<MoveBackGround>(b => b.moveX = 60f);
 		for(int i = 0; i < 3; i++) {
 			GroundBase ground = Player.Create<GroundBase>(g => {
