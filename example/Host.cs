@@ -393,6 +393,10 @@ public static class Host {
 		// A touch on the first start's wallpaper ends it.
 		Button(GameObject.Find("firstWallPaper"), null, null, cage.gameObject, "FirstWallPaperAmime");
 		CageHeader(cage);
+		// The banner, which its check hides when the server turns banners off, once the banner balance has laid out the
+		// cage.
+		BannerObject banner = Player.Create<BannerObject>(b => b.gameObject.AddComponent<Cross.Android.Ad.AdController>());
+		Player.Create<BannerAdCheck>(b => Set(b, "adBanner", banner.gameObject));
 		foreach(GameObject hidden in new GameObject[] { cage.finger.gameObject, cage.catHelpManager.helpPaper, cage.tutorialMessage, cage.tutorialFillter, cage.dressTutorialFillter, cage.gachaAnime, cage.gachawindow, GameObject.Find("firstWallPaper"), GameObject.Find("rouletteButton"), GameObject.Find("dressFinger") }) {
 			hidden.SetActive(false);
 		}
@@ -412,6 +416,8 @@ public static class Host {
 			h.visitReturnButton = Child(visit.gameObject, "visitReturnButton");
 		});
 		header.furnitureShopWindow.window = cage.furniturShopWindow.gameObject;
+		// The screenshot button: its window shows the shot and its share button shares it.
+		Add<ScreenShotButton>(header.screenShotButton);
 		GameObject.Find("CatSkillUnlockWindow").GetComponent<CatSkillUnlockWindow>().coinShopWindow = header.coinShopWindow;
 		Button(header.furnitureShopButton, null, null, root, "OpenFurnitureShopWindow");
 		Button(header.visitButtonHidden.gameObject, null, null, visit.gameObject, "OpenVisitWindow");

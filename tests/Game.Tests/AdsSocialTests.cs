@@ -149,17 +149,21 @@ public class AdsSocialTests : HostTest {
 	}
 
 	[Fact]
-	public void TheScreenshotIsWrittenShownAndSharedWithItsText() {
+	public void TheCageHeadersScreenshotIsWrittenShownAndSharedWithItsText() {
 		string storage = Path.Combine(Path.GetTempPath(), "game-storage-" + Guid.NewGuid().ToString("N"));
 		Environment.SetEnvironmentVariable("GAME_DATA_DIR", Path.Combine(storage, "Android", "data", "app", "files"));
 		try {
 			using var local = new LocalServer();
 			Host.Boot();
 			PlayerPrefs.SetInt(MainManager.settingButtonLanguageKey, MainManager.languageEnglish);
-			ScreenShotButton shot = Player.Create<ScreenShotButton>();
-			Player.Frame();
+			SaveData.instance.data.userName = "Player";
+			SceneManager2.instance.Load("Cage");
+			Player.Run(3);
 			LocalServer.RunUntil(() => JsonOperation.Running == 0);
-			shot.gameObject.SendMessage("OnClick");
+			GameObject button = GameObject.Find("UI Root").GetComponent<Header>().screenShotButton;
+			Assert.True(button.activeSelf);
+			button.SendMessage("OnClick");
+			ScreenShotButton shot = button.GetComponent<ScreenShotButton>();
 			Player.Run(5);
 			UITexture texture = Field<UITexture>(shot, "targetTexture");
 			ScreenShotShareButton share = Field<ScreenShotShareButton>(shot, "screenShotShareButton");
@@ -178,6 +182,19 @@ public class AdsSocialTests : HostTest {
 			Restart();
 			if(Directory.Exists(storage)) { Directory.Delete(storage, true); }
 		}
+	}
+
+	[Fact]
+	public void TheCagesBannerIsHiddenByItsCheckOnceTheServerTurnsBannersOff() {
+		Host.Boot();
+		SaveData.instance.data.userName = "Player";
+		SceneManager2.instance.Load("Cage");
+		Player.Run(3);
+		Assert.True(BannerObject.controller.gameObject.activeSelf);
+		DiamondShop.BannerDisp = false;
+		SceneManager2.instance.Load("Cage");
+		Player.Run(3);
+		Assert.False(BannerObject.controller.gameObject.activeSelf);
 	}
 
 	[Fact]
