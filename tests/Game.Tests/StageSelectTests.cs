@@ -283,6 +283,8 @@ public class StageSelectTests : HostTest {
 	public void TheRankingButtonShowsTheRankingsWhoseBackButtonReturnsWhereEscapeGoesToTheTitle() {
 		using var local = new LocalServer();
 		Show(3);
+		// The stage select's own requests are answered before the player moves on.
+		LocalServer.RunUntil(() => SaveData.instance.oRMAccess.LoadStageCreate() != null);
 		Click("RankingButton");
 		Player.Frame();
 		RankingManager ranking = GameObject.Find("RankingManager").GetComponent<RankingManager>();
