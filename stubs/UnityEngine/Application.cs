@@ -83,7 +83,8 @@ namespace UnityEngine {
 		public static string persistentDataPath {
 			get {
 				string dir = Environment.GetEnvironmentVariable("GAME_DATA_DIR");
-				if(string.IsNullOrEmpty(dir)) { dir = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), ".game-data"); }
+				// By default laid out as on a phone, where the external storage is four folders up (Cross's UserData).
+				if(string.IsNullOrEmpty(dir)) { dir = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), ".game-data", "Android", "data", "app", "files"); }
 				Directory.CreateDirectory(dir);
 				return dir;
 			}

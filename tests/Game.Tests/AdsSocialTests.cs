@@ -150,38 +150,30 @@ public class AdsSocialTests : HostTest {
 
 	[Fact]
 	public void TheCageHeadersScreenshotIsWrittenShownAndSharedWithItsText() {
-		string storage = Path.Combine(Path.GetTempPath(), "game-storage-" + Guid.NewGuid().ToString("N"));
-		Environment.SetEnvironmentVariable("GAME_DATA_DIR", Path.Combine(storage, "Android", "data", "app", "files"));
-		try {
-			using var local = new LocalServer();
-			Host.Boot();
-			PlayerPrefs.SetInt(MainManager.settingButtonLanguageKey, MainManager.languageEnglish);
-			SaveData.instance.data.userName = "Player";
-			SceneManager2.instance.Load("Cage");
-			Player.Run(3);
-			LocalServer.RunUntil(() => JsonOperation.Running == 0);
-			GameObject button = GameObject.Find("UI Root").GetComponent<Header>().screenShotButton;
-			Assert.True(button.activeSelf);
-			button.SendMessage("OnClick");
-			ScreenShotButton shot = button.GetComponent<ScreenShotButton>();
-			Player.Run(5);
-			UITexture texture = Field<UITexture>(shot, "targetTexture");
-			ScreenShotShareButton share = Field<ScreenShotShareButton>(shot, "screenShotShareButton");
-			Assert.True(Field<MessageWindow>(shot, "screenShotWindow").openFlag);
-			Assert.True(texture.gameObject.activeSelf);
-			Assert.Equal(1, texture.mainTexture.width);
-			Assert.StartsWith(storage, share.textureUrl);
-			Assert.True(File.Exists(share.textureUrl));
-			Assert.Contains(AndroidJavaObject.Calls, c => c.StartsWith("android.media.MediaScannerConnection.scanFile"));
-			Assert.Equal("Cute animals's Life!\n\nLet's play together!\n\nSerial code : " + SaveData.instance.data.resisteredId
-				+ "\n\nAndroid\nhttp://app.example/android\n\n#forestlife_game", share.text);
-			share.gameObject.SendMessage("OnClick");
-			Assert.Equal(new[] { share.text, "", share.textureUrl }, SocialConnector.SocialConnector.Shared.Single());
-		}
-		finally {
-			Restart();
-			if(Directory.Exists(storage)) { Directory.Delete(storage, true); }
-		}
+		using var local = new LocalServer();
+		Host.Boot();
+		PlayerPrefs.SetInt(MainManager.settingButtonLanguageKey, MainManager.languageEnglish);
+		SaveData.instance.data.userName = "Player";
+		SceneManager2.instance.Load("Cage");
+		Player.Run(3);
+		LocalServer.RunUntil(() => JsonOperation.Running == 0);
+		GameObject button = GameObject.Find("UI Root").GetComponent<Header>().screenShotButton;
+		Assert.True(button.activeSelf);
+		button.SendMessage("OnClick");
+		ScreenShotButton shot = button.GetComponent<ScreenShotButton>();
+		Player.Run(5);
+		UITexture texture = Field<UITexture>(shot, "targetTexture");
+		ScreenShotShareButton share = Field<ScreenShotShareButton>(shot, "screenShotShareButton");
+		Assert.True(Field<MessageWindow>(shot, "screenShotWindow").openFlag);
+		Assert.True(texture.gameObject.activeSelf);
+		Assert.Equal(1, texture.mainTexture.width);
+		Assert.StartsWith(storage, share.textureUrl);
+		Assert.True(File.Exists(share.textureUrl));
+		Assert.Contains(AndroidJavaObject.Calls, c => c.StartsWith("android.media.MediaScannerConnection.scanFile"));
+		Assert.Equal("Cute animals's Life!\n\nLet's play together!\n\nSerial code : " + SaveData.instance.data.resisteredId
+			+ "\n\nAndroid\nhttp://app.example/android\n\n#forestlife_game", share.text);
+		share.gameObject.SendMessage("OnClick");
+		Assert.Equal(new[] { share.text, "", share.textureUrl }, SocialConnector.SocialConnector.Shared.Single());
 	}
 
 	[Fact]

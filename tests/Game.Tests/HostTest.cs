@@ -8,10 +8,11 @@ using Xunit;
 
 // Each test starts from an empty engine and its own data folder.
 public abstract class HostTest : IDisposable {
-	readonly string dataDir = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
+	// The device's storage; the data folder in it is laid out as on a phone.
+	protected readonly string storage = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
 
 	protected HostTest() {
-		Environment.SetEnvironmentVariable("GAME_DATA_DIR", dataDir);
+		Environment.SetEnvironmentVariable("GAME_DATA_DIR", Path.Combine(storage, "Android", "data", "app", "files"));
 		Restart();
 	}
 
@@ -54,6 +55,6 @@ public abstract class HostTest : IDisposable {
 		WorldManager.worldMode = WorldManager.prevWorldMode = WorldManager.Mode.Normal;
 		StageModeManager.CreateFlag = StageModeManager.TryFlag = StageModeManager.SelectFlag = false;
 		Environment.SetEnvironmentVariable("GAME_DATA_DIR", null);
-		if(Directory.Exists(dataDir)) { Directory.Delete(dataDir, true); }
+		if(Directory.Exists(storage)) { Directory.Delete(storage, true); }
 	}
 }
