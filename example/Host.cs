@@ -99,6 +99,12 @@ public static class Host {
 		Button(create.gameObject, null, null, manager.playerStageWindow.gameObject, "Open");
 		create.GetComponent<TouchMessage>().sendObjects.Add(new TouchMessage.SendObject(create.gameObject, "Click", ""));
 		Set(manager, "readyWindowList", new List<GameObject> { manager.readyWindow.window });
+		// The ready window's play button (its collider off while the stage's play is locked).
+		manager.playButton.transform.SetParent(manager.readyWindow.window.transform, false);
+		Button(manager.playButton, null, null, manager.gameObject, "Play");
+		manager.playButtonCollider = manager.playButton.AddComponent<BoxCollider>();
+		// Out of another world, the header's return button goes back to the one before.
+		Button(header.eventMapBackButton, null, null, manager.gameObject, "SetNormalMap");
 		Set(manager, "readyStars", new List<UISprite> { Sprite(manager.readyWindow.window), Sprite(manager.readyWindow.window), Sprite(manager.readyWindow.window) });
 		manager.lifePointBuyButton2.itemType = BuyDiamondButton.ItemType.LifeUp_2;
 		Item(manager.rainbowBlock, BuyDiamondButton.ItemType.Rainbow);
@@ -106,8 +112,9 @@ public static class Host {
 		Item(manager.crossBlock, BuyDiamondButton.ItemType.Cross);
 		Item(manager.slowBlock, BuyDiamondButton.ItemType.Slow);
 		Item(manager.movePlus, BuyDiamondButton.ItemType.MovePlus);
-		// The player stages' window: the posted stages, each opening the ready window.
-		Add<UserStageManager>(Child(manager.playerStageWindow.window, "UserStageManager"));
+		// The player stages' window: the posted stages, each opening the ready window by a touch.
+		UserStage posted = Add<UserStageManager>(Child(manager.playerStageWindow.window, "UserStageManager")).stageBase;
+		Button(posted.gameObject, null, null, posted.gameObject, "Play");
 		// The login bonus: a row of day cells spread from the base cell (its icon breathes), closed until the
 		// server's answer.
 		LoginBonus bonus = Add<LoginBonus>(Child(root, "LoginBonus"), b => {
@@ -129,10 +136,17 @@ public static class Host {
 		Player.Create<AndroidBackButtonCustom>();
 	}
 
-	// The header on the scene's root: the event rankings are popups of their own, closed until asked for; the
-	// shops; the settings, opened by their button.
+	// The header on the scene's root: its scene move button and the buttons to the other worlds; the event rankings
+	// are popups of their own, closed until asked for; the shops; the settings, opened by their button.
 	static Header SceneHeader(GameObject root, Action<Header> setup = null) {
-		Header header = Add<Header>(root, setup);
+		Header header = Add<Header>(root, h => {
+			// The scene move button is the object of its TouchMessage, whose scene the header sets.
+			h.SceneMoveButtonMessage = Button(root, "sceneMoveButton", null);
+			h.sceneMoveButton = h.SceneMoveButtonMessage.gameObject;
+			Set(h, "userStageButton", Button(root, "userStageButton", null, root, "SetSelectStageWorld").gameObject);
+			Set(h, "difficultButton", Button(root, "difficultButton", null, root, "SetDifficultWorld").gameObject);
+			setup?.Invoke(h);
+		});
 		foreach(MessageWindow popup in new[] { header.eventRankingManager.rankingWindow, header.weeklyEventRankingManager.rankingWindow, header.raceRankingManager.rankingWindow }) {
 			popup.window = popup.gameObject;
 		}
@@ -144,23 +158,30 @@ public static class Host {
 		return header;
 	}
 
-	// The header's shop windows are the shops: the nut shop (its packs as the server lists them, the VIP tiers)
-	// and the coin shop.
+	// The header's shop windows are the shops, opened by the shop and coin buttons: the nut shop (its packs as the
+	// server lists them, the VIP tiers) and the coin shop.
 	static void Shops(Header header) {
 		header.diamondShopWindow.window = Add<DiamondShop>(Child(header.gameObject, "DiamondShop")).gameObject;
 		Add<VipWindow>(Child(header.diamondShopWindow.window, "VipWindow"));
 		header.coinShopWindow.window = Add<CoinShop>(Child(header.gameObject, "CoinShop"), c => c.diamondShopWindow = header.diamondShopWindow).gameObject;
+		Button(header.shopButton, null, null, header.gameObject, "OpenDiamondShopWindow");
+		Button(header.coinButton, null, null, header.gameObject, "OpenCoinShopWindow");
 	}
 
-	// The settings, opened by their button: a row a label, top to bottom, the cage-only ones marked; the name
-	// window and the device change.
+	// The settings, opened by their button: a row a label, top to bottom, the cage-only ones marked, with the
+	// buttons of its setting; the name window and the device change (its code got, its change window opened).
 	static Setting Settings(GameObject parent) {
 		Setting setting = Add<Setting>(Child(parent, "Setting"));
 		UISprite[] cageOnly = { setting.babyNotificationLabel, setting.trainingNotificationLabel, setting.catNameLabel, setting.cageStartSprite };
-		foreach(UISprite row in new[] { setting.lifeNotificationLabel, setting.babyNotificationLabel, setting.pushNotificationLabel, setting.trainingNotificationLabel, setting.seLabel, setting.languageLabel, setting.buttonLanguageLabel, setting.nameInputLabel, setting.catNameLabel, setting.helpLabel, setting.cageStartSprite }) {
-			setting.contentsList.Add(new Setting.Contents { col = row.gameObject, catOnly = Array.IndexOf(cageOnly, row) >= 0 });
+		UISprite[] rows = { setting.lifeNotificationLabel, setting.babyNotificationLabel, setting.pushNotificationLabel, setting.trainingNotificationLabel, setting.seLabel, setting.languageLabel, setting.buttonLanguageLabel, setting.nameInputLabel, setting.catNameLabel, setting.helpLabel, setting.cageStartSprite };
+		string[] buttons = { "ToggleNotification", "ToggleBabyNotification", "TogglePushNotification", "ToggleTrainingNotification", "ToggleMute ToggleMuteSE", "SetJpLanguage SetEnLanguage", "SetJpButtonLanguage SetEnButtonLanguage", "OpenNameInputWindow", "ToggleNameDisp", "", "CageStart StageSelectStart" };
+		for(int i = 0; i < rows.Length; i++) {
+			setting.contentsList.Add(new Setting.Contents { col = rows[i].gameObject, catOnly = Array.IndexOf(cageOnly, rows[i]) >= 0 });
+			Buttons(rows[i].gameObject, setting.gameObject, buttons[i].Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries));
 		}
-		Add<DeviceChangeCode>(Child(setting.gameObject, "DeviceChangeCode"));
+		DeviceChangeCode change = Add<DeviceChangeCode>(Child(setting.gameObject, "DeviceChangeCode"));
+		Buttons(change.gameObject, change.gameObject, "DeviceLoadChangeCode", "OpenChangeWindow");
+		Buttons(change.changeWindow.window, change.gameObject, "DeviceExecuteDeviceChange");
 		// Beside them, Facebook: the login (hidden once signed in), the login/logout (its label shows while signed
 		// out) and the friends' invite for hearts.
 		Add<Cross.FacebookLoginButtonCustom>(Child(setting.gameObject, "FacebookLoginButton"), b => Set(b, "toggle", new List<GameObject> { Child(b.gameObject, "Label") }));
@@ -180,15 +201,19 @@ public static class Host {
 		label.transform.SetParent(button.transform, false);
 	}
 
-	// A scene's popups start closed, each with its window and filters.
+	// A scene's popups start closed, each with its window and filters; a buy window buys by its buy button.
 	static void CloseWindows(GameObject root) {
 		foreach(MessageWindow window in root.GetComponentsInChildren<MessageWindow>(true)) {
 			Player.Fill(window, 1);
 			window.Init();
 		}
+		foreach(BuyDiamondWindow buy in root.GetComponentsInChildren<BuyDiamondWindow>(true)) {
+			Button(buy.messageWindow.window, "BuyButton", null, buy.gameObject, "Buy");
+		}
 	}
 
-	// The user world's map: the stages made by players in a grid, each playing through the stage select.
+	// The user world's map: the stages made by players in a grid, each played by its play button through the stage
+	// select.
 	static void StageMapUser() {
 		var root = new GameObject("StageMapUser");
 		root.SetActive(false);
@@ -196,7 +221,8 @@ public static class Host {
 			m.OffsetX = 200f;
 			m.OffsetY = 250f;
 		});
-		Add<CreateStageIcon>(select.selectStageBase, c => c.stageSelectManager = StageMapManager.stageSelectManager);
+		CreateStageIcon icon = Add<CreateStageIcon>(select.selectStageBase, c => c.stageSelectManager = StageMapManager.stageSelectManager);
+		Button(icon.playCollider.gameObject, null, null, icon.gameObject, "Play");
 		root.SetActive(true);
 	}
 
@@ -537,11 +563,18 @@ public static class Host {
 	}
 
 	// A button (on the object itself without a name) that sends method to target, then loads scene.
-	static void Button(GameObject parent, string name, string scene, GameObject target = null, string method = null, string param = "") {
+	static TouchMessage Button(GameObject parent, string name, string scene, GameObject target = null, string method = null, string param = "") {
 		TouchMessage button = (name == null ? parent : Child(parent, name)).AddComponent<TouchMessage>();
 		button.nextSceneName = scene;
 		button.sendObjects = new List<TouchMessage.SendObject>();
 		if(target != null) { button.sendObjects.Add(new TouchMessage.SendObject(target, method, param)); }
+		return button;
+	}
+
+	// Buttons on parent, each named after the handler of target that it sends.
+	static GameObject Buttons(GameObject parent, GameObject target, params string[] handlers) {
+		foreach(string handler in handlers) { Button(parent, handler, null, target, handler); }
+		return parent;
 	}
 
 	// The run: the runner with its dress slots, three ground pieces with seeds and obstacles, named as

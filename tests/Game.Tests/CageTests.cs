@@ -270,7 +270,7 @@ public class CageTests : HostTest {
 		Assert.True(row("Bed 2").lockFlag);
 		foreach(string name in new[] { "Bed 1", "Bed 2", "Bed 3" }) {
 			row(name).buyDiamondButton.gameObject.SendMessage("OnClick");
-			buy.gameObject.SendMessage("Buy");
+			GameObject.Find("BuyButton").SendMessage("OnClick");
 			Player.Run(2);
 		}
 		Assert.Equal(0, SaveData.instance.data.coinNum);

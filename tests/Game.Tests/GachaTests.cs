@@ -112,6 +112,10 @@ public class GachaTests : HostTest {
 		return GameObject.Find(name).GetComponent<T>();
 	}
 
+	static void Press(string button) {
+		GameObject.Find(button).SendMessage("OnClick");
+	}
+
 	[Fact]
 	public void TheGachaListComesFromTheServerASpinPaysPicksByWeightAndGivesTheItem() {
 		using var local = new LocalServer();
@@ -134,7 +138,7 @@ public class GachaTests : HostTest {
 			Assert.Equal("x300", gacha.priceLabel.text);
 
 			gacha.collectionRouletteButton.gameObject.SendMessage("OnClick");
-			buy.gameObject.SendMessage("Buy");
+			Press("BuyButton");
 			Assert.Equal(0, SaveData.instance.data.coinNum);
 			Assert.Equal((0, 1), (SaveData.instance.collectionNumList[0], SaveData.instance.collectionNumList[4]));
 			Assert.True(Field<GameObject>(gacha, "newLabelCollrction").activeSelf);
@@ -144,17 +148,17 @@ public class GachaTests : HostTest {
 
 			// Short of coins, the shortage notice opens and nothing is drawn; a ticket pays instead.
 			gacha.collectionRouletteButton.gameObject.SendMessage("OnClick");
-			buy.gameObject.SendMessage("Buy");
+			Press("BuyButton");
 			Assert.True(buy.buyCheckWindow.messageWindow.openFlag);
 			Assert.Equal(1, SaveData.instance.collectionNumList[4]);
 			SaveData.instance.data.collectionGachaTicket = 1;
-			buy.gameObject.SendMessage("Buy");
+			Press("BuyButton");
 			Assert.Equal((0, 0, 2), (SaveData.instance.data.collectionGachaTicket, SaveData.instance.data.coinNum, SaveData.instance.collectionNumList[4]));
 			Assert.False(Field<GameObject>(gacha, "newLabelCollrction").activeSelf);
 
 			// The dress-up gacha's first spin is free: the item is held and the animal shows it.
 			gacha.dressUpButton.gameObject.SendMessage("OnClick");
-			buy.gameObject.SendMessage("Buy");
+			Press("BuyButton");
 			Assert.Equal((1, 0), (SaveData.instance.GetDress(DressUp.Type.Clothes, 4), SaveData.instance.data.diamondPoint));
 			Assert.Equal(1, SaveData.instance.data.gachaFree);
 			Player.Frame();
@@ -195,7 +199,7 @@ public class GachaTests : HostTest {
 		Assert.Equal("Dress slot\n×1", buy.descriptionLabel.text);
 		Assert.Equal(0, SaveData.instance.GetUseDress(DressUp.Type.Face));
 		SaveData.instance.data.diamondPoint = 10;
-		buy.gameObject.SendMessage("Buy");
+		Press("BuyButton");
 		window.dressUpItemList[2].gameObject.SendMessage("Click");
 		Assert.Equal((2, 3), (SaveData.instance.data.dressCapacity, SaveData.instance.GetUseDress(DressUp.Type.Face)));
 		Assert.Equal("3", window.staminaLabel.text);

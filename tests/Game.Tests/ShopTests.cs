@@ -32,7 +32,7 @@ public class ShopTests : HostTest {
 		products[1]["volume"] = 55;
 		Header header = StageSelect();
 		LocalServer.RunUntil(() => DiamondShop.diamondInfoList.Count == 3);
-		header.gameObject.SendMessage("OpenDiamondShopWindow");
+		header.shopButton.SendMessage("OnClick");
 		Player.Frame();
 		DiamondShopItem pack = Find<DiamondShopItem>("DiamondShopItem_2");
 		Assert.Equal("x55", pack.addNumLabel.text);
@@ -90,7 +90,7 @@ public class ShopTests : HostTest {
 	[Fact]
 	public void TheCoinShopExchangesDiamondsForCoinsTwiceAndRefusesWithoutEnough() {
 		Header header = StageSelect();
-		header.gameObject.SendMessage("OpenCoinShopWindow");
+		header.coinButton.SendMessage("OnClick");
 		Player.Frame();
 		CoinShop shop = Find<CoinShop>("CoinShop");
 		SaveData.instance.data.diamondPoint = 24;

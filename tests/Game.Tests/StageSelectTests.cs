@@ -103,7 +103,7 @@ public class StageSelectTests : HostTest {
 		Assert.True(Field<BuyCheckWindow>(manager, "buyCheckWindow").messageWindow.openFlag);
 		Assert.Equal(new List<BlockManager.Type> { BlockManager.Type.Bomb, BlockManager.Type.SameColorRelease }, BlockManager.startCreateBlocks);
 
-		manager.gameObject.SendMessage("Play");
+		manager.playButton.SendMessage("OnClick");
 		Player.Frame();
 		Assert.Equal("4", Text("heartLabel"));
 		Player.Run(40);
@@ -128,7 +128,7 @@ public class StageSelectTests : HostTest {
 		stage.Play();
 		Assert.True(StageModeManager.CreateFlag);
 		Assert.Equal("CREATE:Mika", Text("stageNumLabel"));
-		manager.gameObject.SendMessage("Play");
+		manager.playButton.SendMessage("OnClick");
 		Player.Run(40);
 		Assert.Equal("Stage", Application.loadedLevelName);
 		Assert.Equal(4, SaveData.instance.data.life_2);
@@ -143,7 +143,7 @@ public class StageSelectTests : HostTest {
 		Assert.Equal("No Life!!", noLife.titleLabel.text);
 		manager = GameObject.Find("StageSelectManager").GetComponent<StageSelectManager>();
 		Icon(1).gameObject.SendMessage("OnClick");
-		manager.gameObject.SendMessage("Play");
+		manager.playButton.SendMessage("OnClick");
 		Player.Run(40);
 		Assert.Equal("StageSelect000", Application.loadedLevelName);
 		Assert.True(manager.lifePointBuyButton.buyDiamondWindow.messageWindow.openFlag);
@@ -221,14 +221,14 @@ public class StageSelectTests : HostTest {
 		Assert.Equal("7", header.coinNum.text);
 
 		header.SendMessage("OpenShopWindow", null, SendMessageOptions.RequireReceiver);
-		header.SendMessage("OpenDiamondShopWindow", null, SendMessageOptions.RequireReceiver);
-		header.SendMessage("OpenCoinShopWindow", null, SendMessageOptions.RequireReceiver);
+		header.shopButton.SendMessage("OnClick");
+		header.coinButton.SendMessage("OnClick");
 		header.OpenLifePointBuyWindow();
 		Assert.True(header.shopWindow.openFlag && header.diamondShopWindow.openFlag && header.coinShopWindow.openFlag);
 		Assert.True(header.lifePointBuyButton.buyDiamondWindow.messageWindow.openFlag);
 		// Short of nuts, the life is not bought: the shortage notice opens.
 		data.diamondPoint = 0;
-		header.lifePointBuyButton.buyDiamondWindow.Buy();
+		GameObject.Find("BuyButton").SendMessage("OnClick");
 		Assert.True(header.lifePointBuyButton.buyDiamondWindow.buyCheckWindow.messageWindow.openFlag);
 		Assert.Equal(4, data.chancePoint);
 
@@ -242,15 +242,13 @@ public class StageSelectTests : HostTest {
 		Assert.False(header.mixHidden.colider.enabled);
 		Assert.True(GameObject.Find("difficultButtonLevelLockSprite").activeSelf);
 
-		Assert.NotNull(GameObject.Find("difficultButton"));
-		header.SendMessage("SetDifficultWorld", null, SendMessageOptions.RequireReceiver);
+		Click("difficultButton");
 		Player.Run(3);
 		Assert.Equal(WorldManager.Mode.Difficult, WorldManager.worldMode);
 		Assert.NotNull(GameObject.Find("StageMapDifficult1"));
 		Assert.Equal("normal", GameObject.Find("difficultButtonSprite").GetComponent<UISprite>().spriteName);
 		data.level = 11;
-		Assert.NotNull(GameObject.Find("difficultButton"));
-		GameObject.Find("UI Root").SendMessage("SetDifficultWorld");
+		Click("difficultButton");
 		Player.Run(3);
 		Assert.Equal(WorldManager.Mode.Normal, WorldManager.worldMode);
 		Assert.Null(GameObject.Find("difficultButtonLevelLockSprite"));
@@ -269,11 +267,10 @@ public class StageSelectTests : HostTest {
 		Click("SettingButton");
 		Setting setting = GameObject.Find("Setting").GetComponent<Setting>();
 		Assert.True(setting.window.openFlag);
-		setting.gameObject.SendMessage("SetJpLanguage");
+		Click("SetJpLanguage");
 		Assert.Equal("データ引き継ぎ", setting.deviceChangeCodeTitleLabel.text);
 		DeviceChangeCode change = GameObject.Find("DeviceChangeCode").GetComponent<DeviceChangeCode>();
-		change.gameObject.SendMessage("OpenChangeWindow");
-		change.DeviceLoadChangeCode();
+		Click("DeviceLoadChangeCode");
 		LocalServer.RunUntil(() => change.codeWindow.openFlag);
 		Assert.Equal(local.server.players.codes[0].code, change.changeCodeLabel.text);
 		Assert.Equal("有効期限", change.expirationDateDesLabel.text);
