@@ -64,18 +64,23 @@ public static class Host {
 		Player.RegisterScene("Cage", Cage);
 	}
 
-	// The rankings with their back button and the back key.
+	// The rankings with their tabs, their back button and the back key.
 	static void Ranking() {
 		RankingManager ranking = Rankings();
+		Buttons(ranking.gameObject, ranking.gameObject, "SetRanking", "SetBadgeRanking", "SetStrokeRanking", "SetCageLevelRanking", "SetCreateRanking");
 		Button(ranking.backButton, null, null, ranking.gameObject, "TouchBackButton");
 		Player.Create<AndroidBackButtonCustom>();
 	}
 
 	// The rankings' manager with its list panel, the row it clones and the panel (its window shows and hides
-	// the panel itself), closed until a tab loads.
+	// the panel itself), closed until a tab loads; on the panel the star and world tabs, and the stroke ranking's
+	// buttons (the other type, the next and the previous days).
 	static RankingManager Rankings() {
-		RankingManager ranking = Player.Create<RankingManager>();
+		RankingManager ranking = Player.Create<RankingManager>(r => Set(r, "strokeRankingButton", Buttons(Child(r.gameObject, "strokeRankingButton"), r.gameObject, "ChangeStrokeType", "SetRankingNext", "SetRankingPrev")));
 		ranking.messageWindowPanel.window = ranking.messageWindowPanel.gameObject;
+		foreach(string tab in new[] { "Star", "World" }) {
+			Button(ranking.messageWindowPanel.gameObject, tab + "Tab", null, ranking.gameObject, "SwitchTab", tab);
+		}
 		ranking.messageWindowPanel.Close();
 		return ranking;
 	}

@@ -50,9 +50,9 @@ public class RankingTests : HostTest {
 		typeof(RankingManager).GetField("successTime", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, DateTime.MinValue);
 	}
 
-	// What a tab's button sends; the rows shown once the answer is in.
-	string[] Tab(string message, string param = null) {
-		ranking.gameObject.SendMessage(message, param, SendMessageOptions.RequireReceiver);
+	// A tab's button pressed; the rows shown once the answer is in.
+	string[] Tab(string button) {
+		GameObject.Find(button).SendMessage("OnClick");
 		LocalServer.RunUntil(() => JsonOperation.Running == 0);
 		Player.Frame();
 		return Field<List<RankingIndex>>(ranking, "indexList").Select(r => r.rank.text + " " + r.playerName.text + " " + r.point.text).ToArray();
@@ -85,10 +85,10 @@ public class RankingTests : HostTest {
 		Assert.Equal("Rank : [F1571D]2", ranking.selfRankLabel.text);
 		Assert.Equal("4", ranking.selfScoreLabel.text);
 		Assert.Equal("3 STAGE", Field<List<RankingIndex>>(ranking, "indexList")[0].stage.text);
-		Tab("SwitchTab", "World");
+		Tab("WorldTab");
 		Later();
 		Assert.Equal(new[] { "1th Kai 8", "2th Mika 4" }, Tab("SetRanking"));
-		Tab("SwitchTab", "Star");
+		Tab("StarTab");
 		Assert.Equal(new[] { "1th Mika ★6", "2th Kai ★4" }, Tab("SetBadgeRanking"));
 		Assert.Equal(6, SaveData.instance.data.badgeNum);
 

@@ -285,7 +285,7 @@ public class StageSelectTests : HostTest {
 		Click("RankingButton");
 		Player.Frame();
 		RankingManager ranking = GameObject.Find("RankingManager").GetComponent<RankingManager>();
-		ranking.gameObject.SendMessage("SetRanking");
+		Click("SetRanking");
 		LocalServer.RunUntil(() => ranking.messageWindowPanel.openFlag);
 		Player.Frame();
 		Click("backButton");
