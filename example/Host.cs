@@ -309,7 +309,9 @@ public static class Host {
 			}
 			Set(c, "dressWindow", Part<DressUpWindow>(c, "DressUpWindow", w => {
 				w.animalsAnimation = c.animalsAnimation;
+				// Its rows, each worn or taken off by a touch.
 				w.dressUpItemBase = Part<DressUpItem>(w, "DressUpItem", i => i.animalsAnimation = DressedAnimal(i));
+				Button(w.dressUpItemBase.gameObject, null, null, w.dressUpItemBase.gameObject, "Click");
 				w.dressCapacityPlusButton = Part<BuyDiamondButton>(w, "DressCapacityButton", b => {
 					b.itemType = BuyDiamondButton.ItemType.DressCapacity;
 					b.buyDiamondWindow = buy;
@@ -400,8 +402,8 @@ public static class Host {
 				// The cage's icons are no skill icons.
 				w.catIconBase = Part<CatIcon>(w, "CatIcon", i => i.catManager = Part<CatManager>(i, "Cat", cat => cat.trainingLevelManager = training), "catSkillSelectWindow", "catSkillUnlockWindow");
 			});
-			// The skill window, opened by the skill button (the chosen animal): an icon for each animal, a locked
-			// skill unlocked for coins in its own window.
+			// The skill window, opened by the skill button (the chosen animal): an icon for each animal, chosen by a
+			// touch, a locked skill unlocked for coins in its own window.
 			Part<CatSkillSelectWindow>(c, "CatSkillSelectWindow", w => {
 				w.catSkillUnlockWindow = Part<CatSkillUnlockWindow>(w, "CatSkillUnlockWindow", u => u.unlockCatIcon = Part<CatIcon>(u, "CatIcon", i => i.catManager = Part<CatManager>(i, "Cat", cat => cat.trainingLevelManager = training)));
 				Button(w.catSkillUnlockWindow.gameObject, "UnlockButton", null, w.catSkillUnlockWindow.gameObject, "Unlock");
@@ -409,6 +411,7 @@ public static class Host {
 					i.catSkillUnlockWindow = w.catSkillUnlockWindow;
 					i.catManager = Part<CatManager>(i, "Cat", cat => cat.trainingLevelManager = training);
 				});
+				Button(w.catIconBase.gameObject, null, null, w.catIconBase.gameObject, "SelectCatSkill");
 				w.catSkillButton = Part<CatSkillButton>(c, "CatSkillButton", b => b.catManager = Part<CatManager>(b, "Cat", cat => cat.trainingLevelManager = training));
 				Button(w.catSkillButton.gameObject, null, null, w.gameObject, "Open");
 			});
@@ -433,8 +436,8 @@ public static class Host {
 		}
 	}
 
-	// The cage's header, hidden on a visit but for the friend's like and return buttons; its furniture shop and
-	// help are the cage's, its coin shop opens for a skill short of coins; its buttons for visits, the stroke
+	// The cage's header, hidden on a visit but for the friend's like and return buttons; its furniture shop, dress-up
+	// window and help are the cage's, its coin shop opens for a skill short of coins; its buttons for visits, the stroke
 	// ranking, the dress-up room, the race, the collection and the gacha. The rankings send the cage level. The
 	// back key.
 	static void CageHeader(CageManager cage) {
@@ -447,6 +450,9 @@ public static class Host {
 			h.visitReturnButton = Child(visit.gameObject, "visitReturnButton");
 		});
 		header.furnitureShopWindow.window = cage.furniturShopWindow.gameObject;
+		// The dress-up window is the header's, opened by its dress-up button in the dress-up room.
+		header.dressUpWindow.window = GameObject.Find("DressUpWindow");
+		Button(header.dressUpButton, null, null, root, "OpenDressUpWindow");
 		// The screenshot button: its window shows the shot and its share button shares it.
 		Add<ScreenShotButton>(header.screenShotButton);
 		GameObject.Find("CatSkillUnlockWindow").GetComponent<CatSkillUnlockWindow>().coinShopWindow = header.coinShopWindow;

@@ -235,7 +235,7 @@ public class CageTests : HostTest {
 		Assert.Equal("Skill 1", icon.skillNormalLabel.text);
 
 		SaveData.instance.data.coinNum = 5;
-		icon.gameObject.SendMessage("SelectCatSkill");
+		icon.gameObject.SendMessage("OnClick");
 		Assert.True(unlock.unlockWindow.openFlag);
 		Assert.Equal("x10", unlock.coinValueLabel.text);
 		unlockButton.SendMessage("OnClick");
@@ -251,7 +251,7 @@ public class CageTests : HostTest {
 		Assert.False(unlock.unlockWindow.openFlag);
 		Assert.False(icon.skillLockSprite.gameObject.activeSelf);
 
-		icon.gameObject.SendMessage("SelectCatSkill");
+		icon.gameObject.SendMessage("OnClick");
 		Assert.Equal(1, CatSkillSelectWindow.UseCat.item_id);
 		Assert.Equal(1, skills.SaveSkillCatNo);
 		Assert.Equal("Skill 1", skills.catSkillButton.skillLabel.text);

@@ -178,12 +178,16 @@ public class GachaTests : HostTest {
 		BuyDiamondWindow.GetItem(BuyDiamondWindow.Category.DressUpGacha, (int)DressUp.Type.Head, 2);
 		BuyDiamondWindow.GetItem(BuyDiamondWindow.Category.DressUpGacha, (int)DressUp.Type.Head, 2);
 		BuyDiamondWindow.GetItem(BuyDiamondWindow.Category.DressUpGacha, (int)DressUp.Type.Face, 3);
+		// In the dress-up room, past the cage's tutorial, the header's dress-up button opens the window.
+		CageManager.CatTutorialFlag = CageManager.DressUpScene = true;
 		OpenCage();
+		Find<Header>("UI Root").dressUpButton.SendMessage("OnClick");
+		Player.Run(2);
 		DressUpWindow window = Find<DressUpWindow>("DressUpWindow");
 		Assert.Equal(10, window.dressUpItemList.Count);
 		Assert.Equal("Lv:2", window.dressUpItemList[1].itemNumLabel.text);
-		window.dressUpItemList[0].gameObject.SendMessage("Click");
-		window.dressUpItemList[1].gameObject.SendMessage("Click");
+		window.dressUpItemList[0].gameObject.SendMessage("OnClick");
+		window.dressUpItemList[1].gameObject.SendMessage("OnClick");
 		Assert.Equal(2, SaveData.instance.GetUseDress(DressUp.Type.Head));
 		Player.Frame();
 		Assert.True(window.dressUpItemList[1].checkSprite.gameObject.activeSelf);
@@ -193,20 +197,20 @@ public class GachaTests : HostTest {
 		// One worn fills the one place: on the face tab, the face opens the place's purchase; bought, it is worn too.
 		GameObject.Find("FaceTab").SendMessage("OnClick");
 		Player.Frame();
-		window.dressUpItemList[2].gameObject.SendMessage("Click");
+		window.dressUpItemList[2].gameObject.SendMessage("OnClick");
 		BuyDiamondWindow buy = Find<BuyDiamondWindow>("BuyDiamondWindow");
 		Assert.True(buy.messageWindow.openFlag);
 		Assert.Equal("Dress slot\n×1", buy.descriptionLabel.text);
 		Assert.Equal(0, SaveData.instance.GetUseDress(DressUp.Type.Face));
 		SaveData.instance.data.diamondPoint = 10;
 		Press("BuyButton");
-		window.dressUpItemList[2].gameObject.SendMessage("Click");
+		window.dressUpItemList[2].gameObject.SendMessage("OnClick");
 		Assert.Equal((2, 3), (SaveData.instance.data.dressCapacity, SaveData.instance.GetUseDress(DressUp.Type.Face)));
 		Assert.Equal("3", window.staminaLabel.text);
 
 		// Taken off.
 		Player.Frame();
-		window.dressUpItemList[2].gameObject.SendMessage("Click");
+		window.dressUpItemList[2].gameObject.SendMessage("OnClick");
 		Assert.Equal((0, 1), (SaveData.instance.GetUseDress(DressUp.Type.Face), SaveData.instance.GetDressUseNum()));
 	}
 }
