@@ -606,6 +606,10 @@ public static class Host {
 		});
 		// As the editor fills the dress lists from the slots, once the runner is there.
 		run.SendMessage("OnValidate", null, SendMessageOptions.DontRequireReceiver);
+		// The result window: retry (refused past the day's runs) and back to the cage.
+		Button(run.resultWindow.window, "RetryButton", null, run.gameObject, "SetEventData");
+		Button(run.resultWindow.window, "BackButton", "Cage");
+		CloseWindows(run.gameObject);
 		Player.Create<MoveBackGround>(b => b.moveX = 60f);
 		for(int i = 0; i < 3; i++) {
 			GroundBase ground = Player.Create<GroundBase>(g => {

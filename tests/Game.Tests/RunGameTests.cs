@@ -9,6 +9,17 @@ public class RunGameTests : HostTest {
 		return GameObject.Find("RunGameManager").GetComponent<RunGameManager>();
 	}
 
+	// The run ends out of stamina and its result window's retry button is pressed.
+	static void Retry(RunGameManager run) {
+		Player.Run(100);
+		SetField(run, "staminaCurrent", 0.01f);
+		Player.Frame();
+		Assert.Equal(RunGameManager.Mode.GameOver, RunGameManager.mode);
+		Player.Run(100);
+		GameObject.Find("RetryButton").SendMessage("OnClick");
+		Player.Run(2);
+	}
+
 	static void Hit(Component target, string by) {
 		target.gameObject.SendMessage("OnCollisionEnter", new Collision { gameObject = new GameObject(by) }, SendMessageOptions.RequireReceiver);
 	}
@@ -80,16 +91,17 @@ public class RunGameTests : HostTest {
 	}
 
 	[Fact]
-	public void StaminaRunningOutEndsTheRunAndTheDaysLastRunOpensTheLimitWindow() {
+	public void StaminaRunningOutEndsTheRunWhoseRetryRunsAgainUntilTheDaysLimitAndWhoseBackGoesToTheCage() {
 		Host.Boot();
-		SaveData.instance.data.raceDaily = DiamondShop.RaceDaily - 1;
-		RunGameManager run = StartRun();
-		Player.Run(100);
-		SetField(run, "staminaCurrent", 0.01f);
-		Player.Frame();
-		Assert.Equal(RunGameManager.Mode.GameOver, RunGameManager.mode);
-		run.gameObject.SendMessage("SetEventData");
+		SaveData.instance.data.raceDaily = DiamondShop.RaceDaily - 2;
+		Retry(StartRun());
+		Assert.Equal(DiamondShop.RaceDaily, SaveData.instance.data.raceDaily);
+		RunGameManager run = GameObject.Find("RunGameManager").GetComponent<RunGameManager>();
+		Retry(run);
 		Assert.True(run.raceDaily.openFlag);
+		GameObject.Find("BackButton").SendMessage("OnClick");
+		Player.Run(2);
+		Assert.Equal("Cage", Application.loadedLevelName);
 	}
 
 	[Fact]
@@ -100,7 +112,7 @@ public class RunGameTests : HostTest {
 		Host.Boot();
 		Assert.Equal(DiamondShop.RaceDaily, SaveData.instance.data.raceDaily);
 		RunGameManager run = StartRun();
-		run.gameObject.SendMessage("SetEventData");
+		Retry(run);
 		Assert.True(run.raceDaily.openFlag);
 	}
 }
