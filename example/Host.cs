@@ -112,14 +112,30 @@ public static class Host {
 		Button(header.eventMapBackButton, null, null, manager.gameObject, "SetNormalMap");
 		Set(manager, "readyStars", new List<UISprite> { Sprite(manager.readyWindow.window), Sprite(manager.readyWindow.window), Sprite(manager.readyWindow.window) });
 		manager.lifePointBuyButton2.itemType = BuyDiamondButton.ItemType.LifeUp_2;
-		Item(manager.rainbowBlock, BuyDiamondButton.ItemType.Rainbow);
-		Item(manager.bombBlock, BuyDiamondButton.ItemType.Bomb);
-		Item(manager.crossBlock, BuyDiamondButton.ItemType.Cross);
-		Item(manager.slowBlock, BuyDiamondButton.ItemType.Slow);
-		Item(manager.movePlus, BuyDiamondButton.ItemType.MovePlus);
-		// The player stages' window: the posted stages, each opening the ready window by a touch.
-		UserStage posted = Add<UserStageManager>(Child(manager.playerStageWindow.window, "UserStageManager")).stageBase;
-		Button(posted.gameObject, null, null, posted.gameObject, "Play");
+		Item(manager, manager.rainbowBlock, BuyDiamondButton.ItemType.Rainbow, BlockManager.Type.SameColorRelease);
+		Item(manager, manager.bombBlock, BuyDiamondButton.ItemType.Bomb, BlockManager.Type.Bomb);
+		Item(manager, manager.crossBlock, BuyDiamondButton.ItemType.Cross, BlockManager.Type.CrossRelease);
+		Item(manager, manager.slowBlock, BuyDiamondButton.ItemType.Slow, BlockManager.Type.Slow);
+		Item(manager, manager.movePlus, BuyDiamondButton.ItemType.MovePlus, BlockManager.Type.AddTime);
+		// A locked stage's lock opens the unlock window, whose rows unlock it by stars, strokes, time or nuts.
+		manager.buyLockStageButton.transform.SetParent(manager.playLock.transform, false);
+		Button(manager.buyLockStageButton.gameObject, null, null, manager.playLockWindow.gameObject, "Open");
+		foreach(string by in new[] { "Star", "Stroke", "Time", "Diamond" }) {
+			GameObject row = (GameObject)typeof(StageSelectManager).GetField("unlock" + by + "Object").GetValue(manager);
+			row.transform.SetParent(manager.playLockWindow.window.transform, false);
+			Buttons(row, manager.gameObject, "StageUnlock" + by + "Button");
+		}
+		// The next and previous worlds' buttons: the scene loads again on the other world.
+		Button(manager.nextWorldButton, null, null, manager.gameObject, "SetNextWorld").nextSceneSame = true;
+		Button(manager.prevWorldButton, null, null, manager.gameObject, "SetPrevWorld").nextSceneSame = true;
+		// The player stages' window: its tabs (random, good, hard; of all time or this week), the posted stages, each
+		// opening the ready window by a touch.
+		UserStageManager users = Add<UserStageManager>(Child(manager.playerStageWindow.window, "UserStageManager"));
+		UISprite[] tabs = { users.randomButton, users.goodButton, users.hardButton, users.totalButton, users.NewButton };
+		for(int i = 0; i < tabs.Length; i++) {
+			Button(tabs[i].gameObject, null, null, users.gameObject, i < 3 ? "LoadUserStage" : "LoadUserStageisNew", (i % 3).ToString());
+		}
+		Button(users.stageBase.gameObject, null, null, users.stageBase.gameObject, "Play");
 		// The login bonus: a row of day cells spread from the base cell (its icon breathes), closed until the
 		// server's answer.
 		LoginBonus bonus = Add<LoginBonus>(Child(root, "LoginBonus"), b => {
@@ -129,6 +145,7 @@ public static class Host {
 		bonus.bonusBase.icon.gameObject.AddComponent<BreathMove>();
 		bonus.bonusParticle.SetActive(false);
 		CloseWindows(root);
+		Notices(header, root);
 		// No cage in this scene: the shop rows' cage is none, and their clones' too.
 		foreach(CageManager none in root.GetComponentsInChildren<CageManager>(true)) {
 			none.gameObject.SetActive(false);
@@ -156,6 +173,8 @@ public static class Host {
 			popup.window = popup.gameObject;
 		}
 		Shops(header);
+		// The sale button opens the starter pack's window.
+		Button(header.saleButton, null, null, header.saleWindow.gameObject, "Open");
 		// Beside the life purchase: the video (its own code hides it in the cage) and the LINE message that give a life.
 		Add<UnityAdsButton>(Child(root, "UnityAdsButton"));
 		Add<LineSendMessageButtonCustom>(Child(root, "LineSendMessageButton"), l => Set(l, "limit", 1));
@@ -217,6 +236,17 @@ public static class Host {
 		}
 	}
 
+	// The shortage notices under root, closed, open the header's shops by their button.
+	static void Notices(Header header, GameObject root) {
+		foreach(BuyCheckWindow notice in root.GetComponentsInChildren<BuyCheckWindow>(true)) {
+			Set(notice, "diamondShopWindow", header.diamondShopWindow);
+			Set(notice, "coinShopWindow", header.coinShopWindow);
+			Player.Fill(notice, 2);
+			notice.messageWindow.Init();
+			Button(notice.messageWindow.window, "ShopButton", null, notice.gameObject, "ClickCheckWindow");
+		}
+	}
+
 	// The user world's map: the stages made by players in a grid, each played by its play button through the stage
 	// select.
 	static void StageMapUser() {
@@ -231,10 +261,12 @@ public static class Host {
 		root.SetActive(true);
 	}
 
-	static void Item(StageItem item, BuyDiamondButton.ItemType type) {
+	// An item of the ready window, chosen or let go by a touch.
+	static void Item(StageSelectManager manager, StageItem item, BuyDiamondButton.ItemType type, BlockManager.Type block) {
 		item.itemType = type;
 		item.buyButton.itemType = type;
 		item.checkSprite.gameObject.SetActive(false);
+		Button(item.gameObject, null, null, manager.gameObject, "UseItem", block.ToString());
 	}
 
 	// A map: background tiles, the cat, the camera and the pages of stage icons. pack names the page the scene
@@ -469,6 +501,8 @@ public static class Host {
 			Button(help, null, null, cage.catHelpManager.gameObject, "OpenHelp");
 		}
 		CloseWindows(root);
+		Notices(header, root);
+		Notices(header, cage.gameObject);
 		root.SetActive(true);
 		Player.Create<AndroidBackButtonCustom>();
 	}

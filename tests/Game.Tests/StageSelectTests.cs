@@ -94,9 +94,9 @@ public class StageSelectTests : HostTest {
 		data.diamondPoint = 13;
 		data.bombPoint = 1;
 		Icon(17).gameObject.SendMessage("OnClick");
-		manager.gameObject.SendMessage("UseItem", "Bomb", SendMessageOptions.RequireReceiver);
-		manager.gameObject.SendMessage("UseItem", "SameColorRelease", SendMessageOptions.RequireReceiver);
-		manager.gameObject.SendMessage("UseItem", "CrossRelease", SendMessageOptions.RequireReceiver);
+		manager.bombBlock.gameObject.SendMessage("OnClick");
+		manager.rainbowBlock.gameObject.SendMessage("OnClick");
+		manager.crossBlock.gameObject.SendMessage("OnClick");
 		Assert.True(manager.bombBlock.checkSprite.gameObject.activeSelf);
 		Assert.True(manager.rainbowBlock.checkSprite.gameObject.activeSelf);
 		Assert.False(manager.crossBlock.checkSprite.gameObject.activeSelf);
@@ -160,8 +160,8 @@ public class StageSelectTests : HostTest {
 			Player.Run(3);
 			manager = GameObject.Find("StageSelectManager").GetComponent<StageSelectManager>();
 			Icon(stage).gameObject.SendMessage("OnClick");
-			Assert.True(manager.playLock.activeSelf);
-			manager.playLockWindow.Open();
+			manager.buyLockStageButton.gameObject.SendMessage("OnClick");
+			Assert.True(manager.playLockWindow.openFlag);
 		};
 		System.Action<int> opened = next => {
 			Player.Frame();
@@ -173,32 +173,34 @@ public class StageSelectTests : HostTest {
 		tapLock(21);
 		Assert.True(save.playLockFlag);
 		Assert.Equal(12 * 60 * 60, save.data.playLockTimer);
-		manager.gameObject.SendMessage("StageUnlockStarButton");
+		Click("StageUnlockStarButton");
 		opened(31);
 		Assert.Contains("StageLockOpen", MasterAudio.Played);
 
 		tapLock(31);
-		manager.gameObject.SendMessage("StageUnlockStrokeButton");
+		Click("StageUnlockStrokeButton");
 		Assert.Equal("Short of stroke", manager.playLockTextWindow.text);
 		CatManager.StrokeNum = 100;
-		manager.gameObject.SendMessage("StageUnlockStrokeButton");
+		Click("StageUnlockStrokeButton");
 		opened(41);
 		Assert.Equal(1, save.data.unlockStroke);
 
 		save.data.playLockTimer = -1f;
 		tapLock(41);
-		manager.gameObject.SendMessage("StageUnlockTimeButton");
+		Click("StageUnlockTimeButton");
 		Assert.Equal("Please wait", manager.playLockTextWindow.text);
 		save.data.playLockTimer = 0.05f;
 		Player.Run(4);
-		manager.gameObject.SendMessage("StageUnlockTimeButton");
+		Click("StageUnlockTimeButton");
 		opened(51);
 
 		tapLock(51);
-		manager.gameObject.SendMessage("StageUnlockDiamondButton");
-		Assert.True(Field<BuyCheckWindow>(manager, "buyCheckWindow").messageWindow.openFlag);
+		Click("StageUnlockDiamondButton");
+		// Short of nuts: the notice's button opens the nut shop.
+		Click("ShopButton");
+		Assert.True(GameObject.Find("UI Root").GetComponent<Header>().diamondShopWindow.openFlag);
 		save.data.diamondPoint = 12;
-		manager.gameObject.SendMessage("StageUnlockDiamondButton");
+		Click("StageUnlockDiamondButton");
 		opened(61);
 		Assert.Equal(2, save.data.diamondPoint);
 	}
