@@ -128,6 +128,9 @@ public static class Host {
 		// The next and previous worlds' buttons: the scene loads again on the other world.
 		Button(manager.nextWorldButton, null, null, manager.gameObject, "SetNextWorld").nextSceneSame = true;
 		Button(manager.prevWorldButton, null, null, manager.gameObject, "SetPrevWorld").nextSceneSame = true;
+		// The event window's play button opens the ready window for the event.
+		manager.playEventButton.transform.SetParent(header.eventRankingManager.eventWindow.window.transform, false);
+		Button(manager.playEventButton, null, null, manager.gameObject, "PlayEndlessEvent");
 		// The player stages' window: its tabs (random, good, hard; of all time or this week), the posted stages, each
 		// opening the ready window by a touch.
 		UserStageManager users = Add<UserStageManager>(Child(manager.playerStageWindow.window, "UserStageManager"));
@@ -173,7 +176,9 @@ public static class Host {
 			popup.window = popup.gameObject;
 		}
 		Shops(header);
-		// The sale button opens the starter pack's window.
+		// The event buttons open the events' windows; the sale button the starter pack's.
+		Button(header.eventButton, null, null, root, "OpenEventWindow");
+		Button(header.weeklyEventButton, null, null, root, "OpenWeeklyEventWindow");
 		Button(header.saleButton, null, null, header.saleWindow.gameObject, "Open");
 		// Beside the life purchase: the video (its own code hides it in the cage) and the LINE message that give a life.
 		Add<UnityAdsButton>(Child(root, "UnityAdsButton"));

@@ -503,10 +503,11 @@ public class WorldManager : MonoBehaviour
 			return 1;//更新しない
 		}
 
-		// Created, tried and selected stages are a single stage, so their number is always 1.
+		// Created, tried and selected stages and the endless event are a single stage, so their number is always 1.
 		if(StageModeManager.CreateFlag
 		|| StageModeManager.TryFlag
-		|| StageModeManager.SelectFlag)
+		|| StageModeManager.SelectFlag
+		|| StageData.EndlessEventFlag)
 		{
 			return 1;
 		}

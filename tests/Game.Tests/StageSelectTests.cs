@@ -15,7 +15,7 @@ public class StageSelectTests : HostTest {
 		BlockManager.startCreateBlocks.Clear();
 		Heart.HeartAnimeNum = Heart2.HeartAnimeNum = 0;
 		CatManager.StrokeNum = 0;
-		DiamondShop.DifficultStageButtonActive = false;
+		DiamondShop.DifficultStageButtonActive = DiamondShop.EventButtonActive = false;
 	}
 
 	// Boots with these stars in the normal world and English texts, then shows the stage select and its map.
@@ -203,6 +203,23 @@ public class StageSelectTests : HostTest {
 		Click("StageUnlockDiamondButton");
 		opened(61);
 		Assert.Equal(2, save.data.diamondPoint);
+	}
+
+	[Fact]
+	public void TheEventButtonOpensTheEventWindowWhosePlayButtonPlaysTheEvent() {
+		Show(3);
+		DiamondShop.EventButtonActive = true;
+		SceneManager2.instance.Load("StageSelect000");
+		Player.Run(3);
+		Click("eventButton");
+		StageSelectManager manager = GameObject.Find("StageSelectManager").GetComponent<StageSelectManager>();
+		Click("playEventButton");
+		Assert.True(StageData.EndlessEventFlag);
+		Assert.Equal("STAGE", Text("stageNumLabel"));
+		manager.playButton.SendMessage("OnClick");
+		Player.Run(40);
+		Assert.Equal("Stage", Application.loadedLevelName);
+		Assert.Equal("Event", Text("stageNoLabel"));
 	}
 
 	[Fact]
