@@ -92,7 +92,7 @@ public static class Host {
 		var root = new GameObject("UI Root");
 		root.SetActive(false);
 		NoLifeWindow noLife = Add<NoLifeWindow>(root);
-		Header header = SceneHeader(root);
+		Header header = SceneHeader(root, h => h.helpManager = h.catHelpManager = Help(h));
 		header.dressUpNum.gameObject.SetActive(false);
 		// The no-life window's share (to LINE) and tweet buttons, labelled by the window.
 		Share(noLife.noLifeWindow.window, noLife.facebookButtonLabel, false);
@@ -183,7 +183,10 @@ public static class Host {
 		// Beside the life purchase: the video (its own code hides it in the cage) and the LINE message that give a life.
 		Add<UnityAdsButton>(Child(root, "UnityAdsButton"));
 		Add<LineSendMessageButtonCustom>(Child(root, "LineSendMessageButton"), l => Set(l, "limit", 1));
-		Button(root, "SettingButton", null, Settings(root).gameObject, "Open");
+		Button(root, "SettingButton", null, Settings(header).gameObject, "Open");
+		// The help buttons open the help.
+		Button(header.helpButton, null, null, header.helpManager.gameObject, "OpenHelp");
+		Button(header.catHelpButton, null, null, header.catHelpManager.gameObject, "OpenHelp");
 		return header;
 	}
 
@@ -198,9 +201,17 @@ public static class Host {
 	}
 
 	// The settings, opened by their button: a row a label, top to bottom, the cage-only ones marked, with the
-	// buttons of its setting; the name window and the device change (its code got, its change window opened).
-	static Setting Settings(GameObject parent) {
-		Setting setting = Add<Setting>(Child(parent, "Setting"));
+	// buttons of its setting (the help's opening the header's help); the volume sliders; the close and privacy policy
+	// buttons; the name window and the device change (its code got, its change window opened).
+	static Setting Settings(Header header) {
+		Setting setting = Add<Setting>(Child(header.gameObject, "Setting"), s => {
+			// Each slider calls its setting as it moves.
+			foreach(string volume in new[] { "BGM", "SE" }) {
+				UIProgressBar slider = Child(s.gameObject, volume + "Volume").AddComponent<UIProgressBar>();
+				slider.onChange.Add(new EventDelegate(s, "Set" + volume + "Volume"));
+				Set(s, volume.ToLower() + "Volume", slider);
+			}
+		});
 		UISprite[] cageOnly = { setting.babyNotificationLabel, setting.trainingNotificationLabel, setting.catNameLabel, setting.cageStartSprite };
 		UISprite[] rows = { setting.lifeNotificationLabel, setting.babyNotificationLabel, setting.pushNotificationLabel, setting.trainingNotificationLabel, setting.seLabel, setting.languageLabel, setting.buttonLanguageLabel, setting.nameInputLabel, setting.catNameLabel, setting.helpLabel, setting.cageStartSprite };
 		string[] buttons = { "ToggleNotification", "ToggleBabyNotification", "TogglePushNotification", "ToggleTrainingNotification", "ToggleMute ToggleMuteSE", "SetJpLanguage SetEnLanguage", "SetJpButtonLanguage SetEnButtonLanguage", "OpenNameInputWindow", "ToggleNameDisp", "", "CageStart StageSelectStart" };
@@ -208,6 +219,8 @@ public static class Host {
 			setting.contentsList.Add(new Setting.Contents { col = rows[i].gameObject, catOnly = Array.IndexOf(cageOnly, rows[i]) >= 0 });
 			Buttons(rows[i].gameObject, setting.gameObject, buttons[i].Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries));
 		}
+		Buttons(setting.helpLabel.gameObject, header.helpManager.gameObject, "OpenHelp");
+		Buttons(setting.window.window, setting.gameObject, "Close", "OpenPlivacyPolicy");
 		DeviceChangeCode change = Add<DeviceChangeCode>(Child(setting.gameObject, "DeviceChangeCode"));
 		Buttons(change.gameObject, change.gameObject, "DeviceLoadChangeCode", "OpenChangeWindow");
 		Buttons(change.changeWindow.window, change.gameObject, "DeviceExecuteDeviceChange");
@@ -407,19 +420,9 @@ public static class Host {
 			foreach(FurnitureManager item in new FurnitureManager[] { c.normalCage.bowl, c.normalCage.bed, c.normalCage.pool, c.normalCage.slide, c.dressUp.bowl, c.dressUp.bed, c.dressUp.pool, c.dressUp.slide, c.toy, c.hurdle, c.wheel, c.swing, c.decorationManager.decorationBase }) {
 				c.moveItemList.Add(item.stationaryMove);
 			}
-			// The help: its pages (blank art) turned by its buttons; its end goes on to the cage's tutorial.
-			c.catHelpManager = Part<HelpManager>(c, "Help", h => {
-				h.helpStatusList.Add(new HelpManager.HelpStatus { tabSpriteList = new List<UISprite>(), tabLabelList = new List<UILabel>() });
-				h.resourcesBytesLoader = Part<ResourcesBytesLoader>(h, "HelpPage", l => {
-					l.material = new Material();
-					l.gameObject.AddComponent<Renderer>();
-				});
-			});
-			HelpManager help = c.catHelpManager;
-			Button(help.nextPaperButton.gameObject, null, null, help.gameObject, "NextPaper");
-			Button(help.prevPaperButton.gameObject, null, null, help.gameObject, "PrevPaper");
-			foreach(GameObject end in new[] { help.endObject, help.flagEndObject }) {
-				Button(end, null, null, help.gameObject, "EndPaper");
+			// The help: its end goes on to the cage's tutorial.
+			c.catHelpManager = Help(c);
+			foreach(GameObject end in new[] { c.catHelpManager.endObject, c.catHelpManager.flagEndObject }) {
 				end.GetComponent<TouchMessage>().sendObjects.Add(new TouchMessage.SendObject(c.gameObject, "EndPaper", ""));
 			}
 			c.nameInputWindow = Part<NameInputWindow>(c, "NameInput", n => n.catHelpManager = c.catHelpManager);
@@ -468,7 +471,7 @@ public static class Host {
 		// cage.
 		BannerObject banner = Player.Create<BannerObject>(b => b.gameObject.AddComponent<Cross.Android.Ad.AdController>());
 		Player.Create<BannerAdCheck>(b => Set(b, "adBanner", banner.gameObject));
-		foreach(GameObject hidden in new GameObject[] { cage.finger.gameObject, cage.catHelpManager.helpPaper, cage.tutorialMessage, cage.tutorialFillter, cage.dressTutorialFillter, cage.gachaAnime, cage.gachawindow, GameObject.Find("firstWallPaper"), GameObject.Find("rouletteButton"), GameObject.Find("dressFinger") }) {
+		foreach(GameObject hidden in new GameObject[] { cage.finger.gameObject, cage.tutorialMessage, cage.tutorialFillter, cage.dressTutorialFillter, cage.gachaAnime, cage.gachawindow, GameObject.Find("firstWallPaper"), GameObject.Find("rouletteButton"), GameObject.Find("dressFinger") }) {
 			hidden.SetActive(false);
 		}
 	}
@@ -502,14 +505,29 @@ public static class Host {
 		Button(header.raceButton, null, "RunGame");
 		Button(header.collectionButton, null, null, GameObject.Find("CollectionWindow"), "OpenCollectionWindow");
 		Button(header.gachaButton, null, null, GameObject.Find("Gacha"), "OpenCollectionRouletteWindow");
-		foreach(GameObject help in new[] { header.helpButton, header.catHelpButton }) {
-			Button(help, null, null, cage.catHelpManager.gameObject, "OpenHelp");
-		}
 		CloseWindows(root);
 		Notices(header, root);
 		Notices(header, cage.gameObject);
 		root.SetActive(true);
 		Player.Create<AndroidBackButtonCustom>();
+	}
+
+	// A help, closed: its pages (blank art) turned by its buttons, its end closing it.
+	static HelpManager Help(Component parent) {
+		HelpManager help = Part<HelpManager>(parent, "Help", h => {
+			h.helpStatusList.Add(new HelpManager.HelpStatus { tabSpriteList = new List<UISprite>(), tabLabelList = new List<UILabel>() });
+			h.resourcesBytesLoader = Part<ResourcesBytesLoader>(h, "HelpPage", l => {
+				l.material = new Material();
+				l.gameObject.AddComponent<Renderer>();
+			});
+		});
+		Button(help.nextPaperButton.gameObject, null, null, help.gameObject, "NextPaper");
+		Button(help.prevPaperButton.gameObject, null, null, help.gameObject, "PrevPaper");
+		foreach(GameObject end in new[] { help.endObject, help.flagEndObject }) {
+			Button(end, null, null, help.gameObject, "EndPaper");
+		}
+		help.helpPaper.SetActive(false);
+		return help;
 	}
 
 	// An animal that shows dress items: a still icon with a dress slot of each type.

@@ -63,7 +63,35 @@ public class UIInput : MonoBehaviour {
 
 public class UIProgressBar : MonoBehaviour {
 	public static UIProgressBar current;
-	public float value;
+	public List<EventDelegate> onChange = new List<EventDelegate>();
+	float mValue;
+
+	// A new value, as a finger moving the bar sets it, runs the change delegates with this bar as current.
+	public float value {
+		get { return mValue; }
+		set {
+			if(mValue == value) { return; }
+			mValue = value;
+			current = this;
+			EventDelegate.Execute(onChange);
+			current = null;
+		}
+	}
+}
+
+// A method of a target that a widget's event calls.
+public class EventDelegate {
+	readonly MonoBehaviour target;
+	readonly string methodName;
+
+	public EventDelegate(MonoBehaviour target, string methodName) {
+		this.target = target;
+		this.methodName = methodName;
+	}
+
+	public static void Execute(List<EventDelegate> list) {
+		foreach(EventDelegate d in list) { d.target.gameObject.SendMessage(d.methodName); }
+	}
 }
 
 public class UIPanel : MonoBehaviour {

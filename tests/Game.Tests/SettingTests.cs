@@ -56,12 +56,11 @@ public class SettingTests : HostTest {
 	[Fact]
 	public void TheVolumeSlidersSetAndKeepTheVolumes() {
 		Host.Boot();
-		Setting setting = Player.Create<Setting>();
-		Player.Frame();
-		UIProgressBar.current = Player.Create<UIProgressBar>(b => b.value = 0.25f);
-		setting.SetBGMVolume();
-		UIProgressBar.current.value = 0.5f;
-		setting.SetSEVolume();
+		SceneManager2.instance.Load("StageSelect000");
+		Player.Run(3);
+		GameObject.Find("SettingButton").SendMessage("OnClick");
+		GameObject.Find("BGMVolume").GetComponent<UIProgressBar>().value = 0.25f;
+		GameObject.Find("SEVolume").GetComponent<UIProgressBar>().value = 0.5f;
 		Assert.Equal(0.25f, MainManager.instance.bgm.volume);
 		Assert.Equal(0.5f, MasterAudio.MasterVolumeLevel);
 		Restart();
