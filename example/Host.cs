@@ -243,7 +243,8 @@ public static class Host {
 		label.transform.SetParent(button.transform, false);
 	}
 
-	// A scene's popups start closed, each with its window and filters; a buy window buys by its buy button.
+	// A scene's popups start closed, each with its window and filters; a buy window buys by its buy button; a name
+	// window saves by its OK button and suggests a name by its random button.
 	static void CloseWindows(GameObject root) {
 		foreach(MessageWindow window in root.GetComponentsInChildren<MessageWindow>(true)) {
 			Player.Fill(window, 1);
@@ -251,6 +252,10 @@ public static class Host {
 		}
 		foreach(BuyDiamondWindow buy in root.GetComponentsInChildren<BuyDiamondWindow>(true)) {
 			Button(buy.messageWindow.window, "BuyButton", null, buy.gameObject, "Buy");
+		}
+		foreach(NameInputWindow name in root.GetComponentsInChildren<NameInputWindow>(true)) {
+			Button(name.window.window, "OkButton", null, name.gameObject, "SaveUserName");
+			Button(name.nameRandomButtom, null, null, name.gameObject, "Random");
 		}
 	}
 
@@ -389,13 +394,17 @@ public static class Host {
 				g.animalsAnimation = DressedAnimal(g);
 				g.animalsAnimation.gameObject.SetActive(false);
 			});
-			// The collection: the grid's item template (one description window for all) and the rewards.
+			// The collection: the grid's item template (one description window for all, opened by a touch) and the
+			// rewards: the animals button gives the reward's animal, the close button of its window loads the cage again.
 			CollectionManager collection = Part<CollectionManager>(c, "CollectionManager");
 			Part<CollectionWindow>(c, "CollectionWindow", w => {
 				w.collectionManager = collection;
 				MessageWindow description = Part<MessageWindow>(w, "ItemMessageWindow");
 				w.collectionItemBase = Part<CollectionItem>(w, "CollectionItem", i => i.itemMessageWindow = description);
+				Button(w.collectionItemBase.gameObject, null, null, w.collectionItemBase.gameObject, "OpenItemMessageWindow");
 			});
+			Button(collection.animalsButton, null, null, collection.gameObject, "OpenHamsterGetWindow");
+			Buttons(collection.itemGetWindow.window, collection.gameObject, "GetHamsterCloseButton");
 			// The cat bonus, opened after the day's login bonus.
 			LoginBonus catBonus = Part<LoginBonus>(c, "CatBonus", b => {
 				b.catBonusFlag = true;
@@ -430,18 +439,24 @@ public static class Host {
 				n.catNameFlag = true;
 				n.catHelpManager = c.catHelpManager;
 			});
+			// The animal's status window, its name button opening the name window.
 			c.catStatusWindow = Part<CatStatusWindow>(c, "CatStatusWindow", w => {
 				w.nameInputWindow = catName;
 				w.catManager = Part<CatManager>(w, "Cat", cat => cat.trainingLevelManager = training);
 			});
+			Buttons(c.catStatusWindow.catStatusWindow.window, c.catStatusWindow.gameObject, "ChangeName");
 			c.catSelectWindow = Part<CatSelectWindow>(c, "CatSelectWindow", w => {
 				w.babyNameInputWindow = Part<NameInputWindow>(c, "BabyNameInput", n => {
 					n.catNameFlag = n.babyCatNameFlag = true;
 					n.catHelpManager = c.catHelpManager;
 				});
-				// The cage's icons are no skill icons.
+				// The cage's icons are no skill icons: a touch puts the animal in or out, or picks it for mixing.
 				w.catIconBase = Part<CatIcon>(w, "CatIcon", i => i.catManager = Part<CatManager>(i, "Cat", cat => cat.trainingLevelManager = training), "catSkillSelectWindow", "catSkillUnlockWindow");
+				Button(w.catIconBase.gameObject, null, null, w.catIconBase.gameObject, "SelectCat");
 			});
+			// The animals' window mixes the chosen pair by its start button; its close button goes on with the tutorial.
+			Buttons(c.catSelectWindow.catSelectWindow.window, c.catSelectWindow.gameObject, "StartCoupling");
+			Button(c.catSelectWindow.catSelectWindow.window, "CloseButton", null, c.catSelectWindow.catSelectWindow.gameObject, "Close").sendObjects.Add(new TouchMessage.SendObject(c.gameObject, "CheckCatDisp", ""));
 			// The skill window, opened by the skill button (the chosen animal): an icon for each animal, chosen by a
 			// touch, a locked skill unlocked for coins in its own window.
 			Part<CatSkillSelectWindow>(c, "CatSkillSelectWindow", w => {
@@ -502,6 +517,11 @@ public static class Host {
 		Button(header.visitReturnButton, null, null, visit.gameObject, "SetVisitReturnCage");
 		Button(header.strokeRankingButton, null, null, Rankings().gameObject, "SetStrokeRanking");
 		Button(header.dressUpSceneButton, null, null, cage.gameObject, "SetDressUpScene");
+		// The house plate opens the animals' window (in the tutorial, its next step); the mix button, locked below
+		// level 3, is in that window and turns mixing on or off.
+		Button(header.catHousePanel, "CatSelectButton", null, cage.gameObject, "OpenCatSelectWindow").sendObjects.Add(new TouchMessage.SendObject(cage.gameObject, "SetFinger", "1"));
+		header.mixHidden.transform.SetParent(cage.catSelectWindow.catSelectWindow.window.transform, false);
+		Button(header.mixHidden.gameObject, null, null, cage.catSelectWindow.gameObject, "ChangeCouplingMode");
 		Button(header.raceButton, null, "RunGame");
 		Button(header.collectionButton, null, null, GameObject.Find("CollectionWindow"), "OpenCollectionWindow");
 		Button(header.gachaButton, null, null, GameObject.Find("Gacha"), "OpenCollectionRouletteWindow");

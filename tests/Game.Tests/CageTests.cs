@@ -35,6 +35,10 @@ public class CageTests : HostTest {
 		return GameObject.Find("CatIcon" + catNo + "_" + identityNo).GetComponent<CatIcon>();
 	}
 
+	static void Press(string name) {
+		GameObject.Find(name).SendMessage("OnClick");
+	}
+
 	static Tbl_User_Item Row(int catNo, int identityNo = 0) {
 		return Database.GetDataItemOne(ORMAccess.CategoryType.Cat, catNo, identityNo);
 	}
@@ -140,51 +144,51 @@ public class CageTests : HostTest {
 		}
 		SaveData.instance.data.catCapacityCurrent = 1;
 		CageManager cage = OpenCage();
-		cage.gameObject.SendMessage("OpenCatSelectWindow");
+		Press("CatSelectButton");
 		Player.Frame();
 		Assert.True(cage.catSelectWindow.catSelectWindow.openFlag);
 
-		Icon(1).SelectCat();
+		Icon(1).gameObject.SendMessage("OnClick");
 		Assert.Equal(1, CageManager.catNum);
 		Assert.Equal((int)ORMAccess.UseFlagType.Cage1, Row(1).use_flag);
 		Assert.True(Icon(1).checkSprite.gameObject.activeSelf);
-		Icon(2).SelectCat();
+		Icon(2).gameObject.SendMessage("OnClick");
 		Assert.Equal(1, CageManager.catNum);
 		Assert.Equal(BuyDiamondButton.ItemType.CatCapacity, cage.catSelectWindow.button.itemType);
 		Assert.True(cage.catSelectWindow.button.buyDiamondWindow.messageWindow.openFlag);
 		cage.catSelectWindow.button.buyDiamondWindow.Close();
-		Icon(1).SelectCat();
+		Icon(1).gameObject.SendMessage("OnClick");
 		Assert.Equal(0, CageManager.catNum);
 		Assert.Equal((int)ORMAccess.UseFlagType.Get, Row(1).use_flag);
 
 		CatSelectWindow window = cage.catSelectWindow;
-		window.gameObject.SendMessage("ChangeCouplingMode");
-		Icon(3).SelectCat();
-		Icon(1).SelectCat();
-		Icon(2).SelectCat();
+		Press("mixHidden");
+		Icon(3).gameObject.SendMessage("OnClick");
+		Icon(1).gameObject.SendMessage("OnClick");
+		Icon(2).gameObject.SendMessage("OnClick");
 		Assert.Equal(new[] { Icon(1), Icon(2) }, window.couplingCatList);
 		Assert.False(Icon(3).heartSprite.gameObject.activeSelf);
-		Icon(4).SelectCat();
+		Icon(4).gameObject.SendMessage("OnClick");
 		Assert.Equal("Up to two animalss!", cage.catOverWindow.text);
-		window.gameObject.SendMessage("StartCoupling");
+		Press("StartCoupling");
 		Player.Frame();
 		Assert.Equal((int)ORMAccess.UseFlagType.Coupling, Row(2).use_flag);
-		Icon(1).SelectCat();
+		Icon(1).gameObject.SendMessage("OnClick");
 		Assert.Equal("Coupling!", cage.catOverWindow.text);
 		cage.catOverWindow.Close();
 		window.catSelectWindow.Close();
 
-		Icon(4).SelectCat();
+		Icon(4).gameObject.SendMessage("OnClick");
 		CatManager cat = cage.catList.Find(c => c.gameObject.activeSelf);
 		cat.gameObject.SendMessage("TouchEventDown");
 		cat.gameObject.SendMessage("TouchEventUp");
 		Assert.True(cage.catStatusWindow.catStatusWindow.openFlag);
 		Assert.Equal("0/10", cage.catStatusWindow.strokeLabel.text);
-		cage.catStatusWindow.gameObject.SendMessage("ChangeName");
+		Press("ChangeName");
 		NameInputWindow nameWindow = cage.catStatusWindow.nameInputWindow;
 		Assert.True(nameWindow.window.openFlag);
 		nameWindow.inputName.text = "Momo";
-		nameWindow.gameObject.SendMessage("SaveUserName");
+		Press("OkButton");
 		Assert.Equal("Momo", Row(4).name);
 	}
 
@@ -194,7 +198,7 @@ public class CageTests : HostTest {
 		Cat(1, ORMAccess.UseFlagType.Coupling);
 		Cat(2, ORMAccess.UseFlagType.Coupling);
 		CageManager cage = OpenCage();
-		cage.catSelectWindow.Open();
+		Press("CatSelectButton");
 		Player.Frame();
 		Tbl_User_Item young = SaveData.instance.tbl_user_catList.Find(cat => cat.use_flag == (int)ORMAccess.UseFlagType.Waiting);
 		Assert.Equal(50, young.state04);
@@ -202,16 +206,16 @@ public class CageTests : HostTest {
 		CatIcon youngIcon = Icon(young.item_id, young.state03);
 		Assert.True(youngIcon.babySprite.gameObject.activeSelf);
 
-		youngIcon.SelectCat();
+		youngIcon.gameObject.SendMessage("OnClick");
 		Assert.Equal("Communicating.", cage.catOverWindow.text);
-		youngIcon.SelectCat();
+		youngIcon.gameObject.SendMessage("OnClick");
 		Assert.Equal("Others animals communicating", cage.catOverWindow.text);
 		Player.Frame();
 		Assert.Equal("Network Error.", cage.catOverWindow.text);
 		Assert.Equal((int)ORMAccess.UseFlagType.Waiting, Row(young.item_id, young.state03).use_flag);
 
 		using(var server = new LocalServer()) {
-			youngIcon.SelectCat();
+			youngIcon.gameObject.SendMessage("OnClick");
 			LocalServer.RunUntil(() => cage.catSelectWindow.babyNameInputWindow.window.openFlag);
 			Assert.Equal("101", server.server.players.actions[0].fields["action_category"]);
 		}
@@ -406,17 +410,15 @@ public class CageTests : HostTest {
 		Assert.Equal(new Vector3(61, 318), cage.finger.transform.localPosition);
 		Assert.True(cage.finger.gameObject.activeSelf);
 
-		cage.gameObject.SendMessage("OpenCatSelectWindow");
-		cage.gameObject.SendMessage("SetFinger", "1", SendMessageOptions.RequireReceiver);
+		Press("CatSelectButton");
 		Player.Frame();
 		Assert.Equal("Please tap the animals.", cage.tutorialLabel.text);
-		Icon(1).SelectCat();
+		Icon(1).gameObject.SendMessage("OnClick");
 		Player.Frame();
 		Assert.Equal("", cage.tutorialLabel.text);
 		Assert.False(cage.tutorialMessage.activeSelf);
 
-		cage.catSelectWindow.catSelectWindow.Close();
-		cage.gameObject.SendMessage("CheckCatDisp");
+		Press("CloseButton");
 		Player.Frame();
 		CatManager cat = cage.catList[0];
 		Assert.Equal("Please stroking\nthe animals.", cage.tutorialLabel.text);

@@ -75,13 +75,13 @@ public class GachaTests : HostTest {
 		Assert.True(items[4].numLabel.text == "3" && items[4].sprite.color == Color.white);
 		Assert.True(items[5].numLabel.text == "0" && items[5].sprite.color == Color.black);
 		Assert.Equal("c_2_2", items[5].sprite.spriteName);
-		items[5].OpenItemMessageWindow();
+		items[5].gameObject.SendMessage("OnClick");
 		Assert.Equal("Collection 6", items[5].itemMessageWindow.titleLabel.text);
 
 		// Nine kinds: the animals button gives animal 11, once; ten are not reached.
 		Assert.True(manager.animalsButton.activeSelf && !manager.helpButton.activeSelf);
-		manager.gameObject.SendMessage("OpenHamsterGetWindow");
-		manager.gameObject.SendMessage("OpenHamsterGetWindow");
+		manager.animalsButton.SendMessage("OnClick");
+		manager.animalsButton.SendMessage("OnClick");
 		Assert.Single(SaveData.instance.oRMAccess.GetDataItemList(ORMAccess.CategoryType.Cat, 11));
 		Assert.True(manager.itemGetWindow.openFlag);
 		Assert.Equal("chara_11_1", manager.itemGetSprite.spriteName);
@@ -93,7 +93,7 @@ public class GachaTests : HostTest {
 		for(int i = 0; i < 20; i++) { SaveData.instance.collectionNumList[i] = 1; }
 		foreach(int animal in new[] { 18, 19 }) {
 			window.OpenCollectionWindow();
-			manager.gameObject.SendMessage("OpenHamsterGetWindow");
+			manager.animalsButton.SendMessage("OnClick");
 			Assert.Single(SaveData.instance.oRMAccess.GetDataItemList(ORMAccess.CategoryType.Cat, animal));
 		}
 		Assert.Equal("20 types collected reward!", manager.itemGetWindow.titleLabel.text);
