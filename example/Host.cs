@@ -358,7 +358,7 @@ public static class Host {
 			// The furniture shop: a row for each item of the chosen tab's category, its use button placing it; a tab
 			// for each category.
 			c.furniturShopWindow = buy.shopWindow = Part<ShopWindow>(c, "FurnitureShop", s => s.shopItemBase = Part<ShopItem>(s, "ShopItem", i => i.buyDiamondButton = Part<BuyDiamondButton>(i, "BuyButton", b => b.buyDiamondWindow = buy)));
-			Button(c.furniturShopWindow.shopItemBase.useButton, null, null, c.furniturShopWindow.shopItemBase.gameObject, "Click");
+			Button(c.furniturShopWindow.shopItemBase.useButton, null, null, c.furniturShopWindow.shopItemBase.gameObject, "Click").sendObjects.Add(new TouchMessage.SendObject(c.gameObject, "ClickShopUseButton", ""));
 			for(BuyDiamondWindow.Category category = BuyDiamondWindow.Category.Cat; category <= BuyDiamondWindow.Category.Swing; category++) {
 				Part<TabItem>(c.furniturShopWindow, category.ToString(), t => t.category = category);
 			}
@@ -511,7 +511,9 @@ public static class Host {
 		// The screenshot button: its window shows the shot and its share button shares it.
 		Add<ScreenShotButton>(header.screenShotButton);
 		GameObject.Find("CatSkillUnlockWindow").GetComponent<CatSkillUnlockWindow>().coinShopWindow = header.coinShopWindow;
-		Button(header.furnitureShopButton, null, null, root, "OpenFurnitureShopWindow");
+		// The furniture shop's buttons (open, use, close) also step the tutorial.
+		Button(header.furnitureShopButton, null, null, root, "OpenFurnitureShopWindow").sendObjects.Add(new TouchMessage.SendObject(cage.gameObject, "ClickShopButton", ""));
+		Button(cage.furniturShopWindow.gameObject, "ShopCloseButton", null, header.furnitureShopWindow.gameObject, "Close").sendObjects.Add(new TouchMessage.SendObject(cage.gameObject, "CheckBowlDisp", ""));
 		Button(header.visitButtonHidden.gameObject, null, null, visit.gameObject, "OpenVisitWindow");
 		Button(header.visitGoodButton, null, null, visit.gameObject, "GoodButton");
 		Button(header.visitReturnButton, null, null, visit.gameObject, "SetVisitReturnCage");

@@ -392,8 +392,10 @@ public class CageTests : HostTest {
 	public void TheFirstVisitTutorialStepsThroughItsFingersAndMessages() {
 		Host.Boot();
 		Cat(1, ORMAccess.UseFlagType.Get);
-		Item(ORMAccess.CategoryType.Bowl, 1, ORMAccess.UseFlagType.Cage1);
+		Item(ORMAccess.CategoryType.Bowl, 1, ORMAccess.UseFlagType.Get);
 		Item(ORMAccess.CategoryType.Food, 1, ORMAccess.UseFlagType.Cage1);
+		// Past the first stage: the header shows the furniture shop's button.
+		SaveData.instance.data.stageStars.Add(3);
 		CageManager cage = OpenCage();
 		Assert.True(Field<GameObject>(cage, "firstWallPaper").activeSelf);
 		Field<GameObject>(cage, "firstWallPaper").SendMessage("OnClick");
@@ -424,6 +426,14 @@ public class CageTests : HostTest {
 		Assert.Equal("Please stroking\nthe animals.", cage.tutorialLabel.text);
 		Assert.InRange(Vector3.Distance(cat.transform.localPosition + new Vector3(0, 70), cage.finger.transform.localPosition), 0, 5);
 		Stroke(cat, 15);
+		Assert.Equal("Let's go to the shop.", cage.tutorialLabel.text);
+		CageHeader().furnitureShopButton.SendMessage("OnClick");
+		Assert.Equal("Try to buy a bowl.", cage.tutorialLabel.text);
+		Press("Bowl");
+		Assert.Equal("Please put the bowl.", cage.tutorialLabel.text);
+		cage.furniturShopWindow.GetComponentsInChildren<ShopItem>(false)[0].useButton.SendMessage("OnClick");
+		Assert.Equal("", cage.tutorialLabel.text);
+		Press("ShopCloseButton");
 		Assert.Equal("Please give the food\nto the animals.", cage.tutorialLabel.text);
 		Assert.Equal(cage.bowl.transform.localPosition + new Vector3(0, 50), cage.finger.transform.localPosition);
 
