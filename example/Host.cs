@@ -92,7 +92,7 @@ public static class Host {
 		var root = new GameObject("UI Root");
 		root.SetActive(false);
 		NoLifeWindow noLife = Add<NoLifeWindow>(root);
-		Header header = SceneHeader(root);
+		Header header = SceneHeader(root, h => h.helpManager = h.catHelpManager = Help(h));
 		header.dressUpNum.gameObject.SetActive(false);
 		// The no-life window's share (to LINE) and tweet buttons, labelled by the window.
 		Share(noLife.noLifeWindow.window, noLife.facebookButtonLabel, false);
@@ -112,14 +112,33 @@ public static class Host {
 		Button(header.eventMapBackButton, null, null, manager.gameObject, "SetNormalMap");
 		Set(manager, "readyStars", new List<UISprite> { Sprite(manager.readyWindow.window), Sprite(manager.readyWindow.window), Sprite(manager.readyWindow.window) });
 		manager.lifePointBuyButton2.itemType = BuyDiamondButton.ItemType.LifeUp_2;
-		Item(manager.rainbowBlock, BuyDiamondButton.ItemType.Rainbow);
-		Item(manager.bombBlock, BuyDiamondButton.ItemType.Bomb);
-		Item(manager.crossBlock, BuyDiamondButton.ItemType.Cross);
-		Item(manager.slowBlock, BuyDiamondButton.ItemType.Slow);
-		Item(manager.movePlus, BuyDiamondButton.ItemType.MovePlus);
-		// The player stages' window: the posted stages, each opening the ready window by a touch.
-		UserStage posted = Add<UserStageManager>(Child(manager.playerStageWindow.window, "UserStageManager")).stageBase;
-		Button(posted.gameObject, null, null, posted.gameObject, "Play");
+		Item(manager, manager.rainbowBlock, BuyDiamondButton.ItemType.Rainbow, BlockManager.Type.SameColorRelease);
+		Item(manager, manager.bombBlock, BuyDiamondButton.ItemType.Bomb, BlockManager.Type.Bomb);
+		Item(manager, manager.crossBlock, BuyDiamondButton.ItemType.Cross, BlockManager.Type.CrossRelease);
+		Item(manager, manager.slowBlock, BuyDiamondButton.ItemType.Slow, BlockManager.Type.Slow);
+		Item(manager, manager.movePlus, BuyDiamondButton.ItemType.MovePlus, BlockManager.Type.AddTime);
+		// A locked stage's lock opens the unlock window, whose rows unlock it by stars, strokes, time or nuts.
+		manager.buyLockStageButton.transform.SetParent(manager.playLock.transform, false);
+		Button(manager.buyLockStageButton.gameObject, null, null, manager.playLockWindow.gameObject, "Open");
+		foreach(string by in new[] { "Star", "Stroke", "Time", "Diamond" }) {
+			GameObject row = (GameObject)typeof(StageSelectManager).GetField("unlock" + by + "Object").GetValue(manager);
+			row.transform.SetParent(manager.playLockWindow.window.transform, false);
+			Buttons(row, manager.gameObject, "StageUnlock" + by + "Button");
+		}
+		// The next and previous worlds' buttons: the scene loads again on the other world.
+		Button(manager.nextWorldButton, null, null, manager.gameObject, "SetNextWorld").nextSceneSame = true;
+		Button(manager.prevWorldButton, null, null, manager.gameObject, "SetPrevWorld").nextSceneSame = true;
+		// The event window's play button opens the ready window for the event.
+		manager.playEventButton.transform.SetParent(header.eventRankingManager.eventWindow.window.transform, false);
+		Button(manager.playEventButton, null, null, manager.gameObject, "PlayEndlessEvent");
+		// The player stages' window: its tabs (random, good, hard; of all time or this week), the posted stages, each
+		// opening the ready window by a touch.
+		UserStageManager users = Add<UserStageManager>(Child(manager.playerStageWindow.window, "UserStageManager"));
+		UISprite[] tabs = { users.randomButton, users.goodButton, users.hardButton, users.totalButton, users.NewButton };
+		for(int i = 0; i < tabs.Length; i++) {
+			Button(tabs[i].gameObject, null, null, users.gameObject, i < 3 ? "LoadUserStage" : "LoadUserStageisNew", (i % 3).ToString());
+		}
+		Button(users.stageBase.gameObject, null, null, users.stageBase.gameObject, "Play");
 		// The login bonus: a row of day cells spread from the base cell (its icon breathes), closed until the
 		// server's answer.
 		LoginBonus bonus = Add<LoginBonus>(Child(root, "LoginBonus"), b => {
@@ -129,6 +148,7 @@ public static class Host {
 		bonus.bonusBase.icon.gameObject.AddComponent<BreathMove>();
 		bonus.bonusParticle.SetActive(false);
 		CloseWindows(root);
+		Notices(header, root);
 		// No cage in this scene: the shop rows' cage is none, and their clones' too.
 		foreach(CageManager none in root.GetComponentsInChildren<CageManager>(true)) {
 			none.gameObject.SetActive(false);
@@ -156,10 +176,17 @@ public static class Host {
 			popup.window = popup.gameObject;
 		}
 		Shops(header);
+		// The event buttons open the events' windows; the sale button the starter pack's.
+		Button(header.eventButton, null, null, root, "OpenEventWindow");
+		Button(header.weeklyEventButton, null, null, root, "OpenWeeklyEventWindow");
+		Button(header.saleButton, null, null, header.saleWindow.gameObject, "Open");
 		// Beside the life purchase: the video (its own code hides it in the cage) and the LINE message that give a life.
 		Add<UnityAdsButton>(Child(root, "UnityAdsButton"));
 		Add<LineSendMessageButtonCustom>(Child(root, "LineSendMessageButton"), l => Set(l, "limit", 1));
-		Button(root, "SettingButton", null, Settings(root).gameObject, "Open");
+		Button(root, "SettingButton", null, Settings(header).gameObject, "Open");
+		// The help buttons open the help.
+		Button(header.helpButton, null, null, header.helpManager.gameObject, "OpenHelp");
+		Button(header.catHelpButton, null, null, header.catHelpManager.gameObject, "OpenHelp");
 		return header;
 	}
 
@@ -174,9 +201,17 @@ public static class Host {
 	}
 
 	// The settings, opened by their button: a row a label, top to bottom, the cage-only ones marked, with the
-	// buttons of its setting; the name window and the device change (its code got, its change window opened).
-	static Setting Settings(GameObject parent) {
-		Setting setting = Add<Setting>(Child(parent, "Setting"));
+	// buttons of its setting (the help's opening the header's help); the volume sliders; the close and privacy policy
+	// buttons; the name window and the device change (its code got, its change window opened).
+	static Setting Settings(Header header) {
+		Setting setting = Add<Setting>(Child(header.gameObject, "Setting"), s => {
+			// Each slider calls its setting as it moves.
+			foreach(string volume in new[] { "BGM", "SE" }) {
+				UIProgressBar slider = Child(s.gameObject, volume + "Volume").AddComponent<UIProgressBar>();
+				slider.onChange.Add(new EventDelegate(s, "Set" + volume + "Volume"));
+				Set(s, volume.ToLower() + "Volume", slider);
+			}
+		});
 		UISprite[] cageOnly = { setting.babyNotificationLabel, setting.trainingNotificationLabel, setting.catNameLabel, setting.cageStartSprite };
 		UISprite[] rows = { setting.lifeNotificationLabel, setting.babyNotificationLabel, setting.pushNotificationLabel, setting.trainingNotificationLabel, setting.seLabel, setting.languageLabel, setting.buttonLanguageLabel, setting.nameInputLabel, setting.catNameLabel, setting.helpLabel, setting.cageStartSprite };
 		string[] buttons = { "ToggleNotification", "ToggleBabyNotification", "TogglePushNotification", "ToggleTrainingNotification", "ToggleMute ToggleMuteSE", "SetJpLanguage SetEnLanguage", "SetJpButtonLanguage SetEnButtonLanguage", "OpenNameInputWindow", "ToggleNameDisp", "", "CageStart StageSelectStart" };
@@ -184,6 +219,8 @@ public static class Host {
 			setting.contentsList.Add(new Setting.Contents { col = rows[i].gameObject, catOnly = Array.IndexOf(cageOnly, rows[i]) >= 0 });
 			Buttons(rows[i].gameObject, setting.gameObject, buttons[i].Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries));
 		}
+		Buttons(setting.helpLabel.gameObject, header.helpManager.gameObject, "OpenHelp");
+		Buttons(setting.window.window, setting.gameObject, "Close", "OpenPlivacyPolicy");
 		DeviceChangeCode change = Add<DeviceChangeCode>(Child(setting.gameObject, "DeviceChangeCode"));
 		Buttons(change.gameObject, change.gameObject, "DeviceLoadChangeCode", "OpenChangeWindow");
 		Buttons(change.changeWindow.window, change.gameObject, "DeviceExecuteDeviceChange");
@@ -206,7 +243,8 @@ public static class Host {
 		label.transform.SetParent(button.transform, false);
 	}
 
-	// A scene's popups start closed, each with its window and filters; a buy window buys by its buy button.
+	// A scene's popups start closed, each with its window and filters; a buy window buys by its buy button; a name
+	// window saves by its OK button and suggests a name by its random button.
 	static void CloseWindows(GameObject root) {
 		foreach(MessageWindow window in root.GetComponentsInChildren<MessageWindow>(true)) {
 			Player.Fill(window, 1);
@@ -214,6 +252,21 @@ public static class Host {
 		}
 		foreach(BuyDiamondWindow buy in root.GetComponentsInChildren<BuyDiamondWindow>(true)) {
 			Button(buy.messageWindow.window, "BuyButton", null, buy.gameObject, "Buy");
+		}
+		foreach(NameInputWindow name in root.GetComponentsInChildren<NameInputWindow>(true)) {
+			Button(name.window.window, "OkButton", null, name.gameObject, "SaveUserName");
+			Button(name.nameRandomButtom, null, null, name.gameObject, "Random");
+		}
+	}
+
+	// The shortage notices under root, closed, open the header's shops by their button.
+	static void Notices(Header header, GameObject root) {
+		foreach(BuyCheckWindow notice in root.GetComponentsInChildren<BuyCheckWindow>(true)) {
+			Set(notice, "diamondShopWindow", header.diamondShopWindow);
+			Set(notice, "coinShopWindow", header.coinShopWindow);
+			Player.Fill(notice, 2);
+			notice.messageWindow.Init();
+			Button(notice.messageWindow.window, "ShopButton", null, notice.gameObject, "ClickCheckWindow");
 		}
 	}
 
@@ -231,10 +284,12 @@ public static class Host {
 		root.SetActive(true);
 	}
 
-	static void Item(StageItem item, BuyDiamondButton.ItemType type) {
+	// An item of the ready window, chosen or let go by a touch.
+	static void Item(StageSelectManager manager, StageItem item, BuyDiamondButton.ItemType type, BlockManager.Type block) {
 		item.itemType = type;
 		item.buyButton.itemType = type;
 		item.checkSprite.gameObject.SetActive(false);
+		Button(item.gameObject, null, null, manager.gameObject, "UseItem", block.ToString());
 	}
 
 	// A map: background tiles, the cat, the camera and the pages of stage icons. pack names the page the scene
@@ -303,7 +358,7 @@ public static class Host {
 			// The furniture shop: a row for each item of the chosen tab's category, its use button placing it; a tab
 			// for each category.
 			c.furniturShopWindow = buy.shopWindow = Part<ShopWindow>(c, "FurnitureShop", s => s.shopItemBase = Part<ShopItem>(s, "ShopItem", i => i.buyDiamondButton = Part<BuyDiamondButton>(i, "BuyButton", b => b.buyDiamondWindow = buy)));
-			Button(c.furniturShopWindow.shopItemBase.useButton, null, null, c.furniturShopWindow.shopItemBase.gameObject, "Click");
+			Button(c.furniturShopWindow.shopItemBase.useButton, null, null, c.furniturShopWindow.shopItemBase.gameObject, "Click").sendObjects.Add(new TouchMessage.SendObject(c.gameObject, "ClickShopUseButton", ""));
 			for(BuyDiamondWindow.Category category = BuyDiamondWindow.Category.Cat; category <= BuyDiamondWindow.Category.Swing; category++) {
 				Part<TabItem>(c.furniturShopWindow, category.ToString(), t => t.category = category);
 			}
@@ -339,13 +394,17 @@ public static class Host {
 				g.animalsAnimation = DressedAnimal(g);
 				g.animalsAnimation.gameObject.SetActive(false);
 			});
-			// The collection: the grid's item template (one description window for all) and the rewards.
+			// The collection: the grid's item template (one description window for all, opened by a touch) and the
+			// rewards: the animals button gives the reward's animal, the close button of its window loads the cage again.
 			CollectionManager collection = Part<CollectionManager>(c, "CollectionManager");
 			Part<CollectionWindow>(c, "CollectionWindow", w => {
 				w.collectionManager = collection;
 				MessageWindow description = Part<MessageWindow>(w, "ItemMessageWindow");
 				w.collectionItemBase = Part<CollectionItem>(w, "CollectionItem", i => i.itemMessageWindow = description);
+				Button(w.collectionItemBase.gameObject, null, null, w.collectionItemBase.gameObject, "OpenItemMessageWindow");
 			});
+			Button(collection.animalsButton, null, null, collection.gameObject, "OpenHamsterGetWindow");
+			Buttons(collection.itemGetWindow.window, collection.gameObject, "GetHamsterCloseButton");
 			// The cat bonus, opened after the day's login bonus.
 			LoginBonus catBonus = Part<LoginBonus>(c, "CatBonus", b => {
 				b.catBonusFlag = true;
@@ -370,19 +429,9 @@ public static class Host {
 			foreach(FurnitureManager item in new FurnitureManager[] { c.normalCage.bowl, c.normalCage.bed, c.normalCage.pool, c.normalCage.slide, c.dressUp.bowl, c.dressUp.bed, c.dressUp.pool, c.dressUp.slide, c.toy, c.hurdle, c.wheel, c.swing, c.decorationManager.decorationBase }) {
 				c.moveItemList.Add(item.stationaryMove);
 			}
-			// The help: its pages (blank art) turned by its buttons; its end goes on to the cage's tutorial.
-			c.catHelpManager = Part<HelpManager>(c, "Help", h => {
-				h.helpStatusList.Add(new HelpManager.HelpStatus { tabSpriteList = new List<UISprite>(), tabLabelList = new List<UILabel>() });
-				h.resourcesBytesLoader = Part<ResourcesBytesLoader>(h, "HelpPage", l => {
-					l.material = new Material();
-					l.gameObject.AddComponent<Renderer>();
-				});
-			});
-			HelpManager help = c.catHelpManager;
-			Button(help.nextPaperButton.gameObject, null, null, help.gameObject, "NextPaper");
-			Button(help.prevPaperButton.gameObject, null, null, help.gameObject, "PrevPaper");
-			foreach(GameObject end in new[] { help.endObject, help.flagEndObject }) {
-				Button(end, null, null, help.gameObject, "EndPaper");
+			// The help: its end goes on to the cage's tutorial.
+			c.catHelpManager = Help(c);
+			foreach(GameObject end in new[] { c.catHelpManager.endObject, c.catHelpManager.flagEndObject }) {
 				end.GetComponent<TouchMessage>().sendObjects.Add(new TouchMessage.SendObject(c.gameObject, "EndPaper", ""));
 			}
 			c.nameInputWindow = Part<NameInputWindow>(c, "NameInput", n => n.catHelpManager = c.catHelpManager);
@@ -390,18 +439,24 @@ public static class Host {
 				n.catNameFlag = true;
 				n.catHelpManager = c.catHelpManager;
 			});
+			// The animal's status window, its name button opening the name window.
 			c.catStatusWindow = Part<CatStatusWindow>(c, "CatStatusWindow", w => {
 				w.nameInputWindow = catName;
 				w.catManager = Part<CatManager>(w, "Cat", cat => cat.trainingLevelManager = training);
 			});
+			Buttons(c.catStatusWindow.catStatusWindow.window, c.catStatusWindow.gameObject, "ChangeName");
 			c.catSelectWindow = Part<CatSelectWindow>(c, "CatSelectWindow", w => {
 				w.babyNameInputWindow = Part<NameInputWindow>(c, "BabyNameInput", n => {
 					n.catNameFlag = n.babyCatNameFlag = true;
 					n.catHelpManager = c.catHelpManager;
 				});
-				// The cage's icons are no skill icons.
+				// The cage's icons are no skill icons: a touch puts the animal in or out, or picks it for mixing.
 				w.catIconBase = Part<CatIcon>(w, "CatIcon", i => i.catManager = Part<CatManager>(i, "Cat", cat => cat.trainingLevelManager = training), "catSkillSelectWindow", "catSkillUnlockWindow");
+				Button(w.catIconBase.gameObject, null, null, w.catIconBase.gameObject, "SelectCat");
 			});
+			// The animals' window mixes the chosen pair by its start button; its close button goes on with the tutorial.
+			Buttons(c.catSelectWindow.catSelectWindow.window, c.catSelectWindow.gameObject, "StartCoupling");
+			Button(c.catSelectWindow.catSelectWindow.window, "CloseButton", null, c.catSelectWindow.catSelectWindow.gameObject, "Close").sendObjects.Add(new TouchMessage.SendObject(c.gameObject, "CheckCatDisp", ""));
 			// The skill window, opened by the skill button (the chosen animal): an icon for each animal, chosen by a
 			// touch, a locked skill unlocked for coins in its own window.
 			Part<CatSkillSelectWindow>(c, "CatSkillSelectWindow", w => {
@@ -431,7 +486,7 @@ public static class Host {
 		// cage.
 		BannerObject banner = Player.Create<BannerObject>(b => b.gameObject.AddComponent<Cross.Android.Ad.AdController>());
 		Player.Create<BannerAdCheck>(b => Set(b, "adBanner", banner.gameObject));
-		foreach(GameObject hidden in new GameObject[] { cage.finger.gameObject, cage.catHelpManager.helpPaper, cage.tutorialMessage, cage.tutorialFillter, cage.dressTutorialFillter, cage.gachaAnime, cage.gachawindow, GameObject.Find("firstWallPaper"), GameObject.Find("rouletteButton"), GameObject.Find("dressFinger") }) {
+		foreach(GameObject hidden in new GameObject[] { cage.finger.gameObject, cage.tutorialMessage, cage.tutorialFillter, cage.dressTutorialFillter, cage.gachaAnime, cage.gachawindow, GameObject.Find("firstWallPaper"), GameObject.Find("rouletteButton"), GameObject.Find("dressFinger") }) {
 			hidden.SetActive(false);
 		}
 	}
@@ -456,21 +511,45 @@ public static class Host {
 		// The screenshot button: its window shows the shot and its share button shares it.
 		Add<ScreenShotButton>(header.screenShotButton);
 		GameObject.Find("CatSkillUnlockWindow").GetComponent<CatSkillUnlockWindow>().coinShopWindow = header.coinShopWindow;
-		Button(header.furnitureShopButton, null, null, root, "OpenFurnitureShopWindow");
+		// The furniture shop's buttons (open, use, close) also step the tutorial.
+		Button(header.furnitureShopButton, null, null, root, "OpenFurnitureShopWindow").sendObjects.Add(new TouchMessage.SendObject(cage.gameObject, "ClickShopButton", ""));
+		Button(cage.furniturShopWindow.gameObject, "ShopCloseButton", null, header.furnitureShopWindow.gameObject, "Close").sendObjects.Add(new TouchMessage.SendObject(cage.gameObject, "CheckBowlDisp", ""));
 		Button(header.visitButtonHidden.gameObject, null, null, visit.gameObject, "OpenVisitWindow");
 		Button(header.visitGoodButton, null, null, visit.gameObject, "GoodButton");
 		Button(header.visitReturnButton, null, null, visit.gameObject, "SetVisitReturnCage");
 		Button(header.strokeRankingButton, null, null, Rankings().gameObject, "SetStrokeRanking");
 		Button(header.dressUpSceneButton, null, null, cage.gameObject, "SetDressUpScene");
+		// The house plate opens the animals' window (in the tutorial, its next step); the mix button, locked below
+		// level 3, is in that window and turns mixing on or off.
+		Button(header.catHousePanel, "CatSelectButton", null, cage.gameObject, "OpenCatSelectWindow").sendObjects.Add(new TouchMessage.SendObject(cage.gameObject, "SetFinger", "1"));
+		header.mixHidden.transform.SetParent(cage.catSelectWindow.catSelectWindow.window.transform, false);
+		Button(header.mixHidden.gameObject, null, null, cage.catSelectWindow.gameObject, "ChangeCouplingMode");
 		Button(header.raceButton, null, "RunGame");
 		Button(header.collectionButton, null, null, GameObject.Find("CollectionWindow"), "OpenCollectionWindow");
 		Button(header.gachaButton, null, null, GameObject.Find("Gacha"), "OpenCollectionRouletteWindow");
-		foreach(GameObject help in new[] { header.helpButton, header.catHelpButton }) {
-			Button(help, null, null, cage.catHelpManager.gameObject, "OpenHelp");
-		}
 		CloseWindows(root);
+		Notices(header, root);
+		Notices(header, cage.gameObject);
 		root.SetActive(true);
 		Player.Create<AndroidBackButtonCustom>();
+	}
+
+	// A help, closed: its pages (blank art) turned by its buttons, its end closing it.
+	static HelpManager Help(Component parent) {
+		HelpManager help = Part<HelpManager>(parent, "Help", h => {
+			h.helpStatusList.Add(new HelpManager.HelpStatus { tabSpriteList = new List<UISprite>(), tabLabelList = new List<UILabel>() });
+			h.resourcesBytesLoader = Part<ResourcesBytesLoader>(h, "HelpPage", l => {
+				l.material = new Material();
+				l.gameObject.AddComponent<Renderer>();
+			});
+		});
+		Button(help.nextPaperButton.gameObject, null, null, help.gameObject, "NextPaper");
+		Button(help.prevPaperButton.gameObject, null, null, help.gameObject, "PrevPaper");
+		foreach(GameObject end in new[] { help.endObject, help.flagEndObject }) {
+			Button(end, null, null, help.gameObject, "EndPaper");
+		}
+		help.helpPaper.SetActive(false);
+		return help;
 	}
 
 	// An animal that shows dress items: a still icon with a dress slot of each type.
