@@ -433,6 +433,8 @@ public class RunGameManager : MonoBehaviour
 
 			resultWindow.Open();
 
+			SendAction();
+
 			//結果表示は一度だけ
 			mode = Mode.Stop;
 

@@ -226,6 +226,11 @@ public class StageModeManager : GameManager {
 		list[stage - 1] = stars;
 		WorldManager.SaveStarData(list, stage, stars);
 		if(first) {
+			// The stage level: the world stages cleared, plus one.
+			if(WorldManager.worldMode == WorldManager.Mode.Normal) {
+				SaveData.instance.data.level = stage + 1;
+				SaveData.instance.Save();
+			}
 			if(stageTreasureItem != null) {
 				BuyDiamondWindow.GetItem(stageTreasureItem.category, stageTreasureItem.id, stageTreasureItem.num);
 				stageTreasureItem = null;

@@ -28,6 +28,7 @@ public abstract class HostTest : IDisposable {
 		DiamondShop.unityAdsType = DiamondShop.UnityAdsType.None;
 		DiamondShop.FacebookFlag = false;
 		LoginBonus.isBonus = false;
+		RaceRankingManager.EventId = -1;
 		// The player's own cage, not a friend's or the dress-up room, and no cage tutorial holding windows back.
 		CageManager.DressUpScene = CageManager.notOpenWindow = VisitManager.VisitMode = false;
 		// The outside libraries' stand-ins: no ad, signed out, no app, nothing shown or shared.

@@ -54,9 +54,10 @@ public class RunGameTests : HostTest {
 	}
 
 	[Fact]
-	public void AnObstacleEndsTheRunAndTheResultKeepsTheBestAndSendsIt() {
+	public void AnObstacleEndsTheRunAndTheResultKeepsTheBestAndSendsItOnce() {
 		using var local = new LocalServer();
 		Host.Boot();
+		RaceRankingManager.EventId = 3;
 		RunGameManager run = StartRun();
 		Player.Run(100);
 		Obstacle mole = run.groundList[1].obstacleObject;
@@ -68,9 +69,10 @@ public class RunGameTests : HostTest {
 		Assert.True(run.resultWindow.openFlag);
 		Assert.Equal(run.score.ToString(), run.scoreLabelResult.text);
 		Assert.True(run.newRecordLogo.activeSelf);
-		run.SendAction();
+		Assert.Equal(run.score, PlayerPrefs.GetInt("RaceEventScore3"));
 		LocalServer.RunUntil(() => local.server.players.actions.Any(a => a.fields["action_category"] == "9"));
-		Assert.Equal(run.score.ToString(), local.server.players.actions.Last().fields["action_state01"]);
+		Player.Run(60);
+		Assert.Equal(run.score.ToString(), local.server.players.actions.Single(a => a.fields["action_category"] == "9").fields["action_state01"]);
 	}
 
 	[Fact]
