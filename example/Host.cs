@@ -36,6 +36,7 @@ public static class Host {
 		foreach(MessageWindow window in MainManager.instance.GetComponentsInChildren<MessageWindow>(true)) {
 			window.Init();
 		}
+		CloseButton(MainManager.instance.facebookInviteManager.inviteWindow);
 	}
 
 	public static void RegisterScenes() {
@@ -81,6 +82,7 @@ public static class Host {
 		foreach(string tab in new[] { "Star", "World" }) {
 			Button(ranking.messageWindowPanel.gameObject, tab + "Tab", null, ranking.gameObject, "SwitchTab", tab);
 		}
+		CloseButton(ranking.messageWindowPanel);
 		ranking.messageWindowPanel.Close();
 		return ranking;
 	}
@@ -139,6 +141,8 @@ public static class Host {
 			Button(tabs[i].gameObject, null, null, users.gameObject, i < 3 ? "LoadUserStage" : "LoadUserStageisNew", (i % 3).ToString());
 		}
 		Button(users.stageBase.gameObject, null, null, users.stageBase.gameObject, "Play");
+		// Its close button also clears the player-stage flags and moves the lives back.
+		CloseButton(manager.playerStageWindow, manager.gameObject, "ClosePlayerStage").sendObjects.Add(new TouchMessage.SendObject(create.gameObject, "Close", "userStage"));
 		// The login bonus: a row of day cells spread from the base cell (its icon breathes), closed until the
 		// server's answer.
 		LoginBonus bonus = Add<LoginBonus>(Child(root, "LoginBonus"), b => {
@@ -147,6 +151,8 @@ public static class Host {
 		});
 		bonus.bonusBase.icon.gameObject.AddComponent<BreathMove>();
 		bonus.bonusParticle.SetActive(false);
+		Bonus(bonus);
+		Unlock(manager.unlockManager);
 		CloseWindows(root);
 		Notices(header, root);
 		// No cage in this scene: the shop rows' cage is none, and their clones' too.
@@ -180,6 +186,8 @@ public static class Host {
 		Button(header.eventButton, null, null, root, "OpenEventWindow");
 		Button(header.weeklyEventButton, null, null, root, "OpenWeeklyEventWindow");
 		Button(header.saleButton, null, null, header.saleWindow.gameObject, "Open");
+		Add<SetStarterLabel>(Child(header.saleWindow.window, "StarterLabel"));
+		CloseButton(header.saleWindow);
 		// Beside the life purchase: the video (its own code hides it in the cage) and the LINE message that give a life.
 		Add<UnityAdsButton>(Child(root, "UnityAdsButton"));
 		Add<LineSendMessageButtonCustom>(Child(root, "LineSendMessageButton"), l => Set(l, "limit", 1));
@@ -224,11 +232,11 @@ public static class Host {
 		DeviceChangeCode change = Add<DeviceChangeCode>(Child(setting.gameObject, "DeviceChangeCode"));
 		Buttons(change.gameObject, change.gameObject, "DeviceLoadChangeCode", "OpenChangeWindow");
 		Buttons(change.changeWindow.window, change.gameObject, "DeviceExecuteDeviceChange");
-		// Beside them, Facebook: the login (hidden once signed in), the login/logout (its label shows while signed
+		// In its window, Facebook: the login (hidden once signed in), the login/logout (its label shows while signed
 		// out) and the friends' invite for hearts.
-		Add<Cross.FacebookLoginButtonCustom>(Child(setting.gameObject, "FacebookLoginButton"), b => Set(b, "toggle", new List<GameObject> { Child(b.gameObject, "Label") }));
-		Add<Cross.FacebookLoginLogoutButtonCustom>(Child(setting.gameObject, "FacebookLoginLogoutButton"), b => Set(b, "target", new List<MonoBehaviour> { Child(b.gameObject, "Label").AddComponent<UILabel>() }));
-		Child(setting.gameObject, "FacebookAppRequestButton").AddComponent<FacebookAppRequestButtonCustom>();
+		Add<Cross.FacebookLoginButtonCustom>(Child(setting.window.window, "FacebookLoginButton"), b => Set(b, "toggle", new List<GameObject> { Child(b.gameObject, "Label") }));
+		Add<Cross.FacebookLoginLogoutButtonCustom>(Child(setting.window.window, "FacebookLoginLogoutButton"), b => Set(b, "target", new List<MonoBehaviour> { Child(b.gameObject, "Label").AddComponent<UILabel>() }));
+		Child(setting.window.window, "FacebookAppRequestButton").AddComponent<FacebookAppRequestButtonCustom>();
 		return setting;
 	}
 
@@ -243,15 +251,23 @@ public static class Host {
 		label.transform.SetParent(button.transform, false);
 	}
 
-	// A scene's popups start closed, each with its window and filters; a buy window buys by its buy button; a name
-	// window saves by its OK button and suggests a name by its random button.
+	// A scene's popups start closed, each with its window and filters; a buy window buys by its buy button and closes
+	// unbought by its close button, a shortage notice closes by its own; a name window saves by its OK button and
+	// suggests a name by its random button.
 	static void CloseWindows(GameObject root) {
+		foreach(BuyCheckWindow notice in root.GetComponentsInChildren<BuyCheckWindow>(true)) {
+			notice.messageWindow = notice.messageWindow ?? Add<MessageWindow>(Child(notice.gameObject, "messageWindow"));
+		}
 		foreach(MessageWindow window in root.GetComponentsInChildren<MessageWindow>(true)) {
 			Player.Fill(window, 1);
 			window.Init();
 		}
 		foreach(BuyDiamondWindow buy in root.GetComponentsInChildren<BuyDiamondWindow>(true)) {
 			Button(buy.messageWindow.window, "BuyButton", null, buy.gameObject, "Buy");
+			Button(buy.messageWindow.window, "CloseButton", null, buy.gameObject, "Close");
+		}
+		foreach(BuyCheckWindow notice in root.GetComponentsInChildren<BuyCheckWindow>(true)) {
+			CloseButton(notice.messageWindow);
 		}
 		foreach(NameInputWindow name in root.GetComponentsInChildren<NameInputWindow>(true)) {
 			Button(name.window.window, "OkButton", null, name.gameObject, "SaveUserName");
@@ -265,7 +281,6 @@ public static class Host {
 			Set(notice, "diamondShopWindow", header.diamondShopWindow);
 			Set(notice, "coinShopWindow", header.coinShopWindow);
 			Player.Fill(notice, 2);
-			notice.messageWindow.Init();
 			Button(notice.messageWindow.window, "ShopButton", null, notice.gameObject, "ClickCheckWindow");
 		}
 	}
@@ -412,6 +427,7 @@ public static class Host {
 				b.offsetPos = new Vector3(100f, 0f, 0f);
 			});
 			catBonus.bonusParticle.SetActive(false);
+			Bonus(catBonus);
 			c.normalCage = Room(c, "NormalCage");
 			c.dressUp = Room(c, "DressUpRoom");
 			c.toy = Furniture<FurnitureManager>(c, ORMAccess.CategoryType.Toy);
@@ -479,6 +495,11 @@ public static class Host {
 		cage.nameInputMessageWindowPanel = cage.nameInputWindow.window;
 		cage.nameInputMessageWindowPanel.window = cage.nameInputMessageWindowPanel.gameObject;
 		CloseWindows(cage.gameObject);
+		Unlock(cage.unlockManager);
+		// The training level, tired and animals' notices close by their close buttons.
+		foreach(MessageWindow notice in new[] { cage.catBase.trainingLevelManager.levelUpWindow, cage.userTiredWindow, cage.userTiredMaxWindow, cage.catOverWindow }) {
+			CloseButton(notice);
+		}
 		// A touch on the first start's wallpaper ends it.
 		Button(GameObject.Find("firstWallPaper"), null, null, cage.gameObject, "FirstWallPaperAmime");
 		CageHeader(cage);
@@ -517,6 +538,16 @@ public static class Host {
 		Button(header.visitButtonHidden.gameObject, null, null, visit.gameObject, "OpenVisitWindow");
 		Button(header.visitGoodButton, null, null, visit.gameObject, "GoodButton");
 		Button(header.visitReturnButton, null, null, visit.gameObject, "SetVisitReturnCage");
+		Add<GoodButtonLabel>(Child(header.visitGoodButton, "GoodButtonLabel"));
+		CloseButton(visit.visitWindow);
+		CloseButton(visit.visitDesWindow);
+		// The visitor panel, shown once players have visited: its ticker opens the visitors' list and its arrow slides
+		// it; the list's close button.
+		GameObject visitors = Get<GameObject>(visit, "visitorWindow");
+		Button(Get<GameObject>(visit, "visitorLabelWindow"), null, null, visit.gameObject, "OpenVisitorWindow").transform.SetParent(visitors.transform, false);
+		Button(visit.arrow.gameObject, null, null, visit.gameObject, "MoveVisitorWindow").transform.SetParent(visitors.transform, false);
+		CloseButton(visit.visitorListWindow, visit.gameObject, "CloseVisitorWindow");
+		visitors.SetActive(false);
 		Button(header.strokeRankingButton, null, null, Rankings().gameObject, "SetStrokeRanking");
 		Button(header.dressUpSceneButton, null, null, cage.gameObject, "SetDressUpScene");
 		// The house plate opens the animals' window (in the tutorial, its next step); the mix button, locked below
@@ -601,6 +632,10 @@ public static class Host {
 		return c;
 	}
 
+	static T Get<T>(object target, string field) {
+		return (T)target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).GetValue(target);
+	}
+
 	static void Set(object target, string field, object value) {
 		target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(target, value);
 	}
@@ -659,6 +694,24 @@ public static class Host {
 		button.sendObjects = new List<TouchMessage.SendObject>();
 		if(target != null) { button.sendObjects.Add(new TouchMessage.SendObject(target, method, param)); }
 		return button;
+	}
+
+	// A popup's close button on its window: it closes the popup, then sends each handler to target.
+	static TouchMessage CloseButton(MessageWindow popup, GameObject target = null, params string[] handlers) {
+		TouchMessage button = Button(popup.window, "CloseButton", null, popup.gameObject, "Close");
+		foreach(string handler in handlers) { button.sendObjects.Add(new TouchMessage.SendObject(target, handler, "")); }
+		return button;
+	}
+
+	// A login or cat bonus closes by its close button as its close animation would end.
+	static void Bonus(LoginBonus bonus) {
+		Button(bonus.messageWindow.window, "CloseButton", null, bonus.gameObject, "close").sendObjects.Add(new TouchMessage.SendObject(bonus.gameObject, "FinishClose", ""));
+	}
+
+	// The unlock announcement closes by its OK button.
+	static void Unlock(UnlockManager unlock) {
+		unlock.okButton.transform.SetParent(unlock.unlockWindow.window.transform, false);
+		Button(unlock.okButton, null, null, unlock.unlockWindow.gameObject, "Close");
 	}
 
 	// Buttons on parent, each named after the handler of target that it sends.

@@ -65,11 +65,13 @@ public class AdsSocialTests : HostTest {
 	}
 
 	[Fact]
-	public void TheSettingsFacebookLoginGivesNutsOnceAndLoginLogoutTogglesItsLabel() {
+	public void TheSettingsFacebookLoginCanBePressedOnTheFirstStageSelectGivesNutsOnceAndLoginLogoutTogglesItsLabel() {
+		using var local = new LocalServer();
 		StageSelect(MainManager.languageEnglish);
 		GameObject.Find("SettingButton").SendMessage("OnClick");
-		DiamondShop.FacebookFlag = true;
 		GameObject login = GameObject.Find("FacebookLoginButton");
+		Player.Frame();
+		Assert.True(Field<BoxCollider>(login.GetComponent<FacebookLoginButtonCustom>(), "boxCollider").enabled);
 		FacebookLoginLogoutButtonCustom logout = GameObject.Find("FacebookLoginLogoutButton").GetComponent<FacebookLoginLogoutButtonCustom>();
 		MonoBehaviour label = Field<List<MonoBehaviour>>(logout, "target").Single();
 		Player.Frame();
@@ -93,7 +95,10 @@ public class AdsSocialTests : HostTest {
 		Assert.Equal(3, SaveData.instance.data.diamondPoint);
 
 		GameObject.Find("FacebookAppRequestButton").SendMessage("OnClick");
-		Assert.True(MainManager.instance.facebookInviteManager.inviteWindow.openFlag);
+		MessageWindow invite = MainManager.instance.facebookInviteManager.inviteWindow;
+		Assert.True(invite.openFlag);
+		Press(invite.window, "CloseButton");
+		Assert.False(invite.openFlag);
 	}
 
 	[Fact]

@@ -32,6 +32,8 @@ public class GachaTests : HostTest {
 		Assert.Equal("Day 1 consecutive login.", bonus.continueLabel.text);
 		Assert.True(GameObject.Find("bonus_0_0").GetComponent<LoginBonusBase>().check.gameObject.activeSelf);
 		Assert.Equal(101, RouletteManager.roulette_list[0].id);
+		Press(bonus.messageWindow.window, "CloseButton");
+		Assert.False(bonus.messageWindow.window.activeSelf || bonus.loginBonusPanel.activeSelf || bonus.dispFilter.activeSelf);
 
 		// The cage's cat bonus opens after it, once, and pays too.
 		OpenCage();

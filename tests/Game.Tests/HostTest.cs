@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
@@ -44,6 +45,12 @@ public abstract class HostTest : IDisposable {
 	// A private serialized field, as the scene file sets it.
 	protected static T Field<T>(object target, string name) {
 		return (T)target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(target);
+	}
+
+	// Presses the button of that name inside the object, as the player touches it.
+	protected static void Press(GameObject parent, string name) {
+		parent.GetComponentsInChildren<TouchMessage>(false).Single(t => t.name == name).gameObject.SendMessage("OnClick");
+		Player.Frame();
 	}
 
 	protected static void SetField(object target, string name, object value) {

@@ -1,6 +1,7 @@
 using System.Linq;
 using System.Collections.Generic;
 using DarkTonic.MasterAudio;
+using ObveZa.MonoBehaviour.WWW.Json;
 using UnityEngine;
 using Xunit;
 
@@ -326,6 +327,21 @@ public class StageSelectTests : HostTest {
 		Assert.True(manager.playerStageWindow.openFlag);
 		UserStageManager posted = GameObject.Find("UserStageManager").GetComponent<UserStageManager>();
 		LocalServer.RunUntil(() => Field<List<UserStage>>(posted, "stageList").Count == 2);
+	}
+
+	// The sale window shows the starter pack as the server describes it, and closes by its close button.
+	[Fact]
+	public void TheSaleButtonOpensTheStarterPackWithTheServersTextUntilItsCloseButton() {
+		using var local = new LocalServer();
+		Host.Boot();
+		SaveData.instance.data.StarterTimer = 600f;
+		SceneManager2.instance.Load("StageSelect000");
+		LocalServer.RunUntil(() => JsonOperation.Running == 0 && GameObject.Find("saleButton") != null);
+		Click("saleButton");
+		Header header = GameObject.Find("UI Root").GetComponent<Header>();
+		Assert.Equal("Starter pack $1.99", GameObject.Find("StarterLabel").GetComponent<SetStarterLabel>().label.text);
+		Press(header.saleWindow.window, "CloseButton");
+		Assert.False(header.saleWindow.openFlag);
 	}
 
 	[Fact]
