@@ -153,6 +153,9 @@ public static class Host {
 		bonus.bonusParticle.SetActive(false);
 		Bonus(bonus);
 		Unlock(manager.unlockManager);
+		// The first day's offer starts its day as it closes.
+		CloseButton(manager.firstLoginMessageWindow, manager.gameObject, "CountStartFirstLogin");
+		CloseButtons(manager.readyWindow, manager.playLockWindow, manager.playLockTextWindow, noLife.noLifeWindow);
 		CloseWindows(root);
 		Notices(header, root);
 		// No cage in this scene: the shop rows' cage is none, and their clones' too.
@@ -189,8 +192,9 @@ public static class Host {
 		Add<SetStarterLabel>(Child(header.saleWindow.window, "StarterLabel"));
 		CloseButton(header.saleWindow);
 		// Beside the life purchase: the video (its own code hides it in the cage) and the LINE message that give a life.
-		Add<UnityAdsButton>(Child(root, "UnityAdsButton"));
-		Add<LineSendMessageButtonCustom>(Child(root, "LineSendMessageButton"), l => Set(l, "limit", 1));
+		UnityAdsButton ads = Add<UnityAdsButton>(Child(root, "UnityAdsButton"));
+		LineSendMessageButtonCustom line = Add<LineSendMessageButtonCustom>(Child(root, "LineSendMessageButton"), l => Set(l, "limit", 1));
+		CloseButtons(header.eventRankingManager.eventWindow, header.weeklyEventRankingManager.eventWindow, Get<MessageWindow>(ads, "getItemWindow"), line.errorWindow);
 		Button(root, "SettingButton", null, Settings(header).gameObject, "Open");
 		// The help buttons open the help.
 		Button(header.helpButton, null, null, header.helpManager.gameObject, "OpenHelp");
@@ -206,6 +210,7 @@ public static class Host {
 		header.coinShopWindow.window = Add<CoinShop>(Child(header.gameObject, "CoinShop"), c => c.diamondShopWindow = header.diamondShopWindow).gameObject;
 		Button(header.shopButton, null, null, header.gameObject, "OpenDiamondShopWindow");
 		Button(header.coinButton, null, null, header.gameObject, "OpenCoinShopWindow");
+		CloseButtons(header.diamondShopWindow, header.coinShopWindow, header.coinShopWindow.window.GetComponent<CoinShop>().buySuccessWindow);
 	}
 
 	// The settings, opened by their button: a row a label, top to bottom, the cage-only ones marked, with the
@@ -232,6 +237,7 @@ public static class Host {
 		DeviceChangeCode change = Add<DeviceChangeCode>(Child(setting.gameObject, "DeviceChangeCode"));
 		Buttons(change.gameObject, change.gameObject, "DeviceLoadChangeCode", "OpenChangeWindow");
 		Buttons(change.changeWindow.window, change.gameObject, "DeviceExecuteDeviceChange");
+		CloseButtons(change.changeWindow, change.codeWindow, change.errorWindow);
 		// In its window, Facebook: the login (hidden once signed in), the login/logout (its label shows while signed
 		// out) and the friends' invite for hearts.
 		Add<Cross.FacebookLoginButtonCustom>(Child(setting.window.window, "FacebookLoginButton"), b => Set(b, "toggle", new List<GameObject> { Child(b.gameObject, "Label") }));
@@ -249,6 +255,7 @@ public static class Host {
 			b.errorLabel = b.errorWindow.textMesh;
 		});
 		label.transform.SetParent(button.transform, false);
+		CloseButton(button.errorWindow);
 	}
 
 	// A scene's popups start closed, each with its window and filters; a buy window buys by its buy button and closes
@@ -496,10 +503,15 @@ public static class Host {
 		cage.nameInputMessageWindowPanel.window = cage.nameInputMessageWindowPanel.gameObject;
 		CloseWindows(cage.gameObject);
 		Unlock(cage.unlockManager);
-		// The training level, tired and animals' notices close by their close buttons.
-		foreach(MessageWindow notice in new[] { cage.catBase.trainingLevelManager.levelUpWindow, cage.userTiredWindow, cage.userTiredMaxWindow, cage.catOverWindow }) {
-			CloseButton(notice);
-		}
+		// The animals' notice closes by its back button, the gacha by its button back to the cage, the other notices and
+		// windows by their close buttons.
+		cage.catSelectWindow.catOverBackButton.transform.SetParent(cage.catOverWindow.window.transform, false);
+		Button(cage.catSelectWindow.catOverBackButton, null, null, cage.catOverWindow.gameObject, "Close");
+		Button(cage.gachawindow, "CloseButton", null, GameObject.Find("Gacha"), "TouchCage");
+		CollectionWindow collection = GameObject.Find("CollectionWindow").GetComponent<CollectionWindow>();
+		CatSkillSelectWindow skill = GameObject.Find("CatSkillSelectWindow").GetComponent<CatSkillSelectWindow>();
+		CloseButtons(cage.catBase.trainingLevelManager.levelUpWindow, cage.userTiredWindow, cage.userTiredMaxWindow, cage.menuWindow, collection.collectionWindow,
+			collection.collectionItemBase.itemMessageWindow, skill.catSelectWindow, skill.catSkillUnlockWindow.unlockWindow);
 		// A touch on the first start's wallpaper ends it.
 		Button(GameObject.Find("firstWallPaper"), null, null, cage.gameObject, "FirstWallPaperAmime");
 		CageHeader(cage);
@@ -530,7 +542,7 @@ public static class Host {
 		header.dressUpWindow.window = GameObject.Find("DressUpWindow");
 		Button(header.dressUpButton, null, null, root, "OpenDressUpWindow");
 		// The screenshot button: its window shows the shot and its share button shares it.
-		Add<ScreenShotButton>(header.screenShotButton);
+		CloseButtons(header.dressUpWindow, Get<MessageWindow>(Add<ScreenShotButton>(header.screenShotButton), "screenShotWindow"));
 		GameObject.Find("CatSkillUnlockWindow").GetComponent<CatSkillUnlockWindow>().coinShopWindow = header.coinShopWindow;
 		// The furniture shop's buttons (open, use, close) also step the tutorial.
 		Button(header.furnitureShopButton, null, null, root, "OpenFurnitureShopWindow").sendObjects.Add(new TouchMessage.SendObject(cage.gameObject, "ClickShopButton", ""));
@@ -539,8 +551,7 @@ public static class Host {
 		Button(header.visitGoodButton, null, null, visit.gameObject, "GoodButton");
 		Button(header.visitReturnButton, null, null, visit.gameObject, "SetVisitReturnCage");
 		Add<GoodButtonLabel>(Child(header.visitGoodButton, "GoodButtonLabel"));
-		CloseButton(visit.visitWindow);
-		CloseButton(visit.visitDesWindow);
+		CloseButtons(visit.visitWindow, visit.visitDesWindow, visit.visitErrorWindow, visit.visitGoodWindow, Get<MessageWindow>(visit, "getItemWindow"));
 		// The visitor panel, shown once players have visited: its ticker opens the visitors' list and its arrow slides
 		// it; the list's close button.
 		GameObject visitors = Get<GameObject>(visit, "visitorWindow");
@@ -703,6 +714,10 @@ public static class Host {
 		return button;
 	}
 
+	static void CloseButtons(params MessageWindow[] popups) {
+		foreach(MessageWindow popup in popups) { CloseButton(popup); }
+	}
+
 	// A login or cat bonus closes by its close button as its close animation would end.
 	static void Bonus(LoginBonus bonus) {
 		Button(bonus.messageWindow.window, "CloseButton", null, bonus.gameObject, "close").sendObjects.Add(new TouchMessage.SendObject(bonus.gameObject, "FinishClose", ""));
@@ -741,6 +756,7 @@ public static class Host {
 		// The result window: retry (refused past the day's runs) and back to the cage.
 		Button(run.resultWindow.window, "RetryButton", null, run.gameObject, "SetEventData");
 		Button(run.resultWindow.window, "BackButton", "Cage");
+		CloseButton(run.raceDaily);
 		CloseWindows(run.gameObject);
 		Player.Create<MoveBackGround>(b => b.moveX = 60f);
 		for(int i = 0; i < 3; i++) {

@@ -104,7 +104,7 @@ public class CageTests : HostTest {
 	}
 
 	[Fact]
-	public void StrokingCountsAndRaisesTheFeelingAndTheBowlFeedsTheAnimal() {
+	public void StrokingCountsAndRaisesTheFeelingItsNoticesCloseByTheirButtonsAndTheBowlFeedsTheAnimal() {
 		Host.Boot();
 		Cat(1, ORMAccess.UseFlagType.Cage1);
 		Item(ORMAccess.CategoryType.Bowl, 1, ORMAccess.UseFlagType.Cage1);
@@ -122,13 +122,14 @@ public class CageTests : HostTest {
 		Assert.Equal("10", Field<UILabel>(cage, "strokeNumLabel").text);
 		MessageWindow levelUp = cage.catBase.trainingLevelManager.levelUpWindow;
 		Assert.Equal("Training level 2!", levelUp.text);
-		levelUp.Close();
+		Press(levelUp.window, "CloseButton");
+		Assert.False(levelUp.openFlag);
 
 		SaveData.instance.data.chancePoint = 0;
 		Stroke(cat, 15);
 		Assert.Equal(10, Row(1).state01);
 		Assert.True(cage.userTiredMaxWindow.openFlag);
-		cage.userTiredMaxWindow.Close();
+		Press(cage.userTiredMaxWindow.window, "CloseButton");
 
 		cage.bowl.gameObject.SendMessage("TouchEventDown");
 		Assert.Equal("food_1_2", cage.bowl.foodSprite.spriteName);
