@@ -502,7 +502,6 @@ public static class Host {
 		cage.nameInputMessageWindowPanel = cage.nameInputWindow.window;
 		cage.nameInputMessageWindowPanel.window = cage.nameInputMessageWindowPanel.gameObject;
 		CloseWindows(cage.gameObject);
-		Unlock(cage.unlockManager);
 		// The animals' notice closes by its back button, the gacha by its button back to the cage, the other notices and
 		// windows by their close buttons.
 		cage.catSelectWindow.catOverBackButton.transform.SetParent(cage.catOverWindow.window.transform, false);

@@ -47,6 +47,11 @@ public abstract class HostTest : IDisposable {
 		return (T)target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(target);
 	}
 
+	protected static void Click(string name) {
+		GameObject.Find(name).SendMessage("OnClick");
+		Player.Frame();
+	}
+
 	// Presses the button of that name inside the object, as the player touches it.
 	protected static void Press(GameObject parent, string name) {
 		parent.GetComponentsInChildren<TouchMessage>(false).Single(t => t.name == name).gameObject.SendMessage("OnClick");

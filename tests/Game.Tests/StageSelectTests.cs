@@ -275,11 +275,6 @@ public class StageSelectTests : HostTest {
 		Assert.True(GameObject.Find("UI Root").GetComponent<Header>().mixHidden.colider.enabled);
 	}
 
-	static void Click(string name) {
-		GameObject.Find(name).SendMessage("OnClick");
-		Player.Frame();
-	}
-
 	[Fact]
 	public void TheSettingsSwitchToJapaneseAndIssueADeviceChangeCode() {
 		using var local = new LocalServer();
