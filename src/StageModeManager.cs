@@ -70,10 +70,12 @@ public class StageModeManager : GameManager {
 
 	new protected void Update() {
 		base.Update();
-		// Every Start of the scene has run, the tutorial's too: its step and the time begin.
+		// Every Start of the scene has run, the tutorial's too: its step and the time begin. A player-made stage has no world tutorial.
 		if(!started) {
 			started = true;
-			tutorial.Init();
+			if(!CreateFlag && !TryFlag) {
+				tutorial.Init();
+			}
 			timeGauge.stop = false;
 		}
 		// The menu closed: the board and the time go on.
