@@ -105,6 +105,7 @@ public static class Host {
 		// The create button opens the player stages' window as a pending request does.
 		Button(create.gameObject, null, null, manager.playerStageWindow.gameObject, "Open");
 		create.GetComponent<TouchMessage>().sendObjects.Add(new TouchMessage.SendObject(create.gameObject, "Click", ""));
+		Lock(create.lockObj, create.gameObject, root, "CheckLevel", "5");
 		Set(manager, "readyWindowList", new List<GameObject> { manager.readyWindow.window });
 		// The ready window's play button (its collider off while the stage's play is locked).
 		manager.playButton.transform.SetParent(manager.readyWindow.window.transform, false);
@@ -185,6 +186,10 @@ public static class Host {
 			popup.window = popup.gameObject;
 		}
 		Shops(header);
+		// While a stage-level lock shows, it lies over its button: a touch on it opens the level's window.
+		Lock(Get<GameObject>(header, "difficultButtonLevelLockSprite"), Get<GameObject>(header, "difficultButton"), root, "CheckLevel", "11");
+		Lock(Get<GameObject>(header, "userStageButtonLevelLockSprite"), Get<GameObject>(header, "userStageButton"), root, "CheckLevel", "5");
+		CloseButton(Get<MessageWindow>(header, "levelShortageWindow"));
 		// The event buttons open the events' windows; the sale button the starter pack's.
 		Button(header.eventButton, null, null, root, "OpenEventWindow");
 		Button(header.weeklyEventButton, null, null, root, "OpenWeeklyEventWindow");
@@ -395,7 +400,7 @@ public static class Host {
 				});
 				// A tab for each dress type.
 				for(int type = 0; type < (int)DressUp.Type.Max; type++) {
-					Button(w.gameObject, (DressUp.Type)type + "Tab", null, w.gameObject, "ChangeCategory", type.ToString());
+					Button(w.gameObject, (DressUp.Type)type + "Tab", null, w.gameObject, "ChangeCategory", type.ToString()).sendObjects.Add(new TouchMessage.SendObject(c.gameObject, "SetDressFinger", "6"));
 				}
 			}));
 			Part<GachaTest>(c, "Gacha", g => {
@@ -405,6 +410,8 @@ public static class Host {
 				Animator anime = Child(g.gameObject, "GachaAnime").AddComponent<Animator>();
 				c.gachaAnime = anime.gameObject;
 				Set(g, "gachaAnimator", anime);
+				// A touch on the animation skips it once the prize is out.
+				Button(anime.gameObject, null, null, g.gameObject, "TouchSkipObject");
 				g.collectionRouletteButton = Part<BuyDiamondButton>(window, "CollectionGachaButton", b => {
 					b.itemType = BuyDiamondButton.ItemType.CollectionGacha;
 					b.buyDiamondWindow = buy;
@@ -539,14 +546,25 @@ public static class Host {
 		header.furnitureShopWindow.window = cage.furniturShopWindow.gameObject;
 		// The dress-up window is the header's, opened by its dress-up button in the dress-up room.
 		header.dressUpWindow.window = GameObject.Find("DressUpWindow");
-		Button(header.dressUpButton, null, null, root, "OpenDressUpWindow");
-		// The screenshot button: its window shows the shot and its share button shares it.
-		CloseButtons(header.dressUpWindow, Get<MessageWindow>(Add<ScreenShotButton>(header.screenShotButton), "screenShotWindow"));
+		Button(header.dressUpButton, null, null, root, "OpenDressUpWindow").sendObjects.Add(new TouchMessage.SendObject(cage.gameObject, "SetDressFinger", "5"));
+		// The screenshot button: its window shows the shot, which a touch zooms in and back (on its filter too while
+		// zoomed), and its share button shares it.
+		ScreenShotButton shot = Add<ScreenShotButton>(header.screenShotButton);
+		MessageWindow shotWindow = Get<MessageWindow>(shot, "screenShotWindow");
+		foreach(GameObject zoom in new[] { Get<UITexture>(shot, "targetTexture").gameObject, Get<GameObject>(shot, "zoomFilter") }) {
+			zoom.transform.SetParent(shotWindow.window.transform, false);
+			Button(zoom, null, null, shot.gameObject, "TextureZoom");
+		}
+		Get<GameObject>(shot, "zoomFilter").SetActive(false);
+		CloseButtons(header.dressUpWindow, shotWindow);
 		GameObject.Find("CatSkillUnlockWindow").GetComponent<CatSkillUnlockWindow>().coinShopWindow = header.coinShopWindow;
 		// The furniture shop's buttons (open, use, close) also step the tutorial.
 		Button(header.furnitureShopButton, null, null, root, "OpenFurnitureShopWindow").sendObjects.Add(new TouchMessage.SendObject(cage.gameObject, "ClickShopButton", ""));
 		Button(cage.furniturShopWindow.gameObject, "ShopCloseButton", null, header.furnitureShopWindow.gameObject, "Close").sendObjects.Add(new TouchMessage.SendObject(cage.gameObject, "CheckBowlDisp", ""));
 		Button(header.visitButtonHidden.gameObject, null, null, visit.gameObject, "OpenVisitWindow");
+		// Over the visit button its locks: by training level, and by stage level.
+		Lock(header.visitButtonHidden.lockSprite.gameObject, header.visitButtonHidden.gameObject, cage.gameObject, "CheckTrainingLevel", "2");
+		Lock(Get<UISprite>(visit, "levelLockSprite").gameObject, header.visitButtonHidden.gameObject, root, "CheckLevel", "13");
 		Button(header.visitGoodButton, null, null, visit.gameObject, "GoodButton");
 		Button(header.visitReturnButton, null, null, visit.gameObject, "SetVisitReturnCage");
 		Add<GoodButtonLabel>(Child(header.visitGoodButton, "GoodButtonLabel"));
@@ -565,9 +583,20 @@ public static class Host {
 		Button(header.catHousePanel, "CatSelectButton", null, cage.gameObject, "OpenCatSelectWindow").sendObjects.Add(new TouchMessage.SendObject(cage.gameObject, "SetFinger", "1"));
 		header.mixHidden.transform.SetParent(cage.catSelectWindow.catSelectWindow.window.transform, false);
 		Button(header.mixHidden.gameObject, null, null, cage.catSelectWindow.gameObject, "ChangeCouplingMode");
+		Lock(header.mixHidden.lockSprite.gameObject, header.mixHidden.gameObject, root, "CheckLevel", "3");
 		Button(header.raceButton, null, "RunGame");
 		Button(header.collectionButton, null, null, GameObject.Find("CollectionWindow"), "OpenCollectionWindow");
-		Button(header.gachaButton, null, null, GameObject.Find("Gacha"), "OpenCollectionRouletteWindow");
+		Button(header.gachaButton, null, null, GameObject.Find("Gacha"), "OpenCollectionRouletteWindow").sendObjects.Add(new TouchMessage.SendObject(cage.gameObject, "SetDressFinger", "1"));
+		// The training-level locks of the dress-up room and the dress gacha; their window closes by its button.
+		Lock(Get<GameObject>(cage, "dressUpLock"), header.dressUpSceneButton, cage.gameObject, "CheckTrainingLevel", "1");
+		Lock(Get<GameObject>(cage, "dressGachaLock"), GameObject.Find("Gacha").GetComponent<GachaTest>().dressUpButton.gameObject, cage.gameObject, "CheckTrainingLevel", "1");
+		MessageWindow dressUp = Get<MessageWindow>(cage, "dressUpWindow");
+		Get<UILabel>(cage, "dressUpLabel").transform.SetParent(dressUp.window.transform, false);
+		CloseButton(dressUp);
+		// The achievements button is the cage's too.
+		Object.Destroy(cage.achieveButton);
+		cage.achieveButton = header.achieveButton;
+		Button(header.achieveButton, null, null, cage.gameObject, "ShowAchievementsUI");
 		CloseWindows(root);
 		Notices(header, root);
 		Notices(header, cage.gameObject);
@@ -726,6 +755,12 @@ public static class Host {
 	static void Unlock(UnlockManager unlock) {
 		unlock.okButton.transform.SetParent(unlock.unlockWindow.window.transform, false);
 		Button(unlock.okButton, null, null, unlock.unlockWindow.gameObject, "Close");
+	}
+
+	// A lock lies over its button: a touch on it sends the level that unlocks it.
+	static void Lock(GameObject lockObject, GameObject button, GameObject target, string method, string level) {
+		lockObject.transform.SetParent(button.transform, false);
+		Button(lockObject, null, null, target, method, level);
 	}
 
 	// Buttons on parent, each named after the handler of target that it sends.

@@ -1,5 +1,5 @@
 // Stand-in for the Cross platform plugin's Google Play Games sign-in (signed out; a login signs in only when a test
-// sets AcceptLogin), its device language, loading indicator and object helper.
+// sets AcceptLogin; the achievements, when shown, are noted), its device language, loading indicator and object helper.
 using System;
 using System.Globalization;
 using UnityEngine;
@@ -8,6 +8,7 @@ namespace Cross {
 	public static class GooglePlayGamesManager {
 		public static bool IsLoggedIn;
 		public static bool AcceptLogin;
+		public static bool AchievementsShown;
 
 		public static void Login(Action<bool> callback) {
 			IsLoggedIn |= AcceptLogin;
@@ -15,6 +16,7 @@ namespace Cross {
 		}
 
 		public static void ShowAchievementsUI() {
+			AchievementsShown = true;
 		}
 	}
 

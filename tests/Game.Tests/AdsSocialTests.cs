@@ -179,6 +179,16 @@ public class AdsSocialTests : HostTest {
 			+ "\n\nAndroid\nhttp://app.example/android\n\n#forestlife_game", share.text);
 		share.gameObject.SendMessage("OnClick");
 		Assert.Equal(new[] { share.text, "", share.textureUrl }, SocialConnector.SocialConnector.Shared.Single());
+
+		// A touch on the shot zooms it in and forward; a touch on its filter puts it back.
+		texture.gameObject.SendMessage("OnClick");
+		Player.Run(40);
+		Assert.Equal((Vector3.one * 2, -200f), (texture.transform.localScale, texture.transform.localPosition.z));
+		GameObject filter = Field<GameObject>(shot, "zoomFilter");
+		filter.SendMessage("OnClick");
+		Player.Run(40);
+		Assert.Equal((Vector3.one, 0f), (texture.transform.localScale, texture.transform.localPosition.z));
+		Assert.False(filter.activeSelf);
 	}
 
 	[Fact]

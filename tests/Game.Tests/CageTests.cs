@@ -449,4 +449,26 @@ public class CageTests : HostTest {
 		Assert.Equal("Tutorial ended.\nLet's got a animals\n on stage.", cage.tutorialLabel.text);
 		Assert.True(CageManager.CatTutorialFlag);
 	}
+
+	// Below the dress-up's training level its lock lies over the dress-up room's button: a touch tells to end the cage's
+	// tutorial first, then the level; its window closes by its button.
+	[Fact]
+	public void TheDressUpLockTellsToEndTheTutorialThenItsTrainingLevel() {
+		Host.Boot();
+		PlayerPrefs.SetInt(MainManager.settingLanguageKey, MainManager.languageEnglish);
+		Cat(1, ORMAccess.UseFlagType.Get);
+		foreach(bool tutorialDone in new[] { false, true }) {
+			CageManager.CatTutorialFlag = tutorialDone;
+			CageManager cage = OpenCage();
+			GameObject dressLock = Field<GameObject>(cage, "dressUpLock");
+			Assert.Equal(CageHeader().dressUpSceneButton.transform, dressLock.transform.parent);
+			Assert.True(dressLock.activeInHierarchy);
+			dressLock.SendMessage("OnClick");
+			Player.Frame();
+			Assert.Equal(tutorialDone ? "Please training level\n10 to unlock." : "Let's end the tutorial.", Field<UILabel>(cage, "dressUpLabel").text);
+			MessageWindow window = Field<MessageWindow>(cage, "dressUpWindow");
+			Press(window.window, "CloseButton");
+			Assert.False(window.window.activeSelf);
+		}
+	}
 }

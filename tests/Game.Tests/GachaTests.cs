@@ -156,6 +156,14 @@ public class GachaTests : HostTest {
 			SaveData.instance.data.collectionGachaTicket = 1;
 			Press("BuyButton");
 			Assert.Equal((0, 0, 2), (SaveData.instance.data.collectionGachaTicket, SaveData.instance.data.coinNum, SaveData.instance.collectionNumList[4]));
+			// A touch on the animation skips it, once the prize is out.
+			GameObject anime = Field<Animator>(gacha, "gachaAnimator").gameObject;
+			anime.SendMessage("OnClick");
+			Assert.True(anime.activeSelf);
+			Player.Run(35);
+			anime.SendMessage("OnClick");
+			Assert.False(anime.activeSelf);
+			Assert.True(gacha.collectionRouletteButton.gameObject.activeInHierarchy);
 			Assert.False(Field<GameObject>(gacha, "newLabelCollrction").activeSelf);
 
 			// The dress-up gacha's first spin is free: the item is held and the animal shows it.
@@ -214,5 +222,41 @@ public class GachaTests : HostTest {
 		Player.Frame();
 		window.dressUpItemList[2].gameObject.SendMessage("OnClick");
 		Assert.Equal((0, 1), (SaveData.instance.GetUseDress(DressUp.Type.Face), SaveData.instance.GetDressUseNum()));
+	}
+
+	// Past the cage's tutorial, at the dress-up's training level with the free spin used: in the dress-up room the
+	// tutorial's finger goes from the header's dress-up button to the tab of the owned part, onto it, and wearing it ends
+	// the tutorial for good.
+	[Fact]
+	public void TheDressUpTutorialIsFollowedByItsButtonsToItsEnd() {
+		Host.Boot();
+		English();
+		SaveData.instance.data.trainingExp = 94;
+		SaveData.instance.data.gachaFree = 1;
+		BuyDiamondWindow.GetItem(BuyDiamondWindow.Category.DressUpGacha, (int)DressUp.Type.Clothes, 5);
+		CageManager.CatTutorialFlag = CageManager.DressUpScene = true;
+		OpenCage();
+		CageManager cage = Find<CageManager>("CageManager");
+		Assert.Equal("Dress up fox with new parts.", cage.tutorialLabel.text);
+		Header header = Find<Header>("UI Root");
+		header.dressUpButton.SendMessage("OnClick");
+		Player.Frame();
+		Assert.Equal("Please select partd you want to use.", cage.tutorialLabel.text);
+		// Another type's tab keeps the finger on the tabs.
+		Press("HeadTab");
+		Player.Frame();
+		Assert.Equal(5, CageManager.DressUpTutorialFlag);
+		Press("ClothesTab");
+		Player.Frame();
+		DressUpWindow window = Find<DressUpWindow>("DressUpWindow");
+		Assert.Equal(window.dressUpItemList[4].transform.localPosition + new Vector3(-10, 70), Field<GameObject>(cage, "dressFinger").transform.localPosition);
+		Assert.True(CageManager.notOpenWindow);
+		window.dressUpItemList[4].gameObject.SendMessage("OnClick");
+		Player.Frame();
+		Assert.Equal(5, SaveData.instance.GetUseDress(DressUp.Type.Clothes));
+		Assert.Equal("Parametor of the followings\nwill reflect by race.", cage.tutorialLabel.text);
+		OpenCage();
+		Assert.False(Find<CageManager>("CageManager").tutorialMessage.activeSelf);
+		Assert.False(CageManager.notOpenWindow);
 	}
 }

@@ -253,14 +253,17 @@ public class StageSelectTests : HostTest {
 		Assert.Equal(4, data.chancePoint);
 
 		data.level = 2;
-		header.SendMessage("CheckLevel", "3", SendMessageOptions.RequireReceiver);
-		Assert.Equal("Please stage level\n3 to unlock.", GameObject.Find("levelShortageWindow").GetComponent<MessageWindow>().text);
 		DiamondShop.DifficultStageButtonActive = true;
 		SceneManager2.instance.Load("StageSelect000");
 		Player.Run(3);
 		header = GameObject.Find("UI Root").GetComponent<Header>();
 		Assert.False(header.mixHidden.colider.enabled);
-		Assert.True(GameObject.Find("difficultButtonLevelLockSprite").activeSelf);
+		// The difficult world's lock, over its button, tells the level that opens it; its window closes by its button.
+		Click("difficultButtonLevelLockSprite");
+		MessageWindow shortage = GameObject.Find("levelShortageWindow").GetComponent<MessageWindow>();
+		Assert.Equal("Please stage level\n11 to unlock.", shortage.text);
+		Press(shortage.window, "CloseButton");
+		Assert.False(shortage.window.activeSelf);
 
 		Click("difficultButton");
 		Player.Run(3);
