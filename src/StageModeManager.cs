@@ -70,7 +70,8 @@ public class StageModeManager : GameManager {
 
 	new protected void Update() {
 		base.Update();
-		// Every Start of the scene has run, the tutorial's too: its step and the time begin. A player-made stage has no world tutorial.
+		// Every Start of the scene has run, the tutorial's too: its step and the time begin. A player-made stage has no
+		// world tutorial.
 		if(!started) {
 			started = true;
 			if(!CreateFlag && !TryFlag) {
