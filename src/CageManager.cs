@@ -1235,7 +1235,7 @@ public class CageManager : MonoBehaviour
 		}
 
 		//チュートリアルの場合のみ処理
-		if (index > 0 && objPosition != Vector3.zero && tutorialFlontObj[oldindex] != null)
+		if (index >= 0 && objPosition != Vector3.zero && tutorialFlontObj[oldindex] != null)
 		{
 			//情報を戻してチュートリアルフロント描画場所を呼び出し元に戻す
 			tutorialFlontObj[oldindex].transform.localPosition = objPosition;

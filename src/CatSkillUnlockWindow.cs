@@ -101,6 +101,7 @@ public class CatSkillUnlockWindow : MonoBehaviour
 		selectCatIcon.item.state07 = 1;
 		SaveData.instance.Save();
 
+		int catid = 0;
 		int skillid = 0;
 		int skillscoreid = 0;
 
@@ -108,6 +109,7 @@ public class CatSkillUnlockWindow : MonoBehaviour
 		{
 			if(selectCatIcon.mstCat != null)
 			{
+				catid		= selectCatIcon.mstCat.id;
 				skillid		= selectCatIcon.mstCat.skill_id;
 				skillscoreid	= selectCatIcon.mstCat.skill_score_id;
 			}
@@ -117,7 +119,7 @@ public class CatSkillUnlockWindow : MonoBehaviour
 			38, 
 			0, 
 			0, 
-			selectCatIcon.mstCat.id, 
+			catid, 
 			skillid,
 			skillscoreid, 
 			unlockValue, 

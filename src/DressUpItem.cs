@@ -51,7 +51,7 @@ public class DressUpItem : MonoBehaviour
 			else
 			{
 				// Levels 10 and above display as MAX, so a worn level 3 stored as -3 shows "Lv:3".
-				if(num < 10)
+				if(Mathf.Abs(num) < 10)
 				{
 					itemNumLabel.text = "Lv:" + (num < 0 ? -num : num);
 				}

@@ -117,6 +117,9 @@ public class LoginBonus : MonoBehaviour {
 
 		if(jo != null) {
 			loginBonusFlag = jo.GetJson<LoginBonusFlag>();
+		}
+		// An answer that can't be read gives no reward, as no answer does.
+		if(jo != null && loginBonusFlag != null) {
 			state          = loginBonusFlag.bonus_flg;
 			continueFlag   = loginBonusFlag.is_renzoku;
 
@@ -365,6 +368,7 @@ public class LoginBonus : MonoBehaviour {
 		if(jo == null) return;
 
 		SellectionStageList json = jo.GetJson<SellectionStageList>();
+		if(json == null) return;
 
 		for(int i= 0; i < json.stageList.Count; i ++) {
 			SaveData.instance.oRMAccess.SetStageCreate(

@@ -676,6 +676,12 @@ public class RankingManager : MonoBehaviour
 				{
 					continue;
 				}
+				// A null entry leaves its row's text as it is, as CreateIndexList does.
+				if (tempRankList.rankList[num] == null)
+				{
+					num++;
+					continue;
+				}
 				array[n].playerName.text = tempRankList.rankList[num].userName;
 				array[n].rank.text = num + 1 + "th";
 				array[n].date.text = tempRankList.rankList[num].insertTime;

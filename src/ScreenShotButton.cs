@@ -32,9 +32,10 @@ public class ScreenShotButton : MonoBehaviour {
 			return Cross.Android.UserData.ExternalStorageDirectory + folderPath;
 		}
 	}
+	// Where CaptureScreenshot writes the path that SaveScreenShot gives it.
 	private string AbsolutePath {
 		get {
-			return AbsoluteFolderPath + "/" + fileName;
+			return Application.platform == RuntimePlatform.Android ? AbsoluteFolderPath + "/" + fileName : Application.persistentDataPath + "/" + fileName;
 		}
 	}
 	string path = string.Empty;
@@ -66,6 +67,8 @@ public class ScreenShotButton : MonoBehaviour {
 					var dir = Directory.CreateDirectory(AbsoluteFolderPath);
 				}
 				catch(Exception e) {
+					click = false;
+					return;
 				}
 			}
 			var downloadDir = "../../../.." + folderPath;

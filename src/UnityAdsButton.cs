@@ -139,7 +139,7 @@ public class UnityAdsButton : MonoBehaviour {
 			if (restNumLabel != null){
 				int num = DiamondShop.UnityAdsHeartMaxNum - SaveData.instance.data.unityAdsHeartNum;
 				if (num > 0){
-					restNumLabel.text = MainManager.Japanese(false) ? "あと" + num + "回でライフ1つゲット！" : num + "more videos.";
+					restNumLabel.text = MainManager.Japanese(false) ? "あと" + num + "回でライフ1つゲット！" : num + " more videos.";
 				}
 				else{
 					restNumLabel.text = MainManager.Japanese(false) ? "満タン！" : "Complete!";

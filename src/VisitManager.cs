@@ -311,6 +311,14 @@ public class VisitManager : MonoBehaviour {
 			Destroy( visitUserButtonList[i].gameObject );
 		}
 		
+		for( int i = 0 , length = visitorUserButtonList.Count ; i < length ; i++ ) {
+			if( visitorUserButtonList[i] == null ) {
+				continue;
+			}
+			
+			Destroy( visitorUserButtonList[i].gameObject );
+		}
+		
 		visitWindowTitleLabel.text = !MainManager.instance.GetLanguageIsJapanese (false) ? "House Select" : "お家選択";
 		
 		visitWindowNotesLabel.text = !MainManager.instance.GetLanguageIsJapanese (false) ? "You can receive life from upto 3 people each day!" : "1日3人までハートがもらえるよ！";
@@ -319,11 +327,20 @@ public class VisitManager : MonoBehaviour {
 		
 		visitUserLoad = false;
 		
+		visitUserLoadError = false;
+		
 		// The template is activated so its clones start active, then hidden again after both lists
 		// are built.
 		visitUserButton.gameObject.SetActive (true);
 		
 		visitUserButtonList.Clear ();
+		
+		visitorUserButtonList.Clear ();
+		
+		// The ticker starts again from the first of the new visitors.
+		labelAnimation = false;
+		
+		animationNum = 0;
 		
 		VisitUserButton visitUserButtonTemp = null;
 		

@@ -45,7 +45,7 @@ public class AdsSocialTests : HostTest {
 		Assert.False(button.activeSelf);
 		ads.gameObject.SendMessage("OnClick");
 		Assert.Equal(DiamondShop.UnityAdsHeartMaxNum - 1, SaveData.instance.data.unityAdsHeartNum);
-		Assert.Equal("1more videos.", Field<UILabel>(ads, "restNumLabel").text);
+		Assert.Equal("1 more videos.", Field<UILabel>(ads, "restNumLabel").text);
 
 		MainManager.instance.adfurikunMovieRewardUtility.ready = true;
 		Player.Frame();
@@ -164,6 +164,13 @@ public class AdsSocialTests : HostTest {
 		LocalServer.RunUntil(() => JsonOperation.Running == 0);
 		GameObject button = GameObject.Find("UI Root").GetComponent<Header>().screenShotButton;
 		Assert.True(button.activeSelf);
+		// A folder that can't be made stops the shot and leaves the button working.
+		string folder = UserData.ExternalStorageDirectory + Environment.GetFolderPath(Environment.SpecialFolder.MyPictures) + "/animalsLife";
+		Directory.CreateDirectory(Path.GetDirectoryName(folder));
+		File.WriteAllText(folder, "");
+		button.SendMessage("OnClick");
+		Player.Run(5);
+		File.Delete(folder);
 		button.SendMessage("OnClick");
 		ScreenShotButton shot = button.GetComponent<ScreenShotButton>();
 		Player.Run(5);

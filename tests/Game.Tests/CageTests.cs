@@ -228,6 +228,8 @@ public class CageTests : HostTest {
 	public void ASkillIsUnlockedForCoinsAndRefusedWithoutThem() {
 		Host.Boot();
 		Cat(1, ORMAccess.UseFlagType.Get);
+		// An animal the master data doesn't know unlocks for free.
+		Cat(99, ORMAccess.UseFlagType.Get);
 		CageManager cage = OpenCage();
 		CatSkillSelectWindow skills = GameObject.Find("CatSkillSelectWindow").GetComponent<CatSkillSelectWindow>();
 		skills.catSkillButton.gameObject.SendMessage("OnClick");
@@ -255,6 +257,12 @@ public class CageTests : HostTest {
 		Assert.Equal(1, Row(1).state07);
 		Assert.False(unlock.unlockWindow.openFlag);
 		Assert.False(icon.skillLockSprite.gameObject.activeSelf);
+
+		GameObject.Find("SkillIcon99_0").SendMessage("OnClick");
+		Assert.Equal("x0", unlock.coinValueLabel.text);
+		unlockButton.SendMessage("OnClick");
+		Assert.False(unlock.unlockWindow.openFlag);
+		Assert.Equal(1, Row(99).state07);
 
 		icon.gameObject.SendMessage("OnClick");
 		Assert.Equal(1, CatSkillSelectWindow.UseCat.item_id);

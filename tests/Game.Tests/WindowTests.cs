@@ -77,6 +77,11 @@ public class WindowTests : HostTest {
 			d.invitaionDesLabelList = new List<UILabel>();
 		});
 		Player.Frame();
+		// A status that isn't saved leaves the button working.
+		System.Environment.SetEnvironmentVariable("GAME_SERVER_URL", null);
+		change.DeviceLoadChangeCode();
+		Player.Run(2);
+		System.Environment.SetEnvironmentVariable("GAME_SERVER_URL", local.server.url);
 		change.DeviceLoadChangeCode();
 		LocalServer.RunUntil(() => change.codeWindow.openFlag);
 		string code = change.changeCodeLabel.text;
