@@ -50,6 +50,7 @@ public class CountDown : MonoBehaviour
             gameObject.SetActive(true);
         }
         numberCurrent = numberStart;
+        countDownFlag = true;
         numberSprite.spriteName = "num_" + numberCurrent;
     }
 

@@ -105,6 +105,7 @@ public class GameManager : MonoBehaviour {
 			if ( resultWindow.gameObject.activeSelf == false && resultFlag == false ) {
 				if ( menuWindow.openFlag == true ) {
 					menuWindow.Close();
+					StopFinish();
 				} else {
 					// The menu opens only while blocks are moving, so an existing stop is not
 					// overwritten.

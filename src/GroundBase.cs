@@ -121,11 +121,19 @@ public class GroundBase : MonoBehaviour
             obstacleObject2.gameObject.SetActive(true);
             obstacleObject2.transform.localPosition = new Vector3(sprite.width * Random.Range(0.15f, 0.95f), 2156, 0);
         }
+        else
+        {
+            obstacleObject2.gameObject.SetActive(false);
+        }
         //木の実
         if (runGameManager.score > heightmin && Random.Range(0, 3) == 0)
         {
             obstacleObject3.gameObject.SetActive(true);
             obstacleObject3.transform.localPosition = new Vector3(sprite.width + 100, sprite.height + 50 * Random.Range(1, 5), 0);
+        }
+        else
+        {
+            obstacleObject3.gameObject.SetActive(false);
         }
 	}
 

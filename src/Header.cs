@@ -508,13 +508,13 @@ public class Header : MonoBehaviour
                 achieveButton.SetActive(false);
                 difficultButton.SetActive(false);
 				eventSwitchButton.SetActive(false);
-				createButton.SetActive(false);
+				if(createButton!=null) createButton.SetActive(false);
         	}
         }
 
-        // This runs after the block above, so it overrides the tutorial hide for sceneMoveButton.
+        // The tutorial's hide above stays.
         if(SceneMoveButtonMessage!=null){
-            sceneMoveButton.SetActive(isCageScene || WorldManager.worldMode==WorldManager.Mode.Normal);
+            sceneMoveButton.SetActive((isCageScene || WorldManager.worldMode==WorldManager.Mode.Normal) && !(SaveData.instance.data.stageStars.Count<=0 && (!SaveData.instance.data.cageStartFlag || !isCageScene)));
         }
 		
 		// durtyFixFlag adds "_jp" to sprite names when the language is Japanese.
@@ -741,10 +741,10 @@ public class Header : MonoBehaviour
 	public void UpdateRaceWindow()
 	{
 		if(raceRankingManager.rankingWindow){
-			AndroidBackButtonCustom.EventRankingFlag=eventRankingManager.rankingWindow.gameObject.activeSelf;
+			AndroidBackButtonCustom.RaceRankingFlag=raceRankingManager.rankingWindow.gameObject.activeSelf;
 		}
 		else{
-			AndroidBackButtonCustom.EventRankingFlag=false;
+			AndroidBackButtonCustom.RaceRankingFlag=false;
 		}
 		
 		//イベントランキングがもし開いていたら閉じてもらう

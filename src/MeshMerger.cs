@@ -37,12 +37,13 @@ public class MeshMerger : MonoBehaviour {
 			}
 		}
 		Vector3[] mergedVertices = new Vector3[vertexCount];
-		Vector3[] mergedNormals = new Vector3[normalCount];
+		// Normals and UVs sit beside their vertices; a mesh without them leaves zeros there.
+		Vector3[] mergedNormals = new Vector3[vertexCount];
 		Transform[] bones = new Transform[this.meshFilters.Length];
 		Matrix4x4[] bindposes = new Matrix4x4[this.meshFilters.Length];
 		BoneWeight[] boneWeights = new BoneWeight[vertexCount];
 		int[] mergedTriangles = new int[triangleCount];
-		Vector2[] mergedUvs = new Vector2[uvCount];
+		Vector2[] mergedUvs = new Vector2[vertexCount];
 		int vertexIndex = 0;
 		int normalIndex = 0;
 		int triangleIndex = 0;
@@ -67,6 +68,7 @@ public class MeshMerger : MonoBehaviour {
 				boneWeights[vertexIndex].boneIndex0 = boneIndex;
 				mergedVertices[vertexIndex++] = v;
 			}
+			normalIndex = uvIndex = vertexIndex - vertices.Length;
 			Vector3[] normals = meshFilter2.mesh.normals;
 			foreach (Vector3 normal in normals) {
 				mergedNormals[normalIndex++] = normal;

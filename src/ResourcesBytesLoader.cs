@@ -16,6 +16,8 @@ public class ResourcesBytesLoader : MonoBehaviour
     [SerializeField]
     private Renderer _renderer;
 
+    private Material copy;
+
     private void Start()
     {
         //Inspector上でONでstart時に生成
@@ -39,14 +41,24 @@ public class ResourcesBytesLoader : MonoBehaviour
         if (bytes != null)
         {
             // A copy per object, so setting its texture leaves the shared material asset
-            // untouched.
-            gameObject.GetComponent<Renderer>().sharedMaterial = UnityEngine.Object.Instantiate(material) as Material;
+            // untouched. The copy of the last Set goes first.
+            OnDestroy();
+            gameObject.GetComponent<Renderer>().sharedMaterial = copy = UnityEngine.Object.Instantiate(material) as Material;
             gameObject.GetComponent<Renderer>().sharedMaterial.mainTexture = bytes.ToTexture2D(FilterMode.Bilinear);
             gameObject.SetActive(true);
         }
         else
         {
             gameObject.SetActive(false);
+        }
+    }
+
+    private void OnDestroy()
+    {
+        if (copy != null)
+        {
+            Destroy(copy.mainTexture);
+            Destroy(copy);
         }
     }
 

@@ -712,6 +712,8 @@ public class StageSelectManager : MonoBehaviour
             if (stageItem.checkSprite.gameObject.activeSelf)
             {
                 stageItem.checkSprite.gameObject.SetActive(false);
+                // An unowned item's reserved price goes back, as unchecking it does.
+                if (itemNum <= 0) header.diamondDummy -= BuyDiamondButton.GetPriceButton(stageItem.buyButton.itemType);
             }
         }
         // A pending default item is applied once, then reset to Total, which marks that nothing is

@@ -181,9 +181,9 @@ public class UserStageManager : MonoBehaviour
 
     private void CreateStagelist(StageDataList stageDataList)
     {
-        // On a null list the method returns before CloseMessageWindow, so "Loading..." stays on
-        // screen.
+        // A null list is shown as a failed load, with the touch filter off.
         if (stageDataList == null || stageDataList.stageList == null) {
+            LoadWebDataFailure(null);
             return;
         }
 

@@ -39,6 +39,17 @@ public class RunGameTests : HostTest {
 		Assert.Equal(RunGameManager.Mode.Game, RunGameManager.mode);
 		Assert.InRange(run.score, 10, 20);
 		Assert.Equal("Score: " + run.score, run.scoreLabel.text);
+		// Past 1300 points a reused piece shows the bird and the nut one time in three, not every time after the first.
+		run.score = 1500;
+		GroundBase ground = run.groundList[0];
+		int birds = 0, nuts = 0;
+		for(int i = 0; i < 30; i++) {
+			ground.Change(false);
+			birds += ground.obstacleObject2.gameObject.activeSelf ? 1 : 0;
+			nuts += ground.obstacleObject3.gameObject.activeSelf ? 1 : 0;
+		}
+		Assert.InRange(birds, 1, 20);
+		Assert.InRange(nuts, 1, 20);
 	}
 
 	[Fact]

@@ -86,6 +86,10 @@ public class StageSelectTests : HostTest {
 		Assert.True(manager.readyWindow.openFlag);
 		Assert.Equal("STAGE:2", Text("stageNumLabel"));
 		Assert.Equal(2, WorldManager.GetStageNumber());
+		// The dog, near that icon, walks the last step to it and waits there.
+		Dog.instance.transform.position = Icon(2).transform.position;
+		Player.Run(60);
+		Assert.Equal(Dog.ActionType.StageSelectNeutral, Dog.instance.actionType);
 	}
 
 	[Fact]
@@ -276,6 +280,12 @@ public class StageSelectTests : HostTest {
 		Assert.Equal(WorldManager.Mode.Normal, WorldManager.worldMode);
 		Assert.Null(GameObject.Find("difficultButtonLevelLockSprite"));
 		Assert.True(GameObject.Find("UI Root").GetComponent<Header>().mixHidden.colider.enabled);
+
+		// With no stage cleared the tutorial's player can't leave the stage select.
+		data.stageStars.Clear();
+		SceneManager2.instance.Load("StageSelect000");
+		Player.Run(3);
+		Assert.False(GameObject.Find("UI Root").GetComponent<Header>().sceneMoveButton.activeSelf);
 	}
 
 	[Fact]

@@ -50,6 +50,11 @@ public class WidgetTests : HostTest {
 		Assert.Equal("num_0", count.numberSprite.spriteName);
 		Player.Run(120);
 		Assert.Equal("num_0", count.numberSprite.spriteName);
+		// Shown again, it counts again.
+		count.gameObject.SetActive(false);
+		count.gameObject.SetActive(true);
+		Player.Run(62);
+		Assert.Equal("num_1", count.numberSprite.spriteName);
 	}
 
 	[Fact]
