@@ -74,7 +74,7 @@ public class BlockManager : MonoBehaviour {
 		blocks = new Block[blockTotalY, blockTotalX];
 		for(int y = 0; y < blockTotalY; y++) {
 			for(int x = 0; x < blockTotalX; x++) {
-				Block b = ((GameObject)Instantiate(blockBase.gameObject)).GetComponent<Block>();
+				Block b = Instantiate(blockBase.gameObject).GetComponent<Block>();
 				b.transform.parent = blockBase.transform.parent;
 				b.transform.localPosition = blockBase.transform.localPosition + new Vector3(x * blockOffset, -y * blockOffset, 0f);
 				b.name = "Block" + y + "_" + x;

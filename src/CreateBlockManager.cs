@@ -170,7 +170,7 @@ public class CreateBlockManager : MonoBehaviour
     {
         if (blocks[i, j] == null)
         {
-            blocks[i, j] = (Instantiate(blockBase.gameObject) as GameObject).GetComponent<CreateBlock>();
+            blocks[i, j] = Instantiate(blockBase.gameObject).GetComponent<CreateBlock>();
             blocks[i, j].transform.parent = blockBase.transform.parent;
         }
         Vector3 blockPos = blocks[i, j].transform.localPosition;
