@@ -48,10 +48,10 @@ public class TouchUtility : MonoBehaviour {
 			this.limit--;
 		}
 		this.isClick = true;
-		// A set scene takes priority; targets get messages only when scene equals zero.
-		if (this.scene != 0) {
+		// A set scene takes priority; targets get messages only when scene is None.
+		if (this.scene != SceneManager.Scene.None) {
 			Global.scene.SceneChange(this.scene);
-		} else if (this.sendGameObject != null && this.sendGameObject != null) {
+		} else if (this.sendGameObject != null) {
 			for (int i = 0; i < this.sendGameObject.Length; i++) {
 				if (this.sendGameObject[i] != null && this.sendGameObject[i].gameObject && !string.IsNullOrEmpty(this.sendGameObject[i].methodName)) {
 					// The receiver gets this component. A target lacking the method raises no
