@@ -152,10 +152,7 @@ public class BreathMove : MonoBehaviour
 	{
 
 		// Example: default 1, radius 0.1, speed 2, curve 0.785 gives 1 + sin(1.57) × 0.1 = 1.1.
-		float tempDef = defValue + Mathf.Sin (curve * speed) * radius;
-		
-
-		return tempDef;
+		return defValue + Mathf.Sin (curve * speed) * radius;
 	}
 
 	float UpdateValueDummy (float floatValue, float defValue, float radius, float speed)

@@ -24,8 +24,7 @@ public class MeshMerger : MonoBehaviour {
 		int normalCount = 0;
 		int triangleCount = 0;
 		int uvCount = 0;
-		MeshFilter[] filters = this.meshFilters;
-		foreach (MeshFilter meshFilter in filters) {
+		foreach (MeshFilter meshFilter in this.meshFilters) {
 			vertexCount += meshFilter.mesh.vertices.Length;
 			normalCount += meshFilter.mesh.normals.Length;
 			triangleCount += meshFilter.mesh.triangles.Length;
@@ -49,18 +48,16 @@ public class MeshMerger : MonoBehaviour {
 		int triangleIndex = 0;
 		int boneIndex = 0;
 		int uvIndex = 0;
-		MeshFilter[] sourceFilters = this.meshFilters;
-		foreach (MeshFilter meshFilter2 in sourceFilters) {
-			int[] triangles = meshFilter2.mesh.triangles;
-			foreach (int triangle in triangles) {
+		foreach (MeshFilter meshFilter in this.meshFilters) {
+			foreach (int triangle in meshFilter.mesh.triangles) {
 				// Indices shift by the vertices already merged. If the first mesh has 24 vertices,
 				// the second mesh's index 0 becomes 24, so this runs before the mesh's own
 				// vertices are added.
 				mergedTriangles[triangleIndex++] = triangle + vertexIndex;
 			}
-			bones[boneIndex] = meshFilter2.transform;
+			bones[boneIndex] = meshFilter.transform;
 			bindposes[boneIndex] = Matrix4x4.identity;
-			Vector3[] vertices = meshFilter2.mesh.vertices;
+			Vector3[] vertices = meshFilter.mesh.vertices;
 			foreach (Vector3 v in vertices) {
 				// Each vertex follows its source transform fully through a single bone with an
 				// identity bindpose.
@@ -69,13 +66,11 @@ public class MeshMerger : MonoBehaviour {
 				mergedVertices[vertexIndex++] = v;
 			}
 			normalIndex = uvIndex = vertexIndex - vertices.Length;
-			Vector3[] normals = meshFilter2.mesh.normals;
-			foreach (Vector3 normal in normals) {
+			foreach (Vector3 normal in meshFilter.mesh.normals) {
 				mergedNormals[normalIndex++] = normal;
 			}
-			Vector2[] uv = meshFilter2.mesh.uv;
-			foreach (Vector2 uv2 in uv) {
-				mergedUvs[uvIndex++] = uv2;
+			foreach (Vector2 uv in meshFilter.mesh.uv) {
+				mergedUvs[uvIndex++] = uv;
 			}
 			boneIndex++;
 		}
