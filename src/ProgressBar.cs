@@ -22,7 +22,7 @@ public class ProgressBar : MonoBehaviour {
 	// Update is called once per frame
 	private void Update() {
 		if (this.start) {
-			base.gameObject.transform.eulerAngles = new Vector3(0f, 0f, base.gameObject.transform.eulerAngles.z + (Time.deltaTime * 360f * -1f));
+			transform.eulerAngles = new Vector3(0f, 0f, transform.eulerAngles.z + (Time.deltaTime * 360f * SPEED));
 		}
 	}
 
