@@ -57,9 +57,9 @@ public class UserStage : MonoBehaviour
     public void blockArrangement()
     {
         int XIndexMax = 9;
-        // Only rows 1 to 9 are built (y is 10, exclusive), with 9 columns each, so the Blocks
-        // string needs at least 90 characters.
-        for (int y = 11 - 1, i = 0 + 1; i < y; i++)
+        // Only rows 1 to 9 are built, with 9 columns each, so the Blocks string needs at least 90
+        // characters.
+        for (int i = 1; i < 10; i++)
         {
             for (int j = 0; j < XIndexMax; j++)
             {
