@@ -279,8 +279,7 @@ public class CageManager : MonoBehaviour
 	private enum FingerIndex
 	{
 		/// <summary>
-		/// Values matter: the literals 8, 9 and 10 elsewhere in this class mean ClickBowl,
-		/// StrokeCat and ClickDust.
+		/// Values matter: they index fingerPos, fingerRot and both message lists.
 		/// </summary>
 		Default = -1,
 
@@ -875,7 +874,7 @@ public class CageManager : MonoBehaviour
 		{
 			finger.gameObject.SetActive(!nameInputMessageWindowPanel.gameObject.activeInHierarchy);
 			//fingerの動作とかなり密接なので、ここ上の方に配置
-			if (fingerIndex == 9)
+			if (fingerIndex == (int)FingerIndex.StrokeCat)
 			{
 				if (catList[0].gameObject.activeInHierarchy)
 				{
@@ -915,7 +914,7 @@ public class CageManager : MonoBehaviour
 
 			// ClickDust: the finger follows the first remaining dust. Once none is left the
 			// tutorial ends.
-			if (fingerIndex == 10)
+			if (fingerIndex == (int)FingerIndex.ClickDust)
 			{
 				var tmpDust = CheckActiveDust();
 				if (tmpDust){
@@ -1154,7 +1153,7 @@ public class CageManager : MonoBehaviour
 	public void animalsStrokeTutorial()
 	{
 		// Runs only at StrokeCat (9): a stroke moves the tutorial on to the bowl part.
-		if (fingerIndex == 9)
+		if (fingerIndex == (int)FingerIndex.StrokeCat)
 		{
 			if (bowl.gameObject.activeInHierarchy)
 			{
@@ -1262,7 +1261,7 @@ public class CageManager : MonoBehaviour
 				return;
 			}
 
-			if (this.fingerIndex == 9)
+			if (this.fingerIndex == (int)FingerIndex.StrokeCat)
 			{
 				return;
 			}
@@ -1281,11 +1280,11 @@ public class CageManager : MonoBehaviour
 
 		// ClickBowl (8) and StrokeCat (9) use the bowl position plus 50 in y instead of the table.
 		// StrokeCat is then moved onto the cat by UpdateTutorial.
-		if (fingerIndex == 8)
+		if (fingerIndex == (int)FingerIndex.ClickBowl)
 		{
 			finger.transform.localPosition = this.bowl.gameObject.transform.localPosition + new Vector3(0, 50, 0);
 		}
-		else if (fingerIndex == 9)
+		else if (fingerIndex == (int)FingerIndex.StrokeCat)
 		{
 			finger.transform.localPosition = this.bowl.gameObject.transform.localPosition + new Vector3(0, 50, 0);
 		}
