@@ -449,7 +449,7 @@ public class CageManager : MonoBehaviour
 
 		for (int i = 0; i < CreateCatMax; i++)
 		{
-			cat = Instantiate(this.catBase) as CatManager;
+			cat = Instantiate(this.catBase);
 
 			if (VisitManager.VisitMode)
 			{
@@ -1240,14 +1240,14 @@ public class CageManager : MonoBehaviour
 			tutorialFlontObj[oldindex].transform.localPosition = objPosition;
 		}
 
-		if (tutorialFlontObj[(int)index] != null)
+		if (tutorialFlontObj[index] != null)
 		{
-			oldindex = (int)index;
+			oldindex = index;
 			//呼び出し元のチュートリアルフロント描画場所を覚えてから移動
-			objPosition = tutorialFlontObj[(int)index].transform.localPosition;
+			objPosition = tutorialFlontObj[index].transform.localPosition;
 			// Moves the step's object to z = -10000 for front drawing, after saving its old
 			// position for the next call.
-			tutorialFlontObj[(int)index].transform.localPosition = new Vector3(tutorialFlontObj[(int)index].transform.localPosition.x, tutorialFlontObj[(int)index].transform.localPosition.y, -10000);
+			tutorialFlontObj[index].transform.localPosition = new Vector3(tutorialFlontObj[index].transform.localPosition.x, tutorialFlontObj[index].transform.localPosition.y, -10000);
 		}
 		//チュートリアル表示処理ここまで
 
@@ -1267,11 +1267,11 @@ public class CageManager : MonoBehaviour
 			}
 		}
 
-		this.fingerIndex = (int)index;
+		this.fingerIndex = index;
 
-		this.tutorialLabel.text = MainManager.Japanese(false) ? this.tutorialMessageList[(int)index] : this.tutorialMessageListEn[(int)index];
+		this.tutorialLabel.text = MainManager.Japanese(false) ? this.tutorialMessageList[index] : this.tutorialMessageListEn[index];
 
-		if (fingerPos.Count <= (int)index || fingerRot.Count <= (int)index || (int)index < 0)
+		if (fingerPos.Count <= index || fingerRot.Count <= index || index < 0)
 		{
 			return;
 		}
@@ -1807,7 +1807,7 @@ public class CageManager : MonoBehaviour
 				{
 					if (dustManagerBase == null)
 						return;
-					DustManager dustManager = UnityEngine.Object.Instantiate(dustManagerBase) as DustManager;
+					DustManager dustManager = UnityEngine.Object.Instantiate(dustManagerBase);
 					dustManager.transform.parent = this.dustManagerBase.transform.parent;
 					dustManager.transform.localScale = Vector3.one;
 
@@ -2430,23 +2430,23 @@ public class CageManager : MonoBehaviour
 			this.dressTutorialFlontObj[this.oldindex].transform.localPosition = this.objPosition;
 		}
 
-		if (this.dressTutorialFlontObj[(int)index] != null)
+		if (this.dressTutorialFlontObj[index] != null)
 		{
-			this.oldindex = (int)index;
+			this.oldindex = index;
 			//呼び出し元のチュートリアルフロント描画場所を覚えてから移動
-			this.objPosition = this.dressTutorialFlontObj[(int)index].transform.localPosition;
-			this.dressTutorialFlontObj[(int)index].transform.localPosition = new Vector3(this.dressTutorialFlontObj[(int)index].transform.localPosition.x, this.dressTutorialFlontObj[(int)index].transform.localPosition.y, -10000);
+			this.objPosition = this.dressTutorialFlontObj[index].transform.localPosition;
+			this.dressTutorialFlontObj[index].transform.localPosition = new Vector3(this.dressTutorialFlontObj[index].transform.localPosition.x, this.dressTutorialFlontObj[index].transform.localPosition.y, -10000);
 		}
 		//チュートリアル表示処理ここまで
 		if (this.dressFinger != null)
 		{
-			if (this.fingerPosDress.Count > (int)index)
+			if (this.fingerPosDress.Count > index)
 			{
-				this.dressFinger.transform.localPosition = this.fingerPosDress[(int)index];
+				this.dressFinger.transform.localPosition = this.fingerPosDress[index];
 			}
-			if (this.fingerRotDress.Count > (int)index)
+			if (this.fingerRotDress.Count > index)
 			{
-				this.dressFinger.transform.localEulerAngles = this.fingerRotDress[(int)index];
+				this.dressFinger.transform.localEulerAngles = this.fingerRotDress[index];
 			}
 			// チュートリアル指示バナーによって表示を変更する
 			if (this.bannerAdBalance != null && this.bannerAdBalance.success)
