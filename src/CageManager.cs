@@ -1847,8 +1847,7 @@ public class CageManager : MonoBehaviour
 						dustManager2 = dustManager;
 					}
 
-					var col = dustManager.boxCollider.size;
-					var colWidth = col.x / 2;
+					var colWidth = dustManager.boxCollider.size.x / 2;
 					var colHeight = dustManager.boxCollider.size.y / 2;
 					// 左右
 					if (pos.x <= -CageManager.DustMaxX + colWidth)
