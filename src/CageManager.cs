@@ -279,8 +279,7 @@ public class CageManager : MonoBehaviour
 	private enum FingerIndex
 	{
 		/// <summary>
-		/// Values matter: the literals 8, 9 and 10 elsewhere in this class mean ClickBowl,
-		/// StrokeCat and ClickDust.
+		/// Values matter: they index fingerPos, fingerRot and both message lists.
 		/// </summary>
 		Default = -1,
 
@@ -450,7 +449,7 @@ public class CageManager : MonoBehaviour
 
 		for (int i = 0; i < CreateCatMax; i++)
 		{
-			cat = Instantiate(this.catBase) as CatManager;
+			cat = Instantiate(this.catBase);
 
 			if (VisitManager.VisitMode)
 			{
@@ -875,7 +874,7 @@ public class CageManager : MonoBehaviour
 		{
 			finger.gameObject.SetActive(!nameInputMessageWindowPanel.gameObject.activeInHierarchy);
 			//fingerの動作とかなり密接なので、ここ上の方に配置
-			if (fingerIndex == 9)
+			if (fingerIndex == (int)FingerIndex.StrokeCat)
 			{
 				if (catList[0].gameObject.activeInHierarchy)
 				{
@@ -915,7 +914,7 @@ public class CageManager : MonoBehaviour
 
 			// ClickDust: the finger follows the first remaining dust. Once none is left the
 			// tutorial ends.
-			if (fingerIndex == 10)
+			if (fingerIndex == (int)FingerIndex.ClickDust)
 			{
 				var tmpDust = CheckActiveDust();
 				if (tmpDust){
@@ -1154,7 +1153,7 @@ public class CageManager : MonoBehaviour
 	public void animalsStrokeTutorial()
 	{
 		// Runs only at StrokeCat (9): a stroke moves the tutorial on to the bowl part.
-		if (fingerIndex == 9)
+		if (fingerIndex == (int)FingerIndex.StrokeCat)
 		{
 			if (bowl.gameObject.activeInHierarchy)
 			{
@@ -1241,14 +1240,14 @@ public class CageManager : MonoBehaviour
 			tutorialFlontObj[oldindex].transform.localPosition = objPosition;
 		}
 
-		if (tutorialFlontObj[(int)index] != null)
+		if (tutorialFlontObj[index] != null)
 		{
-			oldindex = (int)index;
+			oldindex = index;
 			//呼び出し元のチュートリアルフロント描画場所を覚えてから移動
-			objPosition = tutorialFlontObj[(int)index].transform.localPosition;
+			objPosition = tutorialFlontObj[index].transform.localPosition;
 			// Moves the step's object to z = -10000 for front drawing, after saving its old
 			// position for the next call.
-			tutorialFlontObj[(int)index].transform.localPosition = new Vector3(tutorialFlontObj[(int)index].transform.localPosition.x, tutorialFlontObj[(int)index].transform.localPosition.y, -10000);
+			tutorialFlontObj[index].transform.localPosition = new Vector3(tutorialFlontObj[index].transform.localPosition.x, tutorialFlontObj[index].transform.localPosition.y, -10000);
 		}
 		//チュートリアル表示処理ここまで
 
@@ -1262,17 +1261,17 @@ public class CageManager : MonoBehaviour
 				return;
 			}
 
-			if (this.fingerIndex == 9)
+			if (this.fingerIndex == (int)FingerIndex.StrokeCat)
 			{
 				return;
 			}
 		}
 
-		this.fingerIndex = (int)index;
+		this.fingerIndex = index;
 
-		this.tutorialLabel.text = MainManager.Japanese(false) ? this.tutorialMessageList[(int)index] : this.tutorialMessageListEn[(int)index];
+		this.tutorialLabel.text = MainManager.Japanese(false) ? this.tutorialMessageList[index] : this.tutorialMessageListEn[index];
 
-		if (fingerPos.Count <= (int)index || fingerRot.Count <= (int)index || (int)index < 0)
+		if (fingerPos.Count <= index || fingerRot.Count <= index || index < 0)
 		{
 			return;
 		}
@@ -1281,11 +1280,11 @@ public class CageManager : MonoBehaviour
 
 		// ClickBowl (8) and StrokeCat (9) use the bowl position plus 50 in y instead of the table.
 		// StrokeCat is then moved onto the cat by UpdateTutorial.
-		if (fingerIndex == 8)
+		if (fingerIndex == (int)FingerIndex.ClickBowl)
 		{
 			finger.transform.localPosition = this.bowl.gameObject.transform.localPosition + new Vector3(0, 50, 0);
 		}
-		else if (fingerIndex == 9)
+		else if (fingerIndex == (int)FingerIndex.StrokeCat)
 		{
 			finger.transform.localPosition = this.bowl.gameObject.transform.localPosition + new Vector3(0, 50, 0);
 		}
@@ -1808,7 +1807,7 @@ public class CageManager : MonoBehaviour
 				{
 					if (dustManagerBase == null)
 						return;
-					DustManager dustManager = UnityEngine.Object.Instantiate(dustManagerBase) as DustManager;
+					DustManager dustManager = UnityEngine.Object.Instantiate(dustManagerBase);
 					dustManager.transform.parent = this.dustManagerBase.transform.parent;
 					dustManager.transform.localScale = Vector3.one;
 
@@ -1848,8 +1847,7 @@ public class CageManager : MonoBehaviour
 						dustManager2 = dustManager;
 					}
 
-					var col = dustManager.boxCollider.size;
-					var colWidth = col.x / 2;
+					var colWidth = dustManager.boxCollider.size.x / 2;
 					var colHeight = dustManager.boxCollider.size.y / 2;
 					// 左右
 					if (pos.x <= -CageManager.DustMaxX + colWidth)
@@ -2431,23 +2429,23 @@ public class CageManager : MonoBehaviour
 			this.dressTutorialFlontObj[this.oldindex].transform.localPosition = this.objPosition;
 		}
 
-		if (this.dressTutorialFlontObj[(int)index] != null)
+		if (this.dressTutorialFlontObj[index] != null)
 		{
-			this.oldindex = (int)index;
+			this.oldindex = index;
 			//呼び出し元のチュートリアルフロント描画場所を覚えてから移動
-			this.objPosition = this.dressTutorialFlontObj[(int)index].transform.localPosition;
-			this.dressTutorialFlontObj[(int)index].transform.localPosition = new Vector3(this.dressTutorialFlontObj[(int)index].transform.localPosition.x, this.dressTutorialFlontObj[(int)index].transform.localPosition.y, -10000);
+			this.objPosition = this.dressTutorialFlontObj[index].transform.localPosition;
+			this.dressTutorialFlontObj[index].transform.localPosition = new Vector3(this.dressTutorialFlontObj[index].transform.localPosition.x, this.dressTutorialFlontObj[index].transform.localPosition.y, -10000);
 		}
 		//チュートリアル表示処理ここまで
 		if (this.dressFinger != null)
 		{
-			if (this.fingerPosDress.Count > (int)index)
+			if (this.fingerPosDress.Count > index)
 			{
-				this.dressFinger.transform.localPosition = this.fingerPosDress[(int)index];
+				this.dressFinger.transform.localPosition = this.fingerPosDress[index];
 			}
-			if (this.fingerRotDress.Count > (int)index)
+			if (this.fingerRotDress.Count > index)
 			{
-				this.dressFinger.transform.localEulerAngles = this.fingerRotDress[(int)index];
+				this.dressFinger.transform.localEulerAngles = this.fingerRotDress[index];
 			}
 			// チュートリアル指示バナーによって表示を変更する
 			if (this.bannerAdBalance != null && this.bannerAdBalance.success)
