@@ -84,7 +84,7 @@ public class CatIcon : MonoBehaviour {
 				cageManager.DispCatOpenDescription(description, false);												// ロック中の解放条件表示
 			}
 		}
-		else if(useFlag == -2){
+		else if(useFlag == (int)ORMAccess.UseFlagType.Waiting){
 			// Scale goes in as a whole percentage, so 0.5 becomes 50.
 			cageManager.CatOpenCommunication(catManager.catNo, catManager.identityNo, (int)(catManager.scale * 100f));	// 幼体の場合、会話解放をリクエスト
 		}
@@ -106,7 +106,7 @@ public class CatIcon : MonoBehaviour {
 				cageManager.DispCatOpenDescription(MainManager.instance.GetLanguageIsJapanese(false) ? "二匹までだよ！" : "Up to two animalss!", false);	// 二匹までの表示
 			}
 		}
-		else if(useFlag == -3 || useFlag == -4){
+		else if(useFlag == (int)ORMAccess.UseFlagType.Coupling || useFlag == (int)ORMAccess.UseFlagType.CouplingEnd){
 			cageManager.DispCatOpenDescription(MainManager.instance.GetLanguageIsJapanese(false) ? "ミックス中だよ！" : "Coupling!", false);					// ミックス中表示
 		}
 		else{

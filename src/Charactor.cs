@@ -42,7 +42,7 @@ public class Charactor : MonoBehaviour {
 		runAnimation.transform.eulerAngles = Vector3.zero;
 
 		if(RunGameManager.mode == RunGameManager.Mode.Game){
-			if(jumpCount >= 2){//2回ジャンプした時にガッツの時間計る
+			if(jumpCount >= MAX_JUMP_COUNT){//2回ジャンプした時にガッツの時間計る
 				gutsTime += Time.deltaTime;
 			}
 			if(jumpCount < MAX_JUMP_COUNT && Input.GetMouseButtonDown(0)){//2回ジャンプに制限

@@ -62,7 +62,7 @@ public class DecorationManager : UnityEngine.MonoBehaviour
 				decorationList [decorationItemList [i].item_id - 1].useItem = decorationItemList [i];
 				// use_flag 0 marks the decoration shown; other rows only get useItem attached and
 				// stay hidden.
-				if (decorationItemList [i].use_flag == 0) {
+				if (decorationItemList [i].use_flag == (int)ORMAccess.UseFlagType.Cage1) {
 					decorationList [decorationItemList [i].item_id - 1].gameObject.SetActive (true);
 					decorationList [decorationItemList [i].item_id - 1].ChangeSprite (decorationItemList [i].item_id);
 				}

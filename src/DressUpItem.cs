@@ -36,7 +36,7 @@ public class DressUpItem : MonoBehaviour
 
 		// Only the window's base category shows this item; the other two dress slots of the
 		// preview are cleared with 0.
-		for(int index = 0; index < 3; index++)
+		for(int index = 0; index < (int)DressUp.Type.Max; index++)
 		{
 			type = (DressUp.Type)index;
 			animalsAnimation.ChangeDressItemNo(type, type != dressUpWindow.baseCategory ? 0 : itemNo);
