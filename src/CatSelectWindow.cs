@@ -96,7 +96,7 @@ public class CatSelectWindow : MonoBehaviour {
 	/// An icon for an animal of the player's (a row) or a locked one (no row).
 	/// </summary>
 	void AddIcon(int catNo, Tbl_User_Item cat) {
-		CatIcon icon = Instantiate(catIconBase) as CatIcon;
+		CatIcon icon = Instantiate(catIconBase);
 		icon.transform.parent = catIconBase.transform.parent;
 		icon.transform.localScale = catIconBase.transform.localScale;
 		icon.transform.localPosition = catIconBase.transform.localPosition + new Vector3(iconList.Count % Columns * IconDistance, -(iconList.Count / Columns) * IconDistance, 0);

@@ -52,7 +52,7 @@ public class CatSkillSelectWindow : MonoBehaviour {
 	}
 
 	void AddIcon(Tbl_User_Item cat) {
-		CatIcon icon = Instantiate(catIconBase) as CatIcon;
+		CatIcon icon = Instantiate(catIconBase);
 		icon.transform.parent = catIconBase.transform.parent;
 		icon.transform.localScale = catIconBase.transform.localScale;
 		icon.transform.localPosition = catIconBase.transform.localPosition + new Vector3(iconList.Count % Columns * IconDistance, -(iconList.Count / Columns) * IconDistance, 0);

@@ -74,7 +74,7 @@ public class CollectionWindow : MonoBehaviour
 		// Row pitch in local units; row y sits y × 140 below the template.
 		float height = 140;
 		for (int i = 0, Count = NumType; i < Count; i++) {
-			GameObject bg = Instantiate (scrollBgBase) as GameObject;
+			GameObject bg = Instantiate (scrollBgBase);
 			bg.transform.parent = scrollBgBase.transform.parent;
 			bg.transform.localScale = Vector3.one;
 			Vector3 pos = scrollBgBase.transform.localPosition;
@@ -90,7 +90,7 @@ public class CollectionWindow : MonoBehaviour
 
 		for (int y = 0, CountY = NumType; y < CountY; y++) {
 			for (int x = 0, CountX = Num; x < CountX; x++) {
-				CollectionItem item = Instantiate (collectionItemBase) as CollectionItem;
+				CollectionItem item = Instantiate (collectionItemBase);
 				item.transform.parent = collectionItemBase.transform.parent;
 				item.transform.localScale = Vector3.one;
 				

@@ -25,7 +25,7 @@ public class DecorationManager : UnityEngine.MonoBehaviour
 				}
 				// Only listed decorations are created, each at its saved x/y; z keeps the
 				// template's depth.
-				FurnitureManager decoration = Instantiate (decorationBase) as FurnitureManager;
+				FurnitureManager decoration = Instantiate (decorationBase);
 				decoration.transform.parent = decorationBase.transform.parent;
 				decoration.transform.localScale = UnityEngine.Vector3.one;
 				decoration.name = string.Concat ("Decoration", VisitManager.userOuchiInfo.decoration [i].id);
@@ -43,7 +43,7 @@ public class DecorationManager : UnityEngine.MonoBehaviour
 			// One inactive slot per decoration id 1..32, so list index i holds item id i + 1.
 			const int decorationDbCount = 32;
 			for (int i = 0; i < decorationDbCount; i++) {
-				FurnitureManager decoration = Instantiate (decorationBase) as FurnitureManager;
+				FurnitureManager decoration = Instantiate (decorationBase);
 				decoration.transform.parent = decorationBase.transform.parent;
 				decoration.transform.localScale = UnityEngine.Vector3.one;
 				decoration.transform.localPosition = decorationBase.transform.localPosition;

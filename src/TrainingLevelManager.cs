@@ -35,7 +35,7 @@ public class TrainingLevelManager : MonoBehaviour {
 		SaveData.instance.data.trainingExp += point;
 		SaveData.instance.Save();
 
-		UISprite effect = Instantiate(pointSprite) as UISprite;
+		UISprite effect = Instantiate(pointSprite);
 		effect.transform.parent = pointSprite.transform.parent;
 		effect.transform.localPosition = pos;
 		effect.transform.localScale = scale;
