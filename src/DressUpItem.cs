@@ -21,12 +21,12 @@ public class DressUpItem : MonoBehaviour
 	{
 		if(SaveData.instance == null)	return;
 		
-		int num = SaveData.instance.GetDress(category, itemNo);
+		int level = SaveData.instance.GetDress(category, itemNo);
 
 		// The saved value encodes state by sign: negative means worn, positive means owned, zero
 		// means not owned; its magnitude is the level.
-		useFlag = (num <= -1);
-		haveFlag = (num >= 1 || useFlag);
+		useFlag = (level <= -1);
+		haveFlag = (level >= 1 || useFlag);
 		
 		itemSprite.gameObject.SetActive(! haveFlag);
 		animalsAnimation.gameObject.SetActive(haveFlag);
@@ -44,16 +44,16 @@ public class DressUpItem : MonoBehaviour
 
 		if(itemNumLabel != null)
 		{
-			if(num == 0)
+			if(level == 0)
 			{
 				itemNumLabel.text = string.Empty;
 			}
 			else
 			{
 				// Levels 10 and above display as MAX, so a worn level 3 stored as -3 shows "Lv:3".
-				if(Mathf.Abs(num) < 10)
+				if(Mathf.Abs(level) < 10)
 				{
-					itemNumLabel.text = "Lv:" + (num < 0 ? -num : num);
+					itemNumLabel.text = "Lv:" + (level < 0 ? -level : level);
 				}
 				else
 				{
