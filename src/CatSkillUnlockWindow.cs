@@ -68,8 +68,7 @@ public class CatSkillUnlockWindow : MonoBehaviour
 		unlockCatIcon.babySprite.gameObject.SetActive(catIcon.babySprite.gameObject.activeSelf);
 		unlockCatIcon.loveSprite.gameObject.SetActive(catIcon.loveSprite.gameObject.activeSelf);
 
-		string format = MainManager.Japanese(false) ? "アンロックしますか？" : "Unlock skill?";
-		unlockWindow.text = format;
+		unlockWindow.text = MainManager.Japanese(false) ? "アンロックしますか？" : "Unlock skill?";
 		unlockWindow.openFlag = true;
 
 		// The price starts at zero, so an icon without master data unlocks for free.

@@ -70,9 +70,8 @@ public class EmptyCollision : MonoBehaviour
 				continue;
 			}
 			panelList [i].transform.localPosition += pos;
-			Vector3 localPosPC = panelList [i].transform.localPosition;
 			// Each panel is clamped to within ±240 on x after moving.
-			if (localPosPC.x > WIDTH) {
+			if (panelList [i].transform.localPosition.x > WIDTH) {
 				localPos = panelList [i].transform.localPosition;
 				localPos.x = WIDTH;
 				panelList [i].transform.localPosition = localPos;
