@@ -25,7 +25,7 @@ public class DecorationManager : UnityEngine.MonoBehaviour
 				}
 				// Only listed decorations are created, each at its saved x/y; z keeps the
 				// template's depth.
-				FurnitureManager decoration = Instantiate (decorationBase) as FurnitureManager;
+				FurnitureManager decoration = Instantiate (decorationBase);
 				decoration.transform.parent = decorationBase.transform.parent;
 				decoration.transform.localScale = UnityEngine.Vector3.one;
 				decoration.name = string.Concat ("Decoration", VisitManager.userOuchiInfo.decoration [i].id);
@@ -43,7 +43,7 @@ public class DecorationManager : UnityEngine.MonoBehaviour
 			// One inactive slot per decoration id 1..32, so list index i holds item id i + 1.
 			const int decorationDbCount = 32;
 			for (int i = 0; i < decorationDbCount; i++) {
-				FurnitureManager decoration = Instantiate (decorationBase) as FurnitureManager;
+				FurnitureManager decoration = Instantiate (decorationBase);
 				decoration.transform.parent = decorationBase.transform.parent;
 				decoration.transform.localScale = UnityEngine.Vector3.one;
 				decoration.transform.localPosition = decorationBase.transform.localPosition;
@@ -62,7 +62,7 @@ public class DecorationManager : UnityEngine.MonoBehaviour
 				decorationList [decorationItemList [i].item_id - 1].useItem = decorationItemList [i];
 				// use_flag 0 marks the decoration shown; other rows only get useItem attached and
 				// stay hidden.
-				if (decorationItemList [i].use_flag == 0) {
+				if (decorationItemList [i].use_flag == (int)ORMAccess.UseFlagType.Cage1) {
 					decorationList [decorationItemList [i].item_id - 1].gameObject.SetActive (true);
 					decorationList [decorationItemList [i].item_id - 1].ChangeSprite (decorationItemList [i].item_id);
 				}
