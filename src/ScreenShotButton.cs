@@ -156,11 +156,11 @@ public class ScreenShotButton : MonoBehaviour {
 				using (AndroidJavaObject context = activity.Call<AndroidJavaObject>("getApplicationContext")) {
 					using (AndroidJavaClass connection = new AndroidJavaClass("android.media.MediaScannerConnection"))
 					using (AndroidJavaClass environment = new AndroidJavaClass("android.os.Environment"))
-					using (AndroidJavaObject climatePictureStorageDirectory = environment.CallStatic<AndroidJavaObject>("getExternalStorageDirectory")) {
-						string climatePath = climatePictureStorageDirectory.Call<string> ("toString") + fileName;
-						Debug.Log("search path : " + climatePath);
+					using (AndroidJavaObject storageDirectory = environment.CallStatic<AndroidJavaObject>("getExternalStorageDirectory")) {
+						string scanPath = storageDirectory.Call<string> ("toString") + fileName;
+						Debug.Log("search path : " + scanPath);
 						//メディアスキャン先も省略
-						connection.CallStatic("scanFile",context, new String[]{climatePath},new string[]{"image/png"}, null);											
+						connection.CallStatic("scanFile",context, new String[]{scanPath},new string[]{"image/png"}, null);											
 					}
 				}
 			}
