@@ -64,15 +64,14 @@ public class ScreenShotButton : MonoBehaviour {
 		{
 			if(!Directory.Exists(AbsoluteFolderPath)) {
 				try {
-					var dir = Directory.CreateDirectory(AbsoluteFolderPath);
+					Directory.CreateDirectory(AbsoluteFolderPath);
 				}
-				catch(Exception e) {
+				catch(Exception) {
 					click = false;
 					return;
 				}
 			}
-			var downloadDir = "../../../.." + folderPath;
-			path = downloadDir + "/" + fileName;
+			path = "../../../.." + folderPath + "/" + fileName;
 		}
 			break;
 		default:
@@ -88,7 +87,7 @@ public class ScreenShotButton : MonoBehaviour {
 				File.Delete(AbsolutePath);
 			}
 		}
-		catch(Exception e) {
+		catch(Exception) {
 		}
 		if(frontPanel != null) {
 			frontPanel.transform.localPosition += Vector3.down * PanelOffsetY;
