@@ -140,12 +140,12 @@ public class ScreenShotButton : MonoBehaviour {
 		//シェア用パスを登録
 		screenShotShareButton.url = string.Empty;//URL致します
 		screenShotShareButton.textureUrl = AbsolutePath;//画像ファイル名を登録
-		screenShotWindow.text = !MainManager.Japanese(true) ? "Cute animals's Life!\nLet's play together!" : "可愛いどうぶつがいっぱいだよ！\nいっしょにあそぼう！！";
-		screenShotShareButton.text = !MainManager.Japanese(true) ? "Cute animals's Life!\n\nLet's play together!" : "可愛いどうぶつがいっぱいだよ！\n\nいっしょにあそぼう！！";
+		screenShotWindow.text = !MainManager.Japanese(true) ? Line1En + "\n" + Line2En : Line1Jp + "\n" + Line2Jp;
+		screenShotShareButton.text = !MainManager.Japanese(true) ? Line1En + "\n\n" + Line2En : Line1Jp + "\n\n" + Line2Jp;
 		if(SaveData.instance != null && SaveData.instance.data != null && !string.IsNullOrEmpty(SaveData.instance.data.resisteredId)) {
-			screenShotShareButton.text += !MainManager.Japanese(true) ? "\n\nSerial code : " : "\n\nシリアルコード : "; screenShotShareButton.text += SaveData.instance.data.resisteredId;
+			screenShotShareButton.text += !MainManager.Japanese(true) ? "\n\n" + Line3En : "\n\n" + Line3Jp; screenShotShareButton.text += SaveData.instance.data.resisteredId;
 		}
-		screenShotShareButton.text += "\n\nAndroid\nhttp://app.example/android" + (!string.IsNullOrEmpty(string.Empty) ? "\n\niOS\n" : string.Empty); screenShotShareButton.text += "\n\n#forestlife_game";
+		screenShotShareButton.text += "\n\nAndroid\n" + AndroidURL + (!string.IsNullOrEmpty(iOSURL) ? "\n\niOS\n" + iOSURL : string.Empty); screenShotShareButton.text += "\n\n" + tag;
 		screenShotShareButtonLabel.text = !MainManager.Japanese(true) ? "SHARE" : "シェアする！";
 		click = false;
 	}
