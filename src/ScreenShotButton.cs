@@ -64,15 +64,14 @@ public class ScreenShotButton : MonoBehaviour {
 		{
 			if(!Directory.Exists(AbsoluteFolderPath)) {
 				try {
-					var dir = Directory.CreateDirectory(AbsoluteFolderPath);
+					Directory.CreateDirectory(AbsoluteFolderPath);
 				}
-				catch(Exception e) {
+				catch(Exception) {
 					click = false;
 					return;
 				}
 			}
-			var downloadDir = "../../../.." + folderPath;
-			path = downloadDir + "/" + fileName;
+			path = "../../../.." + folderPath + "/" + fileName;
 		}
 			break;
 		default:
@@ -88,7 +87,7 @@ public class ScreenShotButton : MonoBehaviour {
 				File.Delete(AbsolutePath);
 			}
 		}
-		catch(Exception e) {
+		catch(Exception) {
 		}
 		if(frontPanel != null) {
 			frontPanel.transform.localPosition += Vector3.down * PanelOffsetY;
@@ -141,12 +140,12 @@ public class ScreenShotButton : MonoBehaviour {
 		//シェア用パスを登録
 		screenShotShareButton.url = string.Empty;//URL致します
 		screenShotShareButton.textureUrl = AbsolutePath;//画像ファイル名を登録
-		screenShotWindow.text = !MainManager.Japanese(true) ? "Cute animals's Life!\nLet's play together!" : "可愛いどうぶつがいっぱいだよ！\nいっしょにあそぼう！！";
-		screenShotShareButton.text = !MainManager.Japanese(true) ? "Cute animals's Life!\n\nLet's play together!" : "可愛いどうぶつがいっぱいだよ！\n\nいっしょにあそぼう！！";
+		screenShotWindow.text = !MainManager.Japanese(true) ? Line1En + "\n" + Line2En : Line1Jp + "\n" + Line2Jp;
+		screenShotShareButton.text = !MainManager.Japanese(true) ? Line1En + "\n\n" + Line2En : Line1Jp + "\n\n" + Line2Jp;
 		if(SaveData.instance != null && SaveData.instance.data != null && !string.IsNullOrEmpty(SaveData.instance.data.resisteredId)) {
-			screenShotShareButton.text += !MainManager.Japanese(true) ? "\n\nSerial code : " : "\n\nシリアルコード : "; screenShotShareButton.text += SaveData.instance.data.resisteredId;
+			screenShotShareButton.text += !MainManager.Japanese(true) ? "\n\n" + Line3En : "\n\n" + Line3Jp; screenShotShareButton.text += SaveData.instance.data.resisteredId;
 		}
-		screenShotShareButton.text += "\n\nAndroid\nhttp://app.example/android" + (!string.IsNullOrEmpty(string.Empty) ? "\n\niOS\n" : string.Empty); screenShotShareButton.text += "\n\n#forestlife_game";
+		screenShotShareButton.text += "\n\nAndroid\n" + AndroidURL + (!string.IsNullOrEmpty(iOSURL) ? "\n\niOS\n" + iOSURL : string.Empty); screenShotShareButton.text += "\n\n" + tag;
 		screenShotShareButtonLabel.text = !MainManager.Japanese(true) ? "SHARE" : "シェアする！";
 		click = false;
 	}
@@ -156,11 +155,11 @@ public class ScreenShotButton : MonoBehaviour {
 				using (AndroidJavaObject context = activity.Call<AndroidJavaObject>("getApplicationContext")) {
 					using (AndroidJavaClass connection = new AndroidJavaClass("android.media.MediaScannerConnection"))
 					using (AndroidJavaClass environment = new AndroidJavaClass("android.os.Environment"))
-					using (AndroidJavaObject climatePictureStorageDirectory = environment.CallStatic<AndroidJavaObject>("getExternalStorageDirectory")) {
-						string climatePath = climatePictureStorageDirectory.Call<string> ("toString") + fileName;
-						Debug.Log("search path : " + climatePath);
+					using (AndroidJavaObject storageDirectory = environment.CallStatic<AndroidJavaObject>("getExternalStorageDirectory")) {
+						string scanPath = storageDirectory.Call<string> ("toString") + fileName;
+						Debug.Log("search path : " + scanPath);
 						//メディアスキャン先も省略
-						connection.CallStatic("scanFile",context, new String[]{climatePath},new string[]{"image/png"}, null);											
+						connection.CallStatic("scanFile",context, new String[]{scanPath},new string[]{"image/png"}, null);											
 					}
 				}
 			}
