@@ -117,7 +117,7 @@ public class StageMapManager : MonoBehaviour
     private float catScale;
 
     private int facebookIconLimit = 100;
-    private Cross.FacebookResult r;
+    private Cross.FacebookResult friendResult;
 
 	// Use this for initialization
 	void Start ()
@@ -837,11 +837,11 @@ public class StageMapManager : MonoBehaviour
         }
 
         int iconNum = stageIconManager.stageIconList.Count;
-        int num2 = (0 != iconNum) ? num % iconNum : 0;
+        int iconIndex = (0 != iconNum) ? num % iconNum : 0;
         // Shows the icon only when the stage lies in the current world's range of iconNum stages.
-        if (num2 < iconNum && null != stageIconManager.stageIconList[num2] && !p.Texture.isBogus() && StageData.worldNumber * iconNum <= num && num < (StageData.worldNumber + 1) * iconNum)
+        if (iconIndex < iconNum && null != stageIconManager.stageIconList[iconIndex] && !p.Texture.isBogus() && StageData.worldNumber * iconNum <= num && num < (StageData.worldNumber + 1) * iconNum)
         {
-            stageIconManager.stageIconList[num2].SetFriendIcon(p.Texture);
+            stageIconManager.stageIconList[iconIndex].SetFriendIcon(p.Texture);
         }
 
         GetFriend();
@@ -861,24 +861,24 @@ public class StageMapManager : MonoBehaviour
 
         // Kept in a field because GetPictureResult matches each returned picture id against this
         // list.
-        r = FBResultCustom.Deserialize(fbr);
+        friendResult = FBResultCustom.Deserialize(fbr);
 
-        if (null == r || null == r.data || 0 >= r.data.Length)
+        if (null == friendResult || null == friendResult.data || 0 >= friendResult.data.Length)
         {
             return;
         }
 
         List<string> idlist = new List<string>();
 
-        for (int i = 0, max = r.data.Length; i < max; ++i)
+        for (int i = 0, max = friendResult.data.Length; i < max; ++i)
         {
             // Skips the player's own entry, which GetMe already placed.
-            if (null == r.data[i].user || r.data[i].user.id == FB.UserId)
+            if (null == friendResult.data[i].user || friendResult.data[i].user.id == FB.UserId)
             {
                 continue;
             }
 
-            idlist.Add(r.data[i].user.id);
+            idlist.Add(friendResult.data[i].user.id);
         }
 
         FacebookManager.GetPicture(FacebookManager.PictureType.normal, GetPictureResult, idlist.ToArray());
@@ -886,18 +886,18 @@ public class StageMapManager : MonoBehaviour
 
     void GetPictureResult(string id, FBResult p)
     {
-        if (null == r || null == r.data || 0 >= r.data.Length)
+        if (null == friendResult || null == friendResult.data || 0 >= friendResult.data.Length)
         {
             return;
         }
 
-        for (int i = 0, max = r.data.Length; i < max; ++i)
+        for (int i = 0, max = friendResult.data.Length; i < max; ++i)
         {
-            Debug.Log(r.data[i].first_name);
+            Debug.Log(friendResult.data[i].first_name);
 
-            if (null != r.data[i].user && r.data[i].user.id == id)
+            if (null != friendResult.data[i].user && friendResult.data[i].user.id == id)
             {
-                int num = r.data[i].score;
+                int num = friendResult.data[i].score;
 
                 if (num == StageData.stageTotal)
                 {
@@ -905,10 +905,10 @@ public class StageMapManager : MonoBehaviour
                 }
 
                 int iconNum = stageIconManager.stageIconList.Count;
-                int num2 = (0 != iconNum) ? num % iconNum : 0;
-                if (num2 < iconNum && null != stageIconManager.stageIconList[num2] && !p.Texture.isBogus() && StageData.worldNumber * iconNum <= num && num < (StageData.worldNumber + 1) * iconNum)
+                int iconIndex = (0 != iconNum) ? num % iconNum : 0;
+                if (iconIndex < iconNum && null != stageIconManager.stageIconList[iconIndex] && !p.Texture.isBogus() && StageData.worldNumber * iconNum <= num && num < (StageData.worldNumber + 1) * iconNum)
                 {
-                    stageIconManager.stageIconList[num2].SetFriendIcon(p.Texture);
+                    stageIconManager.stageIconList[iconIndex].SetFriendIcon(p.Texture);
                 }
               
                 // Ids are taken as unique, so the first match ends the search.
