@@ -125,7 +125,7 @@ public class StageMapManager : MonoBehaviour
         mapNo = WorldManager.GetWorldNumber() + 1;
 
         // Map index of the current stage, e.g. stage 51 in normal mode gives (51 - 1) / 25 = 2.
-        int currentMapNo = (WorldManager.GetStageNumber() - 1) / ((int)WorldManager.worldMode == 0 ? NormalStageNum : DifficultStageNum);
+        int currentMapNo = (WorldManager.GetStageNumber() - 1) / (WorldManager.worldMode == WorldManager.Mode.Normal ? NormalStageNum : DifficultStageNum);
         curBgIndex = currentMapNo;
         curBgIndexOld = currentMapNo;
 
@@ -815,7 +815,7 @@ public class StageMapManager : MonoBehaviour
     private void SetFacebookIcon()
     {
         // Facebook icons appear only in Normal mode, when logged in and when stage icons exist.
-        if (!DiamondShop.FacebookFlag || 0 != (int)WorldManager.worldMode || !FB.IsLoggedIn || null == stageIconManager.stageIconList || 0 >= stageIconManager.stageIconList.Count)
+        if (!DiamondShop.FacebookFlag || WorldManager.Mode.Normal != WorldManager.worldMode || !FB.IsLoggedIn || null == stageIconManager.stageIconList || 0 >= stageIconManager.stageIconList.Count)
         {
             return;
         }
