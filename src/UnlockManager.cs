@@ -79,7 +79,7 @@ public class UnlockManager : MonoBehaviour
 		// Each case fires on the stage number returned here; the item cases increment a saved
 		// counter and set the default item before saving.
 		switch (stageNo) {
-		case 17:
+		case StageSelectManager.UNLOCK_RAINBOW_BLOCK:
 			if (MainManager.instance.GetLanguageIsJapanese ()) {
 				UnlockItemName = "レインボーブロック";
 				UnlockPowerText = "一種類のブロックを全て消します";
@@ -95,7 +95,7 @@ public class UnlockManager : MonoBehaviour
 			OpenUnlockWindow ("block_19_1", UnlockItemName, UnlockPowerText, MaxLine);
 			SaveData.instance.Save ();
 			break;
-		case 7:
+		case StageSelectManager.UNLOCK_BOMB_BLOCK:
 			if (MainManager.instance.GetLanguageIsJapanese ()) {
 				UnlockItemName = "爆弾ブロック";
 				UnlockPowerText = "消えると周りのブロックを巻き込みます";
@@ -110,7 +110,7 @@ public class UnlockManager : MonoBehaviour
 			OpenUnlockWindow ("block_icon_1", UnlockItemName, UnlockPowerText, MaxLine);
 			SaveData.instance.Save ();
 			break;
-		case 12:
+		case StageSelectManager.UNLOCK_CROSS_BLOCK:
 			if (MainManager.instance.GetLanguageIsJapanese ()) {
 				UnlockItemName = "クロスブロック";
 				UnlockPowerText = "十字にブロックを破壊します";
@@ -125,7 +125,7 @@ public class UnlockManager : MonoBehaviour
 			OpenUnlockWindow ("block_icon_2", UnlockItemName, UnlockPowerText, MaxLine);
 			SaveData.instance.Save ();
 			break;
-		case 99999999:
+		case StageSelectManager.UNLOCK_MOVE_PLUS:
 			if (MainManager.instance.GetLanguageIsJapanese ()) {
 				UnlockItemName = "移動回数 +3";
 				UnlockPowerText = "+3回動かせるようになります";
@@ -154,7 +154,7 @@ public class UnlockManager : MonoBehaviour
 			OpenUnlockWindow ("stage_icon_2", UnlockItemName, UnlockPowerText, MaxLine);
 			SaveData.instance.Save ();
 			break;
-		case 2:
+		case StageSelectManager.UNLOCK_CAGE:
 			// Shown only when the cat flag is on and the cage has not been started yet.
 			if ((MainManager.instance.catFlag) && (SaveData.instance.data.cageStartFlag == false)) {
 				if (MainManager.instance.GetLanguageIsJapanese ()) {
