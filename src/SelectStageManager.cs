@@ -35,7 +35,7 @@ public class SelectStageManager : MonoBehaviour
         // The template must be active for its clones to start active; it is hidden again
         // afterwards.
         selectStageBase.gameObject.SetActive(true);
-        var routing = false;
+        var lockNext = false;
         
         for (int cnt = 0; cnt < selectStageList.Count; cnt++)
         {
@@ -72,8 +72,8 @@ public class SelectStageManager : MonoBehaviour
             icon.stageData = selectStageList[cnt].Stage_Data;
             // Each stage is locked when the stage before it has no stars; the first is never
             // locked.
-            icon.lockflag = routing;
-            routing = icon.starNo <= 0;
+            icon.lockflag = lockNext;
+            lockNext = icon.starNo <= 0;
 
             icon.Init();
             stageIconList.Add(icon);
