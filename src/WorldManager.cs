@@ -657,7 +657,7 @@ public class WorldManager : MonoBehaviour
 	{
 		// Each stage takes 17 entries in the flat array; stage 2 with offset 3 reads index 37.
 		// Fails if GetStageData returns null.
-		return GetStageData()[stageNumber * 17 + (int)offset];
+		return GetStageData()[stageNumber * (int)StageData.DataOffset.Total + (int)offset];
 	}
 
 	// ステージナンバーセット
