@@ -251,52 +251,52 @@ public class WorldManager : MonoBehaviour
 				SaveData.instance.data.stageStars = starDataTemp;
 				// The first argument is the numeric value of the mode; it must match the index
 				// GetStageList uses when loading.
-				SaveData.instance.StageSave(0, stageNumber, starTotal);
+				SaveData.instance.StageSave((int)Mode.Normal, stageNumber, starTotal);
 				return true;
 			case Mode.Difficult:
 				SaveData.instance.stageStarsData.difficult.Clear();
 				SaveData.instance.stageStarsData.difficult = starDataTemp;
-				SaveData.instance.StageSave(1, stageNumber, starTotal);
+				SaveData.instance.StageSave((int)Mode.Difficult, stageNumber, starTotal);
 				return true;
 		case Mode.Event1:
 			SaveData.instance.stageStarsData.eventStage1.Clear();
 			SaveData.instance.stageStarsData.eventStage1 = starDataTemp;
-			SaveData.instance.StageSave(2, stageNumber, starTotal);
+			SaveData.instance.StageSave((int)Mode.Event1, stageNumber, starTotal);
 			return true;
 		case Mode.Saturday_Sunday:
 			SaveData.instance.stageStarsData.saturday_sunday.Clear();
 			SaveData.instance.stageStarsData.saturday_sunday = starDataTemp;
-			SaveData.instance.StageSave(3, stageNumber, starTotal);
+			SaveData.instance.StageSave((int)Mode.Saturday_Sunday, stageNumber, starTotal);
 			return true;
 
 		case Mode.Monday:
 			SaveData.instance.stageStarsData.monday.Clear();
 			SaveData.instance.stageStarsData.monday = starDataTemp;
-			SaveData.instance.StageSave(4, stageNumber, starTotal);
+			SaveData.instance.StageSave((int)Mode.Monday, stageNumber, starTotal);
 			return true;
 
 		case Mode.Tuesday:
 			SaveData.instance.stageStarsData.tuesday.Clear();
 			SaveData.instance.stageStarsData.tuesday = starDataTemp;
-			SaveData.instance.StageSave(5, stageNumber, starTotal);
+			SaveData.instance.StageSave((int)Mode.Tuesday, stageNumber, starTotal);
 			return true;
 
 		case Mode.Wednesday:
 			SaveData.instance.stageStarsData.wednesday.Clear();
 			SaveData.instance.stageStarsData.wednesday = starDataTemp;
-			SaveData.instance.StageSave(6, stageNumber, starTotal);
+			SaveData.instance.StageSave((int)Mode.Wednesday, stageNumber, starTotal);
 			return true;
 
 		case Mode.Thursday:
 			SaveData.instance.stageStarsData.thursday.Clear();
 			SaveData.instance.stageStarsData.thursday = starDataTemp;
-			SaveData.instance.StageSave(7, stageNumber, starTotal);
+			SaveData.instance.StageSave((int)Mode.Thursday, stageNumber, starTotal);
 			return true;
 
 		case Mode.Friday:
 			SaveData.instance.stageStarsData.friday.Clear();
 			SaveData.instance.stageStarsData.friday = starDataTemp;
-			SaveData.instance.StageSave(8, stageNumber, starTotal);
+			SaveData.instance.StageSave((int)Mode.Friday, stageNumber, starTotal);
 			return true;
 		}
 		// SelectStage has no saved star list here, so it returns false.
@@ -310,7 +310,7 @@ public class WorldManager : MonoBehaviour
 		List<Tbl_Stage> stageDataTemp = null;
 		// Each list is filled from storage only when it is empty, so stars already in memory are
 		// never overwritten by a later load.
-		stageDataTemp = SaveData.instance.oRMAccess.GetStageList(0);
+		stageDataTemp = SaveData.instance.oRMAccess.GetStageList((int)Mode.Normal);
 		// stageDataTemp must not be null here; an empty result leaves the list empty and the next
 		// call reads storage again.
 		if (SaveData.instance.data.stageStars.Count < 1)
@@ -322,7 +322,7 @@ public class WorldManager : MonoBehaviour
 		}
 
 		// 難問ステージ
-		stageDataTemp = SaveData.instance.oRMAccess.GetStageList(1);
+		stageDataTemp = SaveData.instance.oRMAccess.GetStageList((int)Mode.Difficult);
 		if (SaveData.instance.stageStarsData.difficult.Count < 1)
 		{
 			for (int i = 0; i < stageDataTemp.Count; i++)
@@ -332,7 +332,7 @@ public class WorldManager : MonoBehaviour
 		}
 
 		// 期間限定ステージ
-		stageDataTemp = SaveData.instance.oRMAccess.GetStageList(2);
+		stageDataTemp = SaveData.instance.oRMAccess.GetStageList((int)Mode.Event1);
 		if (SaveData.instance.stageStarsData.eventStage1.Count < 1)
 		{
 			for (int i = 0; i < stageDataTemp.Count; i++)
@@ -342,7 +342,7 @@ public class WorldManager : MonoBehaviour
 		}
 
 		// 休日ステージ
-		stageDataTemp = SaveData.instance.oRMAccess.GetStageList(3);
+		stageDataTemp = SaveData.instance.oRMAccess.GetStageList((int)Mode.Saturday_Sunday);
 		if (SaveData.instance.stageStarsData.saturday_sunday.Count < 1)
 		{
 			for (int i = 0; i < stageDataTemp.Count; i++)
@@ -352,7 +352,7 @@ public class WorldManager : MonoBehaviour
 		}
 
 		// 曜日ステージ１
-		stageDataTemp = SaveData.instance.oRMAccess.GetStageList(4);
+		stageDataTemp = SaveData.instance.oRMAccess.GetStageList((int)Mode.Monday);
 		if (SaveData.instance.stageStarsData.monday.Count < 1)
 		{
 			for (int i = 0; i < stageDataTemp.Count; i++)
@@ -362,7 +362,7 @@ public class WorldManager : MonoBehaviour
 		}
 
 		// 曜日ステージ２
-		stageDataTemp = SaveData.instance.oRMAccess.GetStageList(5);
+		stageDataTemp = SaveData.instance.oRMAccess.GetStageList((int)Mode.Tuesday);
 		if (SaveData.instance.stageStarsData.tuesday.Count < 1)
 		{
 			for (int i = 0; i < stageDataTemp.Count; i++)
@@ -372,7 +372,7 @@ public class WorldManager : MonoBehaviour
 		}
 
 		// 曜日ステージ３
-		stageDataTemp = SaveData.instance.oRMAccess.GetStageList(6);
+		stageDataTemp = SaveData.instance.oRMAccess.GetStageList((int)Mode.Wednesday);
 		if (SaveData.instance.stageStarsData.wednesday.Count < 1)
 		{
 			for (int i = 0; i < stageDataTemp.Count; i++)
@@ -382,7 +382,7 @@ public class WorldManager : MonoBehaviour
 		}
 
 		// 曜日ステージ４
-		stageDataTemp = SaveData.instance.oRMAccess.GetStageList(7);
+		stageDataTemp = SaveData.instance.oRMAccess.GetStageList((int)Mode.Thursday);
 		if (SaveData.instance.stageStarsData.thursday.Count < 1)
 		{
 			for (int i = 0; i < stageDataTemp.Count; i++)
@@ -392,7 +392,7 @@ public class WorldManager : MonoBehaviour
 		}
 
 		// 曜日ステージ５
-		stageDataTemp = SaveData.instance.oRMAccess.GetStageList(8);
+		stageDataTemp = SaveData.instance.oRMAccess.GetStageList((int)Mode.Friday);
 		if (SaveData.instance.stageStarsData.friday.Count < 1)
 		{
 			for (int i = 0; i < stageDataTemp.Count; i++)
