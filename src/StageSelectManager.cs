@@ -1067,7 +1067,7 @@ public class StageSelectManager : MonoBehaviour
         stageStarNum.text = WorldManager.getStageStarsNum().ToString();
     }
 
-    #region ---------- ‚òÖÂà∂Èôê„Éª„Å™„ÅßÂà∂Èôê„Éª„Å©„Çì„Åê„ÇäÂà∂Èôê ----------
+    #region ---------- ★制限・なで制限・どんぐり制限 ----------
 
     public GameObject playLock;
 
@@ -1196,7 +1196,7 @@ public class StageSelectManager : MonoBehaviour
     {
         if (playLockWindow.openFlag)
         {
-            #region --------- ÊôÇÈñì ---------
+            #region --------- 時間 ---------
             float playLockLeftTime = 0f;
             string timeLock = string.Empty;
 
