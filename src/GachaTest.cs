@@ -265,24 +265,24 @@ public class GachaTest : MonoBehaviour {
 			total -= (int)categoryList[i].percentage;
 		}
 
-		int total2 = 0;
+		int pieceTotal = 0;
 		if(categoryList == null || categoryList.Count <= prizeNo){
 			return;
 		}
 		for(int i = 0; i <categoryList[prizeNo].p_weight.Count; i++){
-			total2 += categoryList[prizeNo].p_weight[i];
+			pieceTotal += categoryList[prizeNo].p_weight[i];
 		}
 		
 		//出る値段を求める
 		pieceListNo = 0;
 		for(int i = 0; i <categoryList[prizeNo].p_weight.Count; i++){
 			//乱数を求める
-			if(categoryList[prizeNo].p_weight[i] > UnityEngine.Random.Range((int)0.0F, total2)){
+			if(categoryList[prizeNo].p_weight[i] > UnityEngine.Random.Range((int)0.0F, pieceTotal)){
 				pieceListNo = i;
 				break;
 			}
 			
-			total2 -= categoryList[prizeNo].p_weight[i];
+			pieceTotal -= categoryList[prizeNo].p_weight[i];
 		}
 
 		//暫定的にガチャを引いた場合だけレアリティの種類数だけ表示。
@@ -512,18 +512,18 @@ public class GachaTest : MonoBehaviour {
 		int new_flg = BuyDiamondWindow.GetItem(categoryList[prizeNo].category[pieceListNo], categoryList[prizeNo].itemId[pieceListNo], categoryList[prizeNo].itemNum[pieceListNo]);
 
 		//ガチャ引いた時の確立計算
-		float total = 0, total2 = 0;
+		float total = 0, pieceTotal = 0;
 		for (int i = 0; i < categoryList.Count; i++) {
 			total += (int)categoryList [i].percentage;
 		}
 		for(int i = 0; i <categoryList[prizeNo].p_weight.Count; i++){
-			total2 += categoryList[prizeNo].p_weight[i];
+			pieceTotal += categoryList[prizeNo].p_weight[i];
 		}
 		float pro = 0;
-		if(total2 <= 0){
+		if(pieceTotal <= 0){
 			pro = categoryList [prizeNo].percentage / total * 1000;
 		} else {
-			pro = categoryList [prizeNo].percentage / total * (categoryList[prizeNo].p_weight[pieceListNo] / total2) * 1000;
+			pro = categoryList [prizeNo].percentage / total * (categoryList[prizeNo].p_weight[pieceListNo] / pieceTotal) * 1000;
 		}
 		
 		if(gachaId == 1){
