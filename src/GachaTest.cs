@@ -257,7 +257,7 @@ public class GachaTest : MonoBehaviour {
 			}
 			
 			//乱数を求める
-			if(categoryList[i].percentage > UnityEngine.Random.Range((int)0.0F, total)) {
+			if(categoryList[i].percentage > UnityEngine.Random.Range(0, total)) {
 				prizeNo = i;
 				break;
 			}
@@ -277,7 +277,7 @@ public class GachaTest : MonoBehaviour {
 		pieceListNo = 0;
 		for(int i = 0; i <categoryList[prizeNo].p_weight.Count; i++){
 			//乱数を求める
-			if(categoryList[prizeNo].p_weight[i] > UnityEngine.Random.Range((int)0.0F, pieceTotal)){
+			if(categoryList[prizeNo].p_weight[i] > UnityEngine.Random.Range(0, pieceTotal)){
 				pieceListNo = i;
 				break;
 			}
