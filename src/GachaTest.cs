@@ -427,10 +427,10 @@ public class GachaTest : MonoBehaviour {
 
 		UpdateGachaPrice();
 
-		int itemNo = 19;
+		int itemNo = (int)BuyDiamondButton.ItemType.CollectionGacha;
 		if(BuyDiamondButton.itemList[itemNo] != null && payItemSprite != null){
 			BuyDiamondButton.itemList[itemNo].itemPrice = RoulettePrice;
-			BuyDiamondButton.itemList[itemNo].currency = PayItem != 1 ? BuyDiamondButton.CurrencyType.Diamond : BuyDiamondButton.CurrencyType.Coin;
+			BuyDiamondButton.itemList[itemNo].currency = PayItem != (int)BuyDiamondWindow.Category.Coin ? BuyDiamondButton.CurrencyType.Diamond : BuyDiamondButton.CurrencyType.Coin;
 			if(SaveData.instance.data.collectionGachaTicket > 0){
 				payItemSprite.spriteName = MainManager.Japanese() ? "gacha_cl_jp" : "gacha_cl";
 				if(priceLabel){
@@ -445,15 +445,15 @@ public class GachaTest : MonoBehaviour {
 			}
 		}
 
-		itemNo = 20;
+		itemNo = (int)BuyDiamondButton.ItemType.DressUpGacha;
 		if(BuyDiamondButton.itemList[itemNo] != null && payItemSpriteDress != null){
 			bool free = (SaveData.instance.data.gachaFree == 0);
 			if(free){
 				BuyDiamondButton.itemList[itemNo].itemPrice = 0;
-				BuyDiamondButton.itemList[itemNo].currency = DressPayItem != 1 ? BuyDiamondButton.CurrencyType.Diamond : BuyDiamondButton.CurrencyType.Coin;
+				BuyDiamondButton.itemList[itemNo].currency = DressPayItem != (int)BuyDiamondWindow.Category.Coin ? BuyDiamondButton.CurrencyType.Diamond : BuyDiamondButton.CurrencyType.Coin;
 			} else {
 				BuyDiamondButton.itemList[itemNo].itemPrice = DressRoulettePrice;
-				BuyDiamondButton.itemList[itemNo].currency = DressPayItem != 1 ? BuyDiamondButton.CurrencyType.Diamond : BuyDiamondButton.CurrencyType.Coin;
+				BuyDiamondButton.itemList[itemNo].currency = DressPayItem != (int)BuyDiamondWindow.Category.Coin ? BuyDiamondButton.CurrencyType.Diamond : BuyDiamondButton.CurrencyType.Coin;
 			}
 			if(gachaFree != null){
 				gachaFree.gameObject.SetActive(free);
@@ -529,13 +529,13 @@ public class GachaTest : MonoBehaviour {
 		if(gachaId == 1){
 			//コレクションガチャ
 			newLabelCollrction.SetActive(new_flg < 1);
-			int itemNo = 19;
-			BuyDiamondWindow.SendUserItemsData((int)categoryList[prizeNo].category[pieceListNo], 5, categoryList[prizeNo].itemId[pieceListNo], categoryList[prizeNo].itemNum[pieceListNo], new_flg, BuyDiamondButton.itemList[itemNo].currency != BuyDiamondButton.CurrencyType.Coin ? 21 : 1, categoryList[prizeNo].id + pieceListNo, (int)pro, BuyDiamondButton.itemList[itemNo].itemPrice);
+			int itemNo = (int)BuyDiamondButton.ItemType.CollectionGacha;
+			BuyDiamondWindow.SendUserItemsData((int)categoryList[prizeNo].category[pieceListNo], 5, categoryList[prizeNo].itemId[pieceListNo], categoryList[prizeNo].itemNum[pieceListNo], new_flg, BuyDiamondButton.itemList[itemNo].currency != BuyDiamondButton.CurrencyType.Coin ? (int)BuyDiamondWindow.Category.Diamond : (int)BuyDiamondWindow.Category.Coin, categoryList[prizeNo].id + pieceListNo, (int)pro, BuyDiamondButton.itemList[itemNo].itemPrice);
 		} else if(gachaId == 2){
 			//着せ替えガチャ
 			newLabelDressUp.SetActive(new_flg < 1);
-			int itemNo = 20;
-			BuyDiamondWindow.SendUserItemsData((int)categoryList[prizeNo].category[pieceListNo], 6, categoryList[prizeNo].itemId[pieceListNo], categoryList[prizeNo].itemNum[pieceListNo], new_flg, BuyDiamondButton.itemList[itemNo].currency != BuyDiamondButton.CurrencyType.Coin ? 21 : 1, categoryList[prizeNo].id + pieceListNo, (int)pro, BuyDiamondButton.itemList[itemNo].itemPrice);
+			int itemNo = (int)BuyDiamondButton.ItemType.DressUpGacha;
+			BuyDiamondWindow.SendUserItemsData((int)categoryList[prizeNo].category[pieceListNo], 6, categoryList[prizeNo].itemId[pieceListNo], categoryList[prizeNo].itemNum[pieceListNo], new_flg, BuyDiamondButton.itemList[itemNo].currency != BuyDiamondButton.CurrencyType.Coin ? (int)BuyDiamondWindow.Category.Diamond : (int)BuyDiamondWindow.Category.Coin, categoryList[prizeNo].id + pieceListNo, (int)pro, BuyDiamondButton.itemList[itemNo].itemPrice);
 		}
 	}
 
@@ -570,14 +570,14 @@ public class GachaTest : MonoBehaviour {
 				} else if(roulette_list [i].piece_id > 0) {
 					//当たり
 					if (isCollectionWindow) {
-						if (roulette_list [i].e_cat == 73) {
+						if (roulette_list [i].e_cat == (int)BuyDiamondWindow.Category.Collection) {
 							if (SaveData.instance.collectionNumList.Count < roulette_list [i].e_id) {
 								//持っていないコレクションは無視
 								continue;
 							}
 						}
 					}
-					if(roulette_list [i].e_cat == 41){
+					if(roulette_list [i].e_cat == (int)BuyDiamondWindow.Category.Cat){
 						bool exist = false;
 						for (int j = 0; j < SaveData.instance.tbl_user_catList.Count; j++) {
 							if(SaveData.instance.tbl_user_catList[j] == null){
