@@ -208,7 +208,7 @@ public class LoginBonus : MonoBehaviour {
 	/// cells and pays the reward.
 	/// </summary>
 	public void InitLoginBonus() {
-		int a = 0;
+		int cellNo = 0;
 		// Cells per row, using integer division. For example, 14 items over 2 rows gives 7. Items
 		// beyond max*bonusTotalY get no cell, and bonusTotalY of 0 throws DivideByZeroException.
 		int max = DiamondShop.LoginBonusItemList.Count / bonusTotalY;
@@ -250,7 +250,7 @@ public class LoginBonus : MonoBehaviour {
 				bonusList.Add((LoginBonusBase)GameObject.Instantiate(bonusBase));
 				// Row-major index. It matches the cell just added only while bonusList starts
 				// empty.
-				a = x + (y * max);
+				cellNo = x + (y * max);
 
 				pos    = Vector3.zero;
 				// Centres columns on the base cell. With max 7, Floor(3.5)=3, so x 0..6 maps to
@@ -259,24 +259,24 @@ public class LoginBonus : MonoBehaviour {
 				pos.y  = (float)(offsetPos.y * -(y - Math.Floor(bonusTotalY/2.0f))) + bonusBase.transform.localPosition.y;
 				pos.z  = offsetPos.z;
 
-				bonusList[a].transform.parent        = bonusBase.transform.parent;
-				bonusList[a].transform.localScale    = bonusBase.transform.localScale;
-				bonusList[a].transform.localRotation = bonusBase.transform.localRotation;
-				bonusList[a].transform.localPosition = pos;
-				bonusList[a].name = "bonus_" + x + "_" + y;
+				bonusList[cellNo].transform.parent        = bonusBase.transform.parent;
+				bonusList[cellNo].transform.localScale    = bonusBase.transform.localScale;
+				bonusList[cellNo].transform.localRotation = bonusBase.transform.localRotation;
+				bonusList[cellNo].transform.localPosition = pos;
+				bonusList[cellNo].name = "bonus_" + x + "_" + y;
 
 				// Today's cell is (continueDay-1) mod item count. For example, day 12 with 10
 				// items gives cell 1. Later cells lose the filter and check, while earlier ones
 				// keep the filter.
-				if(a > (continueDay-1)%DiamondShop.LoginBonusItemList.Count) {
-					bonusList[a].filter.gameObject.SetActive(false);
-					bonusList[a].check.gameObject.SetActive(false);
-					GameObject.Destroy(bonusList[a].icon.gameObject.GetComponent<BreathMove>());
-				} else if(a == ((continueDay-1)%DiamondShop.LoginBonusItemList.Count)) {
-					bonusList[a].filter.gameObject.SetActive(false);
-					bonusList[a].check.gameObject.SetActive(true);
-					bonusList[a].frame.spriteName = ("login_bonus_frame_2");
-					pos = bonusList[a].transform.localPosition;
+				if(cellNo > (continueDay-1)%DiamondShop.LoginBonusItemList.Count) {
+					bonusList[cellNo].filter.gameObject.SetActive(false);
+					bonusList[cellNo].check.gameObject.SetActive(false);
+					GameObject.Destroy(bonusList[cellNo].icon.gameObject.GetComponent<BreathMove>());
+				} else if(cellNo == ((continueDay-1)%DiamondShop.LoginBonusItemList.Count)) {
+					bonusList[cellNo].filter.gameObject.SetActive(false);
+					bonusList[cellNo].check.gameObject.SetActive(true);
+					bonusList[cellNo].frame.spriteName = ("login_bonus_frame_2");
+					pos = bonusList[cellNo].transform.localPosition;
 					// Pushes the particle in front of the cell.
 					pos.z = -100;
 
@@ -284,25 +284,25 @@ public class LoginBonus : MonoBehaviour {
 
 					// The reward is paid here, so it is granted only if today's index falls on a
 					// grid cell.
-					presentBonus(DiamondShop.LoginBonusItemList[a]);
+					presentBonus(DiamondShop.LoginBonusItemList[cellNo]);
 					particleFlag = true;
 				} else {
-					bonusList[a].check.gameObject.SetActive(false);
-					GameObject.Destroy(bonusList[a].icon.gameObject.GetComponent<BreathMove>());
+					bonusList[cellNo].check.gameObject.SetActive(false);
+					GameObject.Destroy(bonusList[cellNo].icon.gameObject.GetComponent<BreathMove>());
 				}
 
-				if(a < DiamondShop.LoginBonusItemList.Count) {
-					int index = (DiamondShop.LoginBonusItemList[a].diamond) ? 0 : 1;
-					bonusList[a].icon.gameObject.SetActive(true);
-					bonusList[a].icon.spriteName = spriteItemNames[index];
-					bonusList[a].icon.SetDimensions((int)spriteScls[index].x, (int)spriteScls[index].y);
+				if(cellNo < DiamondShop.LoginBonusItemList.Count) {
+					int index = (DiamondShop.LoginBonusItemList[cellNo].diamond) ? 0 : 1;
+					bonusList[cellNo].icon.gameObject.SetActive(true);
+					bonusList[cellNo].icon.spriteName = spriteItemNames[index];
+					bonusList[cellNo].icon.SetDimensions((int)spriteScls[index].x, (int)spriteScls[index].y);
 
-					if(bonusList[a].desLabel != null) {
-						bonusList[a].desLabel.text = string.Empty;
+					if(bonusList[cellNo].desLabel != null) {
+						bonusList[cellNo].desLabel.text = string.Empty;
 						if(MainManager.instance.GetLanguageIsJapanese()) {
-							bonusList[a].desLabel.text = DiamondShop.LoginBonusItemList[a].des;
+							bonusList[cellNo].desLabel.text = DiamondShop.LoginBonusItemList[cellNo].des;
 						} else {
-							bonusList[a].desLabel.text = DiamondShop.LoginBonusItemList[a].desEn;
+							bonusList[cellNo].desLabel.text = DiamondShop.LoginBonusItemList[cellNo].desEn;
 						}
 					}
 				}
