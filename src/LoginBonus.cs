@@ -247,7 +247,7 @@ public class LoginBonus : MonoBehaviour {
 
 		for(int y=0; y<bonusTotalY; y++) {
 			for(int x=0; x<max; x++) {
-				bonusList.Add((LoginBonusBase)GameObject.Instantiate(bonusBase));
+				bonusList.Add(GameObject.Instantiate(bonusBase));
 				// Row-major index. It matches the cell just added only while bonusList starts
 				// empty.
 				cellNo = x + (y * max);
