@@ -277,10 +277,10 @@ public class ORMAccess : MonoBehaviour
 		}
 		
 		string sql = " SELECT * FROM Tbl_Data_Int order by Id asc";
-		var Stage = dbManager.Query<Tbl_Data_Int>( sql );
+		var Data = dbManager.Query<Tbl_Data_Int>( sql );
 		
-		if (Stage.Count >= 1) {
-			return Stage;
+		if (Data.Count >= 1) {
+			return Data;
 		}
 		
 		// データがなかったら、新規データ返す
@@ -296,11 +296,11 @@ public class ORMAccess : MonoBehaviour
 		}
 		
 		string sql = " SELECT * FROM Tbl_Data_Int Where ID = ?";
-		var Stage = dbManager.Query<Tbl_Data_Int>( sql, id );
+		var Data = dbManager.Query<Tbl_Data_Int>( sql, id );
 		
 		// データがあれば、先頭のデータを返す
-		if (Stage.Count >= 1) {
-			return Stage[0];
+		if (Data.Count >= 1) {
+			return Data[0];
 		}
 		
 		// データがなかったら、新規データ返す
@@ -367,10 +367,10 @@ public class ORMAccess : MonoBehaviour
 		}
 		
 		string sql = " SELECT * FROM Tbl_Data_Str order by Id asc";
-		var Stage = dbManager.Query<Tbl_Data_Str>( sql );
+		var Data = dbManager.Query<Tbl_Data_Str>( sql );
 		
-		if (Stage.Count >= 1) {
-			return Stage;
+		if (Data.Count >= 1) {
+			return Data;
 		}
 		
 		// データがなかったら、新規データ返す
@@ -386,11 +386,11 @@ public class ORMAccess : MonoBehaviour
 		}
 		
 		string sql = " SELECT * FROM Tbl_Data_Str Where ID = ?";
-		var Stage = dbManager.Query<Tbl_Data_Str>( sql, id );
+		var Data = dbManager.Query<Tbl_Data_Str>( sql, id );
 		
 		// データがあれば、先頭のデータを返す
-		if (Stage.Count >= 1) {
-			return Stage[0];
+		if (Data.Count >= 1) {
+			return Data[0];
 		}
 		
 		// データがなかったら、新規データ返す
@@ -455,10 +455,10 @@ public class ORMAccess : MonoBehaviour
 		
 		// Highest score first.
 		string sql = " SELECT * FROM Tbl_Score order by Score desc ";
-		var Stage = dbManager.Query<Tbl_Score>( sql );
+		var Data = dbManager.Query<Tbl_Score>( sql );
 		
-		if (Stage.Count >= 1) {
-			return Stage;
+		if (Data.Count >= 1) {
+			return Data;
 		}
 		
 		// データがなかったら、新規データ返す
