@@ -44,7 +44,7 @@ public class ORMAccess : MonoBehaviour
 	#region User Cat UseFlagType
 
 	/// <summary>
-	/// Stored as use_flag. Negative values are states; zero and above appear to be cage slots
+	/// Stored as use_flag. Negative values are states; zero and above are cage slots
 	/// starting at Cage1 = 0.
 	/// </summary>
 	public enum UseFlagType
