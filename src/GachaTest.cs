@@ -257,7 +257,7 @@ public class GachaTest : MonoBehaviour {
 			}
 			
 			//乱数を求める
-			if(categoryList[i].percentage > UnityEngine.Random.Range((int)0.0F, total)) {
+			if(categoryList[i].percentage > UnityEngine.Random.Range(0, total)) {
 				prizeNo = i;
 				break;
 			}
@@ -265,24 +265,24 @@ public class GachaTest : MonoBehaviour {
 			total -= (int)categoryList[i].percentage;
 		}
 
-		int total2 = 0;
+		int pieceTotal = 0;
 		if(categoryList == null || categoryList.Count <= prizeNo){
 			return;
 		}
 		for(int i = 0; i <categoryList[prizeNo].p_weight.Count; i++){
-			total2 += categoryList[prizeNo].p_weight[i];
+			pieceTotal += categoryList[prizeNo].p_weight[i];
 		}
 		
 		//出る値段を求める
 		pieceListNo = 0;
 		for(int i = 0; i <categoryList[prizeNo].p_weight.Count; i++){
 			//乱数を求める
-			if(categoryList[prizeNo].p_weight[i] > UnityEngine.Random.Range((int)0.0F, total2)){
+			if(categoryList[prizeNo].p_weight[i] > UnityEngine.Random.Range(0, pieceTotal)){
 				pieceListNo = i;
 				break;
 			}
 			
-			total2 -= categoryList[prizeNo].p_weight[i];
+			pieceTotal -= categoryList[prizeNo].p_weight[i];
 		}
 
 		//暫定的にガチャを引いた場合だけレアリティの種類数だけ表示。
@@ -427,10 +427,10 @@ public class GachaTest : MonoBehaviour {
 
 		UpdateGachaPrice();
 
-		int itemNo = 19;
+		int itemNo = (int)BuyDiamondButton.ItemType.CollectionGacha;
 		if(BuyDiamondButton.itemList[itemNo] != null && payItemSprite != null){
 			BuyDiamondButton.itemList[itemNo].itemPrice = RoulettePrice;
-			BuyDiamondButton.itemList[itemNo].currency = PayItem != 1 ? BuyDiamondButton.CurrencyType.Diamond : BuyDiamondButton.CurrencyType.Coin;
+			BuyDiamondButton.itemList[itemNo].currency = PayItem != (int)BuyDiamondWindow.Category.Coin ? BuyDiamondButton.CurrencyType.Diamond : BuyDiamondButton.CurrencyType.Coin;
 			if(SaveData.instance.data.collectionGachaTicket > 0){
 				payItemSprite.spriteName = MainManager.Japanese() ? "gacha_cl_jp" : "gacha_cl";
 				if(priceLabel){
@@ -445,15 +445,15 @@ public class GachaTest : MonoBehaviour {
 			}
 		}
 
-		itemNo = 20;
+		itemNo = (int)BuyDiamondButton.ItemType.DressUpGacha;
 		if(BuyDiamondButton.itemList[itemNo] != null && payItemSpriteDress != null){
 			bool free = (SaveData.instance.data.gachaFree == 0);
 			if(free){
 				BuyDiamondButton.itemList[itemNo].itemPrice = 0;
-				BuyDiamondButton.itemList[itemNo].currency = DressPayItem != 1 ? BuyDiamondButton.CurrencyType.Diamond : BuyDiamondButton.CurrencyType.Coin;
+				BuyDiamondButton.itemList[itemNo].currency = DressPayItem != (int)BuyDiamondWindow.Category.Coin ? BuyDiamondButton.CurrencyType.Diamond : BuyDiamondButton.CurrencyType.Coin;
 			} else {
 				BuyDiamondButton.itemList[itemNo].itemPrice = DressRoulettePrice;
-				BuyDiamondButton.itemList[itemNo].currency = DressPayItem != 1 ? BuyDiamondButton.CurrencyType.Diamond : BuyDiamondButton.CurrencyType.Coin;
+				BuyDiamondButton.itemList[itemNo].currency = DressPayItem != (int)BuyDiamondWindow.Category.Coin ? BuyDiamondButton.CurrencyType.Diamond : BuyDiamondButton.CurrencyType.Coin;
 			}
 			if(gachaFree != null){
 				gachaFree.gameObject.SetActive(free);
@@ -512,30 +512,30 @@ public class GachaTest : MonoBehaviour {
 		int new_flg = BuyDiamondWindow.GetItem(categoryList[prizeNo].category[pieceListNo], categoryList[prizeNo].itemId[pieceListNo], categoryList[prizeNo].itemNum[pieceListNo]);
 
 		//ガチャ引いた時の確立計算
-		float total = 0, total2 = 0;
+		float total = 0, pieceTotal = 0;
 		for (int i = 0; i < categoryList.Count; i++) {
 			total += (int)categoryList [i].percentage;
 		}
 		for(int i = 0; i <categoryList[prizeNo].p_weight.Count; i++){
-			total2 += categoryList[prizeNo].p_weight[i];
+			pieceTotal += categoryList[prizeNo].p_weight[i];
 		}
 		float pro = 0;
-		if(total2 <= 0){
+		if(pieceTotal <= 0){
 			pro = categoryList [prizeNo].percentage / total * 1000;
 		} else {
-			pro = categoryList [prizeNo].percentage / total * (categoryList[prizeNo].p_weight[pieceListNo] / total2) * 1000;
+			pro = categoryList [prizeNo].percentage / total * (categoryList[prizeNo].p_weight[pieceListNo] / pieceTotal) * 1000;
 		}
 		
 		if(gachaId == 1){
 			//コレクションガチャ
 			newLabelCollrction.SetActive(new_flg < 1);
-			int itemNo = 19;
-			BuyDiamondWindow.SendUserItemsData((int)categoryList[prizeNo].category[pieceListNo], 5, categoryList[prizeNo].itemId[pieceListNo], categoryList[prizeNo].itemNum[pieceListNo], new_flg, BuyDiamondButton.itemList[itemNo].currency != BuyDiamondButton.CurrencyType.Coin ? 21 : 1, categoryList[prizeNo].id + pieceListNo, (int)pro, BuyDiamondButton.itemList[itemNo].itemPrice);
+			int itemNo = (int)BuyDiamondButton.ItemType.CollectionGacha;
+			BuyDiamondWindow.SendUserItemsData((int)categoryList[prizeNo].category[pieceListNo], 5, categoryList[prizeNo].itemId[pieceListNo], categoryList[prizeNo].itemNum[pieceListNo], new_flg, BuyDiamondButton.itemList[itemNo].currency != BuyDiamondButton.CurrencyType.Coin ? (int)BuyDiamondWindow.Category.Diamond : (int)BuyDiamondWindow.Category.Coin, categoryList[prizeNo].id + pieceListNo, (int)pro, BuyDiamondButton.itemList[itemNo].itemPrice);
 		} else if(gachaId == 2){
 			//着せ替えガチャ
 			newLabelDressUp.SetActive(new_flg < 1);
-			int itemNo = 20;
-			BuyDiamondWindow.SendUserItemsData((int)categoryList[prizeNo].category[pieceListNo], 6, categoryList[prizeNo].itemId[pieceListNo], categoryList[prizeNo].itemNum[pieceListNo], new_flg, BuyDiamondButton.itemList[itemNo].currency != BuyDiamondButton.CurrencyType.Coin ? 21 : 1, categoryList[prizeNo].id + pieceListNo, (int)pro, BuyDiamondButton.itemList[itemNo].itemPrice);
+			int itemNo = (int)BuyDiamondButton.ItemType.DressUpGacha;
+			BuyDiamondWindow.SendUserItemsData((int)categoryList[prizeNo].category[pieceListNo], 6, categoryList[prizeNo].itemId[pieceListNo], categoryList[prizeNo].itemNum[pieceListNo], new_flg, BuyDiamondButton.itemList[itemNo].currency != BuyDiamondButton.CurrencyType.Coin ? (int)BuyDiamondWindow.Category.Diamond : (int)BuyDiamondWindow.Category.Coin, categoryList[prizeNo].id + pieceListNo, (int)pro, BuyDiamondButton.itemList[itemNo].itemPrice);
 		}
 	}
 
@@ -570,14 +570,14 @@ public class GachaTest : MonoBehaviour {
 				} else if(roulette_list [i].piece_id > 0) {
 					//当たり
 					if (isCollectionWindow) {
-						if (roulette_list [i].e_cat == 73) {
+						if (roulette_list [i].e_cat == (int)BuyDiamondWindow.Category.Collection) {
 							if (SaveData.instance.collectionNumList.Count < roulette_list [i].e_id) {
 								//持っていないコレクションは無視
 								continue;
 							}
 						}
 					}
-					if(roulette_list [i].e_cat == 41){
+					if(roulette_list [i].e_cat == (int)BuyDiamondWindow.Category.Cat){
 						bool exist = false;
 						for (int j = 0; j < SaveData.instance.tbl_user_catList.Count; j++) {
 							if(SaveData.instance.tbl_user_catList[j] == null){
