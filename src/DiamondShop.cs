@@ -1355,7 +1355,7 @@ public class DiamondShop : MonoBehaviour {
           // Entries whose volume is above 120 are skipped, which leaves VisitButtonActive false. A
           // volume of 0 always enables the button.
           if(productInfo.othersList[i].volume != 0 &&
-            productInfo.othersList[i].volume > FreeStrokeDefaultTime) {
+            productInfo.othersList[i].volume > 120) {
             continue;
           }
           //visitボタンが出てくるか
@@ -1411,13 +1411,13 @@ public class DiamondShop : MonoBehaviour {
         } else if(productInfo.othersList[i].id == 119) {
           //facebookを実装しているか【連続ログインボーナスの処理の為】
           if(productInfo.othersList[i].volume != 0 &&
-            productInfo.othersList[i].volume > FreeStrokeDefaultTime) {
+            productInfo.othersList[i].volume > 120) {
             continue;
           }
           // The continue above skips this when volume is above 120. A volume of 0 always sets
           // FacebookFlag.
           FacebookFlag = true;
-        } else if(productInfo.othersList[i].id == FreeStrokeDefaultTime) {
+        } else if(productInfo.othersList[i].id == 120) {
           TapjoyAndCARewardList[5].show = true;
           TapjoyAndCARewardList[5].caRewardPercentage = productInfo.othersList[i].volume;
         } else if(productInfo.othersList[i].id == 121) {
@@ -1555,7 +1555,7 @@ public class DiamondShop : MonoBehaviour {
           //七色のリボン獲得ポイント
           //キラキラの万年筆獲得ポイント
           //ハイブラの万年筆獲得ポイント
-          RaceButtonActive = DiamondShop.FreeStrokeDefaultTime >= productInfo.othersList[i].priceJp;
+          RaceButtonActive = 120 >= productInfo.othersList[i].priceJp;
           // RaceButtonActive, set just above, is true when priceJp is at most 120. Zero and
           // negative values also show the banner.
           RaceDaily = productInfo.othersList[i].volume;
