@@ -159,7 +159,7 @@ public class DiamondShop : MonoBehaviour {
   public static bool RecoveryStaminaFlag = true;
   //hp回復初期値
   public const int RecoveryStaminaDefaultNum = 8;
-  public static int RecoveryStaminaNum = 8;
+  public static int RecoveryStaminaNum = RecoveryStaminaDefaultNum;
 
   //広告動画の利用場所及び方法
   public enum UnityAdsType {
@@ -1193,7 +1193,7 @@ public class DiamondShop : MonoBehaviour {
     ResultHeaderPercentage = 0;
     ResultHeaderNum = 0;
     ContactManager.ContactFlag = false;
-    RecoveryStaminaNum = 8;
+    RecoveryStaminaNum = RecoveryStaminaDefaultNum;
     RecoveryStaminaFlag = true;
     StrokeCoinFlag = true;
     FirstDefaultSceneFlag = false;
