@@ -68,7 +68,7 @@ public class CoinShop : MonoBehaviour {
 		this.CoinShopItemBase.gameObject.SetActive (false);
 
 		// Reads entry 5, so TapjoyAndCARewardList must hold at least six entries by now.
-		this.tapJoyObject.SetActive((DiamondShop.TapjoyAndCARewardList[5]).show);
+		this.tapJoyObject.SetActive((DiamondShop.TapjoyAndCARewardList[(int)DiamondShop.TapjoyPlace.CoinShop]).show);
 	}
 
 	public void BuyCoin (DiamondShop.DiamondInfo diamondInfo) {

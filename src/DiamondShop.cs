@@ -1054,7 +1054,7 @@ public class DiamondShop : MonoBehaviour {
     // The reward row and the Tapjoy banner depend on the last successful LoadProductInfo. Index 0
     // is the DiamondShop place.
     rewardObject.SetActive(RewardDispFlag);
-    tapJoyObject.SetActive(TapjoyAndCARewardList[0].show);
+    tapJoyObject.SetActive(TapjoyAndCARewardList[(int)TapjoyPlace.DiamondShop].show);
 
     // With RewardTopFlag, the reward row takes the first slot and the whole pack list moves one
     // step of DistanceY (-90) down. This must run before the packs are laid out from the base
@@ -1298,28 +1298,28 @@ public class DiamondShop : MonoBehaviour {
         } else if(productInfo.othersList[i].id == 102) {
           //ダイヤショップのリワード
           //バナー表示とパーセンテージ
-          TapjoyAndCARewardList[0].show = true;
-          TapjoyAndCARewardList[0].caRewardPercentage = productInfo.othersList[i].volume;
+          TapjoyAndCARewardList[(int)TapjoyPlace.DiamondShop].show = true;
+          TapjoyAndCARewardList[(int)TapjoyPlace.DiamondShop].caRewardPercentage = productInfo.othersList[i].volume;
         } else if(productInfo.othersList[i].id == 103) {
           //体力がないダイアログ・保有アイテムがないダイアログ
           //バナー表示とパーセンテージ
-          TapjoyAndCARewardList[1].show = true;
-          TapjoyAndCARewardList[1].caRewardPercentage = productInfo.othersList[i].volume;
+          TapjoyAndCARewardList[(int)TapjoyPlace.NoLife].show = true;
+          TapjoyAndCARewardList[(int)TapjoyPlace.NoLife].caRewardPercentage = productInfo.othersList[i].volume;
         } else if(productInfo.othersList[i].id == 104) {
           //ステージセレクト画面（バッジ付）
           //バナー表示とパーセンテージ
-          TapjoyAndCARewardList[2].show = true;
-          TapjoyAndCARewardList[2].caRewardPercentage = productInfo.othersList[i].volume;
+          TapjoyAndCARewardList[(int)TapjoyPlace.StageSelect].show = true;
+          TapjoyAndCARewardList[(int)TapjoyPlace.StageSelect].caRewardPercentage = productInfo.othersList[i].volume;
         } else if(productInfo.othersList[i].id == 105) {
           //反映画面（コーディネイト画面）
           //バナー表示とパーセンテージ
-          TapjoyAndCARewardList[3].show = true;
-          TapjoyAndCARewardList[3].caRewardPercentage = productInfo.othersList[i].volume;
+          TapjoyAndCARewardList[(int)TapjoyPlace.FurnitureShop].show = true;
+          TapjoyAndCARewardList[(int)TapjoyPlace.FurnitureShop].caRewardPercentage = productInfo.othersList[i].volume;
         } else if(productInfo.othersList[i].id == 106) {
           //ショップ画面
           //バナー表示とパーセンテージ
-          TapjoyAndCARewardList[4].show = true;
-          TapjoyAndCARewardList[4].caRewardPercentage = productInfo.othersList[i].volume;
+          TapjoyAndCARewardList[(int)TapjoyPlace.NormalShop].show = true;
+          TapjoyAndCARewardList[(int)TapjoyPlace.NormalShop].caRewardPercentage = productInfo.othersList[i].volume;
         } else if(productInfo.othersList[i].id == 107) {
           //スターターパック処理--JP
           ItemPackPriceJp = productInfo.othersList[i].priceJp;
@@ -1418,8 +1418,8 @@ public class DiamondShop : MonoBehaviour {
           // FacebookFlag.
           FacebookFlag = true;
         } else if(productInfo.othersList[i].id == 120) {
-          TapjoyAndCARewardList[5].show = true;
-          TapjoyAndCARewardList[5].caRewardPercentage = productInfo.othersList[i].volume;
+          TapjoyAndCARewardList[(int)TapjoyPlace.CoinShop].show = true;
+          TapjoyAndCARewardList[(int)TapjoyPlace.CoinShop].caRewardPercentage = productInfo.othersList[i].volume;
         } else if(productInfo.othersList[i].id == 121) {
           ResultHeaderPercentage = productInfo.othersList[i].volume;
           ResultHeaderNum = productInfo.othersList[i].priceJp;

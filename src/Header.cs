@@ -342,7 +342,7 @@ public class Header : MonoBehaviour
 	void OpenFurnitureShopWindow()
 	{
 		//コインショップボタンを押したら、ウィンドウを開く
-		if(DiamondShop.TapjoyAndCARewardList[3].show){
+		if(DiamondShop.TapjoyAndCARewardList[(int)DiamondShop.TapjoyPlace.FurnitureShop].show){
 			furnitureHelpObject.SetActive(helpDispFlag);
 			furnitureShopTapJoyObject.SetActive(!helpDispFlag);
 			helpDispFlag=!helpDispFlag;
@@ -477,8 +477,8 @@ public class Header : MonoBehaviour
 
 
 		//HACK:ほんとは下のメソッド内で処理したかったが、タイミングの問題か有効にならなかった。TapJoyButtonフェードアウトのプロセス全体を見てtuning必要
-		furnitureShopTapJoyObject.SetActive(DiamondShop.TapjoyAndCARewardList[3].show);
-		normalShopTapJoyObject.SetActive(DiamondShop.TapjoyAndCARewardList[4].show);
+		furnitureShopTapJoyObject.SetActive(DiamondShop.TapjoyAndCARewardList[(int)DiamondShop.TapjoyPlace.FurnitureShop].show);
+		normalShopTapJoyObject.SetActive(DiamondShop.TapjoyAndCARewardList[(int)DiamondShop.TapjoyPlace.NormalShop].show);
 
 
 		
