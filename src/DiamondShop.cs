@@ -516,8 +516,8 @@ public class DiamondShop : MonoBehaviour {
     string[] val = LoginBonusItemString.Split('&');
     string[] work = null;
     bool success = false;
-    int val1 = 0, val2 = 0;
-    string val3 = string.Empty, val4 = string.Empty;
+    int type = 0, itemNum = 0;
+    string des = string.Empty, desEn = string.Empty;
     LoginBonusItemList.Clear();
     if(val != null) {
       for(int i = 0, max = val.Length; i < max; i++) {
@@ -535,13 +535,13 @@ public class DiamondShop : MonoBehaviour {
           && !string.IsNullOrEmpty(work[2])
           && !string.IsNullOrEmpty(work[3])
           ) {
-          success = TryPerceInt(work[0], out val1);
-          success &= TryPerceInt(work[1], out val2);
-          val3 = work[2];
-          val4 = work[3];
+          success = TryPerceInt(work[0], out type);
+          success &= TryPerceInt(work[1], out itemNum);
+          des = work[2];
+          desEn = work[3];
           if(success) {
             // A type field of 0 marks the item as diamonds; any other value means not diamonds.
-            LoginBonusItemList.Add(new LoginBonusItem(val1 == 0, val2, val3, val4));
+            LoginBonusItemList.Add(new LoginBonusItem(type == 0, itemNum, des, desEn));
           }
         }
       }
@@ -617,7 +617,7 @@ public class DiamondShop : MonoBehaviour {
     // Only the first two '_' fields are read, and a missing, empty or non-integer field stays 0.
     // "1_1" gives exp 1, coin 1.
     get {
-      int val1 = 0, val2 = 0;
+      int exp = 0, coin = 0;
       string[] work = FeelingExpAndCoinString.Split('_');
       if(work != null) {
         for(int i = 0, max = work.Length; i < max; i++) {
@@ -625,12 +625,12 @@ public class DiamondShop : MonoBehaviour {
             continue;
           }
           switch(i) {
-          case 0: TryPerceInt(work[0], out val1); break;
-          case 1: TryPerceInt(work[1], out val2); break;
+          case 0: TryPerceInt(work[0], out exp); break;
+          case 1: TryPerceInt(work[1], out coin); break;
           }
         }
       }
-      return new ExpAndCoin(val1, val2);
+      return new ExpAndCoin(exp, coin);
     }
   }
 
@@ -1720,7 +1720,7 @@ public class DiamondShop : MonoBehaviour {
     string[] val = MixTime.Split('&');
     string[] work = null;
     bool success = false;
-    int val1 = 0, val2 = 0;
+    int time = 0, magni = 0;
     magniTimeList.Clear();
     if(val != null) {
       for(int i = 0, max = val.Length; i < max; i++) {
@@ -1732,10 +1732,10 @@ public class DiamondShop : MonoBehaviour {
         if(work != null && work.Length >= 2
           && !string.IsNullOrEmpty(work[0])
           && !string.IsNullOrEmpty(work[1])) {
-          success = TryPerceInt(work[0], out val1);
-          success &= TryPerceInt(work[1], out val2);
+          success = TryPerceInt(work[0], out time);
+          success &= TryPerceInt(work[1], out magni);
           if(success) {
-            magniTimeList.Add(new MagniTime(val1, val2));
+            magniTimeList.Add(new MagniTime(time, magni));
           }
         }
       }
