@@ -62,7 +62,7 @@ public class ShopItem : MonoBehaviour {
 
 		// アイコンサイズの取得
 		if (defaultSize.x == 0f) {
-			defaultSize = new Vector2 ((float)itemSprite.width, (float)itemSprite.height);
+			defaultSize = new Vector2 (itemSprite.width, itemSprite.height);
 		}
 
 		// アイコンサイズの設定
