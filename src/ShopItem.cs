@@ -230,20 +230,20 @@ public class ShopItem : MonoBehaviour {
 		}
 		
 		if (cageManager != null) {
-			// itemIndex2 keeps the real id; itemIndex turns into -1 on removal and tells the cage
+			// itemId keeps the real id; itemIndex turns into -1 on removal and tells the cage
 			// to clear the slot.
-			int itemIndex2 = itemIndex; 
+			int itemId = itemIndex; 
 			if (useFlag) {
 				itemIndex = -1;
 			}
 
 			if(category == BuyDiamondWindow.Category.Decoration){
 				// Decoration slots are indexed from zero by id minus one, so ids must start at 1.
-				cageManager.decorationManager.decorationList[itemIndex2 - 1].useItem = SaveData.instance.oRMAccess.GetDataItemOne (ORMAccess.CategoryType.Decoration, itemIndex, 0);
-				cageManager.decorationManager.decorationList[itemIndex2 - 1].UpdatePositionFromDatabase();
+				cageManager.decorationManager.decorationList[itemId - 1].useItem = SaveData.instance.oRMAccess.GetDataItemOne (ORMAccess.CategoryType.Decoration, itemIndex, 0);
+				cageManager.decorationManager.decorationList[itemId - 1].UpdatePositionFromDatabase();
 			}
 
-			cageManager.ChangeFurnitureSprite (category, itemIndex, itemIndex2);
+			cageManager.ChangeFurnitureSprite (category, itemIndex, itemId);
 		}
 
 		// Rebuilds the list so every entry picks up the changed flags.
