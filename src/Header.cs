@@ -800,8 +800,7 @@ public class Header : MonoBehaviour
     {
         // int.Parse throws if indexString is not an integer.
         int index = int.Parse(indexString);
-        MainManager mainManager = MainManager.instance;
-        mainManager.PlaySpecialAd(index);
+        MainManager.instance.PlaySpecialAd(index);
     }
 
 	//難しいステージへのボタン
