@@ -159,7 +159,7 @@ public class DiamondShop : MonoBehaviour {
   public static bool RecoveryStaminaFlag = true;
   //hp回復初期値
   public const int RecoveryStaminaDefaultNum = 8;
-  public static int RecoveryStaminaNum = 8;
+  public static int RecoveryStaminaNum = RecoveryStaminaDefaultNum;
 
   //広告動画の利用場所及び方法
   public enum UnityAdsType {
@@ -516,8 +516,8 @@ public class DiamondShop : MonoBehaviour {
     string[] val = LoginBonusItemString.Split('&');
     string[] work = null;
     bool success = false;
-    int val1 = 0, val2 = 0;
-    string val3 = string.Empty, val4 = string.Empty;
+    int type = 0, itemNum = 0;
+    string des = string.Empty, desEn = string.Empty;
     LoginBonusItemList.Clear();
     if(val != null) {
       for(int i = 0, max = val.Length; i < max; i++) {
@@ -535,13 +535,13 @@ public class DiamondShop : MonoBehaviour {
           && !string.IsNullOrEmpty(work[2])
           && !string.IsNullOrEmpty(work[3])
           ) {
-          success = TryPerceInt(work[0], out val1);
-          success &= TryPerceInt(work[1], out val2);
-          val3 = work[2];
-          val4 = work[3];
+          success = TryPerceInt(work[0], out type);
+          success &= TryPerceInt(work[1], out itemNum);
+          des = work[2];
+          desEn = work[3];
           if(success) {
             // A type field of 0 marks the item as diamonds; any other value means not diamonds.
-            LoginBonusItemList.Add(new LoginBonusItem(val1 == 0, val2, val3, val4));
+            LoginBonusItemList.Add(new LoginBonusItem(type == 0, itemNum, des, desEn));
           }
         }
       }
@@ -617,7 +617,7 @@ public class DiamondShop : MonoBehaviour {
     // Only the first two '_' fields are read, and a missing, empty or non-integer field stays 0.
     // "1_1" gives exp 1, coin 1.
     get {
-      int val1 = 0, val2 = 0;
+      int exp = 0, coin = 0;
       string[] work = FeelingExpAndCoinString.Split('_');
       if(work != null) {
         for(int i = 0, max = work.Length; i < max; i++) {
@@ -625,12 +625,12 @@ public class DiamondShop : MonoBehaviour {
             continue;
           }
           switch(i) {
-          case 0: TryPerceInt(work[0], out val1); break;
-          case 1: TryPerceInt(work[1], out val2); break;
+          case 0: TryPerceInt(work[0], out exp); break;
+          case 1: TryPerceInt(work[1], out coin); break;
           }
         }
       }
-      return new ExpAndCoin(val1, val2);
+      return new ExpAndCoin(exp, coin);
     }
   }
 
@@ -1054,7 +1054,7 @@ public class DiamondShop : MonoBehaviour {
     // The reward row and the Tapjoy banner depend on the last successful LoadProductInfo. Index 0
     // is the DiamondShop place.
     rewardObject.SetActive(RewardDispFlag);
-    tapJoyObject.SetActive(TapjoyAndCARewardList[0].show);
+    tapJoyObject.SetActive(TapjoyAndCARewardList[(int)TapjoyPlace.DiamondShop].show);
 
     // With RewardTopFlag, the reward row takes the first slot and the whole pack list moves one
     // step of DistanceY (-90) down. This must run before the packs are laid out from the base
@@ -1193,7 +1193,7 @@ public class DiamondShop : MonoBehaviour {
     ResultHeaderPercentage = 0;
     ResultHeaderNum = 0;
     ContactManager.ContactFlag = false;
-    RecoveryStaminaNum = 8;
+    RecoveryStaminaNum = RecoveryStaminaDefaultNum;
     RecoveryStaminaFlag = true;
     StrokeCoinFlag = true;
     FirstDefaultSceneFlag = false;
@@ -1298,28 +1298,28 @@ public class DiamondShop : MonoBehaviour {
         } else if(productInfo.othersList[i].id == 102) {
           //ダイヤショップのリワード
           //バナー表示とパーセンテージ
-          TapjoyAndCARewardList[0].show = true;
-          TapjoyAndCARewardList[0].caRewardPercentage = productInfo.othersList[i].volume;
+          TapjoyAndCARewardList[(int)TapjoyPlace.DiamondShop].show = true;
+          TapjoyAndCARewardList[(int)TapjoyPlace.DiamondShop].caRewardPercentage = productInfo.othersList[i].volume;
         } else if(productInfo.othersList[i].id == 103) {
           //体力がないダイアログ・保有アイテムがないダイアログ
           //バナー表示とパーセンテージ
-          TapjoyAndCARewardList[1].show = true;
-          TapjoyAndCARewardList[1].caRewardPercentage = productInfo.othersList[i].volume;
+          TapjoyAndCARewardList[(int)TapjoyPlace.NoLife].show = true;
+          TapjoyAndCARewardList[(int)TapjoyPlace.NoLife].caRewardPercentage = productInfo.othersList[i].volume;
         } else if(productInfo.othersList[i].id == 104) {
           //ステージセレクト画面（バッジ付）
           //バナー表示とパーセンテージ
-          TapjoyAndCARewardList[2].show = true;
-          TapjoyAndCARewardList[2].caRewardPercentage = productInfo.othersList[i].volume;
+          TapjoyAndCARewardList[(int)TapjoyPlace.StageSelect].show = true;
+          TapjoyAndCARewardList[(int)TapjoyPlace.StageSelect].caRewardPercentage = productInfo.othersList[i].volume;
         } else if(productInfo.othersList[i].id == 105) {
           //反映画面（コーディネイト画面）
           //バナー表示とパーセンテージ
-          TapjoyAndCARewardList[3].show = true;
-          TapjoyAndCARewardList[3].caRewardPercentage = productInfo.othersList[i].volume;
+          TapjoyAndCARewardList[(int)TapjoyPlace.FurnitureShop].show = true;
+          TapjoyAndCARewardList[(int)TapjoyPlace.FurnitureShop].caRewardPercentage = productInfo.othersList[i].volume;
         } else if(productInfo.othersList[i].id == 106) {
           //ショップ画面
           //バナー表示とパーセンテージ
-          TapjoyAndCARewardList[4].show = true;
-          TapjoyAndCARewardList[4].caRewardPercentage = productInfo.othersList[i].volume;
+          TapjoyAndCARewardList[(int)TapjoyPlace.NormalShop].show = true;
+          TapjoyAndCARewardList[(int)TapjoyPlace.NormalShop].caRewardPercentage = productInfo.othersList[i].volume;
         } else if(productInfo.othersList[i].id == 107) {
           //スターターパック処理--JP
           ItemPackPriceJp = productInfo.othersList[i].priceJp;
@@ -1355,7 +1355,7 @@ public class DiamondShop : MonoBehaviour {
           // Entries whose volume is above 120 are skipped, which leaves VisitButtonActive false. A
           // volume of 0 always enables the button.
           if(productInfo.othersList[i].volume != 0 &&
-            productInfo.othersList[i].volume > FreeStrokeDefaultTime) {
+            productInfo.othersList[i].volume > 120) {
             continue;
           }
           //visitボタンが出てくるか
@@ -1411,15 +1411,15 @@ public class DiamondShop : MonoBehaviour {
         } else if(productInfo.othersList[i].id == 119) {
           //facebookを実装しているか【連続ログインボーナスの処理の為】
           if(productInfo.othersList[i].volume != 0 &&
-            productInfo.othersList[i].volume > FreeStrokeDefaultTime) {
+            productInfo.othersList[i].volume > 120) {
             continue;
           }
           // The continue above skips this when volume is above 120. A volume of 0 always sets
           // FacebookFlag.
           FacebookFlag = true;
-        } else if(productInfo.othersList[i].id == FreeStrokeDefaultTime) {
-          TapjoyAndCARewardList[5].show = true;
-          TapjoyAndCARewardList[5].caRewardPercentage = productInfo.othersList[i].volume;
+        } else if(productInfo.othersList[i].id == 120) {
+          TapjoyAndCARewardList[(int)TapjoyPlace.CoinShop].show = true;
+          TapjoyAndCARewardList[(int)TapjoyPlace.CoinShop].caRewardPercentage = productInfo.othersList[i].volume;
         } else if(productInfo.othersList[i].id == 121) {
           ResultHeaderPercentage = productInfo.othersList[i].volume;
           ResultHeaderNum = productInfo.othersList[i].priceJp;
@@ -1555,7 +1555,7 @@ public class DiamondShop : MonoBehaviour {
           //七色のリボン獲得ポイント
           //キラキラの万年筆獲得ポイント
           //ハイブラの万年筆獲得ポイント
-          RaceButtonActive = DiamondShop.FreeStrokeDefaultTime >= productInfo.othersList[i].priceJp;
+          RaceButtonActive = 120 >= productInfo.othersList[i].priceJp;
           // RaceButtonActive, set just above, is true when priceJp is at most 120. Zero and
           // negative values also show the banner.
           RaceDaily = productInfo.othersList[i].volume;
@@ -1720,7 +1720,7 @@ public class DiamondShop : MonoBehaviour {
     string[] val = MixTime.Split('&');
     string[] work = null;
     bool success = false;
-    int val1 = 0, val2 = 0;
+    int time = 0, magni = 0;
     magniTimeList.Clear();
     if(val != null) {
       for(int i = 0, max = val.Length; i < max; i++) {
@@ -1732,10 +1732,10 @@ public class DiamondShop : MonoBehaviour {
         if(work != null && work.Length >= 2
           && !string.IsNullOrEmpty(work[0])
           && !string.IsNullOrEmpty(work[1])) {
-          success = TryPerceInt(work[0], out val1);
-          success &= TryPerceInt(work[1], out val2);
+          success = TryPerceInt(work[0], out time);
+          success &= TryPerceInt(work[1], out magni);
           if(success) {
-            magniTimeList.Add(new MagniTime(val1, val2));
+            magniTimeList.Add(new MagniTime(time, magni));
           }
         }
       }
