@@ -107,7 +107,7 @@ public class RankingManager : MonoBehaviour
 
 	public GameObject indexListObject;
 
-	private Vector3 offset = new Vector3(0f, -90f, 0f);
+	private Vector3 offset = new Vector3(0f, indexHeight, 0f);
 
 	private Vector3 oldPnaelPosition = default(Vector3);
 
@@ -320,7 +320,7 @@ public class RankingManager : MonoBehaviour
 			// Cached lists expire 600 seconds after the last successful load; clearing them here
 			// forces the load below to hit the server. SetRankListNull leaves createStageRankList
 			// alone, so the popular stage list is not cleared by this expiry.
-			if (GetRankList() != null && (DateTime.Now - successTime).TotalSeconds > 600.0)
+			if (GetRankList() != null && (DateTime.Now - successTime).TotalSeconds > reloadTime)
 			{
 				SetRankListNull();
 			}
@@ -540,9 +540,9 @@ public class RankingManager : MonoBehaviour
 		// At most 20 row objects are created, however long the list is; Switch reuses them as the
 		// panel scrolls.
 		indexNum = tempRankList.rankList.Length;
-		if (indexNum > 20)
+		if (indexNum > indexMax)
 		{
-			indexNum = 20;
+			indexNum = indexMax;
 		}
 		for (int j = 0; j < indexNum; j++)
 		{
@@ -569,7 +569,7 @@ public class RankingManager : MonoBehaviour
 			vecTemp = indexList[j].transform.localPosition;
 			// Rows are stacked 90 units apart below the template; for example, row 3 sits at
 			// template y - 270.
-			vecTemp.y = indexOriginal.transform.localPosition.y + (float)j * -90f;
+			vecTemp.y = indexOriginal.transform.localPosition.y + j * indexHeight;
 			indexList[j].transform.localPosition = vecTemp;
 		}
 		// The template stays hidden and is shown only while it is being cloned.
