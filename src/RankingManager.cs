@@ -433,7 +433,7 @@ public class RankingManager : MonoBehaviour
 		int i = 0;
 		// Null entries in the server array stay null in the copy; CreateIndexList skips their
 		// text.
-		for (int num = rankListEvent.EventUserRankDtoList.Length; i < num; i++)
+		for (int count = rankListEvent.EventUserRankDtoList.Length; i < count; i++)
 		{
 			if (rankListEvent.EventUserRankDtoList[i] != null)
 			{
@@ -546,11 +546,11 @@ public class RankingManager : MonoBehaviour
 		}
 		for (int j = 0; j < indexNum; j++)
 		{
-			GameObject gameObject = UnityEngine.Object.Instantiate<GameObject>(indexOriginal.gameObject);
-			gameObject.transform.parent = indexOriginal.transform.parent;
-			gameObject.transform.localPosition = indexOriginal.transform.localPosition;
-			gameObject.transform.localScale = indexOriginal.transform.localScale;
-			indexList.Add(gameObject.GetComponent<RankingIndex>());
+			GameObject row = UnityEngine.Object.Instantiate<GameObject>(indexOriginal.gameObject);
+			row.transform.parent = indexOriginal.transform.parent;
+			row.transform.localPosition = indexOriginal.transform.localPosition;
+			row.transform.localScale = indexOriginal.transform.localScale;
+			indexList.Add(row.GetComponent<RankingIndex>());
 			// A null entry or a negative point leaves the clone with the template's text, but it
 			// is still positioned and kept in the pool.
 			if (tempRankList.rankList[j] != null && tempRankList.rankList[j].point >= 0)
@@ -587,17 +587,17 @@ public class RankingManager : MonoBehaviour
 		string pointName = starRankingFlag ? "★" : string.Empty;
 		string pointName2 = starRankingFlag ? string.Empty : string.Empty;
 		SetStrokePointName(ref pointName, ref pointName2);
-		Vector3 vector = panel.transform.localPosition - oldPnaelPosition;
+		Vector3 panelMove = panel.transform.localPosition - oldPnaelPosition;
 		oldPnaelPosition = panel.transform.localPosition;
 		// Rows are moved and relabelled only when the panel has actually moved since the last
 		// frame; oldPnaelPosition holds the panel position from the previous call.
-		if (vector.y == 0f)
+		if (panelMove.y == 0f)
 		{
 			return;
 		}
 		// Snapshot of the pool, in list order, sorted by height below; the rows themselves are
 		// moved in the loop that follows.
-		RankingIndex[] array = new RankingIndex[indexList.Count];
+		RankingIndex[] rows = new RankingIndex[indexList.Count];
 		int i = 0;
 		for (int count = indexList.Count; i < count; i++)
 		{
@@ -609,88 +609,88 @@ public class RankingManager : MonoBehaviour
 				{
 					return;
 				}
-				array[i] = indexList[i];
+				rows[i] = indexList[i];
 			}
 		}
 		int j = 0;
-		for (int count2 = indexList.Count; j < count2; j++)
+		for (int poolSize = indexList.Count; j < poolSize; j++)
 		{
-			GameObject gameObject = null;
-			GameObject gameObject2 = null;
+			GameObject topRow = null;
+			GameObject bottomRow = null;
 			for (int k = 0; k < indexList.Count; k++)
 			{
 				if (!(indexList[k] == null))
 				{
-					if (gameObject == null || gameObject.transform.localPosition.y < indexList[k].transform.localPosition.y)
+					if (topRow == null || topRow.transform.localPosition.y < indexList[k].transform.localPosition.y)
 					{
-						gameObject = indexList[k].gameObject;
+						topRow = indexList[k].gameObject;
 					}
-					if (gameObject2 == null || gameObject2.transform.localPosition.y > indexList[k].transform.localPosition.y)
+					if (bottomRow == null || bottomRow.transform.localPosition.y > indexList[k].transform.localPosition.y)
 					{
-						gameObject2 = indexList[k].gameObject;
+						bottomRow = indexList[k].gameObject;
 					}
 				}
 			}
-			if (gameObject == null || gameObject2 == null)
+			if (topRow == null || bottomRow == null)
 			{
 				return;
 			}
 			// A row is recycled only while more entries remain below the pool (topIndex + pool
 			// size < list length). The highest row that has scrolled past limitTop moves to just
 			// under the lowest row, one step of -90 below it.
-			if (tempRankList.rankList.Length > topIndex + count2 && vector.y > 0f && gameObject.transform.position.y > limitTop.transform.position.y)
+			if (tempRankList.rankList.Length > topIndex + poolSize && panelMove.y > 0f && topRow.transform.position.y > limitTop.transform.position.y)
 			{
-				gameObject.transform.localPosition = gameObject2.transform.localPosition + offset;
+				topRow.transform.localPosition = bottomRow.transform.localPosition + offset;
 				topIndex++;
 			}
-			else if (0 < topIndex && vector.y < 0f && gameObject2.transform.position.y < limitBottom.transform.position.y)
+			else if (0 < topIndex && panelMove.y < 0f && bottomRow.transform.position.y < limitBottom.transform.position.y)
 			{
-				gameObject2.transform.localPosition = gameObject.transform.localPosition - offset;
+				bottomRow.transform.localPosition = topRow.transform.localPosition - offset;
 				topIndex--;
 			}
 		}
-		// Only rows whose text changes are relabelled: array is sorted top to bottom by local y,
+		// Only rows whose text changes are relabelled: rows are sorted top to bottom by local y,
 		// then filled from rankList[topIndex] onward, so the top visible row always shows rank
 		// topIndex + 1.
-		if (array != null || array.Length > 0)
+		if (rows != null || rows.Length > 0)
 		{
 			for (int l = 0; l < indexList.Count; l++)
 			{
-				// Bubble sort, so that array[0] is the row with the highest local y.
+				// Bubble sort, so that rows[0] is the row with the highest local y.
 				for (int m = 0; m < indexList.Count - 1; m++)
 				{
-					if (array[m] == null || array[m + 1] == null || array[m].transform.localPosition.y > array[m + 1].transform.localPosition.y)
+					if (rows[m] == null || rows[m + 1] == null || rows[m].transform.localPosition.y > rows[m + 1].transform.localPosition.y)
 					{
 						continue;
 					}
-					RankingIndex rankingIndex = array[m];
-					array[m] = array[m + 1];
-					array[m + 1] = rankingIndex;
+					RankingIndex rankingIndex = rows[m];
+					rows[m] = rows[m + 1];
+					rows[m + 1] = rankingIndex;
 				}
 			}
-			int num = topIndex;
-			int userRank = tempRankList.rankList.Length;
-			for (int n = 0; n < array.Length && userRank > num; n++)
+			int rankIndex = topIndex;
+			int rankCount = tempRankList.rankList.Length;
+			for (int n = 0; n < rows.Length && rankCount > rankIndex; n++)
 			{
-				if (array[n] == null || !array[n].gameObject.activeSelf)
+				if (rows[n] == null || !rows[n].gameObject.activeSelf)
 				{
 					continue;
 				}
 				// A null entry leaves its row's text as it is, as CreateIndexList does.
-				if (tempRankList.rankList[num] == null)
+				if (tempRankList.rankList[rankIndex] == null)
 				{
-					num++;
+					rankIndex++;
 					continue;
 				}
-				array[n].playerName.text = tempRankList.rankList[num].userName;
-				array[n].rank.text = num + 1 + "th";
-				array[n].date.text = tempRankList.rankList[num].insertTime;
-				array[n].point.text = pointName + tempRankList.rankList[num].point + pointName2;
-				array[n].stage.text = tempRankList.rankList[num].point2 + " STAGE";
-				array[n].country.text = tempRankList.rankList[num].countryCode;
-				array[n].countrySprite.spriteName = tempRankList.rankList[num].countryCode.ToUpper();
-				array[n].stage.alpha = ((!badgeFlag && !strokeFlag && !cageLevelFlag && tempRankList.rankList[num].point2 > 0) ? 1f : 0f);
-				num++;
+				rows[n].playerName.text = tempRankList.rankList[rankIndex].userName;
+				rows[n].rank.text = rankIndex + 1 + "th";
+				rows[n].date.text = tempRankList.rankList[rankIndex].insertTime;
+				rows[n].point.text = pointName + tempRankList.rankList[rankIndex].point + pointName2;
+				rows[n].stage.text = tempRankList.rankList[rankIndex].point2 + " STAGE";
+				rows[n].country.text = tempRankList.rankList[rankIndex].countryCode;
+				rows[n].countrySprite.spriteName = tempRankList.rankList[rankIndex].countryCode.ToUpper();
+				rows[n].stage.alpha = ((!badgeFlag && !strokeFlag && !cageLevelFlag && tempRankList.rankList[rankIndex].point2 > 0) ? 1f : 0f);
+				rankIndex++;
 			}
 		}
 	}
@@ -909,8 +909,8 @@ public class RankingManager : MonoBehaviour
 			return;
 		}
 		selfRank = tempRankList.selfRank;
-		int num = 10;
-		reloadLabel.text = ((!MainManager.instance.GetLanguageIsJapanese(false)) ? ("Updated every " + num + " minutes.") : ("※ランキングは" + num + "分毎に更新されます。"));
+		int updateMinutes = 10;
+		reloadLabel.text = ((!MainManager.instance.GetLanguageIsJapanese(false)) ? ("Updated every " + updateMinutes + " minutes.") : ("※ランキングは" + updateMinutes + "分毎に更新されます。"));
 		if (starRankingFlag)
 		{
 			if (MainManager.instance.GetLanguageIsJapanese(false))
@@ -939,39 +939,39 @@ public class RankingManager : MonoBehaviour
 				selfRankGameObject.SetActive(true);
 			}
 		}
-		int num2 = 0;
+		int score = 0;
 		if (badgeFlag)
 		{
-			num2 = tempRankList.selfScore;
+			score = tempRankList.selfScore;
 			// The server badge count only raises the local saved count and never lowers it.
-			if (num2 > 0 && SaveData.instance.data.badgeNum < num2)
+			if (score > 0 && SaveData.instance.data.badgeNum < score)
 			{
-				SaveData.instance.data.badgeNum = num2;
+				SaveData.instance.data.badgeNum = score;
 			}
 		}
 		else if (strokeFlag)
 		{
-			num2 = tempRankList.selfScore;
+			score = tempRankList.selfScore;
 		}
 		else if (cageLevelFlag)
 		{
-			num2 = GetCageLevel();
+			score = GetCageLevel();
 		}
 		else if (createStageFlag)
 		{
-			num2 = tempRankList.selfScore;
+			score = tempRankList.selfScore;
 		}
 		else
 		{
-			num2 = WorldManager.getStageStarsNum();
+			score = WorldManager.getStageStarsNum();
 		}
-		// This clamps the cached selfScore, but the label shows num2, which was taken before the
+		// This clamps the cached selfScore, but the label shows score, which was taken before the
 		// clamp.
 		if (tempRankList.selfScore < 0)
 		{
 			tempRankList.selfScore = 0;
 		}
-		selfScoreLabel.text = num2.ToString();
+		selfScoreLabel.text = score.ToString();
 		CreateIndexList();
 		CloseMessageWindow();
 		messageWindowPanel.openFlag = true;
@@ -979,8 +979,8 @@ public class RankingManager : MonoBehaviour
 		if (strokeFlag)
 		{
 			// Stroke is 0 and Eat is 1, matching the first two title entries.
-			int num3 = (int)strokeType % 2;
-			title.text = (MainManager.Japanese(false) ? titleTextJp[num3] : titleTextEn[num3]);
+			int titleIndex = (int)strokeType % 2;
+			title.text = (MainManager.Japanese(false) ? titleTextJp[titleIndex] : titleTextEn[titleIndex]);
 		}
 		else if (createStageFlag)
 		{
@@ -1085,49 +1085,49 @@ public class RankingManager : MonoBehaviour
 	private void ChangeStrokeType()
 	{
 		// Toggles between Stroke and Eat, skipping Max.
-		int num = (int)(strokeType + 1);
-		if (num == 2)
+		int next = (int)(strokeType + 1);
+		if (next == 2)
 		{
-			num = 0;
+			next = 0;
 		}
-		strokeType = (StrokeType)num;
+		strokeType = (StrokeType)next;
 		SetStrokeRanking();
 	}
 
 	private void SetRankingNext()
 	{
 		// Cycles through Today, Yesterday and OneWeek; Max is never selected.
-		int num = (int)(dateType + 1);
-		if (num == 3)
+		int next = (int)(dateType + 1);
+		if (next == 3)
 		{
-			num = 0;
+			next = 0;
 		}
-		dateType = (DateType)num;
+		dateType = (DateType)next;
 		SetStrokeRanking();
 	}
 
 	private void SetRankingPrev()
 	{
 		// Wraps from Today back to OneWeek.
-		int num = (int)(dateType - 1);
-		if (num < 0)
+		int prev = (int)(dateType - 1);
+		if (prev < 0)
 		{
-			num = 2;
+			prev = 2;
 		}
-		dateType = (DateType)num;
+		dateType = (DateType)prev;
 		SetStrokeRanking();
 	}
 
 	private void SetStrokeButton()
 	{
-		string[] array = (!MainManager.Japanese(true)) ? dateTextEn : dateTextJp;
+		string[] dateText = (!MainManager.Japanese(true)) ? dateTextEn : dateTextJp;
 		// The prev and next labels name the neighbouring periods in a cycle of three. For example,
 		// with Today (0), prev is Week (2) and next is Yesterday (1).
-		prevLabel.text = array[((int)dateType + 2) % 3];
-		nextLabel.text = array[((int)dateType + 1) % 3];
+		prevLabel.text = dateText[((int)dateType + 2) % 3];
+		nextLabel.text = dateText[((int)dateType + 1) % 3];
 		// The sprite shows the other type, the one the button switches to.
-		int num = ((int)strokeType + 1) % 2;
-		strokeTypeSprite.spriteName = strokeSpriteName[num];
+		int otherType = ((int)strokeType + 1) % 2;
+		strokeTypeSprite.spriteName = strokeSpriteName[otherType];
 	}
 
 	private string GetRankText()
@@ -1138,8 +1138,8 @@ public class RankingManager : MonoBehaviour
 			{
 				return string.Empty;
 			}
-			string[] array = (!MainManager.Japanese(false)) ? dateTextEn : dateTextJp;
-			return array[(int)dateType];
+			string[] dateText = (!MainManager.Japanese(false)) ? dateTextEn : dateTextJp;
+			return dateText[(int)dateType];
 		}
 		return (!MainManager.Japanese(false)) ? "Rank" : "現在";
 	}
@@ -1159,9 +1159,9 @@ public class RankingManager : MonoBehaviour
 		{
 			return string.Empty;
 		}
-		string[] array = (!MainManager.Japanese(true)) ? strokeTextEn : strokeTextJp;
-		int num = ((int)strokeType + ((!offset) ? 0 : 1)) % 2;
-		return array[num];
+		string[] strokeText = (!MainManager.Japanese(true)) ? strokeTextEn : strokeTextJp;
+		int index = ((int)strokeType + ((!offset) ? 0 : 1)) % 2;
+		return strokeText[index];
 	}
 
 	public static void InitSetScoreCageLevel()
