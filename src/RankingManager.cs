@@ -350,7 +350,7 @@ public class RankingManager : MonoBehaviour
 		{
 			AndroidBackButtonCustom.NormalRankingFlag = false;
 		}
-		if (Input.GetKeyDown(KeyCode.Escape) && (bool)messageWindowPanel && messageWindowPanel.gameObject.activeSelf)
+		if (Input.GetKeyDown(KeyCode.Escape) && messageWindowPanel && messageWindowPanel.gameObject.activeSelf)
 		{
 			messageWindowPanel.openFlag = false;
 		}
@@ -601,7 +601,7 @@ public class RankingManager : MonoBehaviour
 		int i = 0;
 		for (int count = indexList.Count; i < count; i++)
 		{
-			if (!(indexList[i] == null))
+			if (indexList[i] != null)
 			{
 				// If any pooled row is inactive, the list is still being built or is hidden, so
 				// nothing is moved this frame.
@@ -619,7 +619,7 @@ public class RankingManager : MonoBehaviour
 			GameObject bottomRow = null;
 			for (int k = 0; k < indexList.Count; k++)
 			{
-				if (!(indexList[k] == null))
+				if (indexList[k] != null)
 				{
 					if (topRow == null || topRow.transform.localPosition.y < indexList[k].transform.localPosition.y)
 					{
