@@ -1086,7 +1086,7 @@ public class RankingManager : MonoBehaviour
 	{
 		// Toggles between Stroke and Eat, skipping Max.
 		int next = (int)(strokeType + 1);
-		if (next == 2)
+		if (next == (int)StrokeType.Max)
 		{
 			next = 0;
 		}
@@ -1098,7 +1098,7 @@ public class RankingManager : MonoBehaviour
 	{
 		// Cycles through Today, Yesterday and OneWeek; Max is never selected.
 		int next = (int)(dateType + 1);
-		if (next == 3)
+		if (next == (int)DateType.Max)
 		{
 			next = 0;
 		}
@@ -1112,7 +1112,7 @@ public class RankingManager : MonoBehaviour
 		int prev = (int)(dateType - 1);
 		if (prev < 0)
 		{
-			prev = 2;
+			prev = (int)DateType.OneWeek;
 		}
 		dateType = (DateType)prev;
 		SetStrokeRanking();
