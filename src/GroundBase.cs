@@ -102,7 +102,7 @@ public class GroundBase : MonoBehaviour
         //クマ
         if (runGameManager.score > 100)
         {
-            if ((int)obstacleObject.mode == (int)Obstacle.Mode.Bear)
+            if (obstacleObject.mode == Obstacle.Mode.Bear)
             {
 				obstacleObject.transform.localPosition = new Vector3(sprite.width * Random.Range(0.15f, 0.95f), sprite.height + 30, 0);
 			}

@@ -392,7 +392,7 @@ public class RunGameManager : MonoBehaviour
 			// 60 fps.
 			staminaCurrent -= 0.02f;
 
-			float growthRate = staminaCurrent / (float)staminaMAX;
+			float growthRate = staminaCurrent / staminaMAX;
 			
 			staminaGauge.fillAmount = growthRate;
 			// Above 60% the gauge is green, above 20% yellow, and above 0 red with sweat shown. At
