@@ -126,7 +126,7 @@ public class GroundBase : MonoBehaviour
             obstacleObject2.gameObject.SetActive(false);
         }
         //木の実
-        if (runGameManager.score > heightmin && Random.Range(0, 3) == 0)
+        if (runGameManager.score > 1300 && Random.Range(0, 3) == 0)
         {
             obstacleObject3.gameObject.SetActive(true);
             obstacleObject3.transform.localPosition = new Vector3(sprite.width + 100, sprite.height + 50 * Random.Range(1, 5), 0);
