@@ -237,15 +237,15 @@ public class RunGameManager : MonoBehaviour
 			{
 				switch (equipAccesory[i].category_id)
 				{
-				case 15:
+				case (int)ORMAccess.CategoryType.Head:
 					id1 = equipAccesory[i].item_id;
 					state1 = equipAccesory[i].state01;
 					break;
-				case 16:
+				case (int)ORMAccess.CategoryType.Clothes:
 					id3 = equipAccesory[i].item_id;
 					state3 = equipAccesory[i].state01;
 					break;
-				case 17:
+				case (int)ORMAccess.CategoryType.Face:
 					id2 = equipAccesory[i].item_id;
 					state2 = equipAccesory[i].state01;
 					break;
