@@ -237,15 +237,15 @@ public class RunGameManager : MonoBehaviour
 			{
 				switch (equipAccesory[i].category_id)
 				{
-				case 15:
+				case (int)ORMAccess.CategoryType.Head:
 					id1 = equipAccesory[i].item_id;
 					state1 = equipAccesory[i].state01;
 					break;
-				case 16:
+				case (int)ORMAccess.CategoryType.Clothes:
 					id3 = equipAccesory[i].item_id;
 					state3 = equipAccesory[i].state01;
 					break;
-				case 17:
+				case (int)ORMAccess.CategoryType.Face:
 					id2 = equipAccesory[i].item_id;
 					state2 = equipAccesory[i].state01;
 					break;
@@ -392,7 +392,7 @@ public class RunGameManager : MonoBehaviour
 			// 60 fps.
 			staminaCurrent -= 0.02f;
 
-			float growthRate = staminaCurrent / (float)staminaMAX;
+			float growthRate = staminaCurrent / staminaMAX;
 			
 			staminaGauge.fillAmount = growthRate;
 			// Above 60% the gauge is green, above 20% yellow, and above 0 red with sweat shown. At
