@@ -56,7 +56,7 @@ public class NoLifeWindow : MonoBehaviour
 		}
 
 		// TapjoyAndCARewardList must have at least one entry.
-		tapJoyObject.SetActive(DiamondShop.TapjoyAndCARewardList[(int)DiamondShop.TapjoyPlace.DiamondShop].show);
+		tapJoyObject.SetActive(DiamondShop.TapjoyAndCARewardList[0].show);
 		
 		
 		adFlag =MainManager.instance.GetAdFlag(22);

@@ -153,7 +153,7 @@ public class StageSelectManager : MonoBehaviour
         }
 
 
-        tapJoyObject.SetActive(DiamondShop.TapjoyAndCARewardList[2].show);
+        tapJoyObject.SetActive(DiamondShop.TapjoyAndCARewardList[(int)DiamondShop.TapjoyPlace.StageSelect].show);
 
         if (WorldManager.worldMode == WorldManager.Mode.Event1)
         {
