@@ -43,7 +43,7 @@ public class ResourcesBytesLoader : MonoBehaviour
             // A copy per object, so setting its texture leaves the shared material asset
             // untouched. The copy of the last Set goes first.
             OnDestroy();
-            gameObject.GetComponent<Renderer>().sharedMaterial = copy = UnityEngine.Object.Instantiate(material) as Material;
+            gameObject.GetComponent<Renderer>().sharedMaterial = copy = UnityEngine.Object.Instantiate(material);
             gameObject.GetComponent<Renderer>().sharedMaterial.mainTexture = bytes.ToTexture2D(FilterMode.Bilinear);
             gameObject.SetActive(true);
         }

@@ -40,7 +40,7 @@ public class SelectStageManager : MonoBehaviour
         for (int cnt = 0; cnt < selectStageList.Count; cnt++)
         {
             //--操作をするオブジェクトをクローンした物を表示---
-            GameObject select = Instantiate(selectStageBase.gameObject) as GameObject;
+            GameObject select = Instantiate(selectStageBase.gameObject);
             //--リストの位置を判定して表示位置を変更した物を表示--
             CreateStageIcon icon = select.GetComponent<CreateStageIcon>();
             Vector3 pos;

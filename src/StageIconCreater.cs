@@ -10,7 +10,7 @@ public class StageIconCreater : MonoBehaviour {
 	public bool backFlag;
 
 	void Start() {
-		StageIconPack pack = Instantiate(stageIconPack) as StageIconPack;
+		StageIconPack pack = Instantiate(stageIconPack);
 		pack.transform.parent = transform;
 		pack.transform.localPosition = Vector3.zero;
 		pack.transform.localScale = Vector3.one;

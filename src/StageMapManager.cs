@@ -182,7 +182,7 @@ public class StageMapManager : MonoBehaviour
             {
                 // Without preset parents every map gets its own tile clone, stacked 800 units
                 // apart from the template position.
-                StageSelectMapBg bg = GameObject.Instantiate(stageSelectMapBgList[0]) as StageSelectMapBg;
+                StageSelectMapBg bg = GameObject.Instantiate(stageSelectMapBgList[0]);
                 bg.transform.parent = stageSelectMapBgList[0].transform.parent;
                 bg.transform.localScale = stageSelectMapBgList[0].transform.localScale;
                 Vector3 pos = stageSelectMapBgList[0].transform.localPosition;
@@ -282,7 +282,7 @@ public class StageMapManager : MonoBehaviour
 
                         if (!stageIconCreatedArray[activeNo])
                         {
-                            StageIconCreater creater = GameObject.Instantiate(stageIconCreaterBase) as StageIconCreater;
+                            StageIconCreater creater = GameObject.Instantiate(stageIconCreaterBase);
 
                             // Loads the pack prefab for map activeNo before it is assigned to the
                             // creater.
@@ -343,7 +343,7 @@ public class StageMapManager : MonoBehaviour
 
                         if (!stageIconCreatedArray[activeNo])
                         {
-                            StageIconCreater creater = GameObject.Instantiate(stageIconCreaterBase) as StageIconCreater;
+                            StageIconCreater creater = GameObject.Instantiate(stageIconCreaterBase);
 
                             StageIconPrefabLoad(activeNo + 1);
 
@@ -429,7 +429,7 @@ public class StageMapManager : MonoBehaviour
 
             for (int i = 0, max = mapNum; i < max; ++i)
             {
-                StageIconPack clone = GameObject.Instantiate(stageIconPrefabList[0]) as StageIconPack;
+                StageIconPack clone = GameObject.Instantiate(stageIconPrefabList[0]);
 
                 // imageNo is 0 only for the first clone, so only the first pack loses its first
                 // two icons, and the following packs number on from its shorter count.
@@ -488,7 +488,7 @@ public class StageMapManager : MonoBehaviour
 
                 StageIconPrefabLoad(imageNo2 + 1);
 
-                StageIconPack clone = GameObject.Instantiate(stageIconPrefabList[imageNo2]) as StageIconPack;
+                StageIconPack clone = GameObject.Instantiate(stageIconPrefabList[imageNo2]);
                 clone.transform.parent = stageIconManager.transform;
                 clone.transform.localScale = Vector3.one;
                 clone.transform.localPosition = Vector3.up * 800 * (5f / 3f) * imageNo2;
@@ -539,7 +539,7 @@ public class StageMapManager : MonoBehaviour
                     continue;
                 }
 
-                copyStageIcon = GameObject.Instantiate(stageIconManager.stageIconList[j]) as StageIcon;
+                copyStageIcon = GameObject.Instantiate(stageIconManager.stageIconList[j]);
                 copyStageIcon.transform.parent = stageIconManager.stageIconList[j].transform.parent;
                 copyStageIcon.transform.localScale = stageIconManager.stageIconList[j].transform.localScale;
                 copyStageIcon.transform.localPosition = stageIconManager.stageIconList[j].transform.localPosition + (Vector3.up * i * CopyOffsetY);

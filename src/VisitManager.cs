@@ -353,7 +353,7 @@ public class VisitManager : MonoBehaviour {
 				continue;
 			}
 			
-			visitUserButtonTemp = Instantiate( visitUserButton ) as VisitUserButton;
+			visitUserButtonTemp = Instantiate( visitUserButton );
 			
 			visitUserButtonTemp.transform.name = "VisitUserButton " + i;
 			
@@ -394,7 +394,7 @@ public class VisitManager : MonoBehaviour {
 				continue;
 			}
 
-			visitorUserButtonTemp = Instantiate( visitorUserButton ) as VisitorUserButton;
+			visitorUserButtonTemp = Instantiate( visitorUserButton );
 
 			visitorUserButtonTemp.transform.name = "VisitorUserButton " + i;
 
