@@ -167,7 +167,7 @@ public class GachaTest : MonoBehaviour {
 			new GachaTest.RouletteList{id =	79	, gacca_id = 2, weight =		30, piece_id =	29	, piece_weight =	-1	, name = "顔", e_cat =	75, e_id =	2		, e_vol =		9	, rare =	2},
 			new GachaTest.RouletteList{id =	80	, gacca_id = 2, weight =		30, piece_id =	30	, piece_weight =	-1	, name = "顔", e_cat =	75, e_id =	2		, e_vol =		10	, rare =	2},
 			new GachaTest.RouletteList{id =	101	, gacca_id = 101, weight =		100	, name = "初級Wheel値段", e_cat =	1},
-			new GachaTest.RouletteList{id =	102	, gacca_id = 102, weight =		DefaultRoulettePrice	, name = "中級Wheel値段", e_cat =	1},
+			new GachaTest.RouletteList{id =	102	, gacca_id = 102, weight =		300	, name = "中級Wheel値段", e_cat =	1},
 			new GachaTest.RouletteList{id =	103	, gacca_id = 103, weight =		500	, name = "上級Wheel値段", e_cat =	1},
 			new GachaTest.RouletteList{id =	104	, gacca_id = 101, weight =		10, piece_id =	1	, piece_weight =	-1	, name = "コイン", e_cat =	1, e_id =	-1	, e_vol =		300	, rare =	-1},
 			new GachaTest.RouletteList{id =	105	, gacca_id = 101, weight =		10, piece_id =	1	, piece_weight =	-1	, name = "どんぐり", e_cat =	21, e_id =	-1	, e_vol =		3	, rare =	-1},
