@@ -14,7 +14,7 @@ public class GameManager : MonoBehaviour {
 	bool timeStopTemp;
 	
 	public TimeGauge timeGauge;
-	public UILabel timeInfLabel;		//^Cの∞用ライン
+	public UILabel timeInfLabel;		//タイムの∞用ライン
 	
 	public Score score;			//スコア値用ライン
 	
