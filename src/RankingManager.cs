@@ -919,20 +919,20 @@ public class RankingManager : MonoBehaviour
 				// label reads out of range.
 				if (selfRank > 0 && WorldManager.getStageStarsNum() > 0)
 				{
-					selfRankLabel.text = GetRankText() + "の順位 : [F1571D]" + selfRank + "[FFFFFF]位";
+					selfRankLabel.text = GetRankText() + "の順位 : " + rankingColor + selfRank + "[FFFFFF]位";
 				}
 				else
 				{
-					selfRankLabel.text = GetRankText() + "の順位 : [F1571D]圏外";
+					selfRankLabel.text = GetRankText() + "の順位 : " + rankingColor + "圏外";
 				}
 			}
 			else if (selfRank > 0 && WorldManager.getStageStarsNum() > 0)
 			{
-				selfRankLabel.text = GetRankText() + " : [F1571D]" + selfRank;
+				selfRankLabel.text = GetRankText() + " : " + rankingColor + selfRank;
 			}
 			else
 			{
-				selfRankLabel.text = GetRankText() + " : [F1571D]out of range";
+				selfRankLabel.text = GetRankText() + " : " + rankingColor + "out of range";
 			}
 			if (!selfRankGameObject.activeSelf)
 			{
