@@ -430,10 +430,9 @@ public class RankingManager : MonoBehaviour
 		}
 		RankList rankList = new RankList();
 		rankList.rankList = new RankList.Rank[rankListEvent.EventUserRankDtoList.Length];
-		int i = 0;
 		// Null entries in the server array stay null in the copy; CreateIndexList skips their
 		// text.
-		for (int count = rankListEvent.EventUserRankDtoList.Length; i < count; i++)
+		for (int i = 0, count = rankListEvent.EventUserRankDtoList.Length; i < count; i++)
 		{
 			if (rankListEvent.EventUserRankDtoList[i] != null)
 			{
@@ -598,8 +597,7 @@ public class RankingManager : MonoBehaviour
 		// Snapshot of the pool, in list order, sorted by height below; the rows themselves are
 		// moved in the loop that follows.
 		RankingIndex[] rows = new RankingIndex[indexList.Count];
-		int i = 0;
-		for (int count = indexList.Count; i < count; i++)
+		for (int i = 0, count = indexList.Count; i < count; i++)
 		{
 			if (indexList[i] != null)
 			{
@@ -612,8 +610,7 @@ public class RankingManager : MonoBehaviour
 				rows[i] = indexList[i];
 			}
 		}
-		int j = 0;
-		for (int poolSize = indexList.Count; j < poolSize; j++)
+		for (int j = 0, poolSize = indexList.Count; j < poolSize; j++)
 		{
 			GameObject topRow = null;
 			GameObject bottomRow = null;
