@@ -545,7 +545,7 @@ public class RankingManager : MonoBehaviour
 		}
 		for (int j = 0; j < indexNum; j++)
 		{
-			GameObject row = UnityEngine.Object.Instantiate<GameObject>(indexOriginal.gameObject);
+			GameObject row = Instantiate(indexOriginal.gameObject);
 			row.transform.parent = indexOriginal.transform.parent;
 			row.transform.localPosition = indexOriginal.transform.localPosition;
 			row.transform.localScale = indexOriginal.transform.localScale;
