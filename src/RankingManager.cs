@@ -430,10 +430,9 @@ public class RankingManager : MonoBehaviour
 		}
 		RankList rankList = new RankList();
 		rankList.rankList = new RankList.Rank[rankListEvent.EventUserRankDtoList.Length];
-		int i = 0;
 		// Null entries in the server array stay null in the copy; CreateIndexList skips their
 		// text.
-		for (int count = rankListEvent.EventUserRankDtoList.Length; i < count; i++)
+		for (int i = 0, count = rankListEvent.EventUserRankDtoList.Length; i < count; i++)
 		{
 			if (rankListEvent.EventUserRankDtoList[i] != null)
 			{
@@ -546,7 +545,7 @@ public class RankingManager : MonoBehaviour
 		}
 		for (int j = 0; j < indexNum; j++)
 		{
-			GameObject row = UnityEngine.Object.Instantiate<GameObject>(indexOriginal.gameObject);
+			GameObject row = Instantiate(indexOriginal.gameObject);
 			row.transform.parent = indexOriginal.transform.parent;
 			row.transform.localPosition = indexOriginal.transform.localPosition;
 			row.transform.localScale = indexOriginal.transform.localScale;
@@ -598,8 +597,7 @@ public class RankingManager : MonoBehaviour
 		// Snapshot of the pool, in list order, sorted by height below; the rows themselves are
 		// moved in the loop that follows.
 		RankingIndex[] rows = new RankingIndex[indexList.Count];
-		int i = 0;
-		for (int count = indexList.Count; i < count; i++)
+		for (int i = 0, count = indexList.Count; i < count; i++)
 		{
 			if (indexList[i] != null)
 			{
@@ -612,8 +610,7 @@ public class RankingManager : MonoBehaviour
 				rows[i] = indexList[i];
 			}
 		}
-		int j = 0;
-		for (int poolSize = indexList.Count; j < poolSize; j++)
+		for (int j = 0, poolSize = indexList.Count; j < poolSize; j++)
 		{
 			GameObject topRow = null;
 			GameObject bottomRow = null;
@@ -919,20 +916,20 @@ public class RankingManager : MonoBehaviour
 				// label reads out of range.
 				if (selfRank > 0 && WorldManager.getStageStarsNum() > 0)
 				{
-					selfRankLabel.text = GetRankText() + "の順位 : [F1571D]" + selfRank + "[FFFFFF]位";
+					selfRankLabel.text = GetRankText() + "の順位 : " + rankingColor + selfRank + "[FFFFFF]位";
 				}
 				else
 				{
-					selfRankLabel.text = GetRankText() + "の順位 : [F1571D]圏外";
+					selfRankLabel.text = GetRankText() + "の順位 : " + rankingColor + "圏外";
 				}
 			}
 			else if (selfRank > 0 && WorldManager.getStageStarsNum() > 0)
 			{
-				selfRankLabel.text = GetRankText() + " : [F1571D]" + selfRank;
+				selfRankLabel.text = GetRankText() + " : " + rankingColor + selfRank;
 			}
 			else
 			{
-				selfRankLabel.text = GetRankText() + " : [F1571D]out of range";
+				selfRankLabel.text = GetRankText() + " : " + rankingColor + "out of range";
 			}
 			if (!selfRankGameObject.activeSelf)
 			{
