@@ -141,7 +141,7 @@ public class UnlockManager : MonoBehaviour
 			SaveData.instance.Save ();
 			break;
 
-		case 999998:
+		case StageSelectManager.difficultUnlockStage:
 			if (MainManager.instance.GetLanguageIsJapanese ()) {
 				UnlockItemName = "スペシャルステージ解放！";
 				UnlockPowerText = "クリア報酬のある\nスペシャルステージが解放されました！";
