@@ -465,41 +465,41 @@ public class StageMapManager : MonoBehaviour
         {
             stageIconCreatedArray = new bool[mapNum];
 
-            int imageNo2 = (WorldManager.GetStageNumber() - 1) / NormalStageNum;
+            int mapIndex = (WorldManager.GetStageNumber() - 1) / NormalStageNum;
 
             // Uses the same clamp as the background tiles in Start so the icons line up with them.
-            for (int i = 0, max = imageNo2 + stageSelectMapBgList.Count - mapNum; i < max; ++i)
+            for (int i = 0, max = mapIndex + stageSelectMapBgList.Count - mapNum; i < max; ++i)
             {
-                --imageNo2;
+                --mapIndex;
             }
-            if (imageNo2 >= StageData.stageTotal / NormalStageNum)
+            if (mapIndex >= StageData.stageTotal / NormalStageNum)
             {
-                imageNo2 = StageData.stageTotal / NormalStageNum - 1;
+                mapIndex = StageData.stageTotal / NormalStageNum - 1;
             }
 
             for (int i = 0, max = stageSelectMapBgList.Count; i < max; ++i)
             {
                 // Skips slots outside 0 to mapNum - 1, which the stageIconCreatedArray index
                 // requires.
-                if (imageNo2 <= -1 || imageNo2 >= mapNum)
+                if (mapIndex <= -1 || mapIndex >= mapNum)
                 {
                     continue;
                 }
 
-                StageIconPrefabLoad(imageNo2 + 1);
+                StageIconPrefabLoad(mapIndex + 1);
 
-                StageIconPack clone = GameObject.Instantiate(stageIconPrefabList[imageNo2]);
+                StageIconPack clone = GameObject.Instantiate(stageIconPrefabList[mapIndex]);
                 clone.transform.parent = stageIconManager.transform;
                 clone.transform.localScale = Vector3.one;
-                clone.transform.localPosition = Vector3.up * 800 * (5f / 3f) * imageNo2;
+                clone.transform.localPosition = Vector3.up * 800 * (5f / 3f) * mapIndex;
                 clone.stageMapManager = this;
                 clone.Init();
 
-                stageIconParentList[imageNo2] = clone.gameObject;
-                stageIconParentList[imageNo2].gameObject.SetActive(true);
-                stageIconCreatedArray[imageNo2] = true;
+                stageIconParentList[mapIndex] = clone.gameObject;
+                stageIconParentList[mapIndex].gameObject.SetActive(true);
+                stageIconCreatedArray[mapIndex] = true;
 
-                ++imageNo2;
+                ++mapIndex;
             }
         }
 
