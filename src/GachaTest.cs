@@ -180,10 +180,10 @@ public class GachaTest : MonoBehaviour {
 	private bool gachaWindowOpenFlag = false;
 	
 	public static int RoulettePrice = DefaultRoulettePrice;
-	public static int PayItem = 1;
+	public static int PayItem = (int)BuyDiamondWindow.Category.Coin;
 	
 	public static int DressRoulettePrice = DefaultDressRoulettePrice;
-	public static int DressPayItem = 21;
+	public static int DressPayItem = (int)BuyDiamondWindow.Category.Diamond;
 
 	public UISprite payItemSprite;
 	public UISprite payItemSpriteDress;
