@@ -221,7 +221,7 @@ public class ShopItem : MonoBehaviour {
 					if(itemList[i] == null){
 						continue;
 					}
-					if(itemList[i].use_flag == 0){
+					if(itemList[i].use_flag == (int)ORMAccess.UseFlagType.Cage1){
 						SaveData.instance.UpdateItemUseFlag (categoryType, itemList[i].item_id, 0, ORMAccess.UseFlagType.Get);
 					}
 				}
