@@ -385,8 +385,8 @@ public class CageManager : MonoBehaviour
 			visitManager.OpenVisitWindow();
 		}
 
-		// 8 matches the level named for param "2" in CheckTrainingLevel.
-		if (!VisitManager.VisitMode && TrainingLevelManager.ChangeLevelNum() >= 8)
+		// frendsVisit is also the level named for param "2" in CheckTrainingLevel.
+		if (!VisitManager.VisitMode && TrainingLevelManager.ChangeLevelNum() >= DiamondShop.frendsVisit)
 			visitManager.LoadVisitList();
 	}
 
@@ -2200,9 +2200,9 @@ public class CageManager : MonoBehaviour
 					else if (param == "2")
 					{
 						this.dressUpLabel.text = MainManager.Japanese(false)
-						? "育成レベル" + 8
+						? "育成レベル" + DiamondShop.frendsVisit
 						 + "で\n解放されるよ！"
-						: "Please training level\n" + 8 + " to unlock.";
+						: "Please training level\n" + DiamondShop.frendsVisit + " to unlock.";
 					}
 				}
 			}
