@@ -2798,8 +2798,7 @@ public class CageManager : MonoBehaviour
 			else
 			{
 				// After finishing, message 7 shows and the finger is pinned by window: dress
-				// window → 7, gacha window → 2, else 8 (the ClickBowl value reused as a dress
-				// step).
+				// window → 7, gacha window → 2, else 8.
 				this.tutorialLabel.text = MainManager.Japanese(false) ? this.dressTutorialMessage_jp[7] : this.dressTutorialMessage_en[7];
 				if (dressWindow.gameObject.activeSelf)
 				{
@@ -2811,7 +2810,7 @@ public class CageManager : MonoBehaviour
 				}
 				else
 				{
-					SetDressFinger((int)FingerIndex.ClickBowl, true);
+					SetDressFinger(8, true);
 				}
 			}
 		}
