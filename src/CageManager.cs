@@ -83,7 +83,7 @@ public class CageManager : MonoBehaviour
 	public static int catNum = 0;
 	private float catScaleHalf;
 
-	private int fingerIndex = -1;
+	private int fingerIndex = (int)FingerIndex.Default;
 	public UISprite finger;
 
 	/// <summary>
@@ -899,7 +899,7 @@ public class CageManager : MonoBehaviour
 				tutorialMessage.transform.localPosition = new Vector3(0, 200, tutorialMessage.transform.localPosition.z);
 			}
 
-			if (tutorialMessageList.Count > 0 && fingerIndex != -1)
+			if (tutorialMessageList.Count > 0 && fingerIndex != (int)FingerIndex.Default)
 			{
 				if (tutorialMessageList[fingerIndex].Length > 0)
 				{
@@ -929,7 +929,7 @@ public class CageManager : MonoBehaviour
 				}
 			}
 
-			if (fingerIndex > -1 && tutorialMessageList[fingerIndex].Length > 0)
+			if (fingerIndex > (int)FingerIndex.Default && tutorialMessageList[fingerIndex].Length > 0)
 			{
 				// While the level window, help page or name input is up, the finger, message and
 				// filter are hidden so they do not cover it.
@@ -962,7 +962,7 @@ public class CageManager : MonoBehaviour
 
 			// use_flag 0 resumes at the bowl part. Otherwise the tutorial starts at OpenCatSelect
 			// with cat scrolling locked.
-			if (cat.use_flag == 0)
+			if (cat.use_flag == (int)ORMAccess.UseFlagType.Cage1)
 			{
 				if (bowl.gameObject.activeInHierarchy)
 				{
