@@ -2324,12 +2324,12 @@ public class CageManager : MonoBehaviour
 			}
 			else
 			{
-				for (int checkDressIndex = 0; checkDressIndex < 3; checkDressIndex++)
+				for (int checkDressIndex = 0; checkDressIndex < (int)DressUp.Type.Max; checkDressIndex++)
 				{
 					List<int> parts = new List<int>();
 					switch (checkDressIndex)
 					{
-					case 0:
+					case (int)DressUp.Type.Head:
 						// A null part list returns without setting any flag, so no finger is
 						// shown.
 						if (SaveData.instance.headDressList == null)
@@ -2340,7 +2340,7 @@ public class CageManager : MonoBehaviour
 						parts = SaveData.instance.headDressList;
 						break;
 
-					case 1:
+					case (int)DressUp.Type.Clothes:
 						if (SaveData.instance.clothesDressList == null)
 						{
 							return;
@@ -2349,7 +2349,7 @@ public class CageManager : MonoBehaviour
 						parts = SaveData.instance.clothesDressList;
 						break;
 
-					case 2:
+					case (int)DressUp.Type.Face:
 						if (SaveData.instance.faceDressList == null)
 						{
 							return;
@@ -2510,12 +2510,12 @@ public class CageManager : MonoBehaviour
 			else if (index == 5)
 			{
 				bool dressFlag = false;
-				for (int checkDressIndex = 0; checkDressIndex < 3; checkDressIndex++)
+				for (int checkDressIndex = 0; checkDressIndex < (int)DressUp.Type.Max; checkDressIndex++)
 				{
 					List<int> parts = new List<int>();
 					switch (checkDressIndex)
 					{
-					case 0:
+					case (int)DressUp.Type.Head:
 						if (SaveData.instance.headDressList == null)
 						{
 							return;
@@ -2528,7 +2528,7 @@ public class CageManager : MonoBehaviour
 						this.dressUpTabOffsetX = 110;
 						break;
 
-					case 1:
+					case (int)DressUp.Type.Clothes:
 						if (SaveData.instance.clothesDressList == null)
 						{
 							return;
@@ -2538,7 +2538,7 @@ public class CageManager : MonoBehaviour
 						this.dressUpTabOffsetX = -130;
 						break;
 
-					case 2:
+					case (int)DressUp.Type.Face:
 						if (SaveData.instance.faceDressList == null)
 						{
 							return;
@@ -2591,12 +2591,12 @@ public class CageManager : MonoBehaviour
 			else if (index == 6)
 			{
 				bool dressFlag = false;
-				for (int checkDressIndex = 0; checkDressIndex < 3; checkDressIndex++)
+				for (int checkDressIndex = 0; checkDressIndex < (int)DressUp.Type.Max; checkDressIndex++)
 				{
 					List<int> parts = new List<int>();
 					switch (checkDressIndex)
 					{
-					case 0:
+					case (int)DressUp.Type.Head:
 						if (SaveData.instance.headDressList == null)
 						{
 							return;
@@ -2605,7 +2605,7 @@ public class CageManager : MonoBehaviour
 						parts = SaveData.instance.headDressList;
 						break;
 
-					case 1:
+					case (int)DressUp.Type.Clothes:
 						if (SaveData.instance.clothesDressList == null)
 						{
 							return;
@@ -2614,7 +2614,7 @@ public class CageManager : MonoBehaviour
 						parts = SaveData.instance.clothesDressList;
 						break;
 
-					case 2:
+					case (int)DressUp.Type.Face:
 						if (SaveData.instance.faceDressList == null)
 						{
 							return;
