@@ -22,9 +22,9 @@ public class BowlManager : FurnitureManager {
 			
 			foodNo = ( item == null ) ? -1 : item.id;
 		} else {
-			Tbl_User_Item tbl_User_Item = SaveData.instance.oRMAccess.GetDataItemOne(ORMAccess.CategoryType.Food, ORMAccess.UseFlagType.Cage1);
+			Tbl_User_Item item = SaveData.instance.oRMAccess.GetDataItemOne(ORMAccess.CategoryType.Food, ORMAccess.UseFlagType.Cage1);
 			
-			foodNo = ( tbl_User_Item == null ) ? -1 : tbl_User_Item.item_id;
+			foodNo = ( item == null ) ? -1 : item.item_id;
 		}
 		
 		ChangeSprite( itemNo );
