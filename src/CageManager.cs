@@ -83,7 +83,7 @@ public class CageManager : MonoBehaviour
 	public static int catNum = 0;
 	private float catScaleHalf;
 
-	private int fingerIndex = -1;
+	private int fingerIndex = (int)FingerIndex.Default;
 	public UISprite finger;
 
 	/// <summary>
@@ -385,8 +385,8 @@ public class CageManager : MonoBehaviour
 			visitManager.OpenVisitWindow();
 		}
 
-		// 8 matches the level named for param "2" in CheckTrainingLevel.
-		if (!VisitManager.VisitMode && TrainingLevelManager.ChangeLevelNum() >= 8)
+		// frendsVisit is also the level named for param "2" in CheckTrainingLevel.
+		if (!VisitManager.VisitMode && TrainingLevelManager.ChangeLevelNum() >= DiamondShop.frendsVisit)
 			visitManager.LoadVisitList();
 	}
 
@@ -899,7 +899,7 @@ public class CageManager : MonoBehaviour
 				tutorialMessage.transform.localPosition = new Vector3(0, 200, tutorialMessage.transform.localPosition.z);
 			}
 
-			if (tutorialMessageList.Count > 0 && fingerIndex != -1)
+			if (tutorialMessageList.Count > 0 && fingerIndex != (int)FingerIndex.Default)
 			{
 				if (tutorialMessageList[fingerIndex].Length > 0)
 				{
@@ -929,7 +929,7 @@ public class CageManager : MonoBehaviour
 				}
 			}
 
-			if (fingerIndex > -1 && tutorialMessageList[fingerIndex].Length > 0)
+			if (fingerIndex > (int)FingerIndex.Default && tutorialMessageList[fingerIndex].Length > 0)
 			{
 				// While the level window, help page or name input is up, the finger, message and
 				// filter are hidden so they do not cover it.
@@ -962,7 +962,7 @@ public class CageManager : MonoBehaviour
 
 			// use_flag 0 resumes at the bowl part. Otherwise the tutorial starts at OpenCatSelect
 			// with cat scrolling locked.
-			if (cat.use_flag == 0)
+			if (cat.use_flag == (int)ORMAccess.UseFlagType.Cage1)
 			{
 				if (bowl.gameObject.activeInHierarchy)
 				{
@@ -2200,9 +2200,9 @@ public class CageManager : MonoBehaviour
 					else if (param == "2")
 					{
 						this.dressUpLabel.text = MainManager.Japanese(false)
-						? "育成レベル" + 8
+						? "育成レベル" + DiamondShop.frendsVisit
 						 + "で\n解放されるよ！"
-						: "Please training level\n" + 8 + " to unlock.";
+						: "Please training level\n" + DiamondShop.frendsVisit + " to unlock.";
 					}
 				}
 			}
@@ -2324,12 +2324,12 @@ public class CageManager : MonoBehaviour
 			}
 			else
 			{
-				for (int checkDressIndex = 0; checkDressIndex < 3; checkDressIndex++)
+				for (int checkDressIndex = 0; checkDressIndex < (int)DressUp.Type.Max; checkDressIndex++)
 				{
 					List<int> parts = new List<int>();
 					switch (checkDressIndex)
 					{
-					case 0:
+					case (int)DressUp.Type.Head:
 						// A null part list returns without setting any flag, so no finger is
 						// shown.
 						if (SaveData.instance.headDressList == null)
@@ -2340,7 +2340,7 @@ public class CageManager : MonoBehaviour
 						parts = SaveData.instance.headDressList;
 						break;
 
-					case 1:
+					case (int)DressUp.Type.Clothes:
 						if (SaveData.instance.clothesDressList == null)
 						{
 							return;
@@ -2349,7 +2349,7 @@ public class CageManager : MonoBehaviour
 						parts = SaveData.instance.clothesDressList;
 						break;
 
-					case 2:
+					case (int)DressUp.Type.Face:
 						if (SaveData.instance.faceDressList == null)
 						{
 							return;
@@ -2510,12 +2510,12 @@ public class CageManager : MonoBehaviour
 			else if (index == 5)
 			{
 				bool dressFlag = false;
-				for (int checkDressIndex = 0; checkDressIndex < 3; checkDressIndex++)
+				for (int checkDressIndex = 0; checkDressIndex < (int)DressUp.Type.Max; checkDressIndex++)
 				{
 					List<int> parts = new List<int>();
 					switch (checkDressIndex)
 					{
-					case 0:
+					case (int)DressUp.Type.Head:
 						if (SaveData.instance.headDressList == null)
 						{
 							return;
@@ -2528,7 +2528,7 @@ public class CageManager : MonoBehaviour
 						this.dressUpTabOffsetX = 110;
 						break;
 
-					case 1:
+					case (int)DressUp.Type.Clothes:
 						if (SaveData.instance.clothesDressList == null)
 						{
 							return;
@@ -2538,7 +2538,7 @@ public class CageManager : MonoBehaviour
 						this.dressUpTabOffsetX = -130;
 						break;
 
-					case 2:
+					case (int)DressUp.Type.Face:
 						if (SaveData.instance.faceDressList == null)
 						{
 							return;
@@ -2591,12 +2591,12 @@ public class CageManager : MonoBehaviour
 			else if (index == 6)
 			{
 				bool dressFlag = false;
-				for (int checkDressIndex = 0; checkDressIndex < 3; checkDressIndex++)
+				for (int checkDressIndex = 0; checkDressIndex < (int)DressUp.Type.Max; checkDressIndex++)
 				{
 					List<int> parts = new List<int>();
 					switch (checkDressIndex)
 					{
-					case 0:
+					case (int)DressUp.Type.Head:
 						if (SaveData.instance.headDressList == null)
 						{
 							return;
@@ -2605,7 +2605,7 @@ public class CageManager : MonoBehaviour
 						parts = SaveData.instance.headDressList;
 						break;
 
-					case 1:
+					case (int)DressUp.Type.Clothes:
 						if (SaveData.instance.clothesDressList == null)
 						{
 							return;
@@ -2614,7 +2614,7 @@ public class CageManager : MonoBehaviour
 						parts = SaveData.instance.clothesDressList;
 						break;
 
-					case 2:
+					case (int)DressUp.Type.Face:
 						if (SaveData.instance.faceDressList == null)
 						{
 							return;
@@ -2798,8 +2798,7 @@ public class CageManager : MonoBehaviour
 			else
 			{
 				// After finishing, message 7 shows and the finger is pinned by window: dress
-				// window → 7, gacha window → 2, else 8 (the ClickBowl value reused as a dress
-				// step).
+				// window → 7, gacha window → 2, else 8.
 				this.tutorialLabel.text = MainManager.Japanese(false) ? this.dressTutorialMessage_jp[7] : this.dressTutorialMessage_en[7];
 				if (dressWindow.gameObject.activeSelf)
 				{
@@ -2811,7 +2810,7 @@ public class CageManager : MonoBehaviour
 				}
 				else
 				{
-					SetDressFinger((int)FingerIndex.ClickBowl, true);
+					SetDressFinger(8, true);
 				}
 			}
 		}
