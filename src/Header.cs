@@ -535,10 +535,10 @@ public class Header : MonoBehaviour
 		
 		if(visitButtonHidden!=null){
 			// These three lines share one condition and must be kept in step. A newUser==1 player
-			// stays locked while TrainingLevelManager.ChangeLevelNum() is below 8.
-			visitButtonHidden.colider.enabled=isCageScene && !helpButton.activeSelf && !VisitManager.VisitMode && DiamondShop.VisitButtonActive && !(SaveData.instance.data.newUser==1 && TrainingLevelManager.ChangeLevelNum()<8); //チュートリアルラスボス戦突破までは鍵付き;
-			visitButtonHidden.lockSprite.gameObject.SetActive(!(isCageScene && !helpButton.activeSelf && !VisitManager.VisitMode && DiamondShop.VisitButtonActive && !(SaveData.instance.data.newUser==1 && TrainingLevelManager.ChangeLevelNum()<8)));
-			visitButtonHidden.sprite.color=(!isCageScene || helpButton.activeSelf || VisitManager.VisitMode || !DiamondShop.VisitButtonActive || (SaveData.instance.data.newUser==1 && TrainingLevelManager.ChangeLevelNum()<8))?Color.gray:Color.white;
+			// stays locked while TrainingLevelManager.ChangeLevelNum() is below DiamondShop.frendsVisit.
+			visitButtonHidden.colider.enabled=isCageScene && !helpButton.activeSelf && !VisitManager.VisitMode && DiamondShop.VisitButtonActive && !(SaveData.instance.data.newUser==1 && TrainingLevelManager.ChangeLevelNum()<DiamondShop.frendsVisit); //チュートリアルラスボス戦突破までは鍵付き;
+			visitButtonHidden.lockSprite.gameObject.SetActive(!(isCageScene && !helpButton.activeSelf && !VisitManager.VisitMode && DiamondShop.VisitButtonActive && !(SaveData.instance.data.newUser==1 && TrainingLevelManager.ChangeLevelNum()<DiamondShop.frendsVisit)));
+			visitButtonHidden.sprite.color=(!isCageScene || helpButton.activeSelf || VisitManager.VisitMode || !DiamondShop.VisitButtonActive || (SaveData.instance.data.newUser==1 && TrainingLevelManager.ChangeLevelNum()<DiamondShop.frendsVisit))?Color.gray:Color.white;
 		}
 		if(mixHidden!=null){
 			// Mixing unlocks at level 3. Passing false here only queries the level and opens no
